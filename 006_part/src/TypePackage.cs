@@ -1,0 +1,14 @@
+public enum TypePackage
+{
+	人物礼包 = 120,
+	翅膀礼包,
+	宠物礼包,
+	套装礼包,
+	/// <summary>
+	/// The values 124, 125 and 127 are skipped here, and the next member after 128 becomes 129.
+	/// </summary>
+	超值优惠礼包 = 126,
+	dime礼包 = 128,
+	cent礼包,
+	视频礼包 = 9999
+}

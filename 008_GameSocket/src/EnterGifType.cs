@@ -1,0 +1,11 @@
+/**
+ * 1:战甲界面购买  2:宠物界面购买
+ */
+public enum EnterGifType
+{
+    /// <summary>
+    /// Values follow the doc comment: 1 is the fight screen and 2 is the family screen.
+    /// </summary>
+    fight = 1,
+    family = 2
+}

@@ -1,0 +1,13 @@
+    /// <summary>
+    /// Game event carrying the id of the killed boss, tagged with Evt_Tag.
+    /// </summary>
+    public class KillELBossEvent : GameEvent
+    {
+        public const string Evt_Tag = "KillELBossEvent";
+
+        public int BossId;
+        public KillELBossEvent(int killBossId) : base(Evt_Tag)
+        {
+            BossId = killBossId;
+        }
+    }

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component; it holds no state or behaviour.
+/// </summary>
+public class PlantingRewardItem : MonoBehaviour
+{
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class UIAssistInf : UIAssistToolsInterface
+{
+    /// <summary>
+    /// Each save method does nothing while DataController.instance is null.
+    /// </summary>
+    public void SaveUpgradeItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveUpgradeItemId(_itemId, _toLevel);
+        }
+    }
+
+    public void SaveEvolutionItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveEvolutionItemId(_itemId, _toLevel);
+        }
+    }
+
+    public void SaveEnchantItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveEvolutionItemId(_itemId, _toLevel);
+        }
+    }
+}

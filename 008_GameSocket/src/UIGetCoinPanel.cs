@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class UIGetCoinPanel : MonoBehaviour
+{
+    private const string Name = "UIGetCoinPanel";
+    private static UIGetCoinPanel instance;
+    public UILabel LabTIps;
+
+    private bool flag = false;
+    private CallBack_Void_B showCallback;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public static void Show(string message, CallBack_Void_B callback = null, int depth = 0)
+    {
+        UIManager.instance.ShowPanel(Name, depth);
+        instance.showCallback = callback;
+        instance.initePage(message);
+    }
+
+    public static void Hide()
+    {
+        UIManager.instance.HidePanel(Name, false);
+    }
+
+    void initePage(string msg)
+    {
+        LabTIps.text = msg;
+    }
+
+    /// <summary>
+    /// Unlike the exchange tips panel, the panel hides before the true callback runs.
+    /// </summary>
+    public void OnConfirm()
+    {
+        flag = true;
+        OnClose();
+        if (showCallback != null)
+        {
+            showCallback(true);
+        }
+    }
+
+    public void OnClose()
+    {
+        // flag stays true after a confirm, so later cancels on this instance do not send false.
+        if (!flag)
+        {
+            if (showCallback != null)
+            {
+                showCallback(false);
+            }
+        }
+        UIManager.instance.HidePanel(Name, false);
+    }
+}

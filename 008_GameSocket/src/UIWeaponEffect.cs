@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Toggles the normal and imbue effect objects together; the couple pair is touched only when
+/// couple is true, so it can stay on after a single hide.
+/// </summary>
+public class UIWeaponEffect : MonoBehaviour
+{
+	public GameObject NormalEffect;
+	public GameObject NormalEffectCouple;
+	public GameObject ImbueEffect;
+	public GameObject ImbueEffectCouple;
+	public bool ShowEffect = false;
+
+	public void HideAllEffect(bool couple)
+	{
+		ShowEffect = false;
+		NormalEffect.SetActive (false);
+		ImbueEffect.SetActive (false);
+		if (couple) {
+			NormalEffectCouple.SetActive (false);
+			ImbueEffectCouple.SetActive (false);
+		}
+	}
+
+	public void ShowImbueEffect(bool couple)
+	{
+		ShowEffect = true;
+		NormalEffect.SetActive (true);
+		ImbueEffect.SetActive (true);
+		if (couple) {
+			NormalEffectCouple.SetActive (true);
+			ImbueEffectCouple.SetActive (true);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using Gameplay.Helper;
+using LitJson;
+using DG.Tweening;
+using UnityEngine.UI.Extensions;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Serializable so Unity shows each lamp object and its image in the Inspector.
+/// </summary>
+[Serializable]
+public class WheelDeng
+{
+    public GameObject BigWheelDengObj;
+    public Image dengSprite;
+}
