@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using XMLDocumentExt.XMLObject;
-using XMLDocumentExt.XMLDataSet;
-using XMLDocumentExt;
-using ProtoBuf;
 
 /// <summary>
 /// Runs in the editor so the context-menu serialize and deserialize commands can rebuild the group

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameHelper;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// 跟踪摄像头

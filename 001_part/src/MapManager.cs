@@ -1,11 +1,7 @@
-using Howin;
 using UnityEngine;
 using System;
 using System.Collections;
-using RoadSystem;
-using System.Runtime.Remoting.Messaging;
 using UnityEngine.UI;
-using TrackMaterial;
 
 /// <summary>
 /// 道路生成管理类

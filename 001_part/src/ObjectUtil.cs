@@ -195,7 +195,7 @@ public class ObjectUtil : MonoBehaviour
 				
 				bool bShowPineAppleNew = (JewelManager.instance.PineAppleCountNew >= JewelManager.pineAppleCountNew);
 				bool bShowStrawBerryNew = (JewelManager.instance.StrawBerryCountNew >= JewelManager.strawBerryCountNew);
-				bool bShowOrangeNew = (JewelManager.instance.orangeCountNew >= JewelManager.orangeCountNew);
+				bool bShowOrangeNew = (JewelManager.instance.orangeCountNew >= JewelManager.OrangeCountNew);
 
 				// The order of the chain sets the priority: moon cake, shoes, jewel, the fruits,
 				// then the planting items with a coin or box. Only one item is placed per slot.

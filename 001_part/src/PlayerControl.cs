@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using GameHelper;
 	/// <summary>
 	/// 玩家控制
 	/// </summary>

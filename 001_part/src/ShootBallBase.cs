@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LinkCSS.xmlFun;
 
 public abstract class ShootBallBase : MonoBehaviour
 {
@@ -864,7 +863,7 @@ public abstract class ShootBallBase : MonoBehaviour
 	{
 		if(Application.isEditor)
 		{
-			if(Input.GetMouseButtonDown(0) && !Scoll.CheckUIEventSystem(Input.mousePosition))
+			if(Input.GetMouseButtonDown(0) && !Scoll.CheckUIEventSystem(Input.mousePosition, -1))
 			{
 				curShootAnimData.RestoreAnimSpeed();
 			}

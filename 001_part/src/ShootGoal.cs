@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommLib;
 /// <summary>
 /// Final goal shot; after it the world-cup scene ends and normal mode resumes.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameHelper;
 
 /// <summary>
 /// 平滑震动效果(通常用于相机)

@@ -7,7 +7,13 @@ public enum AdPlayResultCode
     其他广告播放中,
     无数据,
     跳过,
-    未知
+    未知,
+    AD_CD = CD,
+    SHOW_TIMES_LIMIT = 上限,
+    VideoNotPrepared = CD,
+    VideoEndPlaying = 上限,
+    VideoNoData = 无数据,
+    UnknowBug = 未知,
 }
 public enum GRewardType
 {

@@ -9,7 +9,7 @@ public interface IPayData : IItemData
 
 	int getPayConfigIDUpgradeByLevel(int level);
 
-	int getPayConfigIDQuickReborn();
+	int getPayConfigIDQuickReborn() => -1;
 
 	int getPayConfigIDQuickUpgrade();
 
@@ -19,5 +19,5 @@ public interface IPayData : IItemData
 
 	bool isGet();
 
-	int getRebornMaxCount();
+	int getRebornMaxCount() => 0;
 }

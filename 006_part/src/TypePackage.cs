@@ -10,5 +10,11 @@ public enum TypePackage
 	超值优惠礼包 = 126,
 	dime礼包 = 128,
 	cent礼包,
-	视频礼包 = 9999
+	视频礼包 = 9999,
+	txt_icon120 = 人物礼包,
+	txt_icon121 = 翅膀礼包,
+	txt_icon122 = 宠物礼包,
+	txt_icon123 = 套装礼包,
+	txt_icon128 = dime礼包,
+	txt_icon129 = cent礼包
 }

@@ -5,5 +5,6 @@ public enum TypeTimer
 	/// </summary>
 	Hours_Minuts_Seconds,
 	Minuts_Seconds,
-	Seconds
+	Seconds,
+	DESCREASE
 }

@@ -30,7 +30,7 @@ public class AlertDialogUI : MonoBehaviour
         // key must match the one read elsewhere.
         int playVideoTimeInOneDay = PlayerUtils.GetInt("Play_Video_Times_In_One_Day", 0);//今日观看视频次数
         PlayerUtils.Save("Play_Video_Times_In_One_Day", playVideoTimeInOneDay + 1);//保存今日观看次数
-        Howin.IOSSDKManager.instance.ExitApp();
+        IOSSDKManager.instance.ExitApp();
     }
     public void OnClose()
     {

@@ -4,5 +4,7 @@
 public enum DeadMode
 {
 
-    Hithead = 0, Falloff = 1, Jiazi = 2, Dishu = 3, River = 4, Mud = 5, WorldCup = 6
+    Hithead = 0, Falloff = 1, Jiazi = 2, Dishu = 3, River = 4, Mud = 5, WorldCup = 6,
+    HitStone = 7, Planting = 8,
+    Normal = Hithead, HitRock = Hithead, FallOff = Falloff, Fell = River, Electricity = Jiazi
 }

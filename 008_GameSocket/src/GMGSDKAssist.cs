@@ -1,4 +1,3 @@
-using PointCodeLibrary;
 using System;
 using UnityEngine;
 public class GMGSDKAssist : MonoBehaviour
@@ -6,7 +5,7 @@ public class GMGSDKAssist : MonoBehaviour
     public static void InitSDK()
     {
         // This registers the implementation before the start log is sent.
-        GMGSDK.Init(new Impy_GMGSSDK());
+        GMGSDK.Init(new GMGSDKCallbackImpl());
         GMGSDK.SendStartGameLog();
     }
 
@@ -31,12 +30,20 @@ public class GMGSDKAssist : MonoBehaviour
     }
 
     /// <summary>
+    /// 该位置是否开启视频广告
+    /// </summary>
+    public static Boolean isAdsOpen(int _pos)
+    {
+        return isAds_VideoOpen();
+    }
+
+    /// <summary>
     /// 需要视频广告
     /// </summary>
     /// <param name="_pos"></param>
     /// <param name="_itemId"></param>
     /// <param name="_itemCount"></param>
-    public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void_B _callBack)
+    public static void AndroidPlayVideo(int _pos, int _itemId = 0, int _itemCount = 0, CallBack_Void_B _callBack = null)
     {
         // No ad plays in the editor. The item is granted at once, and the callback always gets
         // true.
@@ -61,7 +68,7 @@ public class GMGSDKAssist : MonoBehaviour
             // The reward and failure tips run only inside this callback, once the SDK reports the
             // outcome. _callBack always runs last and receives the SDK's own result, whether the
             // ad succeeded or failed.
-            GMGSDK.ShowAdAndVideo(_pos, (_result, _type, _code, _time) =>
+            GMGSDK.ShowAdAndVideo<AdPlayResultCode>(_pos, (_result, _type, _code, _time) =>
             {
 
                 Debug.LogError("ADPOs==" + _pos);

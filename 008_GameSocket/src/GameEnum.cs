@@ -6,7 +6,23 @@ public enum GameState
   Pause,
   Running,
   Die,
-  Resume
+  Resume,
+  Finish,
+  Loading,
+  Wait,
+  playEntering,
+  End,
+  Attenuate1,
+  Invincibility,
+  eSuccess,
+  start = Start,
+  START = Running, Run = Running, run = Running, RUNNING = Running, Play = Running, Playing = Running,
+  Playing2 = Running, Gaming = Running, BATTLE = Running, 游戏进行中 = Running, 游戏中 = Running,
+  ePause = Pause,
+  Dead = Die,
+  win = Finish,
+  waiting = Wait,
+  GAMEOVER = End,
 }
 public enum SceneType
 {
@@ -32,6 +48,26 @@ public enum GameMode
   FIFA, //世界杯
   RopeFlap, //跳绳
   WorldCup, //进球时刻
+  Boss,
+  CruiseRoad,
+  Slow,
+  Win,
+  Atheletics3,
+  BearFish,
+  Story,
+  Fairytales,
+  SoulRaid,
+  RopeFlapUrgency,
+  BossShanFight,
+  赶猪模式,
+  伐木模式,
+  滑雪模式,
+  Normal = NormalRun,
+  TigerRun = DriveTiger,
+  Monkey = MonkeyJump,
+  Tutorial = Guide,
+  eWorldCup = WorldCup,
+  BossFight = Boss,
 }
 
 /// <summary>
@@ -62,7 +98,7 @@ public enum ItemType
     Peach = 20,
     Shoes = 21, // 跑鞋
     Pet = 22, // 宠物
-    
+    MONKEY = Monkey,
 }
 
 /// <summary>
@@ -82,12 +118,16 @@ public enum SPORT_PROFESSION
 {
     Audience = 0,
     Goalkeeper = 1,
+    FullBack = 2,
+    PROFESSION_GOAL_KEEPER = Goalkeeper,
+    PROFESSION_FULL_BACK = FullBack,
 }
 
 public enum GAME_TYPE
 {
     WorldCup = 0,
     EndLess,
+    WORLDCUP = WorldCup,
 }
 
 public enum VSState
@@ -98,7 +138,8 @@ public enum VSState
     Lose,
     Wait,
     R_Win,
-    R_Lose
+    R_Lose,
+    Draw
 }
 
 /// <summary>

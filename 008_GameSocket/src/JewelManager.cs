@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using MiniJSON;
-using CommonDefine;
-using UI;
 
-public class JewelManager : MonoBehaviour
+public partial class JewelManager : MonoBehaviour
 {
 
     public static JewelManager instance=null;

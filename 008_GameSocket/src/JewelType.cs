@@ -11,7 +11,8 @@ public enum JewelType
     CYANJEWEL,
     PURPLEJEWEL,
     PEARL,//珍珠
-    NONE//拿错的话，莫名其妙的一个类型
+    NONE,//拿错的话，莫名其妙的一个类型
+    Null = NONE
 }
 
 #region 用来代替唯一的那个enum  UITag  为了模块化独立修改

@@ -268,7 +268,7 @@ public class LightBearPanel : IptvPanel
     /// </summary>
     public void OnclickGMGVideoBtn()
     {
-        GMGAssist.GMGSDKAssist.AndroidPlayVideo(-15, 0, 0, (bool _result) =>
+        GMGSDKAssist.AndroidPlayVideo(-15, 0, 0, (bool _result) =>
         {
             if (_result)
             {

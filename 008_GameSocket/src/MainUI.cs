@@ -1,6 +1,5 @@
 using GameData;
 using GameEvent;
-using GMGSDK;
 using ItemManger;
 using OpenEggSystem;
 using Spine;

@@ -12,5 +12,7 @@ public enum PropType
     DoubleCoin = 4,
     superShield = 3,
     missile = 1300,
-    superBomb = 1301
+    superBomb = 1301,
+    Helmet = Shield,
+    StartFlyer = StartRideShark,
 }

@@ -14,7 +14,6 @@ using GameHelper.Resource;
 using GameHelper.Util;
 using GamePayInfo;
 using GameSave;
-using GMGSDK;
 using IPTVDefine;
 using LogicData;
 using LogSystem;

@@ -248,7 +248,7 @@ public class ShopUI : IptvPanel {
 
             // With the ad slot -4 closed, only the first entry with a negative chargeId is
             // dropped; break stops after one removal so the loop index stays valid.
-            if(!GMGSDK.GMGSDKAssist.isAdsOpen(-4))
+            if(!GMGSDKAssist.isAdsOpen(-4))
             {
                 int _size = _data_list.Count;
                 for (int i = 0; i < _size; i++)

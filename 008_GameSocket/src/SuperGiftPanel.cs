@@ -86,7 +86,7 @@ public class SuperGiftPanel : MonoBehaviour
 
     public void OnClickGMGVideoBtn()
     {
-        GMGSDK.GMGSDKAssist.AndroidPlayVideo(-1, 0, 0, FreeVideoResult);
+        GMGSDKAssist.AndroidPlayVideo(-1, 0, 0, FreeVideoResult);
     }
 
     /// <summary>

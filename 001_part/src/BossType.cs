@@ -1,0 +1,5 @@
+public enum BossType
+{
+    ForestBoss,
+    CityBoss
+}

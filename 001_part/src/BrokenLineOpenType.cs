@@ -1,0 +1,5 @@
+public enum BrokenLineOpenType
+{
+    抓物品,
+    扔物品
+}

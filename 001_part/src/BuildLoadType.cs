@@ -1,0 +1,5 @@
+public enum BuildLoadType
+{
+    Dynamic,
+    Static
+}

@@ -1,0 +1,7 @@
+public enum HunterState
+{
+    IntoScreen,
+    Normal,
+    BackoutScreen,
+    Taunt
+}

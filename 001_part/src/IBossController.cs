@@ -1,0 +1,4 @@
+public interface IBossController
+{
+    void FlyIntoScreen();
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class ObstacleAnimClipData
+{
+    public string name;
+    public float speed;
+    public int wrapMode;
+}

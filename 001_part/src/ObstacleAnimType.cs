@@ -1,0 +1,6 @@
+public enum ObstacleAnimType
+{
+    无,
+    循环,
+    随机待机
+}

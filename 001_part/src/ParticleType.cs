@@ -1,0 +1,4 @@
+public enum ParticleType
+{
+    无
+}

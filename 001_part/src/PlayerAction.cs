@@ -1,0 +1,22 @@
+public enum PlayerAction
+{
+    MoveLeft,
+    MoveRight,
+    LockShift,
+    DeletePath,
+    UnDeletePath,
+    UnlockShift,
+    PlayAnim,
+    StartBoss,
+    StartGuide,
+    EndGuide,
+    HideStartUI,
+    ShowStartUI,
+    PauseGame,
+    EndDriverTiger,
+    LoadMap,
+    AddTranslateMap,
+    HideGuide,
+    EndWorldCup,
+    EndWorldCupTutorial
+}

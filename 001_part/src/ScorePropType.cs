@@ -1,0 +1,9 @@
+public enum ScorePropType
+{
+    Pineapple,
+    Banana,
+    Lollipop,
+    PineappleNew,
+    StrawBerryNew,
+    OrangeNew
+}

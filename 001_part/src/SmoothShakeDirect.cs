@@ -1,0 +1,9 @@
+public enum SmoothShakeDirect
+{
+    Left,
+    Right,
+    Up,
+    Down,
+    Front,
+    Back
+}

@@ -1,0 +1,5 @@
+public enum SpawnGroupTriggerType
+{
+    自定义距离激活,
+    触发器激活
+}

@@ -1,0 +1,4 @@
+public enum TriggerEffectRangeType
+{
+    仅自身
+}

@@ -1,0 +1,4 @@
+public enum TriggerEffectType
+{
+    无
+}

@@ -1,0 +1,7 @@
+public enum TurnType
+{
+    none,
+    both,
+    left,
+    right
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The other name of HowinInspectorLabel.
+/// </summary>
+public class DortanorInspectorLabelAttribute : HowinInspectorLabelAttribute
+{
+    public DortanorInspectorLabelAttribute(string label) : base(label)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The other name of HowinLog.
+/// </summary>
+public class DortanorLog : HowinLog
+{
+}

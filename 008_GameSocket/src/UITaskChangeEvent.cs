@@ -1,0 +1,9 @@
+public class UITaskChangeEvent : GameEvent
+{
+    public int curTaskId;
+
+    public UITaskChangeEvent(int curTaskId)
+    {
+        this.curTaskId = curTaskId;
+    }
+}

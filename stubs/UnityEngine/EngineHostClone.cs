@@ -1,0 +1,175 @@
+// Stand-in for Unity's engine: Instantiate's deep clone and the blank-prefab field filling (the GUIDE's rule 1).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public static partial class EngineHost
+    {
+        const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
+
+        static bool Serialized(FieldInfo f) => !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+            && (f.IsPublic || f.GetCustomAttributes(true).Any(a => a.GetType().Name == "SerializeField" || a.GetType().Name == "SerializeFieldAttribute"));
+
+        /// <summary>The fields an Instantiate copies: a game type's serialized fields, an engine stand-in's whole state.</summary>
+        static FieldInfo[] CopiedFields(Type t)
+        {
+            if (fieldCache.TryGetValue(t, out var fs)) return fs;
+            var list = new List<FieldInfo>();
+            for (var k = t; k != null && k != typeof(Component) && k != typeof(Object); k = k.BaseType)
+                list.AddRange(k.GetFields(InstanceFields).Where(f => IsGameType(k) ? Serialized(f) : !typeof(Delegate).IsAssignableFrom(f.FieldType) && k != typeof(Transform)));
+            return fieldCache[t] = list.ToArray();
+        }
+
+        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
+        {
+            if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            var srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo is null)
+            {
+                var copy = original.CloneRaw();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            bool asset = !(parent is null) && parent.go.isAsset;
+            if (asset) AssetMode++;
+            GameObject root;
+            try { root = CloneTree(srcGo, map); } finally { if (asset) AssetMode--; }
+            bool wantActive = srcGo.activeField;
+            root.activeField = false;
+            root.name = srcGo.name + "(Clone)";
+            foreach (var kv in map.ToList())
+                if (kv.Key is Component sc && !(sc is Transform))
+                    foreach (var f in CopiedFields(sc.GetType())) f.SetValue(kv.Value, CloneValue(f.GetValue(sc), map, 0));
+            if (!(parent is null)) root.tr.SetParent(parent, worldSpace && pos == null);
+            if (pos != null) { root.tr.position = pos.Value; root.tr.rotation = rot.Value; }
+            foreach (var c in map.Values.OfType<Component>().ToList()) if (!(c is Transform)) Fill((Component)c);
+            SetActive(root, wantActive);
+            return map[original];
+        }
+
+        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var g = new GameObject(src.name) { layer = src.layer, tag = src.tag, isStatic = src.isStatic, activeField = src.activeField };
+            map[src] = g;
+            if (src.tr is RectTransform srt)
+            {
+                var rt = (RectTransform)ReplaceTransform(g);
+                rt.sizeDelta = srt.sizeDelta; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax; rt.pivot = srt.pivot;
+            }
+            g.tr.lp = src.tr.lp; g.tr.lr = src.tr.lr; g.tr.ls = src.tr.ls;
+            map[src.tr] = g.tr;
+            foreach (var sc in src.comps.Where(c => !(c is Transform)))
+            {
+                var c = (Component)Activator.CreateInstance(sc.GetType(), true);
+                c.go = g; g.comps.Add(c);
+                if (!g.isAsset) live.Add(c);
+                map[sc] = c;
+            }
+            foreach (var child in src.tr.children)
+            {
+                var cg = CloneTree(child.go, map);
+                roots.Remove(cg);
+                cg.tr.parentT = g.tr; g.tr.children.Add(cg.tr);
+            }
+            return g;
+        }
+
+        static object CloneValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            switch (v)
+            {
+                case null: return null;
+                case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case string _: return v;
+                case UnityEventBase _: return Activator.CreateInstance(v.GetType(), true);
+                case Array a:
+                    var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                    for (int i = 0; i < a.Length; i++) na.SetValue(CloneValue(a.GetValue(i), map, depth + 1), i);
+                    return na;
+            }
+            var t = v.GetType();
+            if (t.IsValueType || depth > 6) return v;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t);
+                foreach (var x in (IList)v) nl.Add(CloneValue(x, map, depth + 1));
+                return nl;
+            }
+            if ((t.Attributes & TypeAttributes.Serializable) != 0 && t.GetConstructor(Type.EmptyTypes) != null && IsGameType(t))
+            {
+                var n = Activator.CreateInstance(t);
+                for (var k = t; k != null && k != typeof(object); k = k.BaseType)
+                    foreach (var f in k.GetFields(InstanceFields).Where(Serialized)) f.SetValue(n, CloneValue(f.GetValue(v), map, depth + 1));
+                return n;
+            }
+            return v;
+        }
+
+        // Rule 1: a new component's serialized fields that are still null get what an empty prefab gives them.
+        static int fillDepth;
+        const int MaxFillDepth = 2;
+        internal static void Fill(Component c)
+        {
+            if (!IsGameType(c.GetType())) return;
+            FillFields(c, c.GetType(), c, 0);
+        }
+        static void FillFields(object target, Type type, Component owner, int nest)
+        {
+            for (var k = type; k != null && IsGameType(k); k = k.BaseType)
+                foreach (var f in k.GetFields(InstanceFields).Where(Serialized))
+                {
+                    var v = f.GetValue(target);
+                    if (v is Object uo ? Object.Alive(uo) : v != null) continue;
+                    var nv = Blank(f.FieldType, f.Name, owner, nest);
+                    if (nv != null) f.SetValue(target, nv);
+                }
+        }
+        static object Blank(Type t, string name, Component owner, int nest)
+        {
+            if (t == typeof(string)) return "";
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+            if (typeof(UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract) return Activator.CreateInstance(t, true);
+            if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+            {
+                if (fillDepth >= MaxFillDepth || t.IsAbstract || t.ContainsGenericParameters) return null;
+                if (ExistingSingleton(t) is Object single) return single;
+                if (IsGameType(t))
+                    for (var up = owner.transform; !(up is null); up = up.parentT)
+                        if (up.go.comps.FirstOrDefault(x => t.IsInstanceOfType(x) && !ReferenceEquals(x, owner)) is Component back) return back;
+                bool asset = owner.go.isAsset;
+                if (asset) AssetMode++;
+                fillDepth++;
+                try
+                {
+                    var child = new GameObject(name);
+                    child.tr.SetParent(owner.transform, false);
+                    if (t == typeof(GameObject)) return child;
+                    return AddComponent(child, t);
+                }
+                finally { fillDepth--; if (asset) AssetMode--; }
+            }
+            if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0 && IsGameType(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && nest < 3)
+            {
+                var n = Activator.CreateInstance(t);
+                FillFields(n, t, owner, nest + 1);
+                return n;
+            }
+            return null;
+        }
+        static Object ExistingSingleton(Type t)
+        {
+            if (!IsGameType(t)) return null;
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.FieldType == t && f.GetValue(null) is Object o && Object.Alive(o) && !((Component)o).go.isAsset) return o;
+            return null;
+        }
+    }
+}

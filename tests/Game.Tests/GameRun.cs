@@ -1,0 +1,76 @@
+// The test harness: runs the built program (Game.dll) as its own process, types the player's commands on its
+// standard input and returns what it printed (the screen) and its standard error (for diagnostics).
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public static class GameRun
+    {
+        public sealed class Result
+        {
+            public string Output = "", Errors = "", DataDir = "";
+            public int ExitCode;
+            public override string ToString() => Output + "\n--- stderr ---\n" + Errors;
+        }
+
+        /// <summary>A fresh, empty GAME_DATA folder.</summary>
+        public static string NewDataDir()
+        {
+            var d = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
+        }
+
+        /// <summary>Starts the program with a fresh GAME_DATA folder and types the lines.</summary>
+        public static Result Run(params string[] lines) => RunIn(NewDataDir(), lines);
+
+        /// <summary>Starts the program on the given GAME_DATA folder (a restart, when it is a previous Result's DataDir).</summary>
+        public static Result RunIn(string dataDir, params string[] lines)
+        {
+            var psi = new ProcessStartInfo("dotnet", "\"" + GameDll() + "\"")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+                UseShellExecute = false, WorkingDirectory = dataDir,
+            };
+            psi.Environment["GAME_DATA"] = dataDir;
+            using var p = Process.Start(psi);
+            var outTask = p.StandardOutput.ReadToEndAsync();
+            var errTask = p.StandardError.ReadToEndAsync();
+            try
+            {
+                foreach (var l in lines) p.StandardInput.WriteLine(l);
+                p.StandardInput.Close();
+            }
+            catch (IOException) { }
+            if (!p.WaitForExit(60000))
+            {
+                p.Kill(true);
+                p.WaitForExit();
+                throw new TimeoutException("the game did not end within 60 s\n" + outTask.Result + "\n--- stderr ---\n" + errTask.Result);
+            }
+            return new Result { Output = outTask.Result, Errors = errTask.Result, ExitCode = p.ExitCode, DataDir = dataDir };
+        }
+
+        static string GameDll()
+        {
+            var here = AppContext.BaseDirectory;
+            var local = Path.Combine(here, "Game.dll");
+            if (File.Exists(local) && File.Exists(Path.Combine(here, "Game.runtimeconfig.json"))) return local;
+            for (var d = new DirectoryInfo(here); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "Game.csproj")))
+                {
+                    var found = Directory.EnumerateFiles(Path.Combine(d.FullName, "bin"), "Game.runtimeconfig.json", SearchOption.AllDirectories)
+                        .Select(f => Path.Combine(Path.GetDirectoryName(f), "Game.dll")).Where(File.Exists)
+                        .OrderByDescending(File.GetLastWriteTimeUtc).FirstOrDefault();
+                    if (found != null) return found;
+                }
+            return local;
+        }
+    }
+}
