@@ -19,6 +19,18 @@ public static class Program
         root.AddComponent<DontDestroyObject>();
         root.AddComponent<QualityManager>();
         // Boot managers (UIManager, DataController, MusicManager, ...): one AddComponent line each, here.
+        root.AddComponent<UIManager>();
+        root.AddComponent<MusicManager>();
+        root.AddComponent<LTUIInterface>();
+        root.AddComponent<JewelManager>();
+        root.AddComponent<VipManager>();
+        root.AddComponent<PetManager>();
+        root.AddComponent<GiftManager>();
+        root.AddComponent<MonthGiftMgr>();
+        root.AddComponent<DataController>();
+        root.AddComponent<AldeniaManager>();
+        root.AddComponent<ItemManager>();
+        root.AddComponent<PaymentManager>();
 
         // The loading screen (LoadingUI), last.
     }

@@ -44,7 +44,7 @@ public class BallControl : ItemControl
 			if (GameHelper.isGame)
 			{
 				// Here a white screen shows first and calls EnterWorldCupScene when done.
-				WhiteScreenUI.Show(MapManager.Instance.EnterWorldCupScene);
+				WhiteScreenUI.Show(MapManager.Instance.EnterWorldCupScene, null);
 			}
 			else
 			{

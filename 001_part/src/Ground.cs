@@ -45,9 +45,11 @@ public class Ground : MonoBehaviour
     void Awake()
     {
         Collect();
-        if (trackNodes.Length == 0)
+        string road = name.Replace("(Clone)", "");
+        TextAsset data = Resources.Load("Segments/" + road, typeof(TextAsset)) as TextAsset;
+        if (trackNodes.Length == 0 && data != null && data.bytes.Length > 0)
         {
-            Segment segment = AssetManager.LoadRoadSystemSegment(name.Replace("(Clone)", ""));
+            Segment segment = AssetManager.LoadRoadSystemSegment(road);
             if (segment != null)
             {
                 RoadSystemDll.RoadModelConfig.CreateChunkFromSegmentGenerators(segment, transform, null);

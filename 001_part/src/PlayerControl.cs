@@ -2967,7 +2967,7 @@ public void StartTigerDrive(bool isTiger)
                     {
                         PriviVelManager.getInstance().mInf.GuideUIHide();
                     }
-                    WhiteScreenUI.Show(new CallBack_Void(MapManager.Instance.ResetWorldCupScene));
+                    WhiteScreenUI.Show(new CallBack_Void(MapManager.Instance.ResetWorldCupScene), null);
                 }
                 else
                 {

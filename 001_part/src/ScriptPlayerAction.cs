@@ -119,7 +119,7 @@ public class ScriptPlayerAction : MonoBehaviour
                         // Otherwise it runs directly.
                         if (GameHelper.isGame)
                         {
-                            WhiteScreenUI.Show(MapManager.Instance.EndWorldCupScene);
+                            WhiteScreenUI.Show(MapManager.Instance.EndWorldCupScene, null);
                         }
                         else
                         {

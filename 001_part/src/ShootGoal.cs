@@ -32,7 +32,7 @@ public class ShootGoal : ShootBallBase
 	protected override void OnFinish(){
 		if(GameHelper.isGame)
 		{
-			WhiteScreenUI.Show(GameFinished);
+			WhiteScreenUI.Show(GameFinished, null);
 		}
 		else
 		{

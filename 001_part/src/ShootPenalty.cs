@@ -124,7 +124,7 @@ public class ShootPenalty : ShootBallBase
 		}
 		else
 		{
-			WhiteScreenUI.Show(ResetGame);
+			WhiteScreenUI.Show(ResetGame, null);
 		}
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Model.Item.Runtime;
+
 /// <summary>
 /// Holds one timed reward entry with its normal and doubled sets.
 /// </summary>

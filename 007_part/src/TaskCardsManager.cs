@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using UtilityTools;
+
 
 [System.Serializable]
 public class TaskCardsItem

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
-using EvtetecBear.Aldenia;
+
 using UnityEngine.UI;
 
 public class ActivityIntroduceUI : IptvPanel {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameData;
+
 
 public class BuyItemTipUI : MonoBehaviour
 {

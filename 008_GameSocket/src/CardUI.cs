@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using IptvPlatform;
+
 
 /// <summary>
 /// 翻牌界面

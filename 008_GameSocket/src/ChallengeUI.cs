@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using IptvPlatform;
+
 
 public class ChallengeUI : IptvPanel
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
-using GameHelper;
+
 /// <summary>
 /// Ranked-competition panel: fetches competition data, lays out at most 100 rank rows, runs the
 /// countdown and checks the entry condition before entering the role screen.
@@ -66,14 +66,14 @@ public class CompetitionUI : IptvPanel
 
     public static void Show()
     {
-        GameHelper.GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/CompetitionUI");
+        GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/CompetitionUI");
 
         instance.Refresh();        
     }
 
     public void OnClose()
     {
-        GameHelper.GameHelper.HidePanelCustom(UIManager.instance, "currentUI/CompetitionUI");
+        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/CompetitionUI");
     }
 
     private void parseCompetitionData(string data, bool isOnlyRank = false)
@@ -363,7 +363,7 @@ public class CompetitionUI : IptvPanel
 		Is_JoinCompetition = true;
         m_CompetitionTitle = mData.title;
 
-        GameHelper.GameHelper.HidePanelCustom(UIManager.instance, "currentUI/MainUI");
+        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/MainUI");
 
         // If the player does not own the current role, role 100 is selected and shown.
         if (ItemManager.instance.GetItem(RoleManager.instance.cur_RoleId).Count < 1)

@@ -16,7 +16,7 @@ public class DemoSceneManager : MonoBehaviour
         {
             if (instance == null)
             {
-                if (GameHelper.GameHelper.IsIptv)
+                if (GameHelper.IsIptv)
                 {
                     instance = Instantiate(Resources.Load<GameObject>("UI/iptvUI/DemoSceneManager")).GetComponent<DemoSceneManager>();
                 }

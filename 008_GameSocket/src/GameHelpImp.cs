@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using GameHelper;
+
 
 public class GameHelpImp : GameHelperInterface {
 	public bool IsExaminationDate() {

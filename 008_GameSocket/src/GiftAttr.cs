@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using UnityEngine;
 
-public class GiftAttr
+public partial class GiftAttr
 {
     public int itemID;
     public int unlockPayID;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Howin;
 
 /// <summary>
 /// Purchase panel for the level-1 VIP gift, which switches to a monthly-gift layout when the charge

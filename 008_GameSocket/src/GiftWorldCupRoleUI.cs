@@ -1,5 +1,4 @@
 using UnityEngine;
-using Howin;
 /// <summary>
 /// Panel selling a single entry ticket or a role gift from the World Cup screen.
 /// </summary>

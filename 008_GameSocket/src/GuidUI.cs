@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using AudioSystem;
+
 
 /// <summary>
 /// Tutorial hint overlay: typed text, finger markers and time slowdown.

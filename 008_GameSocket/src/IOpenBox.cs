@@ -1,4 +1,4 @@
-using UILib;
+
 
 //! subjoin card action interface
 public interface IOpenBox

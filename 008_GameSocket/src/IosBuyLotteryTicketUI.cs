@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Howin;
 
 /// <summary>
 /// iOS prompt to buy one lottery ticket with coins or diamonds, or to get it by watching a video.

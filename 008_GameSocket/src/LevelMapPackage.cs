@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameHelper;
+
 
 /// <summary>
 /// Map button that opens a random time-limited pack, chosen from those not yet bought.
@@ -28,7 +28,7 @@ public class LevelMapPackage : MonoBehaviour
 
         // Each pack not yet bought adds an opener; a successful purchase rebuilds the list so the
         // bought pack drops out.
-        if (!GameHelper.GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_ROLE_TIME_PACKAGE).isGet())
+        if (!GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_ROLE_TIME_PACKAGE).isGet())
         {
             list.Add(() =>
             {
@@ -40,7 +40,7 @@ public class LevelMapPackage : MonoBehaviour
             });
         }
 
-        if (!GameHelper.GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_PET_TIME_PACKAGE).isGet())
+        if (!GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_PET_TIME_PACKAGE).isGet())
         {
             list.Add(() =>
             {
@@ -51,7 +51,7 @@ public class LevelMapPackage : MonoBehaviour
                 });
             });
         }
-        if (!GameHelper.GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_WING_TIME_PACKAGE).isGet())
+        if (!GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_WING_TIME_PACKAGE).isGet())
         {
             list.Add(() =>
             {
@@ -62,7 +62,7 @@ public class LevelMapPackage : MonoBehaviour
                 });
             });
         }
-        if (!GameHelper.GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_COMPANION_TIME_PACKAGE).isGet())
+        if (!GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ITEM_ID_COMPANION_TIME_PACKAGE).isGet())
         {
             list.Add(() =>
             {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Assets.Script.Serializable;
+
 
 /// <summary>
 /// Plain singleton. The static field creates the instance up front, and the getter recreates it

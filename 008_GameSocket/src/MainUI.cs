@@ -1,15 +1,14 @@
-using GameData;
-using GameEvent;
-using ItemManger;
-using OpenEggSystem;
+
+
+
 using Spine;
 using System;
 using System.Collections;
-using TaskSystem;
-using UIAssistTools;
-using UniNameS;
+
+
+
 using UnityEngine;
-using UserAgent;
+
 
 public class MainUI : MonoBehaviour
 {
@@ -151,7 +150,7 @@ public class MainUI : MonoBehaviour
 		}
 	}
 
-	public void OnMessageCountChange(object sender, GameEvent.GameEvent evt)
+	public void OnMessageCountChange(object sender, GameEvent evt)
 	{
 		RefreshMessage();
 	}
@@ -546,7 +545,7 @@ public class MainUI : MonoBehaviour
 			UI_VIPShowPanel.Show();
 	}
 
-	public void OnPetChangeListener(object sender, GameEvent.GameEvent evt)
+	public void OnPetChangeListener(object sender, GameEvent evt)
 	{
 		ItemCountChangeEvent itemCountChangeEvent = (ItemCountChangeEvent)evt;
 		Item item = ItemManager.instance.GetItem(itemCountChangeEvent.itemId);

@@ -1,4 +1,4 @@
-using Howin.Services;
+
 using UnityEngine;
 
 	

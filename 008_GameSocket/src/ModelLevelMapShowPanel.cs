@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using GMGalaxy.Payment;
-using GMGalaxy.Payment.Packages;
+
+
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-using ItemManger;
+
 using UnityEngine;
 
 public class NoticeSkillUI : MonoBehaviour

@@ -1,4 +1,4 @@
-using ItemManger;
+
 
 public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPaymentListener
 {
@@ -31,7 +31,7 @@ public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPayme
 	{
 		if (mCostCallback != null)
 		{
-			mCostCallback(ob: false);
+			mCostCallback(false);
 		}
 	}
 
@@ -39,7 +39,7 @@ public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPayme
 	{
 		if (mCostCallback != null)
 		{
-			mCostCallback(ob: true);
+			mCostCallback(true);
 		}
 	}
 }

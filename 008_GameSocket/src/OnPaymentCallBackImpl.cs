@@ -1,4 +1,4 @@
-using ItemManger;
+
 
 public class OnPaymentCallBackImpl : OnPaymentCallBack
 {

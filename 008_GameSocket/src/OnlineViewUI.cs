@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using GameHelper;
+
 using DG.Tweening;
 
 /// <summary>
@@ -39,7 +39,7 @@ public class OnlineViewUI : IptvPanel
     {
         HowinLog.Log(c_name, UIManager.instance.GetTopPanelZ());
 		// Placed 1500 above the current top panel so it draws over whatever is open.
-		GameHelper.GameHelper.ShowPanelPoor(UIManager.instance, OnlineViewUI.c_name, UIManager.instance.GetTopPanelZ () + 1500);
+		GameHelper.ShowPanelPoor(UIManager.instance, OnlineViewUI.c_name, UIManager.instance.GetTopPanelZ () + 1500);
         instance.Init(callBack);
         instance.OnEnablef();
     }
@@ -69,7 +69,7 @@ public class OnlineViewUI : IptvPanel
                 m_timer.RefreshTime(m_timer.m_textTime.text + m_strCountDown);
             }
             },
-            GameHelper.GameHelper.getTimeByKey(UIOnline.c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime())),
+            GameHelper.getTimeByKey(UIOnline.c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime())),
             TypeTimer.DESCREASE,
             false
             );
@@ -105,7 +105,7 @@ public class OnlineViewUI : IptvPanel
         // entries.
         for (int i = 0; i < cf.getGiftItemCount().Count; i++)
         {
-            GameHelper.GameHelper.SetSpriteCustom(m_iconList[i],cf.getGiftItemSprite()[i]);
+            GameHelper.SetSpriteCustom(m_iconList[i],cf.getGiftItemSprite()[i]);
             m_numsList[i].text = "x" + cf.getGiftItemCount()[i].ToString();
         }
     }
@@ -123,7 +123,7 @@ public class OnlineViewUI : IptvPanel
     
     public void OnClose()
     {
-		GameHelper.GameHelper.HidePanelPoor(UIManager.instance, OnlineViewUI.c_name);
+		GameHelper.HidePanelPoor(UIManager.instance, OnlineViewUI.c_name);
     }
 
 	public override void Cancel()
@@ -151,7 +151,7 @@ public class OnlineViewUI : IptvPanel
     {
         // Saving under the same key as UIOnline keeps the two countdowns in step; the callback
         // then lets the map button read the new end time.
-        GameHelper.GameHelper.saveTimeByKey(UIOnline.c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime()));
+        GameHelper.saveTimeByKey(UIOnline.c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime()));
         if (m_callBack != null)
         {
             m_callBack();
@@ -164,13 +164,13 @@ public class OnlineViewUI : IptvPanel
    
     void RefreshBuy()
     {       
-        m_config = GameHelper.GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ItemId_BUY_ONLINE_GIFT) as PackageConfigUI;
+        m_config = GameHelper.getDataByItemID(PackageManager.instance, ItemIDCustom.ItemId_BUY_ONLINE_GIFT) as PackageConfigUI;
        
         // The buy icon and count lists must hold at least as many entries as the pack has items.
         for (int i = 0; i < m_config.getGiftItemCount().Count; i++)
         {
             Item item = ItemManager.instance.GetItem(m_config.getGiftItemID()[i]);
-            GameHelper.GameHelper.SetSpriteCustom(m_buyIconList[i], item.spriteName);
+            GameHelper.SetSpriteCustom(m_buyIconList[i], item.spriteName);
             m_buyNumsList[i].text = "x" + m_config.getGiftItemCount()[i].ToString();
         }
         m_buttonUnlock.init(m_config.getPayConfigIDUnlock(), () => true, m_stringUnlock, m_stringUnlock, TypeButtonPay.PayPackge);
@@ -180,7 +180,7 @@ public class OnlineViewUI : IptvPanel
     {
         // Paying skips the wait: on success the countdown restarts just as it does after a free
         // claim.
-        GameHelper.GameHelper.dealPay(m_config, DealReason.PAY, PayPosCustom.OnlineView, (isOK) =>
+        GameHelper.dealPay(m_config, DealReason.PAY, PayPosCustom.OnlineView, (isOK) =>
         {
             if (isOK)
             {

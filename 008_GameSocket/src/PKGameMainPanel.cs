@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using DG.Tweening;
 
-using Frame.Sort.Logic;
+
 
 /// <summary>
 /// PK赛主界面

@@ -1,6 +1,6 @@
 using DG.Tweening;
-using GameDatas;
-using GameModelResult;
+
+
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

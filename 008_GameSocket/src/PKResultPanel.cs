@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using DG.Tweening;
 
 /// <summary>
 /// Result screen for a head-to-head race. It shows win or loss first, then on confirm animates the

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Howin;
 
 /// <summary>
 /// 二次付费界面
@@ -310,7 +309,7 @@ public class PayTwiceInterfaceUI : IptvPanel
         m_paricletWeapon.transform.localPosition = item.pos;
         m_paricletWeapon.transform.localEulerAngles = item.rotate;
         m_paricletWeapon.transform.localScale = Vector3.one * item.size;
-        Howin.HowinLog.Log("localScale", m_paricletWeapon.transform.localScale, m_payIndex);
+        HowinLog.Log("localScale", m_paricletWeapon.transform.localScale, m_payIndex);
         var particleConfig = m_paricletWeapon.GetComponentsInChildren<ParticleSystem>(true);
         for (int i = 0; i < particleConfig.Length; i++)
         {
@@ -734,7 +733,7 @@ public class PayTwiceInterfaceUI : IptvPanel
     /// </summary>
     public void OnClickPet()
     {
-        Howin.HowinLog.Log("OnClickPet");
+        HowinLog.Log("OnClickPet");
         // After this the old and current categories differ, which forces the getter to reload.
         m_oldShowCustom = m_showCustom;
         m_showCustom = PayPosCustom.Main_PetUpgradeBtn;
@@ -773,7 +772,7 @@ public class PayTwiceInterfaceUI : IptvPanel
     /// </summary>
     public void OnClckWeapon()
     {
-        Howin.HowinLog.Log("OnClickEquipment");
+        HowinLog.Log("OnClickEquipment");
         m_oldShowCustom = m_showCustom;
         m_showCustom = PayPosCustom.Main_WHBtn;
         m_payIndex = (GameHelper.getDataCurrent(RoleManager.instance) as RoleAttr).showIndex;
@@ -785,7 +784,7 @@ public class PayTwiceInterfaceUI : IptvPanel
     /// </summary>
     public void OnClckWarWing()
     {
-        Howin.HowinLog.Log("OnClckWarWing");
+        HowinLog.Log("OnClckWarWing");
         m_oldShowCustom = m_showCustom;
         m_showCustom = PayPosCustom.Main_WarWingBtn;
         m_payIndex = (GameHelper.getDataCurrent(RoleManager.instance) as RoleAttr).showIndex;

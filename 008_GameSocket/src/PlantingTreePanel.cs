@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Howin;
-using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Howin;
 
 /// <summary>
 /// 通用开运营数据

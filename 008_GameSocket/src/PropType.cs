@@ -13,6 +13,6 @@ public enum PropType
     superShield = 3,
     missile = 1300,
     superBomb = 1301,
+    StartFlyer = 8,
     Helmet = Shield,
-    StartFlyer = StartRideShark,
 }

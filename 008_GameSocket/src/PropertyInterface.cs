@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UILib;
+
 
 /// <summary>
 /// Fills a shop panel for one item: name, level, lock markers, description, grade icon and three

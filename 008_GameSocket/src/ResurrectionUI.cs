@@ -1,38 +1,38 @@
 using System;
-using ActivityLib;
-using AddParamData;
-using AssetLib;
-using CatLib;
-using CatLib.Surface;
-using ClientCommon;
-using CompetitionLib.Info;
+
+
+
+
+
+
+
 using DG.Tweening;
-using GameHelper;
-using GameHelper.Gather;
-using GameHelper.Handle;
-using GameHelper.Resource;
-using GameHelper.Util;
-using GamePayInfo;
-using GameSave;
-using IPTVDefine;
-using LogicData;
-using LogSystem;
-using IOSSDK;
-using Aldenia;
-using Loglib;
-using PaySystem;
-using Platform.Interface;
-using RoleUpgradeLib;
-using RowingController;
-using RowingData;
-using RowingGuideSystem;
-using RowingInterface;
-using RowingStatus;
-using RowingUIControl;
-using RowingUtility;
-using ServerLib.Info;
-using UILib;
-using UITransition;
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,21 +1,21 @@
 using UnityEngine;
 using UnityEngine.UI;
-using IPTVDefine;
-using GameHelper;
-using RowingInterface;
-using Aldenia;
-using CatLib.Surface;
-using Platform.Interface;
-using GameHelper.Util;
-using CatLib;
-using GameHelper.Handle;
-using GameHelper.Resource;
-using UILib;
-using GameHelper.Gather;
-using IOSSDK;
-using DownloadLib;
-using MessageData;
-using MessageSystem;
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
 
 /// <summary>
 /// Revive gift offered after ResurrectionUI closes. Watching a video both revives the player and

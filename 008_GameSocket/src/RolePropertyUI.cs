@@ -1,5 +1,4 @@
-using GameData;
-using GameEvent;
+
 using LitJson;
 using System;
 using System.Collections;

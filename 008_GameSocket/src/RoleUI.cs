@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using UILib;
+
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using SimpleJson;
 using UnityEngine.Networking;
 
 /// <summary>

@@ -306,12 +306,12 @@ public class ShopUI : IptvPanel {
 
     public void OnClickCoinVedio()
     {
-        IosFreeVideoManager.PlayVideo(-4, 2, m_GetCoin, null);
+        IosFreeVideoManager.PlayVideo((IosVideoType)(-4), 2, m_GetCoin, null);
     }
 
     public void OnClickDiamondVedio()
     {
-        IosFreeVideoManager.PlayVideo(-4, 1, m_GetDiamond, null);
+        IosFreeVideoManager.PlayVideo((IosVideoType)(-4), 1, m_GetDiamond, null);
     }
 
     /// <summary>
@@ -410,7 +410,7 @@ public class ShopUI : IptvPanel {
         MusicManager.instance.PlayButtonClick();
         // The purchase intent is logged before the charge, so it is recorded even when UseItem
         // fails.
-        PayDog.LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 8, 1, -1, PayPos.pay_item_shop, "");
+        LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 8, 1, -1, PayPos.pay_item_shop, "");
         if (ItemManager.instance.UseItem(2, 2000))
         {
             ItemManager.instance.AddItem(8, 1);
@@ -425,7 +425,7 @@ public class ShopUI : IptvPanel {
     public void OnClickBuyShield()
     {
         MusicManager.instance.PlayButtonClick();
-        PayDog.LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 3, 1, -1, PayPos.pay_item_shop, "");
+        LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 3, 1, -1, PayPos.pay_item_shop, "");
         if (ItemManager.instance.UseItem(1, 5))
         {
             ItemManager.instance.AddItem(3, 1);
@@ -441,7 +441,7 @@ public class ShopUI : IptvPanel {
     public void OnClickBuyMagnet()
     {
         MusicManager.instance.PlayButtonClick();
-        PayDog.LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 20, 1, -1, PayPos.pay_item_shop, "");
+        LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 20, 1, -1, PayPos.pay_item_shop, "");
         if (ItemManager.instance.UseItem(1, 10))
         {
             ItemManager.instance.AddItem(20, 1);
@@ -457,7 +457,7 @@ public class ShopUI : IptvPanel {
     public void OnClickBuyDoubleGold()
     {
         MusicManager.instance.PlayButtonClick();
-        PayDog.LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 4, 1, -1, PayPos.pay_item_shop, "");
+        LogSender.SaveIntentPayInfo(PayReason.ProcessShop, 4, 1, -1, PayPos.pay_item_shop, "");
         if (ItemManager.instance.UseItem(1, 30))
         {
             ItemManager.instance.AddItem(4, 1);
@@ -534,6 +534,6 @@ public class ShopUI : IptvPanel {
     public void OnClickPlayVideoBtn()
     {
         AldeniaManager.instance.logSender.SendPageLog(false, "商店界面", "iOS视频按钮", "");
-        IosFreeVideoManager.PlayVideo(-4, 1, 10, null);
+        IosFreeVideoManager.PlayVideo((IosVideoType)(-4), 1, 10, null);
     }
 }

@@ -77,8 +77,8 @@ public class ShopUI_NoCharge : MonoBehaviour
         int _type = -11;
         int _placeid = 2;
         int _rewardres = m_GetCoin;
-        CallBack_Void_B _result = null;
-        IosFreeVideoManager.PlayVideo(_type, _placeid, _rewardres, _result);
+        CallBack_Void _result = null;
+        IosFreeVideoManager.PlayVideo((IosVideoType)_type, _placeid, _rewardres, _result);
     }
 
     public void OnClickDiamondVedio()
@@ -86,8 +86,8 @@ public class ShopUI_NoCharge : MonoBehaviour
         int _type = -11;
         int _placeid = 1;
         int _rewardres = m_GetDiamond;
-        CallBack_Void_B _result = null;
-        IosFreeVideoManager.PlayVideo(_type, _placeid, _rewardres, _result);
+        CallBack_Void _result = null;
+        IosFreeVideoManager.PlayVideo((IosVideoType)_type, _placeid, _rewardres, _result);
     }
 
     public void OnClose()

@@ -1,4 +1,4 @@
-using GameDataEditor;
+
 using System;
 using System.Collections.Generic;
 using System.Text;

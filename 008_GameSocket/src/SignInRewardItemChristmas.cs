@@ -1,4 +1,4 @@
-using GameDataEditor;
+
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClass;
+
 
 /// <summary>
 /// Lazily created singleton holding skills by skillID and their items by itemID.

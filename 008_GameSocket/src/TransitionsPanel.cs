@@ -26,7 +26,7 @@ public class TransitionsPanel : IptvPanel
 
     void OnEnablef()
     {
-        Howin.HowinLog.Error("OnEnablef");
+        HowinLog.Error("OnEnablef");
         PlayParticleWeapon();
     }
     public void SetParticle()
@@ -39,7 +39,7 @@ public class TransitionsPanel : IptvPanel
         var config = EquipmentManage.instance.getEquipmentByItemID(role.getCurWeaponItemID());
         // IDs divisible by 3 are used as they are, others take the next ID: 7 gives 8, 9 stays 9.
         var item = ItemManager.instance.GetItem(config.itemID % 3 == 0 ? config.itemID : config.itemID + 1);
-        Howin.HowinLog.Log(config.itemID, item.tag);
+        HowinLog.Log(config.itemID, item.tag);
 
         m_mode.init(item, false, false);
         MusicManager.instance.PlayEquipmentUpgrade(item.itemId - 950);

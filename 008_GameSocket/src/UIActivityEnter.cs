@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GameData;
+
 
 public class UIActivityEnter : MonoBehaviour {
     public EnterActivityFrom mFrom;

@@ -1,6 +1,6 @@
 using UnityEngine;
-using GameUtility;
-using CCAppVersionLogic;
+
+
 
 
 public class UIActivityListPanel : MonoBehaviour {

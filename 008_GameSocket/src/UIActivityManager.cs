@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameData;
-using GameEvent;
+
 using System.Linq;
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LTUnityEngine;
+
 /// <summary>
 /// Arena panel singleton. Static Show relies on Awake having set instance when the panel is first
 /// shown, so Show must not run before the panel object exists.

@@ -2,8 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Dortanor.Data;
-using Dortanor.UI;
 using UnityEngine;
 
 #endregion

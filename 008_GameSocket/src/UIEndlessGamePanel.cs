@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Pathfinding;
-using Data;
+
+
 using System.Collections;
-using OEGame;
+
 
 /// <summary>
 /// Game overlay for the endless run. Boss mode shows the distance bar, arrival tips, boss health,

@@ -1,4 +1,3 @@
-using Dortanor.UI;
 using UnityEngine;
 
 /// <summary>

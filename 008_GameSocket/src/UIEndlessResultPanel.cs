@@ -1,6 +1,5 @@
 #region 模块
 using UnityEngine;
-using Dortanor.UI;
 #endregion
 
 #region 类

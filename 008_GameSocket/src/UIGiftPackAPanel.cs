@@ -1,4 +1,4 @@
-using UIAssistTools;
+
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;

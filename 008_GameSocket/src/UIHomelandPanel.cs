@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIAssistTools;
+
 using System.Collections.Generic;
 
 /// <summary>

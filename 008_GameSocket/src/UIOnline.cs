@@ -1,6 +1,6 @@
 using UnityEngine;
-using GameHelper;
-using View.FuncHelper;
+
+
 
 /// <summary>
 /// Map button for the online reward; it shares its countdown end time with OnlineViewUI through
@@ -56,7 +56,7 @@ public class UIOnline : MonoBehaviour {
                 m_timer.RefreshTime(m_timer.m_textTime.text + m_strCountDown);
             }
             },
-            GameHelper.GameHelper.getTimeByKey(c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime())),
+            GameHelper.getTimeByKey(c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime())),
             TypeTimer.DESCREASE,
             false
             );
@@ -68,12 +68,12 @@ public class UIOnline : MonoBehaviour {
         
         // When an ad is available the claim goes through a video, on Android with no further check
         // and on iOS only if the SDK allows it; otherwise the full panel opens.
-        if (GameHelper.GameHelper.HasAdType(RandomType.ONLINE_GIFT) &&
-            (GameHelper.GameHelper.IsANDROID || IOSSDKManager.instance.CanShowAd(RandomType.ONLINE_GIFT)))
+        if (GameHelper.HasAdType(RandomType.ONLINE_GIFT) &&
+            (GameHelper.IsANDROID || IOSSDKManager.instance.CanShowAd(RandomType.ONLINE_GIFT)))
         {
             if (m_splash.activeSelf)
             {
-                GameHelper.GameHelper.ShowDomobVideo(DomobVideoPosType.OnlineGift, OnVideoSuccess);
+                GameHelper.ShowDomobVideo(DomobVideoPosType.OnlineGift, OnVideoSuccess);
             }
             else
             {
@@ -101,7 +101,7 @@ public class UIOnline : MonoBehaviour {
         // the shared key, then rebuild the timer.
         var cf = OnlineManger.instance.getAttrsByID(OnlineManger.instance.getCurOnlineID());
         cf.dealGift();
-        GameHelper.GameHelper.saveTimeByKey(c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime()));
+        GameHelper.saveTimeByKey(c_stringKey, System.DateTime.Now.AddSeconds(OnlineManger.instance.getCurOnlineTime()));
         init();
     }
 }

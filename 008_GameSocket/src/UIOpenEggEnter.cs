@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameData;
+
 
 /// <summary>
 /// Button component on the same object that opens the lucky-draw screen; Init decides which draw

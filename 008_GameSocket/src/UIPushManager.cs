@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameData;
+
 using System.Collections.Generic;
 
 public class UIPushManager : MonoBehaviour

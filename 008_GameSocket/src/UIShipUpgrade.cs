@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClass;
+
 using System.Collections.Generic;
 using UnityEngine.UI;
 

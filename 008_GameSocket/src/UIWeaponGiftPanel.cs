@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtil;
-using GMergeSDK;
-using ChargeSDK;
+
+
+
 
 /// <summary>
 /// Weapon gift pack offer; the static instance is set in Awake, so Show needs the panel to have

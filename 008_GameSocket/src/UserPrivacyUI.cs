@@ -1,6 +1,6 @@
-using UIAssistTools;
+
 using UnityEngine;
-using UserAgent;
+
 
 /// <summary>
 /// 渠道用户隐私协议

@@ -1,10 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Gameplay.Helper;
+
 using LitJson;
 using DG.Tweening;
-using UnityEngine.UI.Extensions;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine: AudioClip and AudioSource (they keep their state and sound nothing; time runs unscaled, as audio does).
+// Stands in for Unity's engine: AudioClip, AudioSource and AudioListener (they keep their state and sound nothing; time runs unscaled, as audio does).
 using System;
 
 namespace UnityEngine
@@ -75,5 +75,11 @@ namespace UnityEngine
                 return "sound " + s + (mute ? " (muted)" : "");
             }
         }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for Unity's engine: Camera, with the real projection arithmetic on a 1280x720 screen.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -10,7 +11,16 @@ namespace UnityEngine
     {
         /// <summary>The first enabled camera tagged MainCamera, else the first enabled camera.</summary>
         public static Camera main { get { var all = allCameras; return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault(); } }
-        public static Camera[] allCameras => FindObjectsOfType<Camera>().OrderBy(c => c.depth).ToArray();
+        static readonly List<Camera> made = new List<Camera>();
+        public Camera() { made.Add(this); }
+        public static Camera[] allCameras
+        {
+            get
+            {
+                made.RemoveAll(c => !Alive(c));
+                return made.Where(c => c.enabled && !(c.go is null) && !c.go.isAsset && c.gameObject.activeInHierarchy).OrderBy(c => c.depth).ToArray();
+            }
+        }
         public static int allCamerasCount => allCameras.Length;
 
         public float fieldOfView { get; set; } = 60f;

@@ -27,7 +27,7 @@ namespace UnityEngine
         static AsyncOperation pendingOp;
         internal static bool quitRequested;
         static bool building;
-        public static TextWriter Screen = Console.Out;
+        static TextWriter screenOut = Console.Out;
 
         public static void RegisterScene(int index, string name, Action build) => scenes[index] = (name, build);
         internal static int SceneIndexOf(string name) => scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
@@ -252,7 +252,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = y;
                 if (y is WaitForSeconds ws) co.until = Time.time + ws.seconds;
-                else if (y is WaitForSecondsRealtime wr) co.until = Time.realtimeSinceStartup + wr.waitTime;
                 return;
             }
         }
@@ -264,10 +263,8 @@ namespace UnityEngine
                 case WaitForFixedUpdate _: return p == Phase.Fixed;
                 case WaitForEndOfFrame _: return p == Phase.End;
                 case WaitForSeconds _: return p == Phase.Update && Time.time >= co.until - 1e-5f;
-                case WaitForSecondsRealtime _: return p == Phase.Update && Time.realtimeSinceStartup >= co.until - 1e-5f;
                 case Coroutine c: return p == Phase.Update && c.done;
                 case AsyncOperation op: return p == Phase.Update && op.isDone;
-                case CustomYieldInstruction cy: return p == Phase.Update && !cy.keepWaiting;
                 default: return p == Phase.Update && co.stepFrame < Time.frameCount;
             }
         }
@@ -335,7 +332,7 @@ namespace UnityEngine
         // ---------- the player's commands ----------
         public static void Run(TextReader input, TextWriter screen)
         {
-            Screen = screen;
+            screenOut = screen;
             LoadScene(0);
             Frame();
             string line;
@@ -391,24 +388,24 @@ namespace UnityEngine
         static void ShowAll()
         {
             foreach (var r in roots.ToList()) ShowTree(r, 0);
-            Screen.Flush();
+            screenOut.Flush();
         }
         static void ShowTree(GameObject g, int depth)
         {
-            if (!g.activeInHierarchy) return;
+            if (!g.activeInHierarchy || (g.hideFlags & HideFlags.HideInHierarchy) != 0) return;
             var texts = g.comps.OfType<IShownText>().Where(t => !(t is Behaviour b) || b.enabled).Select(t => t.ShownText).Where(t => !string.IsNullOrEmpty(t)).ToList();
-            Screen.WriteLine(new string(' ', depth * 2) + g.name + (texts.Count > 0 ? ": " + string.Join(" ", texts.Select(t => "\"" + t.Replace("\n", "\\n") + "\"")) : ""));
+            screenOut.WriteLine(new string(' ', depth * 2) + g.name + (texts.Count > 0 ? ": " + string.Join(" ", texts.Select(t => "\"" + t.Replace("\n", "\\n") + "\"")) : ""));
             foreach (var c in g.tr.children.ToList()) ShowTree(c.go, depth + 1);
         }
         static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
         static void ShowOne(string path)
         {
             var g = FindForPlayer(path, true) ?? FindForPlayer(path, false);
-            if (g == null) { Screen.WriteLine(path + ": not found"); Screen.Flush(); return; }
+            if (g == null) { screenOut.WriteLine(path + ": not found"); screenOut.Flush(); return; }
             var states = g.comps.OfType<IShownState>().Select(s => s.ShownState).Where(s => !string.IsNullOrEmpty(s)).ToList();
-            Screen.WriteLine(PathOf(g) + " position=" + V(g.tr.position) + " rotation=" + V(g.tr.eulerAngles) + " active=" + (g.activeInHierarchy ? "true" : "false")
+            screenOut.WriteLine(PathOf(g) + " position=" + V(g.tr.position) + " rotation=" + V(g.tr.eulerAngles) + " active=" + (g.activeInHierarchy ? "true" : "false")
                 + (states.Count > 0 ? " playing=" + string.Join(",", states) : ""));
-            Screen.Flush();
+            screenOut.Flush();
         }
 
         static void Tap(string target)

@@ -28,11 +28,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static float dpi => 160f;
-        public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static int width => 1280;
+        public static int height => 720;
     }
 
     public static class SystemInfo
@@ -41,8 +38,6 @@ namespace UnityEngine
         public static string deviceModel => "TV box";
         public static string deviceName => "TV box";
         public static string deviceUniqueIdentifier => "0000000000000000";
-        public static string operatingSystem => "Android OS";
-        public static int processorCount => Environment.ProcessorCount;
     }
 
     public static class QualitySettings

@@ -48,5 +48,30 @@ namespace Game.Tests
             Assert.True(go == null);
             Assert.Equal(new[] { "OnDisable", "OnDestroy" }, Probe.Log.GetRange(Probe.Log.Count - 2, 2).ToArray());
         }
+
+        public class TestPanel : MonoBehaviour
+        {
+            public const string c_name = "EngineTestPanel";
+            public static int Awakes;
+            public PanelSlot Slot;
+            void Awake() => Awakes++;
+        }
+        public class PanelSlot : MonoBehaviour { public TestPanel Owner; }
+
+        [Fact]
+        public void PlaceholderPrefabIsClonedWithItsReferencesRemapped()
+        {
+            var prefab = Resources.Load("UI/EngineTestPanel") as GameObject;
+            var asset = prefab.GetComponent<TestPanel>();
+            Assert.NotNull(asset.Slot);
+            Assert.Equal(0, TestPanel.Awakes);
+            var clone = Object.Instantiate(prefab);
+            var panel = clone.GetComponent<TestPanel>();
+            Assert.Equal(1, TestPanel.Awakes);
+            Assert.Equal("EngineTestPanel(Clone)", clone.name);
+            Assert.True(panel.Slot.transform.IsChildOf(clone.transform));
+            Assert.Same(panel, panel.Slot.Owner);
+            Assert.Null(GameObject.Find("EngineTestPanel"));
+        }
     }
 }

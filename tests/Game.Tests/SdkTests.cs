@@ -1,0 +1,87 @@
+// The publisher's SDK side: the stand-in SDK, the ServerLib adapters (009) and the game's hand-over (AldeniaManager, ServerData, SDKManager).
+using System;
+using System.IO;
+using ServerLib_JOY;
+using ServerLib_LOG;
+using ServerLib_SERVERDATA;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SdkTests : IDisposable
+    {
+        const string Settings = "{\"uid\":\"77\",\"channelId\":\"0000000\",\"nickName\":\"小熊\",\"params\":{\"isOpenRoleBtn\":1,\"speed\":\"0.5\"}}";
+        static string Folder => Application.persistentDataPath;
+        static string SdkLog => File.Exists(Path.Combine(Folder, "gmgsdk.log")) ? File.ReadAllText(Path.Combine(Folder, "gmgsdk.log")) : "";
+
+        public SdkTests()
+        {
+            File.WriteAllText(Path.Combine(Folder, "sdk_settings.json"), Settings);
+            File.Delete(Path.Combine(Folder, "gmgsdk.log"));
+            GMGSDK.Init(null);
+        }
+
+        public void Dispose() => File.Delete(Path.Combine(Folder, "sdk_settings.json"));
+
+        [Fact]
+        public void TheBootInitialisesTheSdkWithTheSettingsAccount()
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), Settings);
+            var r = GameRun.RunIn(dir, "wait 1", "quit");
+            Assert.Contains("[GMGSDK] Init uid=77", File.ReadAllText(Path.Combine(dir, "gmgsdk.log")));
+            Assert.Equal("小熊", new Joy_GP().getNickName());
+        }
+
+        [Fact]
+        public void RemoteConfigComesFromTheSettingsElseTheDefault()
+        {
+            ServerData.Init(new ServerData_GP());
+            Assert.Equal(1, ServerData.GetIntParam("isOpenRoleBtn", 0));
+            Assert.Equal(0.5f, ServerData.GetFloatParam("speed", 1f));
+            Assert.Equal(7, ServerData.GetIntParam("absent", 7));
+            Assert.Equal("x", ServerData.GetStringParam("absent", "x"));
+        }
+
+        [Fact]
+        public void AGiftCodeIsRefused()
+        {
+            string answer = null;
+            new Joy_GP().getCDKeyData("VIP888", s => answer = s);
+            Assert.Equal(GMGSDKUser.CDKeyRefused, answer);
+        }
+
+        [Fact]
+        public void WatchingAVideoTellsThatNoneIsReadyAndGrantsNothing()
+        {
+            var go = new GameObject("SdkTestManagers");
+            if (UIManager.instance == null) go.AddComponent<UIManager>();
+            if (ItemManager.instance == null) go.AddComponent<ItemManager>();
+            int diamonds = ItemManager.instance.GetItem(1).Count;
+            bool? result = null;
+            GMGSDKAssist.AndroidPlayVideo(-4, 1, 10, r => result = r);
+            Assert.False(result);
+            Assert.Equal(diamonds, ItemManager.instance.GetItem(1).Count);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "视频未加载完毕或播放失败!");
+            UnityEngine.Object.DestroyImmediate(go);
+        }
+
+        [Fact]
+        public void ThePlayLogOfARunReachesTheSdkLog()
+        {
+            var log = new Log_GP();
+            log.sendPlayLog("", 0, 0, 0, 0, 1, 0, "", 0, -100, "", 0, 0);
+            log.sendPlayLog("", 1200, 0, 35, 480, 1, 1, "", 0, 1, "", 60, 0);
+            Assert.Contains("StartGameLog", SdkLog);
+            Assert.Contains("GameOverLog win=True resurrect=1 distance=480 score=1200 time=60 coin=35", SdkLog);
+        }
+
+        [Fact]
+        public void ExitAsksTheSdkToExit()
+        {
+            SDKManager.instance.sdkInstance.ExitGame();
+            Assert.Contains("[GMGSDK] ExitGame", SdkLog);
+        }
+    }
+}
