@@ -53,7 +53,7 @@ public class DataController : MonoBehaviour
         instance = this;
     }
 
-    /// <summary>After every boot manager has woken: the managers load their configs.</summary>
+    /// <summary>After every boot manager has woken: the managers load their configs, then the loading screen opens.</summary>
     void Start()
     {
         VipManager.instance.Initialize();
@@ -62,6 +62,7 @@ public class DataController : MonoBehaviour
         MonthGiftMgr.instance.Initialize();
         LotteryModuleManager.Instance.Initialize();
         AndroidFreeVideoManager.Initialize();
+        GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }
 
     public bool UseValidateUI() { return GameHelper.GetIntParam("useValidateUI", 0) == 1; }

@@ -196,6 +196,26 @@ public static partial class GameHelper
         }
     }
 
+    /// <summary>Whether the channel offers a video at that place.</summary>
+    public static bool HasAdType(int pos)
+    {
+        return GMGSDKAssist.isAdsOpen(pos);
+    }
+
+    public static bool HasAdType(RandomType type)
+    {
+        return HasAdType((int)type);
+    }
+
+    /// <summary>Plays a reward video; onSuccess runs only when it was watched.</summary>
+    public static void ShowDomobVideo(DomobVideoPosType pos, CallBack_Void onSuccess)
+    {
+        GMGSDKAssist.AndroidPlayVideo((int)pos, 0, 0, (bool ok) =>
+        {
+            if (ok && onSuccess != null) onSuccess();
+        });
+    }
+
     public static int GetIntParam(string key, int defaultValue)
     {
         return ServerData.GetIntParam(key, defaultValue);

@@ -72,6 +72,27 @@ public class LTUIInterface : MonoBehaviour
         Time.timeScale = 1f;
     }
 
+    /// <summary>Chooses the role to play, by item id (100 and up) or by index.</summary>
+    public void SelectRole(int roleId)
+    {
+        RoleManager.instance.cur_RoleId = roleId < 100 ? roleId + 100 : roleId;
+    }
+
+    public int GetSelectedRoleId()
+    {
+        return RoleManager.instance.cur_RoleId;
+    }
+
+    public void MoveToLeft()
+    {
+        BearUIManager.getInstance().mInf.PlayerMove(Gesture.left);
+    }
+
+    public void MoveToRight()
+    {
+        BearUIManager.getInstance().mInf.PlayerMove(Gesture.right);
+    }
+
     /// <summary>Ends a run and goes back to the menu, then calls back.</summary>
     public void GotoMenuScene(Action onLoaded)
     {

@@ -2,30 +2,26 @@ using System;
 using System.Text;
 
 /// <summary>
-/// The reversible encoding of saved values (Base64 of the UTF-8 text). Decode gives back a value that
-/// was not encoded, and null or "" as it is.
+/// The reversible encoding of saved values: "~" and the Base64 of the UTF-8 text. Decode gives back a
+/// value that was saved without encoding (no "~" mark) as it is.
 /// </summary>
 public static class MD5Code
 {
-    static readonly UTF8Encoding strictUtf8 = new UTF8Encoding(false, true);
+    const string Mark = "~";
 
     public static string Encode(string text)
     {
-        return Convert.ToBase64String(Encoding.UTF8.GetBytes(text ?? ""));
+        return Mark + Convert.ToBase64String(Encoding.UTF8.GetBytes(text ?? ""));
     }
 
     public static string Decode(string code)
     {
-        if (string.IsNullOrEmpty(code)) return code;
+        if (code == null || !code.StartsWith(Mark, StringComparison.Ordinal)) return code;
         try
         {
-            return strictUtf8.GetString(Convert.FromBase64String(code));
+            return Encoding.UTF8.GetString(Convert.FromBase64String(code.Substring(Mark.Length)));
         }
         catch (FormatException)
-        {
-            return code;
-        }
-        catch (ArgumentException)
         {
             return code;
         }

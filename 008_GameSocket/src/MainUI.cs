@@ -10,7 +10,7 @@ using System.Collections;
 using UnityEngine;
 
 
-public class MainUI : MonoBehaviour
+public partial class MainUI : MonoBehaviour
 {
 	public StartSceneCtrl sceneCtrl;
 
@@ -348,7 +348,7 @@ public class MainUI : MonoBehaviour
 
 	public void ShowLottery()
 	{
-		AldeniaManager.instance.logSender.SendPageLog(isLevelPage: false, "主界面", "幸运转盘按钮");
+		AldeniaManager.instance.logSender.SendPageLog(false, "主界面", "幸运转盘按钮");
 		LotteryModuleManager.Instance.Show();
 	}
 
@@ -586,7 +586,7 @@ public class MainUI : MonoBehaviour
 		}
 		else
 		{
-			AldeniaManager.instance.logSender.SendPageLog(isLevelPage: false, "主界面", "打开签到界面按钮");
+			AldeniaManager.instance.logSender.SendPageLog(false, "主界面", "打开签到界面按钮");
 			UISignInPanel.Show(isReSignIn: false, isShowAd: true);
 		}
 	}

@@ -159,7 +159,7 @@ public class PropManager : MonoBehaviour {
             
             return true;
         } else {
-            Item _item = ItemManager.instance.GetItem((int)ItemType.磁铁);
+            Item _item = ItemManager.instance.GetItem((int)ItemID.磁铁);
             int count = 0;
             if (_item.Count > 0) {
                 // The per-run limit is skipped entirely when GameHelper.IsIptv is set.
@@ -175,7 +175,7 @@ public class PropManager : MonoBehaviour {
                 i_MagnetTime = 0;
                 m_PropUseState.isMagent = true;
                 m_PropUseState.m_MagnetUseCount++;
-                ItemManager.instance.AddItem((int)ItemType.磁铁, -1);
+                ItemManager.instance.AddItem((int)ItemID.磁铁, -1);
                 AchievementManager.instance.useItem();
                 
                 
@@ -209,7 +209,7 @@ public class PropManager : MonoBehaviour {
             
             return true;
         } else {
-            Item _item = ItemManager.instance.GetItem((int)ItemType.护盾);
+            Item _item = ItemManager.instance.GetItem((int)ItemID.护盾);
             int count = 0;
             if (_item.Count > 0) {
                 if (!GameHelper.IsIptv) {
@@ -225,7 +225,7 @@ public class PropManager : MonoBehaviour {
                 m_PropUseState.isShield = true;
                 m_PropUseState.m_ShieldUseCount++;
                 BearUIManager.getInstance().mInf.IsShowShieldParticle(true);
-                ItemManager.instance.AddItem((int)ItemType.护盾, -1);
+                ItemManager.instance.AddItem((int)ItemID.护盾, -1);
                 AchievementManager.instance.useItem();
                 
                 return true;
@@ -255,7 +255,7 @@ public class PropManager : MonoBehaviour {
             m_PropUseState.m_DoubleCoinUseCount++;
             return true;
         } else {
-            Item _item = ItemManager.instance.GetItem((int)ItemType.双倍金币);
+            Item _item = ItemManager.instance.GetItem((int)ItemID.双倍金币);
             int count = 0;
             if (_item.Count > 0) {
                 if (!GameHelper.IsIptv) {
@@ -270,7 +270,7 @@ public class PropManager : MonoBehaviour {
                 i_DoubleTime = 0;
                 m_PropUseState.isDoubleCoin = true;
                 m_PropUseState.m_DoubleCoinUseCount++;
-                ItemManager.instance.AddItem((int)ItemType.双倍金币, -1);
+                ItemManager.instance.AddItem((int)ItemID.双倍金币, -1);
                 
                 AchievementManager.instance.useItem();
                 return true;

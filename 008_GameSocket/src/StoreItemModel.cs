@@ -12,4 +12,8 @@ public class StoreItemModel{
 	public string title;//商品名称
 	public string description;//商品介绍
 	public string buttonIconName;//购物车图标名称
+	public int itemId;
+	public int count;
+	public string desc;
+	public string iconConfirm;
 }

@@ -16,7 +16,8 @@ namespace Game.Tests
         {
             Assert.Equal("金币 1000", MD5Code.Decode(MD5Code.Encode("金币 1000")));
             Assert.NotEqual("1000", MD5Code.Encode("1000"));
-            Assert.Equal("5", MD5Code.Decode("5"));
+            Assert.Equal("1400", MD5Code.Decode("1400"));
+            Assert.Equal("1_1_0_5", MD5Code.Decode("1_1_0_5"));
             Assert.Equal("", MD5Code.Decode(""));
         }
 
