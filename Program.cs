@@ -1,5 +1,6 @@
 // The start: the host's part (see README). It registers the builders of the game's two scenes, as the
 // missing scene files would hold their objects, and hands over to the engine stand-in's frame loop.
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -31,6 +32,20 @@ public static class Program
         root.AddComponent<AldeniaManager>();
         root.AddComponent<ItemManager>();
         root.AddComponent<PaymentManager>();
+        root.AddComponent<FightAddManger>();
+        // AlertPicManager: the scene holds its row prefab, which carries an AlertPicItem.
+        var alertPic = root.AddComponent<AlertPicManager>();
+        alertPic.objAlertPicItemPrefab.AddComponent<AlertPicItem>();
+        alertPic.objAlertPicItemPrefab.SetActive(false);
+        alertPic.transItemFather.SetParent(alertPic.transFather, false);
+        alertPic.rectImageBG.SetParent(alertPic.transFather, false);
+        alertPic.transFather.gameObject.SetActive(false);
+        root.AddComponent<FightValueManger>();
+        // ExpManager: the scene holds its experience table (70 role levels).
+        root.AddComponent<ExpManager>().expConfig = Enumerable.Range(0, 70).Select(l => 100 + 50 * l).ToArray();
+
+        root.AddComponent<SignInManager>();
+        root.AddComponent<ActiveValueManager>();
 
         // The loading screen (LoadingUI), last.
     }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 
+[RequireComponent(typeof(Animation))]
 public class ModelControl : MonoBehaviour {
 
     public string skateName;

@@ -104,6 +104,8 @@ public class VipData : IPayData
             // Only unlocking is handled and toLevel is not used. VipManager.m_VipLevel reports
             // level 1 on the item as the player's tier.
             case DealReason.UNLOCK:
+            case DealReason.BUY:
+            case DealReason.UI:
                 ItemManager.instance.AddItem(itemID, 1);
                 ItemManager.instance.UpgradeItemTo(itemID, 1);
                 break;

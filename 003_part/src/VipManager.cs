@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class VipManager : MonoBehaviour
+public partial class VipManager : MonoBehaviour
 {
     /// <summary>
     /// vip配置文件名称

@@ -937,7 +937,7 @@ public class GameUI : IptvPanel {
     private void OnItemCountChange(object sender, GameEvent evt)
     {
         ItemCountChangeEvent tempEvt = (ItemCountChangeEvent)evt;
-        switch (tempEvt.itemId)
+        switch ((int)tempEvt.itemId)
         {
             case 3:
                 RefreshPropShield();

@@ -4,6 +4,7 @@ using UnityEngine;
 /// Holds the buy button references and registers itself as the static instance on Awake.
 /// </summary>
 public class GiftCMPayMonthlyUI : MonoBehaviour {
+    public const string Name = "GiftCMPayMonthlyPanel";
     public static int monthDayCount = 30;
 
     public static GiftCMPayMonthlyUI instance;
@@ -17,5 +18,12 @@ public class GiftCMPayMonthlyUI : MonoBehaviour {
     void Awake()
     {
         instance = this;
+    }
+
+    public static void Show()
+    {
+        UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 1000);
+        instance.textBuyBtn.text = instance.myType == PayReceiveType.待购买 ? "购买" : "领取";
+        instance.objBuyBtn.SetActive(instance.myType != PayReceiveType.已领取);
     }
 }

@@ -10,7 +10,7 @@ using System.Collections;
 using UnityEngine;
 
 
-public partial class MainUI : MonoBehaviour
+public class MainUI : MonoBehaviour
 {
 	public StartSceneCtrl sceneCtrl;
 
@@ -760,4 +760,57 @@ public partial class MainUI : MonoBehaviour
 		MusicManager.instance.PlayBtnClick();
 		SDKManager.instance.sdkInstance.Login();
 	}
+
+    // The menu of the 3-D stage (the panel "currentUI/MainUI"): the coin and diamond bar, the role
+    // sitting on the stage, and the endless-run button that leads to role select.
+    public PlayerAssetUI m_PlayerAsset;
+
+    public TweenScale m_LogoTween;
+
+    /// <summary>Opens the menu; with refreshModel the current role is put on the stage and the logo plays.</summary>
+    public static void Show(bool refreshModel)
+    {
+        GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/MainUI");
+        instance.SelfOnEnable();
+        if (refreshModel)
+        {
+            instance.RefreshModel();
+            instance.PlayLogoAnim();
+        }
+    }
+
+    public void PlayLogoAnim()
+    {
+        m_LogoTween.ResetToBeginning();
+        m_LogoTween.PlayForward();
+    }
+
+    /// <summary>The current role sits on the menu stage.</summary>
+    public void RefreshModel()
+    {
+        DemoSceneManager.Instance.ShowRoleModel(RoleManager.instance.cur_RoleId);
+        DemoSceneManager.Instance.IsShowBear2(RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId));
+        DemoSceneManager.Instance.PlaySit(RoleManager.instance.cur_RoleId);
+    }
+
+    /// <summary>The endless-run button: role select with an owned role.</summary>
+    public void OnClickStartGameEndLess()
+    {
+        if (!isToogleOn)
+        {
+            ShowTip();
+            return;
+        }
+        MusicManager.instance.PlayButtonClick();
+        AldeniaManager.instance.logSender.SendPageLog(false, "主界面", "无尽模式按钮", "");
+        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/MainUI", false);
+        CompetitionUI.Is_JoinCompetition = false;
+        ChallengeManager.instance.m_ChallengeType = ChallengeType.无;
+        if (ItemManager.instance.GetItem(RoleManager.instance.cur_RoleId).Count < 1)
+        {
+            RoleManager.instance.cur_RoleId = 100;
+        }
+        RefreshModel();
+        RoleUI.Show(-1);
+    }
 }

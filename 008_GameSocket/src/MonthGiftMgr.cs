@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using UnityEngine;
 
-public class MonthGiftMgr : MonoBehaviour
+public partial class MonthGiftMgr : MonoBehaviour
 {
     public static MonthGiftMgr instance;
      

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Pet config row; Init must run before skills can be queried.
 /// </summary>
 [System.Serializable]
-public class PetAttr : IPayData
+public partial class PetAttr : IPayData
 {
     //道具ID
     public int itemId;
@@ -72,15 +72,18 @@ public class PetAttr : IPayData
         switch (reason)
         { //解锁宠物,升级宠物
             case DealReason.UNLOCK:
+            case DealReason.ItemPresent:
                 PetManager.instance.SavePetHatchState(itemId, HatchState.已购买未开始孵化);
                 // Forces the count to exactly 1: with 0 owned it adds 1, with 2 owned it adds -1.
                 ItemManager.instance.AddItem(itemId, 1 - Iitem.Count);
                 ItemManager.instance.UpgradeItemTo(itemId, toLevel);
                 break;
             case DealReason.UPGRADE:
+            case DealReason.ItemUpgrade:
                 ItemManager.instance.UpgradeItemTo(itemId, toLevel);
                 break;
             case DealReason.QUICKUPGRADE:
+            case DealReason.ItemOnekeyUpgrade:
                 ItemManager.instance.UpgradeItemTo(itemId, toLevel);
                 break;
         }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 宠物管理类
 /// </summary>
-public class PetManager : MonoBehaviour
+public partial class PetManager : MonoBehaviour
 {
     public static PetManager instance;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Lazily created singleton holding skills by skillID and their items by itemID.
 /// </summary>
-public class SkillManager
+public partial class SkillManager
 {
 
     #region 变量

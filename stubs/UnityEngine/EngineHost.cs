@@ -461,9 +461,12 @@ namespace UnityEngine
 
         // ---------- types of the game ----------
         static List<Type> allTypes;
+        static int allTypesAsms;
         static IEnumerable<Type> AllTypes()
         {
-            if (allTypes != null) return allTypes;
+            int n = AppDomain.CurrentDomain.GetAssemblies().Length;
+            if (allTypes != null && n == allTypesAsms) return allTypes;
+            allTypesAsms = n;
             var entry = Assembly.GetEntryAssembly();
             var asms = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => !a.IsDynamic && !a.FullName.StartsWith("System") && !a.FullName.StartsWith("Microsoft") && !a.FullName.StartsWith("xunit") && !a.FullName.StartsWith("netstandard"))
