@@ -136,7 +136,7 @@ public class ChallengeUI : IptvPanel
                 else
                 {
                     UIManager.instance.showAlertTip("请您获得特权！");
-                    VipPurchaseUI.Show("翻牌界面");
+                    VipPurchaseUI.Show("翻牌界面", null);
                 }
                 break;
             case ChallengeType.全民抢金币:

@@ -1,5 +1,6 @@
 using UnityEngine;
 public class InputCodeUI : MonoBehaviour {
+	public const string Name = "InputCodeView";
 
 	public UILabel inputText;
 

@@ -427,7 +427,7 @@ public class PlantingTreePanel : IptvPanel
 				UIManager.instance.showAlertTip("树还未长大");
 				return;
 			}
-			AldeniaManager.instance.logSender.SendPageLog(isPopup: false, "植树界面", "树长成熟");
+			AldeniaManager.instance.logSender.SendPageLog(false, "植树界面", "树长成熟");
 			MusicManager.PlayLoopMusicUI("MoneyTree", false, 0);
 			InitSwingPara();
 			reduceEnergyPot = true;
@@ -738,7 +738,7 @@ public class PlantingTreePanel : IptvPanel
 
 	public void OnClickVisiting()
 	{
-		AldeniaManager.instance.logSender.SendPageLog(isPopup: false, "植树界面", "拜访按钮");
+		AldeniaManager.instance.logSender.SendPageLog(false, "植树界面", "拜访按钮");
 		if (isOperating)
 		{
 			UIManager.instance.showAlertTip("当前正在操作");
@@ -773,7 +773,7 @@ public class PlantingTreePanel : IptvPanel
 
 	public void OnClickWatering()
 	{
-		AldeniaManager.instance.logSender.SendPageLog(isPopup: false, "植树界面", "浇水按钮");
+		AldeniaManager.instance.logSender.SendPageLog(false, "植树界面", "浇水按钮");
 		if (!isOperating)
 		{
 			if (waterCount <= 0)
@@ -805,7 +805,7 @@ public class PlantingTreePanel : IptvPanel
 
 	public void OnClickFertilizing()
 	{
-		AldeniaManager.instance.logSender.SendPageLog(isPopup: false, "植树界面", "施肥按钮");
+		AldeniaManager.instance.logSender.SendPageLog(false, "植树界面", "施肥按钮");
 		if (!isOperating)
 		{
 			if (fertilizeCount <= 0)

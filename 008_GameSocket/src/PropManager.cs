@@ -4,7 +4,7 @@ using UnityEngine;
 /// Per-run power-up timers and limits; durations are fixed in PropUseState.InitData, so InitData
 /// must run before Update reads m_PropUseState.
 /// </summary>
-public class PropManager : MonoBehaviour {
+public partial class PropManager : MonoBehaviour {
     public static PropManager instance;
     
     /// <summary>

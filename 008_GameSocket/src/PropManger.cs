@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Static registry of in-game props, keyed by type and also kept as a list.
+/// Static registry of in-game props, keyed by type and also kept as a list (this file's PropManger,
+/// joined into PropManager as one class).
 /// </summary>
-public class PropManger
+public partial class PropManager
 {
 	static Dictionary<PropType, PropItem> propItems = new Dictionary<PropType, PropItem>();
 

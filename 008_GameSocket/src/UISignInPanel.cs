@@ -9,7 +9,7 @@ using System.Collections.Generic;
 [AddComponentMenu("LTUI/Dialog/UISignInPanel")]
 public class UISignInPanel : MonoBehaviour {
 
-    const string Name = "UISignInPanel";
+    public const string Name = "UISignInPanel";
 
     static UISignInPanel instance;
 
@@ -60,6 +60,13 @@ public class UISignInPanel : MonoBehaviour {
     {
         UIManager.instance.ShowPanel(Name, depth);
         instance.waitForContext(delay, canClose);
+    }
+
+    // The menu's sign-in button: the panel opens at once and can be closed. Missed days are not
+    // re-signed here, and no ad video is ever ready, so both flags leave the panel as it is.
+    public static void Show(bool isReSignIn, bool isShowAd)
+    {
+        Show(false, true);
     }
 
     public static void Hide()
