@@ -46,6 +46,7 @@ public static class Program
 
         root.AddComponent<SignInManager>();
         root.AddComponent<ActiveValueManager>();
+        root.AddComponent<LoginManager>();
 
         // The loading screen (LoadingUI), last.
     }

@@ -16,9 +16,9 @@ public class ButtonPayConfig : MonoBehaviour
     public int m_PayConfigId;
     public TypeButtonPay m_Type = TypeButtonPay.None;
 
-    public void init(int payConfigId, CallBack_Bool_V isEnable, string text, string textMax, TypeButtonPay type, int level = 0)
+    public void init(int? payConfigId, CallBack_Bool_V isEnable, string text, string textMax, TypeButtonPay type, int level = 0)
     {
-        m_PayConfigId = payConfigId;
+        m_PayConfigId = payConfigId ?? -1;
         m_Type = type;
         bool enable = isEnable == null || isEnable();
         gameObject.SetActive(enable || textMax != null);
@@ -27,7 +27,7 @@ public class ButtonPayConfig : MonoBehaviour
         bool showPrice = enable && type != TypeButtonPay.NotCost && type != TypeButtonPay.Text;
         if (showPrice)
         {
-            m_Price.SetPrice(payConfigId, type != TypeButtonPay.Icon);
+            m_Price.SetPrice(m_PayConfigId, type != TypeButtonPay.Icon);
         }
         else
         {

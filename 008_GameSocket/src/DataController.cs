@@ -58,10 +58,12 @@ public class DataController : MonoBehaviour
     {
         VipManager.instance.Initialize();
         PetManager.instance.Initialize();
+        SkillManager.instance.Initialize();
         GiftManager.instance.Initialize();
         MonthGiftMgr.instance.Initialize();
         LotteryModuleManager.Instance.Initialize();
         AndroidFreeVideoManager.Initialize();
+        LoginManager.instance.Initialize();
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }
 
@@ -71,6 +73,9 @@ public class DataController : MonoBehaviour
     public bool IsShowCodeBtn() { return GameHelper.GetIntParam("isShowCodeBtn", 1) == 1; }
     public bool IsMapCollectionOpen() { return GameHelper.GetIntParam("isMapCollectionOpen", 0) == 1; }
     public bool IsIOSVideoGetRole() { return IsIos && GameHelper.GetIntParam("isIOSVideoGetRole", 0) == 1; }
+    /// <summary>The role that the iOS videos light piece by piece, and how many pieces unlock it.</summary>
+    public int GetIOSVideoCurrentRoleID() { return GameHelper.GetIntParam("iOSVideoRoleID", 102); }
+    public int GetIOSVideoCurrentRoleCount() { return GameHelper.GetIntParam("iOSVideoRoleCount", 9); }
     public int GetAndroidADPush() { return GameHelper.GetIntParam("androidADPush", 0); }
     /// <summary>The ids of the levels after which a push is shown, comma separated.</summary>
     public string GameEndPush() { return GameHelper.GetStringParamNet("gameEndPush", ""); }

@@ -7,5 +7,7 @@ public enum EnterGifType
     /// Values follow the doc comment: 1 is the fight screen and 2 is the family screen.
     /// </summary>
     fight = 1,
-    family = 2
+    family = 2,
+    /// <summary>单独进入（4盾大礼包）</summary>
+    shield = 3
 }

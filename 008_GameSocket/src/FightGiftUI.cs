@@ -1,20 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// 进入的礼包类型
-/// </summary>
-public enum EnterGifType
-{
-    /// <summary>
-    /// 抽奖界面进入（奥特家族大礼包）
-    /// </summary>
-    family,
-    /// <summary>
-    /// 单独进入（4盾大礼包）
-    /// </summary>
-    shield
-}
 
 
 

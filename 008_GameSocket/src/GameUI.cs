@@ -160,6 +160,8 @@ public class GameUI : IptvPanel {
 
     public static void Show() {
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/GameUI");
+        // A run starts: its play log (code -100).
+        AldeniaManager.instance.logSender.sendPlayLog("", 0, 0, 0, 0, 0, 0, "", 0, -100, "", 0, 0);
         // Show relies on Awake having set instnce while the panel opened, before Refresh runs.
         instnce.Refresh();
         instnce.CheckIsShowWinterParty();
@@ -425,7 +427,7 @@ public class GameUI : IptvPanel {
         // StopAllCoroutines also ends box, snowman and challenge animations that are midway. Their
         // "can play" flags may be left false until OnEnable resets the box flag.
         StopAllCoroutines();
-        IosFreeVideoManager.PlayVideo(2);
+        IosFreeVideoManager.PlayVideo((IosVideoType)2);
         GMGSDKAssist.AndroidPlayVideo(2);
     }
 

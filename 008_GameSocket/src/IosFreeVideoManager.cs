@@ -84,6 +84,17 @@ public class IosFreeVideoManager : MonoBehaviour
         }
     }
 
+    public static void PlayVideo(IosVideoType _pos, int _itemId = 0)
+    {
+        PlayVideo(_pos, _itemId, 0, null);
+    }
+
+    /// <summary>By page number, with a callback told whether the video played to its end.</summary>
+    public static void PlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void_B _callBack)
+    {
+        PlayVideo((IosVideoType)_pos, _itemId, _itemCount, _callBack == null ? null : new CallBack_Void(() => _callBack(true)));
+    }
+
     /// <summary>
     /// Maps the failure codes "-1", "0" and "2" to tips. Any other string shows nothing.
     /// </summary>

@@ -20,4 +20,6 @@ public enum IosVideoType
     提示界面            = -10,
     打怪兽界面            = -11,
     视频获得钻石          = 商店界面,
+    插屏广告            = -12,
+    GAME_ENTER          = -13,
 }

@@ -64,6 +64,8 @@ public class ItemManager : MonoBehaviour
 
     public void AddItem(ItemID itemId, int count) { AddItem((int)itemId, count); }
 
+    public void AddItem(int itemId) { AddItem(itemId, 1); }
+
     /// <summary>Spends count of the item and logs the spending; with too few it spends nothing and answers false.</summary>
     public bool UseItem(int itemId, int count)
     {

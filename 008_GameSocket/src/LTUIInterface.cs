@@ -28,6 +28,11 @@ public class LTUIInterface : MonoBehaviour
 
     GameState m_SavedState;
 
+    /// <summary>The run side of the NGUI-era panels; set by the run that implements it.</summary>
+    public UIInterface mInf;
+    /// <summary>The page last reported open (1 role select, 2 weapons, 3 equipment, 7 menu ...).</summary>
+    public int CurPageId;
+
     /// <summary>The opening cutscene has been played once.</summary>
     public bool IsCgStartPlay { get { return PlayerUtils.GetInt("IsCgStartPlay", 0) == 1; } set { PlayerUtils.Save("IsCgStartPlay", value ? 1 : 0); } }
     public bool HasGaveRoleReward { get { return PlayerUtils.GetInt("HasGaveRoleReward", 0) == 1; } set { PlayerUtils.Save("HasGaveRoleReward", value ? 1 : 0); } }
@@ -107,5 +112,67 @@ public class LTUIInterface : MonoBehaviour
     {
         yield return null;
         if (onLoaded != null) onLoaded();
+    }
+
+    /// <summary>Gives the role if it is not owned; with select it also becomes the chosen role.</summary>
+    public void UnlockRole(int roleId, bool select)
+    {
+        if (ItemManager.instance.GetItem(roleId).Count < 1)
+            ItemManager.instance.AddItem(roleId, 1);
+        if (select)
+            SelectRole(roleId);
+    }
+
+    /// <summary>Reports the page that opened to the publisher's page log.</summary>
+    public void UIOpenPageId(int pageId)
+    {
+        CurPageId = pageId;
+        AldeniaManager.instance.logSender.SendPageLog(false, "页面", pageId.ToString());
+    }
+
+    /// <summary>Only the Qihoo channel has a discount page; it opens at the given entry.</summary>
+    public void OpenQhDiscountPage(int pos)
+    {
+        if (GameDataManager.getCurrentChannel() == GameChannel.Qihoo)
+            SDKManager.instance.sdkInstance.ShowChargePage();
+    }
+
+    public void GotoEndlessScene(EndlessType type = EndlessType.BossMode)
+    {
+        CurEndlessType = type;
+        gameModel = GameModel.无尽模式;
+        GotoGameScene();
+    }
+
+    public void GotoTowerEndlessScene()
+    {
+        gameModel = GameModel.无尽塔防模式;
+        GotoGameScene();
+    }
+
+    /// <summary>Starts a run of the chosen mode.</summary>
+    public void GotoGameScene()
+    {
+        Time.timeScale = 1f;
+        IsFirstEnterGame = false;
+        BearUIManager.getInstance().mInf.StartGame1(GAME_TYPE.EndLess);
+    }
+
+    /// <summary>The PK activity's banners (UIActivityManager.bannerPaths); nothing is downloaded, so a banner is the picture of that name in Resources.</summary>
+    public Texture[] pkActivityLogos = new Texture[3];
+
+    public void InitPKLogo()
+    {
+        string[] paths = UIActivityManager.Instance.bannerPaths;
+        for (int i = 0; i < paths.Length && i < pkActivityLogos.Length; i++)
+        {
+            pkActivityLogos[i] = string.IsNullOrEmpty(paths[i]) ? null : Resources.Load<Texture>(System.IO.Path.GetFileNameWithoutExtension(paths[i]));
+        }
+    }
+
+    /// <summary>The new-player gift has been taken.</summary>
+    public void SetNewPlayerGift()
+    {
+        PlayerUtils.Save("NewPlayerGift", 1);
     }
 }

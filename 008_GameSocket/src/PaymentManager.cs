@@ -175,6 +175,12 @@ public class PaymentManager : MonoBehaviour
     }
 
     /// <summary>How many charges the player has paid in all.</summary>
+    /// <summary>How far the screen's top edge (a notch or status bar) pushes the menus down, in pixels.</summary>
+    public int getScreenAdapterSize()
+    {
+        return 0;
+    }
+
     public int getChargeCount()
     {
         return PlayerUtils.GetInt("pay_success_count", 0);

@@ -271,7 +271,7 @@ public class RolesUI : MonoBehaviour
             LTUIInterface.instance.HasGaveRoleReward = true;
             if (ItemManager.instance.GetItem(102).Count >= 1)
             {
-                UIManager.instance.ShowPanel(RoleRewardGifPanel.Name);
+                UIManager.instance.ShowPanel(RoleRewardGifUI.Name);
             }
         }
 
@@ -458,7 +458,7 @@ public class RolesUI : MonoBehaviour
 
     void SetSpecialChanelTxt()
     {
-        ADSChanelTxt.SetActive(AldeniaManager.instance.aldeniaSDK.IsOppoChannel);
+        ADSChanelTxt.SetActive(AldeniaManager.instance.aldeniaSDK.IsOppoChannel());
     }
 
     public void ShowAutomFamily()
@@ -474,7 +474,7 @@ public class RolesUI : MonoBehaviour
         hideSignIn();
         MusicManager.instance.PlayBtnClick();
  
-        UIManager.instance.ShowPanel(EquipGiftPanel.Name, 0);
+        UIManager.instance.ShowPanel(EquipGiftUI.Name, 0);
         MusicManager.instance.PlayEquipGif();
     }
 
@@ -1449,7 +1449,7 @@ public class RolesUI : MonoBehaviour
     public void BuyGoodsInStore()
     {
         hideSignIn();
-        UIManager.instance.ShowPanel(StorePanel.Name);
+        UIManager.instance.ShowPanel(StoreUI.Name);
     }
 
     public void OnRide()
@@ -1554,7 +1554,9 @@ public class RolesUI : MonoBehaviour
         hideSignIn();
         AldeniaManager.instance.logSender.SendPageLog(false, "人物选择页面", "打开炮台界面按钮", "");
 
-        WeaponUI.Show(UIWeaponManager.instance.GetWeaponIdByRole(curRoleId));
+        // WeaponUI (the PK-era weapon screen) is not in the build yet; its panel opens by name until it joins:
+        // WeaponUI.Show(UIWeaponManager.instance.GetWeaponIdByRole(curRoleId));
+        UIManager.instance.ShowPanel("WeaponUI");
         LTUIInterface.instance.UIOpenPageId(2);
         LTUIInterface.instance.OpenQhDiscountPage(2);
     }

@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>The store panel; its new-player gift button shows until that gift has been bought.</summary>
 public class StoreUI : MonoBehaviour
 {
+    public const string Name = "StorePanel";
     public const string NewPlayerGiftTag = "newPlayerGift";
     public static StoreUI instance;
 

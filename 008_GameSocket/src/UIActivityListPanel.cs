@@ -186,7 +186,7 @@ public class UIActivityListPanel : MonoBehaviour {
             {
                 ClosePage(result);
             }
-        }, isComeFromMonsterShow:false, orgZ: -(int)this.transform.localPosition.z + 1000);
+        }, isGuid:false, depth: -(int)this.transform.localPosition.z + 1000);
 
     }
 

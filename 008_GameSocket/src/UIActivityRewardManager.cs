@@ -129,7 +129,7 @@ public class UIActivityRewardManager
 			}
 			for (int i = 0; i < size; i++)
 			{
-				var rewardObj = datas[i] as Dictionary<String, Object>;
+				var rewardObj = datas[i] as Dictionary<String, object>;
 				var reward=Parse(rewardObj);
 				rewards.Add(reward);
 			}
@@ -139,7 +139,7 @@ public class UIActivityRewardManager
 	/// <summary>
 	/// Expects the keys "id", "num" and "reward". A missing key or a non-numeric value throws.
 	/// </summary>
-	public static ActivityRewardItem Parse(Dictionary<String, Object> rewardObj){
+	public static ActivityRewardItem Parse(Dictionary<String, object> rewardObj){
 		var reward=new ActivityRewardItem();
 		reward.id=int.Parse(rewardObj["id"].ToString() );
 		String numText= rewardObj["num"].ToString();
@@ -153,7 +153,7 @@ public class UIActivityRewardManager
 			reward.fromRank=reward.toRank=int.Parse( nums[0]);
 		}
 		
-		List<object> texts = rewardObj["reward"] as List<Object>;
+		List<object> texts = rewardObj["reward"] as List<object>;
 		int size=texts.Count;
 		for(int i=0;i<size;i++){
 			reward.rewardItemStrs=reward.rewardItemStrs+texts[i].ToString()+",";

@@ -190,7 +190,7 @@ public class UIActivityRewardPanel : MonoBehaviour {
 				{
 					if (!String.IsNullOrEmpty(result))
 					{
-						var resultObj = MiniJSON.Json.Deserialize(result) as Dictionary<String, Object>;
+						var resultObj = MiniJSON.Json.Deserialize(result) as Dictionary<String, object>;
 						if (resultObj == null) return;
 		                
 						if (resultObj.ContainsKey("getRewardTime"))

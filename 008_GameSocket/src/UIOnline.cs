@@ -69,7 +69,7 @@ public class UIOnline : MonoBehaviour {
         // When an ad is available the claim goes through a video, on Android with no further check
         // and on iOS only if the SDK allows it; otherwise the full panel opens.
         if (GameHelper.HasAdType(RandomType.ONLINE_GIFT) &&
-            (GameHelper.IsANDROID || IOSSDKManager.instance.CanShowAd(RandomType.ONLINE_GIFT)))
+            (GameHelper.IsANDROID || IOSSDKManager.instance.CanShowAd((int)RandomType.ONLINE_GIFT)))
         {
             if (m_splash.activeSelf)
             {

@@ -19,7 +19,8 @@ public class WinterPartyManager : MonoBehaviour
 
     private bool IsOpen()
     {
-        return DataController.instance != null && DataController.instance.isOpenWinterParty;
+        return DataController.instance != null && DataController.instance.isOpenWinterParty
+            && ChallengeManager.instance.m_ChallengeType == ChallengeType.无;
     }
 
     public bool IsShowSnowMan()

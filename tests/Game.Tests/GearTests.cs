@@ -120,5 +120,68 @@ namespace Game.Tests
             Assert.Equal(HatchState.确认孵化完成升级阶段, pets.GetPetHatchState(32));
             Assert.False(pets.IsAllPetGot());
         }
+
+        [Fact]
+        public void WeaponUpgradesForCoinsThenEvolvesIntoItsNextStage()
+        {
+            Boot();
+            EquipmentConfig first = EquipmentManager.instance.getEquipmentByItemID(850);
+            SetCount(850, 1); ItemManager.instance.UpgradeItemTo(850, 1);
+            SetCount(851, 0); SetCount(852, 0);
+            SetCount((int)ItemID.Coin, 600); SetCount((int)ItemID.Diamond, 30);
+            GameHelper.dealPay(first, DealReason.武器升级, PayPos.武器);
+            Assert.Equal(2, first.Iitem.Level);
+            Assert.Equal(100, ItemManager.instance.GetItem(ItemID.Coin).Count);
+            GameHelper.dealPay(first, DealReason.武器升级, PayPos.武器);
+            Assert.Equal(2, first.Iitem.Level);
+
+            ItemManager.instance.UpgradeItemTo(850, first.evolutionStep1Lv);
+            Assert.Equal(1, first.getWeaponStepLv());
+            GameHelper.dealPay(first, DealReason.武器进化第一阶段, PayPos.武器, first.getPayConfigIDUpgradeByLevel(first.evolutionStep1Lv), first.getEvolutionMaxLevel());
+            Assert.True(GameHelper.isMaxLevel(first));
+            Assert.True(EquipmentManager.instance.getEquipmentByItemID(851).isGet());
+            Assert.Equal(2, first.getWeaponStepLv());
+            Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        }
+
+        [Fact]
+        public void EggDrawGivesFragmentsUntilThePrizeIsWon()
+        {
+            Boot();
+            SetCount(852, 0); SetCount(1040, 0); SetCount((int)ItemID.Diamond, 25);
+            var enter = new GameObject("GearTestsEggEnter");
+            enter.AddComponent<UIButton>();
+            var egg = enter.AddComponent<UIOpenEggEnter>();
+            egg.Init(852, 1040, 2, false, OpenEggFrom.Equip);
+            egg.OnOpenEquip();
+            OpenEggUI.instance.OnClickOne();
+            Assert.Equal(1, ItemManager.instance.GetItem(1040).Count);
+            Assert.Equal(0, ItemManager.instance.GetItem(852).Count);
+            OpenEggUI.instance.OnClickOne();
+            Assert.Equal(1, ItemManager.instance.GetItem(852).Count);
+            Assert.Equal(0, ItemManager.instance.GetItem(1040).Count);
+            Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+            OpenEggUI.instance.OnClickOne();
+            Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+            OpenEggUI.instance.OnClose();
+        }
+
+        [Fact]
+        public void XpStonesAreBoughtWithDiamondsOrNotAtAll()
+        {
+            Boot();
+            SetCount(950, 0); SetCount((int)ItemID.Diamond, 7);
+            UIManager.instance.ShowPanel(XPStoneBuyUI.Name);
+            var buy = UnityEngine.Object.FindObjectOfType<XPStoneBuyUI>();
+            buy.SetNum1();
+            buy.BuyXPStone();
+            Assert.Equal(1, ItemManager.instance.GetItem(950).Count);
+            Assert.Equal(2, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+            buy.SetNum15();
+            buy.BuyXPStone();
+            Assert.Equal(1, ItemManager.instance.GetItem(950).Count);
+            Assert.Equal(2, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+            buy.OnClose();
+        }
     }
 }

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>The pet gift offer.</summary>
+public class PetGifPanel : MonoBehaviour
+{
+    public const string Name = "PetGifPanel";
+    public static PetGifPanel instance;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public static void Show(int depth)
+    {
+        UIManager.instance.ShowPanel(Name, depth);
+
+    }
+
+    public void OnClose()
+    {
+        UIManager.instance.HidePanel(Name, true);
+    }
+}
