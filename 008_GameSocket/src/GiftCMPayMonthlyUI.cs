@@ -20,6 +20,12 @@ public class GiftCMPayMonthlyUI : MonoBehaviour {
         instance = this;
     }
 
+    /// <summary>Once, on the first start after an update: the month's day count the old version saved.</summary>
+    public static void MonthGiftDataConvert()
+    {
+        monthDayCount = PlayerPrefs.GetInt("monthDayCount", monthDayCount);
+    }
+
     public static void Show()
     {
         UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 1000);

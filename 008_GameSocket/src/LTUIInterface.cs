@@ -175,4 +175,10 @@ public class LTUIInterface : MonoBehaviour
     {
         PlayerUtils.Save("NewPlayerGift", 1);
     }
+
+    /// <summary>Back at role select after a game: the gift push of that page.</summary>
+    public void ShowPushXPanel()
+    {
+        ShowGiftsBoxManager.Instance.TryShow(ShowGiftsPushPageId.选人界面);
+    }
 }

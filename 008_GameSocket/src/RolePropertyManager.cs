@@ -100,9 +100,14 @@ public class RolePropertyManager
         m_InOneKey = true;
         if (ItemManager.instance.GetItem(priceItemId).Count < price)
         {
-            PaymentManager.instance.StartBuyItem(-1, priceItemId, price, null);
+            // Once the missing money is bought the upgrade goes on, unless the screen closed meanwhile.
+            PaymentManager.instance.StartBuyItem(-1, priceItemId, price, (paid, id, num) =>
+            {
+                if (paid && m_InOneKey) OnekeyUpgradeProperty(roleId, pos);
+            });
             return true;
         }
+        m_InOneKey = false;
         ItemManager.instance.UseItem(priceItemId, price);
         config.AddFightValue(price);
         int roleLevel = config.GetRoleLevel();

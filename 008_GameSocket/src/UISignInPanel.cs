@@ -66,7 +66,7 @@ public class UISignInPanel : MonoBehaviour {
     // re-signed here, and no ad video is ever ready, so both flags leave the panel as it is.
     public static void Show(bool isReSignIn, bool isShowAd)
     {
-        Show(false, true);
+        Show(false, true, 0);
     }
 
     public static void Hide()

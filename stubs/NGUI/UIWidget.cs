@@ -47,7 +47,9 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-    public override Texture mainTexture { get; set; }
+    // The prefab holds the texture; a blank one stands in for it until the game sets another.
+    Texture mTex;
+    public override Texture mainTexture { get => mTex ??= new Texture2D(4, 4); set => mTex = value; }
 }
 
 public class UIAtlas : MonoBehaviour

@@ -137,6 +137,8 @@ namespace UnityEngine
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
             if (typeof(UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract) return Activator.CreateInstance(t, true);
+            // A sprite the prefab assigns (a state image of a button or node) stands as a blank sprite named after the field.
+            if (t == typeof(Sprite)) { var sp = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero); sp.name = name; return sp; }
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 if (fillDepth >= MaxFillDepth || t.IsAbstract || t.ContainsGenericParameters) return null;
@@ -151,7 +153,12 @@ namespace UnityEngine
                 {
                     var child = new GameObject(name);
                     child.tr.SetParent(owner.transform, false);
-                    if (t == typeof(GameObject)) return child;
+                    if (t == typeof(GameObject))
+                    {
+                        // A uGUI panel's prefab children are UI objects: they have RectTransforms.
+                        if (UsesUGUI(owner.GetType())) AddComponent(child, typeof(RectTransform));
+                        return child;
+                    }
                     return AddComponent(child, t);
                 }
                 finally { fillDepth--; if (asset) AssetMode--; }
@@ -164,6 +171,8 @@ namespace UnityEngine
             }
             return null;
         }
+        static bool UsesUGUI(Type t) => t.GetFields(InstanceFields).Any(f => IsUGUI(f.FieldType));
+        static bool IsUGUI(Type t) => t.Namespace == "UnityEngine.UI" || (t.IsArray && IsUGUI(t.GetElementType())) || (t.IsGenericType && t.GetGenericArguments().Any(IsUGUI));
         static Object ExistingSingleton(Type t)
         {
             if (!IsGameType(t)) return null;

@@ -78,6 +78,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGiftCodeTypedIntoTheRedeemPanelIsRefusedWithTheMessageAndAnEmptyFieldIsPrompted()
+        {
+            var go = new GameObject("SdkTestRedeem");
+            if (UIManager.instance == null) go.AddComponent<UIManager>();
+            go.AddComponent<AldeniaManager>();
+            var panel = new GameObject(InputCodeUI.Name).AddComponent<InputCodeUI>();
+            panel.OnSure();
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "请输入兑换码！");
+            panel.inputText.text = "VIP888";
+            panel.OnSure();
+            Assert.Contains("getCDKey VIP888 -> refused", SdkLog);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == GMGSDKUser.CDKeyRefused);
+            UnityEngine.Object.DestroyImmediate(panel.gameObject);
+            UnityEngine.Object.DestroyImmediate(go);
+        }
+
+        [Fact]
         public void ExitAsksTheSdkToExit()
         {
             SDKManager.instance.sdkInstance.ExitGame();
