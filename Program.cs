@@ -12,6 +12,18 @@ public static class Program
         EngineHost.Run(System.Console.In, System.Console.Out);
     }
 
+    // A scene leaves these references empty until the game sets them: no blank stand-in for them.
+    static void Unset(Component c, params string[] fields)
+    {
+        foreach (var name in fields)
+        {
+            var f = c.GetType().GetField(name);
+            if (f == null) continue;
+            if (f.GetValue(c) is Object v && v != null) Object.Destroy(v is Component comp ? comp.gameObject : v);
+            f.SetValue(c, null);
+        }
+    }
+
     // Scene 0, the boot: the persistent UI root with the boot managers, then the loading screen.
     // (A builder's objects all get their Awake after it returns, as in a loaded scene.)
     static void BuildBoot()
@@ -47,25 +59,51 @@ public static class Program
         root.AddComponent<SignInManager>();
         root.AddComponent<ActiveValueManager>();
         root.AddComponent<LoginManager>();
+        root.AddComponent<DataConvert>();
+        root.AddComponent<AchievementManager>();
+        // AchievementTipsUI: the scene holds its banner, hidden until an achievement is reached.
+        var achievementTips = root.AddComponent<AchievementTipsUI>();
+        achievementTips.textTips.transform.SetParent(achievementTips.objContent.transform, false);
+        achievementTips.objContent.SetActive(false);
 
+        root.AddComponent<PropManager>();
+        root.AddComponent<WinterPartyManager>();
+        root.AddComponent<LocalRankManager>();
+        root.AddComponent<ShoesManager>().objShoesEffects = Enumerable.Range(0, 5).Select(i => Resources.Load<GameObject>("Effect/ShoesEffect_" + i)).ToArray();
         // The loading screen (LoadingUI), last.
     }
 
     // Scene 1, "Demo", which LoadingUI loads: Managers, Player (with its Fairy), the camera.
     static void BuildDemo()
     {
-        var managers = new GameObject("Managers");
-        // MapManager, AssetManager, BossManager, SceneLoadManager, SpawnManager: one AddComponent line each, here.
+        // The 3-D menu stage: "Start" (StartSceneCtrl) asks for the privacy consent at first start.
+        new GameObject("Start").AddComponent<StartSceneCtrl>();
 
-        var player = new GameObject("Player");
-        player.AddComponent<CharacterController>();
-        // PlayerControl, here.
+        var managers = new GameObject("Managers");
+        var mm = managers.AddComponent<MapManager>();
+        Unset(mm, "preMap", "curMap", "nextMap", "curGround", "nextGround", "spline");
+        // The start road prefab with its intro (the runners of StartScene).
+        mm.startScene.SetActive(false);
+        mm.startScene.AddComponent<Ground>();
+        var intro = mm.startScene.AddComponent<StartScene>();
+        intro.xiongEr.AddComponent<StartPlayerCtrl>();
+        intro.guangTouQiang.AddComponent<StartPlayerCtrl>();
+        new GameObject("model").transform.SetParent(intro.guangTouQiang.transform, false);
+        managers.AddComponent<AssetManager>();
+        managers.AddComponent<BossManager>();
+        managers.AddComponent<SceneLoadManager>();
+        managers.AddComponent<SpawnManager>().pickups = new[] { Resources.Load<GameObject>("Coins") };
+
+        var player = new GameObject("Player") { tag = "Player" };
+        player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+        Unset(player.AddComponent<PlayerControl>(), "controller", "splineCtrl", "modeCtrl", "pet", "petControl", "hunterControl", "tr", "football", "curCollider", "magnetObject");
         var fairy = new GameObject("Fairy");
         fairy.transform.SetParent(player.transform, false);
-        // FairyControl, here.
+        fairy.AddComponent<FairyControl>();
 
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
-        // CameraFollow, SmoothShakeEffect, here.
+        camera.AddComponent<CameraFollow>();
+        camera.AddComponent<SmoothShakeEffect>();
     }
 }

@@ -22,6 +22,10 @@ public class AldeniaManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        // The SDK answers sign-in and other platform calls by SendMessage to this object.
+        GameObject listener = new GameObject(GMGSDK.MessageReceiver);
+        listener.AddComponent<UIListenerSDKMessage>();
+        DontDestroyOnLoad(listener);
         aldeniaSDK = new Joy_GP();
         logSender = new Log_GP();
         // doInitJoy reads instance.aldeniaSDK, so it runs once both are set.

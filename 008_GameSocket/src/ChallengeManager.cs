@@ -124,6 +124,7 @@ public class ChallengeManager
     public void GetSinglePKData()
     {
         if (vsUIState != VSState.Match) return;
+        AldeniaManager.instance.aldeniaSDK.PKSingleBaomin("" + (int)m_ChallengeType, OnSinglePKBaomin);
         int best = Mathf.Max(1000, RankManager.instance.highestScore);
         singleEnemyPKInfo = new SinglePKInfo
         {
@@ -181,12 +182,12 @@ public class ChallengeManager
 
     public void PKBaoming(string type)
     {
-        //SDK: PKBaoming(type, OnRankData)
+        AldeniaManager.instance.aldeniaSDK.PKBaoming(type, OnRankData);
     }
 
     public void GetRankData(string type)
     {
-        //SDK: GetChallengeRank(type, OnRankData)
+        AldeniaManager.instance.aldeniaSDK.GetChallengeRank(type, OnRankData);
     }
 
     /// <summary>The server's rank list: {'data':{'gid','time','myrank':{score,rank},'rank':[{uid,nickname,score,rank}]}}.</summary>
@@ -215,7 +216,7 @@ public class ChallengeManager
         if (mChallengeUserInfo != null) int.TryParse(mChallengeUserInfo.score, out myScore);
         if (m_ChallengeType == ChallengeType.黄金VIP场) { GoldVipGroupId = severGroupId; GoldVipHighScore = myScore; }
         else if (m_ChallengeType == ChallengeType.全民抢金币) { RobCoinGroupId = severGroupId; RobCoinHighScore = myScore; }
-        //ChallengeRankUI.Show();
+        ChallengeRankUI.Show();
     }
 
     public void SaveTime()

@@ -51,6 +51,7 @@ public class DataController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        PriviVelManager.getInstance().initialize(new PriviVelInfimpl());
     }
 
     /// <summary>After every boot manager has woken: the managers load their configs, then the loading screen opens.</summary>
@@ -64,6 +65,9 @@ public class DataController : MonoBehaviour
         LotteryModuleManager.Instance.Initialize();
         AndroidFreeVideoManager.Initialize();
         LoginManager.instance.Initialize();
+        ShoesManager.instance.Initialize();
+        FightValueManger.instance.Initialize();
+        AchievementManager.instance.Initialize();
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }
 

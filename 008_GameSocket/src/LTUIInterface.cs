@@ -114,6 +114,13 @@ public class LTUIInterface : MonoBehaviour
         if (onLoaded != null) onLoaded();
     }
 
+    /// <summary>What the run in progress has collected of a currency (its coins; nothing else is counted).</summary>
+    public int GetPlayerSingleRoundCurrency(ItemID id)
+    {
+        BearUIInf run = BearUIManager.getInstance().mInf;
+        return run != null && id == ItemID.Coin ? run.GetPlayCoin() : 0;
+    }
+
     /// <summary>Gives the role if it is not owned; with select it also becomes the chosen role.</summary>
     public void UnlockRole(int roleId, bool select)
     {

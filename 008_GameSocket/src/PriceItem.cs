@@ -8,7 +8,11 @@ public class PriceItem : MonoBehaviour
 
     public void Refresh(int payConfigId)
     {
-        PayPrice price = PayTools.GetPrice(payConfigId);
+        Refresh(PayTools.GetPrice(payConfigId));
+    }
+
+    public void Refresh(PayPrice price)
+    {
         if (price.payType == PayType.Rmb)
         {
             icon.gameObject.SetActive(false);

@@ -126,6 +126,14 @@ public class RoleManager : IManager
     {
         if (role < ROLE_START_ID) role += ROLE_START_ID;
         GameObject prefab = Resources.Load<GameObject>("Player/GameModel/Player_" + role);
-        return prefab != null ? Object.Instantiate(prefab) : new GameObject("Player_" + role);
+        GameObject model = prefab != null ? Object.Instantiate(prefab) : new GameObject("Player_" + role);
+        // The role prefab's pose control, wearing the role's own shoes (shoe 1500 is the first role's).
+        if (model.GetComponent<RoleModelAnimationControl>() == null)
+        {
+            model.SetActive(false);
+            model.AddComponent<RoleModelAnimationControl>().m_ShoesId = 1500 + role - ROLE_START_ID;
+            model.SetActive(true);
+        }
+        return model;
     }
 }

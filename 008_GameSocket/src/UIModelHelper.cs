@@ -26,8 +26,16 @@ public class UIModelHelper : MonoBehaviour
         }
         m_model.transform.SetParent(Parent, false);
         m_model.transform.localPosition = new Vector3(0f, posY, 0f);
-        m_model.SetActive(true);
         if (m_model.GetComponent<Animation>() == null) m_model.AddComponent<Animation>();
+        // Every model on the menu stage takes the stage's poses (sit, idle, walk), with the shoes of
+        // its role (of the chosen role for a model that is not one).
+        if (m_model.GetComponent<RoleModelAnimationControl>() == null)
+        {
+            m_model.SetActive(false);
+            int roleId = item.tag == "role" ? itemId : RoleManager.instance.cur_RoleId;
+            m_model.AddComponent<RoleModelAnimationControl>().m_ShoesId = RoleManager.instance.GetRoleAttrsByItemID(roleId).shoesID;
+        }
+        m_model.SetActive(true);
     }
 
     public void init(Item item, bool isShowPet = true, bool isRotate = false) { init(item.itemId, isShowPet, isRotate); }

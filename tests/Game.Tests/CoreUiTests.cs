@@ -21,7 +21,7 @@ namespace Game.Tests
             var r = GameRun.Run("tap UIManager.showAlertTip 金币不足", "show", "wait 3", "show", "quit");
             var shows = r.Output.Split("UIRoot\n");
             Assert.Contains("  Tip\n    Text: \"金币不足\"", shows[1].Replace("\r", ""));
-            Assert.DoesNotContain("Tip", shows[2]);
+            Assert.DoesNotContain("金币不足", shows[2]);
         }
 
         [Fact]

@@ -11,9 +11,11 @@ namespace Game.Tests
         {
             var boot = new GameObject("PkTestsBoot");
             if (UIManager.instance == null) boot.AddComponent<UIManager>();
+            if (MusicManager.instance == null) boot.AddComponent<MusicManager>();
             if (ItemManager.instance == null) boot.AddComponent<ItemManager>();
             if (PetManager.instance == null) boot.AddComponent<PetManager>();
             if (FightValueManger.instance == null) boot.AddComponent<FightValueManger>().Initialize();
+            if (AldeniaManager.instance == null) boot.AddComponent<AldeniaManager>();
         }
 
         [Fact]
@@ -82,6 +84,51 @@ namespace Game.Tests
             cm.ResetJoin();
             Assert.Equal(ChallengeType.无, cm.WinCoinSignType);
             Assert.Equal(ChallengeType.无, cm.RobCoinSignType);
+        }
+
+        [Fact]
+        public void TheBuyPointsPromptAnswersOnceConfirmedAndNotAgainOnClose()
+        {
+            Boot();
+            var answers = new System.Collections.Generic.List<string>();
+            UIBuyPointPanel.Show("胜点不足", (ok, n) => answers.Add(ok + "_" + n));
+            var panel = Object.FindObjectOfType<UIBuyPointPanel>();
+            panel.OnConfim();
+            panel.OnClose();
+            Assert.Equal(new[] { "True_1" }, answers);
+        }
+
+        [Fact]
+        public void TheWorldCupOpensFromRoleSelectAndATicketIsBoughtWithDiamondsAndKept()
+        {
+            var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap RoleUI.OnClickStartGameWorldCup", "wait 1", "show", "tap GiftWorldCupRoleUI.OnClickBuyTicketBtn", "wait 0.5", "show", "quit");
+            var shows = r.Output.Split("UIRoot\n");
+            Assert.Contains("StartGameText: \"参加比赛\"", shows[1]);
+            Assert.Contains("  GiftWorldCupRoleUI", shows[1]);
+            Assert.DoesNotContain("入场劵x1", shows[1]);
+            Assert.Contains("\"恭喜获得：入场劵x1\"", shows[2]);
+            var again = GameRun.RunIn(r.DataDir, "wait 6", "show", "quit");
+            Assert.Contains("textDiamond: \"0\"", again.Output);
+        }
+
+        [Fact]
+        public void TheVsScreenShowsAWonMatchsOpponentAndPaysItsReward()
+        {
+            Boot();
+            var cm = ChallengeManager.instance;
+            cm.m_ChallengeType = ChallengeType.对战赢金币;
+            cm.vsUIState = VSState.Match;
+            cm.GetSinglePKData();
+            cm.vsUIState = VSState.Win;
+            int coins = ItemManager.instance.GetItem(2).Count;
+            VSUI.Show();
+            Assert.Equal(cm.singleEnemyPKInfo.nickName, VSUI.instance.textOtherPlayerName.text);
+            Assert.Equal("x1200", VSUI.instance.textWinReward.text);
+            Assert.True(VSUI.instance.objWinInfo.activeSelf);
+            Assert.Equal(coins + 1200, ItemManager.instance.GetItem(2).Count);
+            VSUI.instance.OnHide();
+            cm.m_ChallengeType = ChallengeType.无;
         }
     }
 }

@@ -127,5 +127,70 @@ namespace Game.Tests
             Assert.False(panel.BtnSignIn.isEnabled);
             Assert.Equal("明日签到可获得:护盾×1", panel.LabTips.text);
         }
+
+        [Fact]
+        public void MenuSignInRewardIsTakenOnceAndKeptAfterARestart()
+        {
+            var first = GameRun.Run("wait 8", "show", "tap UISignInPanel.OnSignInClick", "wait 1", "show", "quit");
+            var shows = first.Output.Replace("\r", "").Split("UIRoot\n");
+            Assert.True(shows.Length == 3, first.ToString());
+            Assert.Contains("LabTips: \"今日签到可获得:金币×500\"", shows[1]);
+            Assert.Contains("textCoin: \"1000\"", shows[1]);
+            Assert.Contains("textCoin: \"1500\"", shows[2]);
+            Assert.Contains("Text: \"获得金币×500\"", shows[2]);
+            Assert.DoesNotContain("UISignInPanel", shows[2]);
+
+            var again = GameRun.RunIn(first.DataDir, "wait 8", "show", "tap MainUI.ShowSignInPanel", "wait 1", "show", "quit");
+            shows = again.Output.Replace("\r", "").Split("UIRoot\n");
+            Assert.True(shows.Length == 3, again.ToString());
+            Assert.DoesNotContain("UISignInPanel", shows[1]);
+            Assert.Contains("BtnName: \"已签到\"", shows[2]);
+            Assert.Contains("LabTips: \"明日签到可获得:护盾×1\"", shows[2]);
+            Assert.Contains("textCoin: \"1500\"", shows[2]);
+        }
+
+        [Fact]
+        public void ItemsUsedInRunsCompleteAnAchievementWhosePointsBuyATierRewardOnce()
+        {
+            Boot();
+            if (PetManager.instance == null) new GameObject("Pets").AddComponent<PetManager>().Initialize();
+            if (DataConvert.instance == null) new GameObject("Convert").AddComponent<DataConvert>();
+            if (AchievementTipsUI.instance == null) new GameObject("Tips").AddComponent<AchievementTipsUI>();
+            if (AchievementManager.instance == null) new GameObject("Achievements").AddComponent<AchievementManager>();
+            if (AlertPicManager.instance == null)
+            {
+                var alertPic = new GameObject("AlertPic").AddComponent<AlertPicManager>();
+                alertPic.objAlertPicItemPrefab.AddComponent<AlertPicItem>();
+                alertPic.objAlertPicItemPrefab.SetActive(false);
+            }
+            var ach = AchievementManager.instance;
+            ach.Initialize();
+            int index = ach.m_AchievementAttrList.FindIndex(a => a.type == (int)AchievementType.累计使用道具);
+            Assert.True(index >= 0);
+            for (int i = 0; i < ach.AchievementCount; i++) ach.SaveComplete(i);
+            PlayerUtils.Save("achievement_complete" + index, 0);
+            PlayerUtils.Save("achievement_totalUseItemCount", 0);
+            PlayerUtils.Save("achievement_achievementPoint", 40);
+            PlayerUtils.Save("achievement_gotReward0", 0);
+            ach.Initialize();
+
+            for (int i = 0; i < 9; i++) ach.useItem();
+            ach.checkAchievement();
+            Assert.False(ach.GetIsComplete(index));
+            Assert.Equal(9, ach.GetAchievementProgress(AchievementType.累计使用道具));
+            Assert.False(ach.IsScoreCanGetReward(0));
+
+            ach.useItem();
+            ach.checkAchievement();
+            Assert.True(ach.GetIsComplete(index));
+            Assert.True(ach.IsScoreCanGetReward(0));
+            ach.checkAchievement();
+            Assert.Equal(60, PlayerUtils.GetInt("achievement_achievementPoint"));
+
+            int coins = Count(2);
+            ach.GetReward(0);
+            Assert.Equal(coins + 3000, Count(2));
+            Assert.True(ach.IsGotReward(0));
+        }
     }
 }

@@ -1,0 +1,120 @@
+// The run, from the start: role select sends the runner off, the HUD counts, the remote steers, pause,
+// props from the inventory, death, revive with diamonds, the result and back to the menu for a new run.
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RunTests
+    {
+        // A player who has agreed to the privacy terms and done the first-run guide.
+        const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
+        // From the menu into role select, and an endless run started there (the intro takes about 10 s).
+        static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
+
+        static GameRun.Result Play(string prefs, params string[] lines)
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
+            return GameRun.RunIn(dir, ToRun.Concat(lines).ToArray());
+        }
+
+        static int[] Values(string output, string label) =>
+            Regex.Matches(output, label + ": \"(-?\\d+)m?\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+
+        static float[] Position(string output, string path, int axis) =>
+            Regex.Matches(output, "^" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
+                .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+
+        [Fact]
+        public void TheHudCountsAGrowingScoreAndDistance()
+        {
+            var r = Play("", "show", "wait 4", "show");
+            int[] score = Values(r.Output, "textScoreNum"), eggLeft = Values(r.Output, "textPetEggDistance");
+            Assert.True(score.Length == 2 && score[0] > 0 && score[1] > score[0], r.ToString());
+            Assert.True(eggLeft[1] < eggLeft[0] && eggLeft[0] < GameUIPetDistance, r.ToString());
+        }
+        const int GameUIPetDistance = 2800;
+
+        [Fact]
+        public void TheRemoteMovesTheRunnerBetweenLanesAndJumpsAndSlides()
+        {
+            const string model = "Player/Player_100(Clone)";
+            var r = Play("", "wait 4", "show Player", "key LeftArrow", "wait 0.5", "show Player",
+                "key RightArrow", "wait 0.5", "key RightArrow", "wait 0.5", "show Player",
+                "key UpArrow", "wait 0.2", "show Player", "show " + model, "wait 1.5", "key DownArrow", "wait 0.2", "show " + model);
+            float[] x = Position(r.Output, "Player", 0), y = Position(r.Output, "Player", 1);
+            Assert.True(x[0] == 0 && x[1] < 0 && x[2] > 0, r.ToString());
+            Assert.True(y[3] > y[2], r.ToString());
+            Assert.Contains(model + " position=", r.Output);
+            Assert.Matches(Regex.Escape(model) + ".*playing=Jump", r.Output);
+            Assert.Matches(Regex.Escape(model) + ".*playing=Slide", r.Output);
+        }
+
+        [Fact]
+        public void PauseStopsTheRunAndTheBackKeyResumesIt()
+        {
+            var r = Play("", "tap GameUI.OnClickPause", "wait 1", "show", "show Player", "wait 2", "show Player",
+                "key Escape", "wait 2", "show Player", "show");
+            float[] z = Position(r.Output, "Player", 2);
+            string[] screens = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            Assert.Contains("  PauseUI", screens[0]);
+            Assert.Equal(z[0], z[1]);
+            Assert.True(z[2] > z[1], r.ToString());
+            Assert.Contains("  GameUI", screens[1]);
+            Assert.DoesNotContain("  PauseUI", screens[1]);
+        }
+
+        [Fact]
+        public void ThePropsOfTheInventoryAreUsedInTheRunAndLeaveIt()
+        {
+            // Two double coins bought before the run; the one magnet every new player has.
+            var r = Play(",\"item_count_4\":[\"i\",\"2\"]", "show", "key Return", "wait 0.5", "key Return", "wait 0.5", "show");
+            int[] dbl = Values(r.Output, "textDouble"), magnet = Values(r.Output, "textMagnet");
+            Assert.Equal(new[] { 2, 1 }, dbl);
+            Assert.Equal(new[] { 1, 0 }, magnet);
+        }
+
+        [Fact]
+        public void CoinsMetOnTheRoadAreCollectedAndDoubledUnderDoubleCoins()
+        {
+            const string oneDouble = ",\"item_count_4\":[\"i\",\"1\"]";
+            var plain = Play(oneDouble, "wait 22", "show");
+            var doubled = Play(oneDouble, "wait 12", "key Return", "wait 10", "show");
+            int coins = Values(plain.Output, "textGetCoinNum").Single();
+            Assert.True(coins > 0, plain.ToString());
+            Assert.Equal(2 * coins, Values(doubled.Output, "textGetCoinNum").Single());
+            Assert.Equal(coins, Values(doubled.Output, "textScoreNum").Single() - Values(plain.Output, "textScoreNum").Single());
+        }
+
+        [Fact]
+        public void DeathReviveWithDiamondsResultAndANewRunFromTheMenu()
+        {
+            var r = Play("", "wait 30", "show", "tap ResurrectionUI.OnClickContinue", "wait 2", "show", "show Player",
+                "wait 45", "show", "tap ResurrectionUI.OnClose", "wait 1", "show",
+                "tap ResultUI.OnClickBack", "wait 2", "show",
+                "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14", "show");
+            string[] screens = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            Assert.Contains("  ResurrectionUI", screens[0]);
+            Assert.Contains("  GameUI", screens[1]);
+            Assert.Contains("  ResurrectionUI", screens[2]);
+            Assert.Contains("  ResultUI", screens[3]);
+            Assert.DoesNotContain("  GameUI", screens[4]);
+            Assert.Contains("  GameUI", screens[5]);
+            int score = Values(screens[3], "textScore").Single(), best = Values(screens[3], "textBestScore").Single();
+            Assert.True(score > 0 && best == score, r.ToString());
+            // The play log reaches the SDK: the start (code -100) and the game over with the run's score.
+            Assert.Contains("[GMGSDK] StartGameLog", r.Errors);
+            Assert.Matches("GameOverLog win=False .* score=" + score + " ", r.Errors);
+
+            // Kept in the saved values: 10 of the 20 diamonds spent on the revive, the coins, the best score.
+            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
+                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            Assert.Equal("10", MD5Code.Decode(saved["item_count_1"][1]));
+            Assert.Equal((1000 + Values(screens[3], "textCoin").Single()).ToString(), MD5Code.Decode(saved["item_count_2"][1]));
+            Assert.Equal(score.ToString(), MD5Code.Decode(saved["HighScore"][1]));
+        }
+    }
+}
