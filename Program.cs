@@ -58,6 +58,8 @@ public static class Program
 
         root.AddComponent<SignInManager>();
         root.AddComponent<ActiveValueManager>();
+        root.AddComponent<PlantingTreeRewardItemManager>();
+        root.AddComponent<ScoreLotteryManager>();
         root.AddComponent<LoginManager>();
         root.AddComponent<DataConvert>();
         root.AddComponent<AchievementManager>();

@@ -20,7 +20,7 @@ public class DebugMapInfo : MonoBehaviour
     /// </summary>
     void OnGUI()
     {
-        MapManager mapMgr = MapManager.self;
+        MapManager mapMgr = MapManager.Instance;
         string str = string.Empty;
         int lineCount = 0;
 

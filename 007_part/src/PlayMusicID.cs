@@ -9,4 +9,6 @@ public enum PlayMusicID
     切换界面,
     按钮点击,
     返回按钮,
+    Sound_Btn = 按钮点击,
+    Sound_Back = 返回按钮,
 }

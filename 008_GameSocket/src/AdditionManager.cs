@@ -21,17 +21,23 @@ public class AdditionManager
         }
     }
 
-    private List<AdditionAttr> m_AdditionAttrs = new List<AdditionAttr>();
+    private List<AdditionItem> m_AdditionAttrs = new List<AdditionItem>();
 
     private void Init()
     {
         FileUtil.loadConfig("AdditionConfig", ref m_AdditionAttrs);
-        if (m_AdditionAttrs == null) m_AdditionAttrs = new List<AdditionAttr>();
+        if (m_AdditionAttrs == null) m_AdditionAttrs = new List<AdditionItem>();
     }
 
     public AdditionAttr GetAdditionAttr(int _id)
     {
         return m_AdditionAttrs.Find(a => a.id == _id);
+    }
+
+    /// <summary>The addition row of a level's property id (its free item and text); a blank row when none.</summary>
+    public AdditionItem GetAddition(int _id)
+    {
+        return m_AdditionAttrs.Find(a => a.id == _id) ?? new AdditionItem { id = _id };
     }
 
     /// <summary>The sum of the bonuses of one type that the equipped pet gives at its level.</summary>

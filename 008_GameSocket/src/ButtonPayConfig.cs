@@ -16,7 +16,7 @@ public class ButtonPayConfig : MonoBehaviour
     public int m_PayConfigId;
     public TypeButtonPay m_Type = TypeButtonPay.None;
 
-    public void init(int? payConfigId, CallBack_Bool_V isEnable, string text, string textMax, TypeButtonPay type, int level = 0)
+    public void init(int? payConfigId, CallBack_Bool_V isEnable, string text, string textMax = null, TypeButtonPay type = TypeButtonPay.Pay, int level = 0)
     {
         m_PayConfigId = payConfigId ?? -1;
         m_Type = type;
@@ -34,5 +34,13 @@ public class ButtonPayConfig : MonoBehaviour
             m_Price.gameObject.SetActive(false);
         }
         m_TextLevel.text = showPrice && level > 0 ? level.ToString() : "";
+    }
+
+    /// <summary>Shows what another pay button shows (a dialog's buy button standing for the button that opened it).</summary>
+    public void init(ButtonPayConfig other)
+    {
+        int level;
+        int.TryParse(other.m_TextLevel.text, out level);
+        init(other.m_PayConfigId, () => other.m_Button.interactable, other.m_TextLabel.text, other.m_TextLabel.text, other.m_Type, level);
     }
 }

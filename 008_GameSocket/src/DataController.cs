@@ -52,6 +52,7 @@ public class DataController : MonoBehaviour
     {
         instance = this;
         PriviVelManager.getInstance().initialize(new PriviVelInfimpl());
+        ModelLevelUIController.ModelLevelImpl = new ModelLevelInfImpl();
     }
 
     /// <summary>After every boot manager has woken: the managers load their configs, then the loading screen opens.</summary>

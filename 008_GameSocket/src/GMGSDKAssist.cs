@@ -43,6 +43,11 @@ public class GMGSDKAssist : MonoBehaviour
     /// <param name="_pos"></param>
     /// <param name="_itemId"></param>
     /// <param name="_itemCount"></param>
+    public static void AndroidPlayVideo(int _pos, CallBack_Void_B _callBack)
+    {
+        AndroidPlayVideo(_pos, 0, 0, _callBack);
+    }
+
     public static void AndroidPlayVideo(int _pos, int _itemId = 0, int _itemCount = 0, CallBack_Void_B _callBack = null)
     {
         // No ad plays in the editor. The item is granted at once, and the callback always gets

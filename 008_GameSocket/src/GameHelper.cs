@@ -150,6 +150,12 @@ public static partial class GameHelper
         ImageUtil.SetSprite(button.GetComponent<Image>(), spriteName);
     }
 
+    public static void SetSpriteCustom(Button button, Sprite sprite)
+    {
+        Image image = button.GetComponent<Image>();
+        if (image != null) image.sprite = sprite;
+    }
+
     public static DateTime getTimeByKey(string key, DateTime defaultTime)
     {
         string saved = PlayerUtils.GetString(key, "");

@@ -95,6 +95,11 @@ public class IosFreeVideoManager : MonoBehaviour
         PlayVideo((IosVideoType)_pos, _itemId, _itemCount, _callBack == null ? null : new CallBack_Void(() => _callBack(true)));
     }
 
+    public static void PlayVideo(int _pos, CallBack_Void_B _callBack)
+    {
+        PlayVideo(_pos, 0, 0, _callBack);
+    }
+
     /// <summary>
     /// Maps the failure codes "-1", "0" and "2" to tips. Any other string shows nothing.
     /// </summary>

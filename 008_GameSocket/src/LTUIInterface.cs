@@ -40,6 +40,7 @@ public class LTUIInterface : MonoBehaviour
     void Awake()
     {
         instance = this;
+        mInf = new UIInterfaceImpl();
         IsMute = !MusicManager.instance.IsMusicOn;
     }
 
@@ -62,6 +63,22 @@ public class LTUIInterface : MonoBehaviour
     {
         Time.timeScale = 1f;
         Master.gameState = GameState.Running;
+    }
+
+    /// <summary>
+    /// Tries the diamond revive again after a diamond-buy tip closes: through the open revive
+    /// panel (revive, or its paid dialog), else straight from the diamonds.
+    /// </summary>
+    public void PayPlayerResurrection()
+    {
+        if (ResurrectionUI.instance != null && ResurrectionUI.instance.gameObject.activeInHierarchy)
+        {
+            ResurrectionUI.instance.OnClickContinue();
+        }
+        else if (ItemManager.instance.UseItem(1, 10))
+        {
+            BearUIManager.getInstance().mInf.SurrectionPlayer();
+        }
     }
 
     public void SaveGameStateAndPause()
@@ -175,6 +192,92 @@ public class LTUIInterface : MonoBehaviour
         {
             pkActivityLogos[i] = string.IsNullOrEmpty(paths[i]) ? null : Resources.Load<Texture>(System.IO.Path.GetFileNameWithoutExtension(paths[i]));
         }
+    }
+
+    float m_levelLoadProgress;
+
+    /// <summary>How far the PK run's setup has got (0..1), for the PK loading screen.</summary>
+    public float GetLevelLoadProgress() { return m_levelLoadProgress; }
+
+    /// <summary>Starts a PK run: the PK loading screen shows while the run is set up, then closes on the run's panel.</summary>
+    public void GoToPKGame()
+    {
+        Time.timeScale = 1f;
+        IsFirstEnterGame = false;
+        m_levelLoadProgress = 0f;
+        PKLoadingPanel.Show();
+        StartCoroutine(LoadPKGame());
+    }
+
+    IEnumerator LoadPKGame()
+    {
+        yield return null;
+        BearUIManager.getInstance().mInf.StartGame1(GAME_TYPE.EndLess);
+        m_levelLoadProgress = 1f;
+        yield return new WaitForSeconds(1f);
+        PKLoadingPanel.LoadFinish();
+        GameHelper.ShowPanelPoor(UIManager.instance, "PKGameRunPanel");
+    }
+
+    /// <summary>Back from a PK run to the menu, where the PK main screen opens again.</summary>
+    public void GoToMenuScenePKMainPanel()
+    {
+        GotoMenuScene(() => GameHelper.ShowPanelPoor(UIManager.instance, "PKGameMainPanel"));
+    }
+
+    /// <summary>The PK attack button (or the remote's confirm) during a PK run.</summary>
+    public void ReleaseAttackSkill()
+    {
+        if (mInf != null) mInf.roleReleaseSpecialAttack();
+    }
+
+    /// <summary>The 3-D preview stage of the upgrade screens: one model (role, weapon or pet) at a time.</summary>
+    GameObject m_previewScenes;
+    GameObject PreviewScenes
+    {
+        get
+        {
+            if (m_previewScenes == null) { m_previewScenes = new GameObject("PreviewScenes"); m_previewScenes.SetActive(false); }
+            return m_previewScenes;
+        }
+    }
+
+    public void PreviewScenes_Show(bool show) { PreviewScenes.SetActive(show); }
+
+    public void PreviewScenes_SetLoop(bool loop)
+    {
+        foreach (Animation anim in PreviewScenes.GetComponentsInChildren<Animation>(true))
+            anim.wrapMode = loop ? WrapMode.Loop : WrapMode.Once;
+    }
+
+    GameObject PreviewModel(string name, string clip)
+    {
+        foreach (Transform child in PreviewScenes.transform) Destroy(child.gameObject);
+        GameObject model = new GameObject(name);
+        model.transform.SetParent(PreviewScenes.transform, false);
+        Animation anim = model.AddComponent<Animation>();
+        anim.Play(clip);
+        return model;
+    }
+
+    public void PreviewScenes_initRole(int index, int weaponStep, bool showWeapon, int cameraSkillID, bool goldenSkin)
+    {
+        PreviewModel("role_" + index + (goldenSkin ? "_gold" : "") + (showWeapon ? "_weapon" + weaponStep : ""), cameraSkillID > 0 ? "skill" + cameraSkillID : "idle");
+    }
+
+    public void PreviewScenes_initRoleSkill(int index, int weaponLv, bool showWeapon, int skillID, bool goldenSkin)
+    {
+        PreviewModel("role_" + index + (goldenSkin ? "_gold" : "") + (showWeapon ? "_weapon" + weaponLv : ""), "skill" + skillID);
+    }
+
+    public void PreviewScenes_initWeapon(int index, int weaponStep, bool showRole, bool goldenSkin)
+    {
+        PreviewModel("weapon_" + index + "_" + weaponStep + (showRole ? (goldenSkin ? "_role_gold" : "_role") : ""), "idle");
+    }
+
+    public void PreviewScenes_initPet(int index, int skillID)
+    {
+        PreviewModel("pet_" + index, "skill" + skillID);
     }
 
     /// <summary>The new-player gift has been taken.</summary>

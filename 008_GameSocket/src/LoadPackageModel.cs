@@ -92,7 +92,7 @@ public class LoadPackageModel : MonoBehaviour
             mode = GameObject.Instantiate(gameModelHelper.DicModel()[itemID]) as GameObject;
             mode.transform.SetParent(parent);
             // The model goes on the UI layer so the UI camera renders it.
-            mode.SetLayer(LayerMask.NameToLayer("UI"));
+            GameHelper.SetLayer(mode, LayerMask.NameToLayer("UI"));
             mode.transform.localPosition = Vector3.zero;
             mode.transform.localEulerAngles = Vector3.zero;
             mode.transform.localScale = Vector3.one;

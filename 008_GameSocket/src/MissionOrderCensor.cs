@@ -146,9 +146,9 @@ public class MissionOrderCensor : MonoBehaviour {
                         RoleAttr attr = RoleManager.instance.getRoleAttrsByItemIDByIndex(int.Parse(str2[1]));
                         attr.setCurWeaponItemID(attr.weaponID + 2);
                         EquipmentConfig config = EquipmentManage.instance.getEquipmentByItemID(attr.weaponID + 1);
-                        EquipmentConfig config2 = EquipmentManage.instance.getEquipmentByItemID(attr.weaponID);
+                        EquipmentConfig weaponConfig = EquipmentManage.instance.getEquipmentByItemID(attr.weaponID);
                         ItemManager.instance.AddItem(attr.weaponID + 2, 1);
-                        ItemManager.instance.UpgradeItemTo(attr.weaponID, config2.maxLevel);
+                        ItemManager.instance.UpgradeItemTo(attr.weaponID, weaponConfig.maxLevel);
                         ItemManager.instance.UpgradeItemTo(attr.weaponID + 1, config.maxLevel);
                         UIManager.instance.showAlertTip("恭喜您获得超级进化！");
                     }

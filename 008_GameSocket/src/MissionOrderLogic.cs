@@ -102,9 +102,9 @@ public class MissionOrderLogic : MonoBehaviour
                     {
                         StoreUI.instance.RefreshNewPlayerGif();
                     }
-                    if (ResurrectUI.instance != null)
+                    if (ResurrectionUI.instance != null)
                     {
-                        ResurrectUI.instance.RefreshPush();
+                        ResurrectionUI.instance.RefreshPush();
                     }
                     break;
                 case 15:

@@ -50,7 +50,7 @@ public class NoticeLogoUI : MonoBehaviour
 		flag = true;
 		if (callback != null)
 		{
-			callback(ob: true);
+			callback(result: true);
 		}
 		OnClose();
 	}
@@ -60,7 +60,7 @@ public class NoticeLogoUI : MonoBehaviour
 		flag = true;
 		if (callback != null)
 		{
-			callback(ob: false);
+			callback(result: false);
 		}
 		OnClose();
 	}
@@ -69,7 +69,7 @@ public class NoticeLogoUI : MonoBehaviour
 	{
 		if (!flag && callback != null)
 		{
-			callback(ob: false);
+			callback(result: false);
 		}
 		UIManager.instance.HidePanel("NoticeLogoUI", destroy: false);
 	}

@@ -9,4 +9,16 @@ public static class NoticeUI
             if (onClose != null) onClose();
         });
     }
+
+    /// <summary>The older form (a pay config, never null, as third argument): the notice shows the price of the pay config after the message.</summary>
+    public static void Show<T>(string message, CallBack_Void_B callBack, T payConfig, bool isOnlyConfirm = false, int z = 0, string confirmText = "确定") where T : PayConfig
+    {
+        if (payConfig != null)
+        {
+            if (payConfig.priceInMoney > 0) message += " (" + payConfig.priceInMoney + "元)";
+            else if (payConfig.priceInDiamond > 0) message += " (" + payConfig.priceInDiamond + "钻石)";
+            else if (payConfig.priceInCoin > 0) message += " (" + payConfig.priceInCoin + "金币)";
+        }
+        Show(message, callBack, (CallBack_Void)null, isOnlyConfirm, z, confirmText);
+    }
 }

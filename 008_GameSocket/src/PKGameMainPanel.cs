@@ -576,7 +576,7 @@ public class PKGameMainPanel : IptvPanel
     public void OnCloseClick()
     {
         Close();//关闭时关闭模型
-        UIMain.Show(true, true, ChallengeManager.SelectRoleIndex);
+        MainUI.Show(true);
     }
 
     public override void Cancel()

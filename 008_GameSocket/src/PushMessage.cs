@@ -33,6 +33,12 @@ public class PushMessage
     public int pushTime = 0; //推送时间
     public float pushRate = 0; //推送概率
 
+    public PushBuyType pushType = PushBuyType.None;
+    public string positionDes = "";
+    public int itemIdOrDegree = 0;
+    public string cardDes = "";
+    public int priceId = 0;
+
     public void Init()
     {
 

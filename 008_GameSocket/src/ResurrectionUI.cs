@@ -116,6 +116,15 @@ public class ResurrectionUI : IptvPanel
         return uiName;
     }
 
+    /// <summary>Redraws the open panel (rewards, price, push ad) after a purchase elsewhere.</summary>
+    public void RefreshPush()
+    {
+        if (gameObject.activeInHierarchy)
+        {
+            Refresh();
+        }
+    }
+
     private void Refresh()
     {
         // Distance is floored once here. Every "distance left" label in RefreshReward subtracts

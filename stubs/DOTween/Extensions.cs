@@ -62,6 +62,8 @@ namespace DG.Tweening
             new TweenerCore<Quaternion>(() => target.localRotation, x => target.localRotation = x, Quaternion.Euler(endValue), duration, Quaternion.SlerpUnclamped).SetTarget(target);
         public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true) =>
             new ShakeTweener(() => target.localPosition, x => target.localPosition = x, duration, strength, vibrato, fadeOut).SetTarget(target);
+        public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true) =>
+            new ShakeTweener(() => target.localPosition, x => target.localPosition = x, duration, strength, vibrato, fadeOut).SetTarget(target);
         public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true) =>
             new ShakeTweener(() => target.localEulerAngles, x => target.localEulerAngles = x, duration, strength, vibrato, fadeOut).SetTarget(target);
         public static Tweener DOColor(this Graphic target, Color endValue, float duration) =>

@@ -146,12 +146,14 @@ namespace DG.Tweening
     {
         readonly DOGetter<Vector3> getter;
         readonly DOSetter<Vector3> setter;
-        readonly float strength;
+        readonly Vector3 strength;
         readonly int vibrato;
         readonly bool fadeOut;
         Vector3 origin;
         Vector3[] points;
         internal ShakeTweener(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float duration, float strength, int vibrato, bool fadeOut)
+            : this(getter, setter, duration, new Vector3(strength, strength, strength), vibrato, fadeOut) { }
+        internal ShakeTweener(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float duration, Vector3 strength, int vibrato, bool fadeOut)
         {
             this.getter = getter; this.setter = setter; this.duration = duration; this.strength = strength;
             this.vibrato = Math.Max(1, (int)(vibrato * duration)); this.fadeOut = fadeOut; ease = Ease.Linear;
@@ -160,7 +162,7 @@ namespace DG.Tweening
         {
             origin = getter();
             points = new Vector3[vibrato + 1];
-            for (int i = 0; i < vibrato; i++) points[i] = UnityEngine.Random.insideUnitSphere * strength * (fadeOut ? 1f - (float)i / vibrato : 1f);
+            for (int i = 0; i < vibrato; i++) points[i] = Vector3.Scale(UnityEngine.Random.insideUnitSphere, strength) * (fadeOut ? 1f - (float)i / vibrato : 1f);
         }
         internal override void Apply(float t)
         {

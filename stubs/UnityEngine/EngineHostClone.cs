@@ -126,6 +126,10 @@ namespace UnityEngine
                 foreach (var f in k.GetFields(InstanceFields).Where(Serialized))
                 {
                     var v = f.GetValue(target);
+                    // A preallocated array of objects stands for the prefab's filled slots: null elements get blanks too.
+                    if (v is Array arr && arr.Length > 0 && (arr.GetType().GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(arr.GetType().GetElementType())))
+                        for (int i = 0; i < arr.Length; i++)
+                            if (!(arr.GetValue(i) is Object e && Object.Alive(e))) arr.SetValue(Blank(arr.GetType().GetElementType(), f.Name + i, owner, nest), i);
                     if (v is Object uo ? Object.Alive(uo) : v != null) continue;
                     var nv = Blank(f.FieldType, f.Name, owner, nest);
                     if (nv != null) f.SetValue(target, nv);

@@ -113,6 +113,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWorldCupMatchEnteredWithATicketStartsTheShootingRun()
+        {
+            var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap RoleUI.OnClickStartGameWorldCup", "wait 1", "tap GiftWorldCupRoleUI.OnClickBuyTicketBtn", "wait 0.5",
+                "tap RoleUI.OnClickStartGameWorldCup", "wait 1", "show", "tap WorldCupUI.OnClickStartGameWorldCup", "wait 8", "show", "quit");
+            var shows = r.Output.Split("UIRoot\n");
+            Assert.Contains("textWorldCupTicket: \"1\"", shows[1]);
+            Assert.Contains("m_requireNum: \"目标进球数：0 / 2\"", shows[2]);
+            Assert.DoesNotContain("WorldCupUI", shows[2]);
+            Assert.DoesNotContain("StartSceneCtrl", r.Errors);
+        }
+
+        [Fact]
         public void TheVsScreenShowsAWonMatchsOpponentAndPaysItsReward()
         {
             Boot();

@@ -1,5 +1,6 @@
-// Daily rewards, gifts and their rules: the sign-in reward once a day, activity points once a source
-// a day, the online reward granted and moving on, a chest claimed from the reward panel.
+// Daily rewards and their rules: the menu's sign-in reward once a day (from the start, kept after a
+// restart), activity points once a source a day, the online reward moving on, chest rewards only when
+// claimed, achievement points opening a reward tier, the score lottery's board kept.
 using System;
 using UnityEngine;
 using Xunit;
@@ -150,7 +151,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ItemsUsedInRunsCompleteAnAchievementWhosePointsBuyATierRewardOnce()
+        public void ItemsUsedCompleteAnAchievementWhosePointsOpenARewardTier()
         {
             Boot();
             if (PetManager.instance == null) new GameObject("Pets").AddComponent<PetManager>().Initialize();
@@ -191,6 +192,41 @@ namespace Game.Tests
             ach.GetReward(0);
             Assert.Equal(coins + 3000, Count(2));
             Assert.True(ach.IsGotReward(0));
+        }
+
+        [Fact]
+        public void ScoreLotteryDrawsNineRewardsByTierAndKeepsTheBoard()
+        {
+            Boot();
+            PlayerUtils.Save("RewardOrderNum", "");
+            var first = new GameObject("Lottery1").AddComponent<ScoreLotteryManager>();
+            var board = first.GetLatestRewards(false).ConvertAll(r => r.OrderNum);
+            Assert.Equal(9, board.Count);
+            Assert.Equal(9, new System.Collections.Generic.HashSet<int>(board).Count);
+            var tags = first.GetLatestRewards(false).ConvertAll(r => r.Tag);
+            Assert.True(tags[0] == "A" || tags[0] == "E");
+            Assert.Contains(tags[8], new[] { "D", "F" });
+            var again = new GameObject("Lottery2").AddComponent<ScoreLotteryManager>();
+            Assert.Equal(board, again.GetLatestRewards(false).ConvertAll(r => r.OrderNum));
+            var redrawn = again.GetLatestRewards(true).ConvertAll(r => r.OrderNum);
+            Assert.Equal(9, redrawn.Count);
+            Assert.Equal(string.Join(",", redrawn), PlayerUtils.GetString("RewardOrderNum"));
+        }
+
+        [Fact]
+        public void ServerPushedDoubleGiftShowsAtTheMenuAndUnpaidBillingGrantsNothing()
+        {
+            var dir = GameRun.NewDataDir();
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "sdk_settings.json"),
+                "{\"uid\": \"10001\", \"params\": {\"DoubleGiftBox\": \"2_1_100_1\"}}");
+            var r = GameRun.RunIn(dir, "wait 8", "show", "tap DoubleGiftBoxUI.OnBuyClick", "show", "quit");
+            var shows = r.Output.Replace("\r", "").Split("UIRoot\n");
+            Assert.True(shows.Length == 3, r.ToString());
+            Assert.Contains("labTitle: \"首充钻石双倍礼包\"", shows[1]);
+            Assert.Contains("Text: \"支付未完成，未扣款\"", shows[2]);
+            Assert.Contains("DoubleGiftBoxUI", shows[2]);
+            Assert.Contains("textDiamond: \"20\"", shows[2]);
+            Assert.Contains("DoCharge", r.Errors);
         }
     }
 }

@@ -1,6 +1,7 @@
 // The publisher's SDK side: the stand-in SDK, the ServerLib adapters (009) and the game's hand-over (AldeniaManager, ServerData, SDKManager).
 using System;
 using System.IO;
+using System.Linq;
 using ServerLib_JOY;
 using ServerLib_LOG;
 using ServerLib_SERVERDATA;
@@ -92,6 +93,45 @@ namespace Game.Tests
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == GMGSDKUser.CDKeyRefused);
             UnityEngine.Object.DestroyImmediate(panel.gameObject);
             UnityEngine.Object.DestroyImmediate(go);
+        }
+
+        static readonly string[] ToMenu = { "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3" };
+        static GameRun.Result FromMenu(params string[] lines) => GameRun.Run(ToMenu.Concat(lines).ToArray());
+
+        [Fact]
+        public void TheRemoteConfigShowsOrHidesTheMenusRoleButton()
+        {
+            var on = FromMenu("show", "quit");
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), "{\"uid\":\"77\",\"params\":{\"isOpenRoleBtn\":0}}");
+            var off = GameRun.RunIn(dir, ToMenu.Concat(new[] { "show", "quit" }).ToArray());
+            Assert.Contains("\n    QBBtn\n", on.Output);
+            Assert.Contains("\n    m_PlayerAsset\n", off.Output);
+            Assert.DoesNotContain("\n    QBBtn\n", off.Output);
+        }
+
+        [Fact]
+        public void TheMenusCodeRedeemPanelPromptsForAnEmptyCode()
+        {
+            var r = FromMenu("tap MainUI.ShowInputCode", "tap InputCodeUI.OnSure", "show", "quit");
+            Assert.Contains("m_PlayerUid: \"用户编号:10001\"", r.Output);
+            Assert.Contains("\"请输入兑换码！\"", r.Output);
+        }
+
+        [Fact]
+        public void TheVideoForDiamondsInRoleSelectSaysNoneIsReadyAndGrantsNothing()
+        {
+            var r = FromMenu("tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnclickGMGVideoBtn", "show", "tap RoleUI.OnClose", "wait 1", "show", "quit");
+            Assert.Contains("\"视频未加载完毕或播放失败!\"", r.Output);
+            Assert.Contains("textDiamond: \"20\"", r.Output.Split("UIRoot\n").Last());
+        }
+
+        [Fact]
+        public void TheMenusExitButtonAsksTheSdkToExit()
+        {
+            var r = FromMenu("show", "tap MainUI.OnClose", "show", "quit");
+            Assert.Contains("[GMGSDK] ExitGame", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
+            Assert.Single(r.Output.Split('\n'), l => l == "UIRoot");
         }
 
         [Fact]

@@ -1,13 +1,15 @@
 // The shop (ShopUI) as a player reaches it from the menu's coin/diamond bar (PlayerAssetUI.OnClickAdd):
 // props bought with coins or diamonds from the inventory, diamond packs through billing, which answers unpaid.
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
 {
     public class ShopTests
     {
-        const string Menu = "wait 5";
+        static readonly string[] ToMenu = { "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3" };
+        static string[] FromMenu(params string[] lines) => ToMenu.Concat(lines).ToArray();
 
         static string Seed(int coins, int diamonds)
         {
@@ -20,10 +22,10 @@ namespace Game.Tests
         [Fact]
         public void AStartFlyerIsBoughtWith2000CoinsAndBothCountsAreKept()
         {
-            var r = GameRun.RunIn(Seed(2500, 20), Menu, "tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn", "tap ShopUI.OnClickBuyStartFly", "show", "quit");
+            var r = GameRun.RunIn(Seed(2500, 20), FromMenu("tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn", "tap ShopUI.OnClickBuyStartFly", "show", "quit"));
             Assert.Contains("textStartFlyCount: \"已有:2\"", r.Output);
             Assert.Contains("textCoin: \"500\"", r.Output);
-            var again = GameRun.RunIn(r.DataDir, Menu, "tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn", "show", "quit");
+            var again = GameRun.RunIn(r.DataDir, "wait 5", "tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn", "show", "quit");
             Assert.Contains("textStartFlyCount: \"已有:2\"", again.Output);
             Assert.Contains("textCoin: \"500\"", again.Output);
         }
@@ -31,9 +33,10 @@ namespace Game.Tests
         [Fact]
         public void AShieldFor5DiamondsIsNotBoughtWith3AndTheDiamondPageShows()
         {
-            var r = GameRun.RunIn(Seed(1000, 3), Menu, "tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn",
-                "show ShopUI/objPropContent", "tap ShopUI.OnClickBuyShield", "show", "quit");
-            Assert.Contains("objPropContent position", r.Output);
+            var r = GameRun.RunIn(Seed(1000, 3), FromMenu("tap PlayerAssetUI.OnClickAdd", "tap ShopUI.OnClickSwitchBtn",
+                "show ShopUI/objPropContent", "tap ShopUI.OnClickBuyShield", "show", "quit"));
+            Assert.Contains("UIRoot/ShopUI/objPropContent position=(0, 0, 0) rotation=(0, 0, 0) active=true", r.Output);
+            Assert.DoesNotContain("    objPropContent", r.Output);
             Assert.Contains("textTitle: \"钻石商店\"", r.Output);
             Assert.Contains("textShieldCount: \"已有:0\"", r.Output);
             Assert.Contains("textDiamond: \"3\"", r.Output);
@@ -42,7 +45,7 @@ namespace Game.Tests
         [Fact]
         public void ADiamondPackBoughtWithMoneyIsRefusedByBillingAndNothingIsGranted()
         {
-            var r = GameRun.RunIn(Seed(1000, 20), Menu, "tap PlayerAssetUI.OnClickAdd", "tap ShopItemUI.OnClickBuyButton", "show", "quit");
+            var r = GameRun.RunIn(Seed(1000, 20), FromMenu("tap PlayerAssetUI.OnClickAdd", "tap ShopItemUI.OnClickBuyButton", "show", "quit"));
             Assert.Contains("\"购买失败\"", r.Output);
             Assert.Contains("textDiamond: \"20\"", r.Output);
             Assert.Contains("DoCharge", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));

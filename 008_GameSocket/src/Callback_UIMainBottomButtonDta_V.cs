@@ -1,0 +1,1 @@
+public delegate UIMainBottomButtonData Callback_UIMainBottomButtonDta_V();

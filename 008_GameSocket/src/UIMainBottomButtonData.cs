@@ -1,0 +1,5 @@
+public class UIMainBottomButtonData
+{
+    public object item;
+    public UIMainBottomButtonType type;
+}

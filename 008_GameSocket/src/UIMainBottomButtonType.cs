@@ -1,0 +1,6 @@
+public enum UIMainBottomButtonType
+{
+    Equiped,
+    Unequiped,
+    Upgrade,
+}
