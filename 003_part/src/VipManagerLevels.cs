@@ -29,4 +29,12 @@ public partial class VipManager
         if (vipItem.Count <= 0) ItemManager.instance.AddItem(VIP_ITEM_ID, 1);
         ItemManager.instance.UpgradeItemTo(VIP_ITEM_ID, level);
     }
+
+    /// <summary>The VIP level the player can buy next (null at the top level); the VIP config binds no item to it.</summary>
+    public static VipMessage getBuyMessage()
+    {
+        if (instance == null || !instance.hasNextLevel()) return null;
+        VipData data = instance.GetVipDataByLevel(instance.m_VipLevel + 1);
+        return new VipMessage { vipLevel = data.level, payId = data.unlockPayID };
+    }
 }

@@ -4,4 +4,7 @@ public class AdditionItem : AdditionAttr
 {
     public int freeItemID = -1;
     public string desc = "";
+
+    /// <summary>The text's parts: a name and its value ("金币加成,10%"), or the text alone.</summary>
+    public string[] descList { get { return desc.Split(','); } }
 }

@@ -222,7 +222,7 @@ public class LTUIInterface : MonoBehaviour
     /// <summary>Back from a PK run to the menu, where the PK main screen opens again.</summary>
     public void GoToMenuScenePKMainPanel()
     {
-        GotoMenuScene(() => GameHelper.ShowPanelPoor(UIManager.instance, "PKGameMainPanel"));
+        GotoMenuScene(() => PKGameMainPanel.Show(true, ChallengeManager.SelectRoleIndex));
     }
 
     /// <summary>The PK attack button (or the remote's confirm) during a PK run.</summary>

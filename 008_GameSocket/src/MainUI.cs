@@ -779,6 +779,39 @@ public class MainUI : MonoBehaviour
         }
     }
 
+    /// <summary>The show index of the role the menu was last opened at (a role's weapon or wing screen returns to it).</summary>
+    public int ShowIndex = 1;
+
+    /// <summary>
+    /// Opens the menu at the role of show index showIndex (0 keeps the last one). isShow false only records the
+    /// index; fromSubPanel (back from a role's weapon or wing screen) puts that role's model back on the stage.
+    /// </summary>
+    public static void Show(bool refreshModel, bool isShow, int showIndex, bool fromSubPanel = false)
+    {
+        if (isShow)
+        {
+            Show(refreshModel || fromSubPanel);
+        }
+        if (instance != null && showIndex != 0)
+        {
+            instance.ShowIndex = showIndex;
+        }
+    }
+
+    /// <summary>Runs call only when the current role is owned; otherwise the player is told to unlock it.</summary>
+    public void checkRoleAvailable(CallBack_Void call)
+    {
+        RoleAttr role = RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId);
+        if (role != null && role.isGet())
+        {
+            call();
+        }
+        else
+        {
+            UIManager.instance.showAlertTip("请先解锁角色!");
+        }
+    }
+
     public void PlayLogoAnim()
     {
         m_LogoTween.ResetToBeginning();

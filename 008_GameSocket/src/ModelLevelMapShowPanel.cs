@@ -176,6 +176,13 @@ public class ModelLevelMapShowPanel : IptvPanel
 
 	}
 
+    /// <summary>Refreshes the panel from message (its level's info, texts and buttons) without rebuilding the model.</summary>
+    public void Flush()
+    {
+        levelInfo = ModelLevelManager.instance.getModelLevelMessage(message.id);
+        Refresh(false, false);
+    }
+
     public void RefreshBtns()
     {
         foreach (var item in m_mapBuuton)

@@ -576,7 +576,7 @@ public class PKGameMainPanel : IptvPanel
     public void OnCloseClick()
     {
         Close();//关闭时关闭模型
-        MainUI.Show(true);
+        MainUI.Show(true, true, ChallengeManager.SelectRoleIndex);
     }
 
     public override void Cancel()

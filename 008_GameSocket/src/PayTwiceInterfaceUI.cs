@@ -533,7 +533,7 @@ public class PayTwiceInterfaceUI : IptvPanel
     {
         GameHelper.HidePanelPoor(UIManager.instance, c_name);
         // The main screen opens on the index browsed here.
-        UIMain.Show(true, true, m_payIndex);
+        MainUI.Show(true, true, m_payIndex);
         OnDisablef();
     }
     public override void Cancel()

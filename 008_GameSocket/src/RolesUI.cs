@@ -1554,9 +1554,9 @@ public class RolesUI : MonoBehaviour
         hideSignIn();
         AldeniaManager.instance.logSender.SendPageLog(false, "人物选择页面", "打开炮台界面按钮", "");
 
-        // WeaponUI (the PK-era weapon screen) is not in the build yet; its panel opens by name until it joins:
-        // WeaponUI.Show(UIWeaponManager.instance.GetWeaponIdByRole(curRoleId));
-        UIManager.instance.ShowPanel("WeaponUI");
+        // WeaponUI.Show takes no id: it shows the weapon stages of the role at ChallengeManager.SelectRoleIndex.
+        ChallengeManager.SelectRoleIndex = RoleManager.instance.GetRoleAttrsByItemID(curRoleId).showIndex;
+        WeaponUI.Show();
         LTUIInterface.instance.UIOpenPageId(2);
         LTUIInterface.instance.OpenQhDiscountPage(2);
     }

@@ -38,7 +38,13 @@ public class UIModelHelper : MonoBehaviour
         m_model.SetActive(true);
     }
 
-    public void init(Item item, bool isShowPet = true, bool isRotate = false) { init(item.itemId, isShowPet, isRotate); }
+    /// <summary>No item (no pet chosen, say) leaves the stage empty.</summary>
+    public void init(Item item, bool isShowPet = true, bool isRotate = false)
+    {
+        if (item != null) { init(item.itemId, isShowPet, isRotate); return; }
+        if (m_model != null) Destroy(m_model);
+        m_model = null;
+    }
 
     /// <summary>A role with the pet that runs beside it.</summary>
     public void init(Item item, Item petItem, bool isRotate)

@@ -246,9 +246,9 @@ public class UIShip : MonoBehaviour
         if (m_shipConfig.isGet())
         {
             // When the main UI exists, the run starts only through its role check.
-            if (UIMain.instance)
+            if (MainUI.instance)
             {
-                UIMain.instance.checkRoleAvailable(callback_startGame);
+                MainUI.instance.checkRoleAvailable(callback_startGame);
             }
             else
             {

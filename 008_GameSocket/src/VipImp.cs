@@ -28,8 +28,8 @@ public class VipImp : VipInterface
         // data until they are shown again.
         if (ms != null && ms.activeSelf) { 
             ModelLevelShowMessage mlsm=ModelLevelManager.instance.getLevelShowMessage();
-            UI_ModelLevelShowPanel.instance.message=mlsm;
-            UI_ModelLevelShowPanel.instance.Flush();
+            ModelLevelMapShowPanel.instance.message=mlsm;
+            ModelLevelMapShowPanel.instance.Flush();
         }
 
         GameObject rp = UIManager.instance.GetPanel("ModelLevelResultPanel");

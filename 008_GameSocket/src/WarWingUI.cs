@@ -142,7 +142,7 @@ public class WarWingUI : IptvPanel
 		}
 		else
 		{
-			m_wingIndex = UIMain.instance.ShowIndex;
+			m_wingIndex = MainUI.instance.ShowIndex;
 		}
 		Debug.Log ("m_wingIndex===============" + m_wingIndex);
 		// noticePos must run before Refresh, because RefreshButtonPos indexes m_savePos by
@@ -249,7 +249,7 @@ public class WarWingUI : IptvPanel
 	//判断是否VIP
 	private void RefreshPayButtonsStatus()
 	{
-        VipMessage vipMessage = VIPManager.getBuyMessage();
+        VipMessage vipMessage = VipManager.getBuyMessage();
         // The VIP layout applies only when a VIP offer is bound to this wing and the wing is
         // unowned or below the bound level, e.g. bind level 5 with the wing at 3 gives true, at 5
         // false.
@@ -382,7 +382,7 @@ public class WarWingUI : IptvPanel
 		}
 		else
 		{
-			UIMain.Show(false,true, m_wingIndex,true);
+			MainUI.Show(false,true, m_wingIndex,true);
 		}
 
 	}
@@ -399,7 +399,7 @@ public class WarWingUI : IptvPanel
 		ItemUpgradeEvent e = (ItemUpgradeEvent)evt;
 		// Only the shown wing's upgrade counts; the model is kept so the effect and animation play
 		// on it.
-		if (e.itemId == m_wingItem.itemId)
+		if ((int)e.itemId == m_wingItem.itemId)
 		{
 			Refresh(false,false);
 			m_model.PlayRoleUpgradeEffect ();

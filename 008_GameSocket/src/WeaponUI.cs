@@ -265,7 +265,7 @@ public class WeaponUI : IptvPanel
         }
         else
         {
-			UIMain.Show (false,true, m_qument.index,true);
+			MainUI.Show (false,true, m_qument.index,true);
         }
 		OnDisablef ();
     }

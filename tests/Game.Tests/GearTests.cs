@@ -183,5 +183,22 @@ namespace Game.Tests
             Assert.Equal(2, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             buy.OnClose();
         }
+
+        [Fact]
+        public void RoleSelectsWeaponButtonOpensWeaponUIWhereAnUpgradeSpendsCoins()
+        {
+            var dir = GameRun.NewDataDir();
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var r = GameRun.RunIn(dir, "wait 3", "tap StartSceneCtrl.ShowRolesUIFromGame", "wait 1", "tap RolesUI.OpenWeaponUI", "wait 1", "show",
+                "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClose", "wait 1", "show");
+            var shows = ("\n" + r.Output).Split("\nUIRoot\n").Skip(1).ToArray();
+            Assert.Equal(4, shows.Length);
+            Assert.Contains("\n  WeaponUI\n", shows[0]);
+            Assert.Contains("labCoin: \"1000\"", shows[0]);
+            Assert.Contains("labCoin: \"500\"", shows[1]);
+            Assert.Contains("labCoin: \"500\"", shows[2]);
+            Assert.DoesNotContain("\n  WeaponUI\n", shows[3]);
+            Assert.Contains("\n  MainUI\n", shows[3]);
+        }
     }
 }

@@ -126,6 +126,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePkMainScreenGoesToMatchPreparationWithAnOwnedRoleAndBack()
+        {
+            Boot();
+            if (DataController.instance == null) new GameObject("PkDC").AddComponent<DataController>();
+            if (LTUIInterface.instance == null) new GameObject("PkLT").AddComponent<LTUIInterface>();
+            PKGameMainPanel.Show(true, 1);
+            var main = Object.FindObjectOfType<PKGameMainPanel>();
+            Assert.Equal(RoleManager.instance.getRolesbyShowIndex(1).name, main.kaijiaName.text);
+            main.OnClickFight();
+            Assert.False(main.gameObject.activeSelf);
+            var prepare = Object.FindObjectOfType<PrepareForMatchPanel>();
+            Assert.True(prepare.gameObject.activeSelf);
+            prepare.OnBackClick();
+            Assert.True(main.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void TheVsScreenShowsAWonMatchsOpponentAndPaysItsReward()
         {
             Boot();
