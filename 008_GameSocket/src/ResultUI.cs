@@ -39,6 +39,7 @@ public class ResultUI : IptvPanel
         textCoin.text = coin.ToString();
         textDistance.text = distance + "m";
         SendGameOverLog(score, coin, distance);
+        AchievementManager.instance.onGameOver();
 
         ItemManager.instance.AddItem((int)ItemID.Coin, coin);
         int best = PlayerUtils.GetInt("HighScore", 0);
