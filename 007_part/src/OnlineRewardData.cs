@@ -12,6 +12,7 @@ public class OnlineRewardData
 	public string rewards;
 	public string doubleRewards;
 	public int payDoubleID;
+	public int priceID;
 	[System.NonSerialized]
 	private List<List<Item>>onlineRewards;
 	[System.NonSerialized]

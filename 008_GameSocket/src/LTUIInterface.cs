@@ -138,6 +138,13 @@ public class LTUIInterface : MonoBehaviour
         return run != null && id == ItemID.Coin ? run.GetPlayCoin() : 0;
     }
 
+    /// <summary>The round's currency with its armour/boss additions (RoundGoldWithArmour_Boss) when the run recorded them.</summary>
+    public int GetPlayerSingleRoundCurrencyWithAdd(ItemID id)
+    {
+        int added = id == ItemID.Coin ? GameDataManager.getVali(G_DataType.RoundGoldWithArmour_Boss, false) : 0;
+        return Mathf.Max(added, GetPlayerSingleRoundCurrency(id));
+    }
+
     /// <summary>Gives the role if it is not owned; with select it also becomes the chosen role.</summary>
     public void UnlockRole(int roleId, bool select)
     {

@@ -143,6 +143,7 @@ public class MusicManager : MonoBehaviour
     public void PlayEquipmentUpgrade(int index) { Play("EquipmentUpgrade" + index); }
     public void PlaySkillUpgrade(int skillId) { Play("SkillUpgrade" + skillId); }
     public void PlayShoesTipMusic(int index) { Play("ShoesTip" + index); }
+    public void PlaySpeak(int soundID) { Play("Speak" + soundID); }
     public void PlayHurt() { Play("Hurt"); }
     public void PlayHurtSound(bool dead) { Play(dead ? "BeastDie" : "BeastHurt"); }
     public void PlayKnifeSound() { Play("Knife"); }

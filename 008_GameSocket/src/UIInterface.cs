@@ -15,6 +15,8 @@ public interface UIInterface
 
     bool UseProp(PropType type, ref float cdTime);
 
+    void UseProp(UIPropInfo prop);
+
     bool UseSkill(SkillConfig skill, int index);
 
     bool roleReleaseSpecialAttack();

@@ -41,6 +41,33 @@ public class UIInterfaceImpl : UIInterface
         return used;
     }
 
+    /// <summary>A video prop of the PK run: attack adds to the PK damage bonus, defend shows its buff, the health pack heals num% of the maximum.</summary>
+    public void UseProp(UIPropInfo prop)
+    {
+        PKGameRunPanel panel = PKGameRunPanel.instance;
+        switch (prop.type)
+        {
+            case UIPropInfo.PropInfoType.攻击:
+                GameDataManager.addVal(G_DataType.PVP战斗伤害增加, prop.num);
+                if (panel != null) panel.ShowBuff(PKGameRunPanel.TypeBuff.Attack, 1, prop.num);
+                break;
+            case UIPropInfo.PropInfoType.防御:
+                if (panel != null) panel.ShowBuff(PKGameRunPanel.TypeBuff.Defense, 1, prop.num);
+                break;
+            case UIPropInfo.PropInfoType.生命:
+                Heal(G_DataType.mode_pk_playerCurHP, GameDataManager.getVali(G_DataType.mode_pk_playerMaxHP), prop.num);
+                Heal(G_DataType.PK赛当前角色生命, GameDataManager.getVali(G_DataType.PK赛角色生命, false), prop.num);
+                if (panel != null) panel.m_playeBlood.UpdateBlood(false);
+                break;
+        }
+    }
+
+    static void Heal(G_DataType cur, int max, int percent)
+    {
+        bool saved = cur != G_DataType.PK赛当前角色生命;
+        GameDataManager.setVal(cur, Mathf.Min(max, GameDataManager.getVali(cur, saved) + max * percent / 100));
+    }
+
     /// <summary>A PK skill is released only in the run and only when the player owns it.</summary>
     public bool UseSkill(SkillConfig skill, int index)
     {
