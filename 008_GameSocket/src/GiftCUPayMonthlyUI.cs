@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class GiftCUPayMonthlyUI : MonoBehaviour {
+    const string Name = "GiftCUPayMonthlyPanel";
     public static int monthDayCount = 30;
 
     public static GiftCUPayMonthlyUI instance;
