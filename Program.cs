@@ -71,6 +71,7 @@ public static class Program
         root.AddComponent<PropManager>();
         root.AddComponent<WinterPartyManager>();
         root.AddComponent<LocalRankManager>();
+        new GameObject("Canvas", typeof(RectTransform), typeof(UnityEngine.UI.CanvasScaler)).transform.SetParent(root.transform, false);
         root.AddComponent<ShoesManager>().objShoesEffects = Enumerable.Range(0, 5).Select(i => Resources.Load<GameObject>("Effect/ShoesEffect_" + i)).ToArray();
         // The loading screen (LoadingUI), last.
     }

@@ -477,6 +477,11 @@ public class ResurrectionUI : IptvPanel
         }
     }
 
+    public override void Cancel()
+    {
+        OnClose();
+    }
+
     public override void OnDisable()
     {
         if (AldeniaManager.instance.aldeniaSDK.IsVIVOChannel)
