@@ -6,36 +6,25 @@ using System.Collections.Generic;
 /// and levelled on its own; at evolutionStep1Lv (stage 1) or evolutionStep2Lv (stage 2) the next upgrade
 /// is the evolution, which takes it to its last level and gives the next stage's weapon.
 /// </summary>
-public class EquipmentConfig : IPayData
+public class EquipmentConfig : LevelPayConfig
 {
-    public int itemID;
     public int index;
     public int step = 1;
     public string smallLogo = "";
     public string levelsModel = "";
-    public int minLevel = 1;
-    public int maxLevel = 6;
     public int evolutionStep1Lv;
     public int evolutionStep2Lv;
-    public int unlockPayconfigId = -1;
     public int evolutionPayId = -1;
     public int superEvolutionPayId = -1;
-    public int onekeyUpgradePayId = -1;
-    public List<int> upgradePayConfigIds = new List<int>();
     public List<int> attack = new List<int>();
     public List<int> fightingValue = new List<int>();
 
+    public EquipmentConfig() { maxLevel = 6; }
+
     public int equipmentID { get { return itemID; } }
-    public Item Iitem { get { return ItemManager.instance.GetItem(itemID); } }
     public int attackMax { get { return ByLevel(attack, maxLevel); } }
     public int fightMax { get { return ByLevel(fightingValue, maxLevel); } }
     int firstItemID { get { return itemID - (step - 1); } }
-
-    static int ByLevel(List<int> values, int level)
-    {
-        if (values.Count == 0) return 0;
-        return values[UnityEngine.Mathf.Clamp(level - 1, 0, values.Count - 1)];
-    }
 
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
     public int getFightingValueDataByLevel(int level) { return ByLevel(fightingValue, level); }
@@ -58,25 +47,11 @@ public class EquipmentConfig : IPayData
         return ItemManager.instance.GetItem(firstItemID + stepIdx).name;
     }
 
-    public bool isGet() { return Iitem.Count > 0; }
-    public int getMaxLevel() { return maxLevel; }
-    public int getMinLevel() { return minLevel; }
-    public int getPayConfigIDUnlock() { return unlockPayconfigId; }
-    public int getPayConfigIDQuickUpgrade() { return onekeyUpgradePayId; }
-
-    public int getPayConfigIDUpgradeByLevel(int level)
-    {
-        if (level < 1 || level > upgradePayConfigIds.Count) return -1;
-        return upgradePayConfigIds[level - 1];
-    }
-
-    public void dealSuccess(DealReason reason, int toLevel)
+    public override void dealSuccess(DealReason reason, int toLevel)
     {
         if (!isGet())
         {
-            ItemManager.instance.AddItem(itemID, 1);
-            ItemManager.instance.UpgradeItemTo(itemID, minLevel);
-            UIManager.instance.showAlertTip("恭喜您获得 " + Iitem.name);
+            base.dealSuccess(reason, toLevel);
             return;
         }
         ItemManager.instance.UpgradeItemTo(itemID, toLevel);

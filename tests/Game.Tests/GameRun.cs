@@ -12,6 +12,24 @@ namespace Game.Tests
 {
     public static class GameRun
     {
+        /// <summary>The inventory for in-process tests, with the boot managers the pay pipeline needs.</summary>
+        public static ItemManager Items
+        {
+            get
+            {
+                if (ItemManager.instance == null || PaymentManager.instance == null || UIManager.instance == null)
+                {
+                    var boot = new UnityEngine.GameObject("TestsBoot");
+                    boot.AddComponent<UIManager>();
+                    boot.AddComponent<MusicManager>();
+                    boot.AddComponent<ItemManager>();
+                    boot.AddComponent<PaymentManager>();
+                }
+                if (PaymentManager.instance.paymentSdk == null) PaymentManager.instance.paymentSdk = new ServerLib_PAY.PAY_GP();
+                return ItemManager.instance;
+            }
+        }
+
         public sealed class Result
         {
             public string Output = "", Errors = "", DataDir = "";

@@ -10,22 +10,7 @@ namespace Game.Tests
 {
     public class ItemsTests
     {
-        static ItemManager Items
-        {
-            get
-            {
-                if (ItemManager.instance == null || PaymentManager.instance == null || UIManager.instance == null)
-                {
-                    var boot = new GameObject("ItemsTestsBoot");
-                    boot.AddComponent<UIManager>();
-                    boot.AddComponent<MusicManager>();
-                    boot.AddComponent<ItemManager>();
-                    boot.AddComponent<PaymentManager>();
-                }
-                if (PaymentManager.instance.paymentSdk == null) PaymentManager.instance.paymentSdk = new ServerLib_PAY.PAY_GP();
-                return ItemManager.instance;
-            }
-        }
+        static ItemManager Items => GameRun.Items;
 
         static void SetCount(int id, int count) => Items.AddItem(id, count - Items.GetItem(id).Count);
         static bool TipShown(string text) => Object.FindObjectsOfType<Text>().Any(t => t.text.Contains(text));

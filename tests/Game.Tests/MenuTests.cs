@@ -7,22 +7,7 @@ namespace Game.Tests
 {
     public class MenuTests
     {
-        static ItemManager Items
-        {
-            get
-            {
-                if (ItemManager.instance == null || PaymentManager.instance == null || UIManager.instance == null)
-                {
-                    var boot = new GameObject("MenuTestsBoot");
-                    boot.AddComponent<UIManager>();
-                    boot.AddComponent<MusicManager>();
-                    boot.AddComponent<ItemManager>();
-                    boot.AddComponent<PaymentManager>();
-                }
-                if (PaymentManager.instance.paymentSdk == null) PaymentManager.instance.paymentSdk = new ServerLib_PAY.PAY_GP();
-                return ItemManager.instance;
-            }
-        }
+        static ItemManager Items => GameRun.Items;
 
         static void Set(int id, int count, int level)
         {

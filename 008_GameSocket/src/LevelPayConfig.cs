@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// What the level-priced config rows (ships, wings, weapons, golden skins) share: the item, its level range,
+/// its prices, the per-level values, and the grant or upgrade that a paid deal makes.
+/// </summary>
+public class LevelPayConfig : IPayData
+{
+    public int itemID;
+    public int minLevel = 1;
+    public int maxLevel = 5;
+    public int unlockPayconfigId = -1;
+    public int onekeyUpgradePayId = -1;
+    public List<int> upgradePayConfigIds = new List<int>();
+
+    public Item Iitem { get { return ItemManager.instance.GetItem(itemID); } }
+
+    /// <summary>The value for level in a per-level list (the last one past its end, 0 when empty).</summary>
+    protected static int ByLevel(List<int> values, int level)
+    {
+        if (values.Count == 0) return 0;
+        return values[UnityEngine.Mathf.Clamp(level - 1, 0, values.Count - 1)];
+    }
+
+    public bool isGet() { return Iitem.Count > 0; }
+    public int getMaxLevel() { return maxLevel; }
+    public int getMinLevel() { return minLevel; }
+    public int getPayConfigIDUnlock() { return unlockPayconfigId; }
+    public int getPayConfigIDQuickUpgrade() { return onekeyUpgradePayId; }
+
+    public int getPayConfigIDUpgradeByLevel(int level)
+    {
+        if (level < 1 || level > upgradePayConfigIds.Count) return -1;
+        return upgradePayConfigIds[level - 1];
+    }
+
+    public virtual void dealSuccess(DealReason reason, int toLevel)
+    {
+        if (!isGet())
+        {
+            ItemManager.instance.AddItem(itemID, 1);
+            ItemManager.instance.UpgradeItemTo(itemID, minLevel);
+            UIManager.instance.showAlertTip("恭喜您获得 " + Iitem.name);
+            return;
+        }
+        ItemManager.instance.UpgradeItemTo(itemID, toLevel);
+        UIManager.instance.showAlertTip(Iitem.name + "升到" + toLevel + "级");
+    }
+}
