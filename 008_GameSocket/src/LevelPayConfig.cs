@@ -15,10 +15,10 @@ public class LevelPayConfig : IPayData
 
     public Item Iitem { get { return ItemManager.instance.GetItem(itemID); } }
 
-    /// <summary>The value for level in a per-level list (the last one past its end, 0 when empty).</summary>
-    protected static int ByLevel(List<int> values, int level)
+    /// <summary>The value for level in a per-level list (the last one past its end, the default when empty).</summary>
+    protected static T ByLevel<T>(List<T> values, int level)
     {
-        if (values.Count == 0) return 0;
+        if (values.Count == 0) return default(T);
         return values[UnityEngine.Mathf.Clamp(level - 1, 0, values.Count - 1)];
     }
 

@@ -5,9 +5,8 @@ using System.Collections.Generic;
 /// unlock and per-level upgrade prices are rows of the pay table, its per-level values are lists
 /// indexed by level - 1.
 /// </summary>
-public class RoleAttr : IPayData
+public class RoleAttr : LevelPayConfig
 {
-    public int itemID;
     public int showIndex;
     public string name = "";
     public string describe = "";
@@ -17,11 +16,6 @@ public class RoleAttr : IPayData
     public string skill = "";
     public string attr1 = "", attr2 = "", attr3 = "", attr4 = "", attr5 = "";
     public int starNum;
-    public int minLevel = 1;
-    public int maxLevel = 5;
-    public int unlockPayconfigId = -1;
-    public List<int> upgradePayConfigIds = new List<int>();
-    public int onekeyUpgradePayId = -1;
     public int unlockSkillPayConfigId = -1;
     public int weaponID;
     public int weaponModelID;
@@ -43,16 +37,9 @@ public class RoleAttr : IPayData
 
     public int itemId { get { return itemID; } }
     public int unlockPayConfigId { get { return unlockPayconfigId; } }
-    public Item Iitem { get { return ItemManager.instance.GetItem(itemID); } }
     public int bloodMax { get { return ByLevel(blood, maxLevel); } }
     public int attackMax { get { return ByLevel(attack, maxLevel); } }
     public int defenseMax { get { return ByLevel(defense, maxLevel); } }
-
-    static T ByLevel<T>(List<T> values, int level)
-    {
-        if (values.Count == 0) return default(T);
-        return values[UnityEngine.Mathf.Clamp(level - 1, 0, values.Count - 1)];
-    }
 
     public int getBloodDataByLevel(int level) { return ByLevel(blood, level); }
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
@@ -71,20 +58,7 @@ public class RoleAttr : IPayData
         return PlayerUtils.GetInt("role_allskill_" + itemID, 0) == 1;
     }
 
-    public bool isGet() { return Iitem.Count > 0; }
-    public int getMaxLevel() { return maxLevel; }
-    public int getMinLevel() { return minLevel; }
-    public int getPayConfigIDUnlock() { return unlockPayconfigId; }
-    public int getPayConfigIDQuickUpgrade() { return onekeyUpgradePayId; }
-
-    /// <summary>The price of the upgrade from level to level + 1.</summary>
-    public int getPayConfigIDUpgradeByLevel(int level)
-    {
-        if (level < 1 || level > upgradePayConfigIds.Count) return -1;
-        return upgradePayConfigIds[level - 1];
-    }
-
-    public void dealSuccess(DealReason reason, int toLevel)
+    public override void dealSuccess(DealReason reason, int toLevel)
     {
         switch (reason)
         {
