@@ -1,24 +1,12 @@
-using UnityEngine;
-
 /// <summary>The lucky wheel that role select's lottery button opens.</summary>
-public class LotteryUI : IptvPanel
+public class LotteryUI : PagePanel
 {
     public const string Name = "currentUI/LotteryUI";
-    public static LotteryUI instance;
 
-    void Awake()
-    {
-        instance = this;
-    }
+    protected override string PanelName { get { return Name; } }
 
     public static void Show()
     {
-        GameHelper.ShowPanelCustom(UIManager.instance, Name, UIManager.instance.GetTopPanelZ() + 500);
-    }
-
-    public void OnClose()
-    {
-        MusicManager.instance.PlayButtonClick();
-        GameHelper.HidePanelCustom(UIManager.instance, Name, false);
+        Open(Name);
     }
 }

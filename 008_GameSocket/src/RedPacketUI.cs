@@ -1,24 +1,12 @@
-using UnityEngine;
-
 /// <summary>The red-packet reward page that role select's red-packet button opens.</summary>
-public class RedPacketUI : IptvPanel
+public class RedPacketUI : PagePanel
 {
     public const string Name = "currentUI/RedPacketUI";
-    public static RedPacketUI instance;
 
-    void Awake()
-    {
-        instance = this;
-    }
+    protected override string PanelName { get { return Name; } }
 
     public static void Show()
     {
-        GameHelper.ShowPanelCustom(UIManager.instance, Name, UIManager.instance.GetTopPanelZ() + 500);
-    }
-
-    public void OnClose()
-    {
-        MusicManager.instance.PlayButtonClick();
-        GameHelper.HidePanelCustom(UIManager.instance, Name, false);
+        Open(Name);
     }
 }

@@ -1,24 +1,12 @@
-using UnityEngine;
-
 /// <summary>The winter party event page that role select's party button opens.</summary>
-public class WinterPartyUI : IptvPanel
+public class WinterPartyUI : PagePanel
 {
     public const string Name = "currentUI/WinterPartyUI";
-    public static WinterPartyUI instance;
 
-    void Awake()
-    {
-        instance = this;
-    }
+    protected override string PanelName { get { return Name; } }
 
     public static void Show()
     {
-        GameHelper.ShowPanelCustom(UIManager.instance, Name, UIManager.instance.GetTopPanelZ() + 500);
-    }
-
-    public void OnClose()
-    {
-        MusicManager.instance.PlayButtonClick();
-        GameHelper.HidePanelCustom(UIManager.instance, Name, false);
+        Open(Name);
     }
 }
