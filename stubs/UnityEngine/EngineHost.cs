@@ -461,12 +461,11 @@ namespace UnityEngine
 
         // ---------- types of the game ----------
         static List<Type> allTypes;
-        static int allTypesAsms;
+        static bool watchingLoads;
         static IEnumerable<Type> AllTypes()
         {
-            int n = AppDomain.CurrentDomain.GetAssemblies().Length;
-            if (allTypes != null && n == allTypesAsms) return allTypes;
-            allTypesAsms = n;
+            if (allTypes != null) return allTypes;
+            if (!watchingLoads) { watchingLoads = true; AppDomain.CurrentDomain.AssemblyLoad += (s, e) => allTypes = null; }
             var entry = Assembly.GetEntryAssembly();
             var asms = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => !a.IsDynamic && !a.FullName.StartsWith("System") && !a.FullName.StartsWith("Microsoft") && !a.FullName.StartsWith("xunit") && !a.FullName.StartsWith("netstandard"))
