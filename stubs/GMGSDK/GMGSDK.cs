@@ -46,6 +46,8 @@ public static class GMGSDK
 
     internal static JsonData Setting(JsonData obj, string key) => obj != null && obj.IsObject && obj.ContainsKey(key) ? obj[key] : null;
     internal static string SettingString(string key, string def) { var v = Setting(Settings, key); return v == null ? def : v.ToString(); }
+    /// <summary>Whether the device is online, as the settings file's "internet" says (off by default); no server is reached either way.</summary>
+    internal static bool Online => Setting(Settings, "internet") is JsonData v && v.IsBoolean && (bool)v;
 
     internal static void SaveSettings()
     {

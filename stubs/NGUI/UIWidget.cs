@@ -25,9 +25,11 @@ public class UIWidget : UIRect
     }
 }
 
-public class UILabel : UIWidget, IShownText
+public class UILabel : UIWidget, IShownText, ITypeable
 {
     public string text { get; set; } = "";
+    string ITypeable.TypedText { get => text; set => text = value; }
+    void ITypeable.EndTyping() { }
     public int fontSize { get; set; } = 16;
     public string ShownText => text;
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI plug-in (UnityEngine.UI): Selectable, Button, Toggle, ToggleGroup, Slider, InputField.
+// Stand-in for Unity's UI plug-in (UnityEngine.UI): Selectable, Button, Toggle, ToggleGroup, Slider, InputField (a tap gives it the keyboard focus).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -78,7 +78,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable, IShownText
+    public class InputField : Selectable, IShownText, ITypeable, IPointerClickHandler
     {
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
@@ -101,5 +101,8 @@ namespace UnityEngine.UI
             }
         }
         public string ShownText => text;
+        public void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) EngineHost.Focus(this); }
+        string ITypeable.TypedText { get => text; set => text = value; }
+        void ITypeable.EndTyping() => onEndEdit.Invoke(text);
     }
 }

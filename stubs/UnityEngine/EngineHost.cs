@@ -13,6 +13,8 @@ namespace UnityEngine
     public interface IShownText { string ShownText { get; } }
     public interface ITappable { void OnTap(); }
     public interface IShownState { string ShownState { get; } }
+    /// <summary>A text field that takes the typed keys while it has the keyboard focus.</summary>
+    internal interface ITypeable { string TypedText { get; set; } void EndTyping(); }
 
     public static partial class EngineHost
     {
@@ -363,7 +365,7 @@ namespace UnityEngine
                         for (int i = 0; i < n && !quitRequested; i++) Frame();
                         break;
                     case "key":
-                        if (Enum.TryParse(rest, true, out KeyCode k)) Input.Press(k); else Console.Error.WriteLine("key: unknown key " + rest);
+                        if (Enum.TryParse(rest, true, out KeyCode k)) { Input.Press(k); TypeKey(k); } else Console.Error.WriteLine("key: unknown key " + rest);
                         break;
                     case "tap": Tap(rest); break;
                     default: Console.Error.WriteLine("unknown command: " + line); break;
@@ -416,7 +418,10 @@ namespace UnityEngine
             if (dot > 0 && !head.Contains("/") && FindType(head.Substring(0, dot)) is Type t && typeof(Component).IsAssignableFrom(t)) { TapMethod(t, head.Substring(dot + 1), arg); return; }
             var g = FindForPlayer(target);
             if (g == null) { Console.Error.WriteLine("tap: no active object " + target); return; }
+            var field = g.comps.OfType<ITypeable>().FirstOrDefault() as Component;
             while (!(g.tr.parentT is null) && !g.comps.Any(IsTapHandler)) g = g.tr.parentT.go;
+            // A text that no handler takes is an NGUI input's label (its UIInput is prefab data): it takes the focus.
+            if (field != null && !g.comps.Any(IsTapHandler)) { Focus(field); return; }
             var ped = new PointerEventData(EventSystem.current) { pointerPress = g, pointerEnter = g, clickCount = 1 };
             foreach (var c in g.comps.ToList().Where(c => !c.destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled)))
             {
@@ -433,6 +438,20 @@ namespace UnityEngine
                 catch (Exception e) { LogException(e); }
             }
         }
+        // ---------- typing: the focused field takes the keys (letters as Unity types them, unshifted) ----------
+        static Component typingFocus;
+        internal static void Focus(Component field) => typingFocus = field;
+        internal static bool HasFocus(Component field) => typingFocus == field && !field.destroyed && field.go.activeInHierarchy;
+        static void TypeKey(KeyCode k)
+        {
+            if (!(typingFocus is ITypeable t) || !HasFocus(typingFocus)) return;
+            string s = t.TypedText ?? "";
+            if (k == KeyCode.Backspace) { if (s.Length > 0) t.TypedText = s.Substring(0, s.Length - 1); }
+            else if (k == KeyCode.Return || k == KeyCode.KeypadEnter || k == KeyCode.Escape) { typingFocus = null; t.EndTyping(); }
+            else if (k >= KeyCode.Space && k < KeyCode.Delete) t.TypedText = s + (char)k;
+            else if (k >= KeyCode.Keypad0 && k <= KeyCode.Keypad9) t.TypedText = s + (char)('0' + (k - KeyCode.Keypad0));
+        }
+
         static bool IsTapHandler(Component c) => c is ITappable || c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler
             || c is MonoBehaviour && (FindMethod(c.GetType(), "OnClick") != null || FindMethod(c.GetType(), "OnPress") != null);
 

@@ -46,14 +46,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGiftCodeIsRefused()
-        {
-            string answer = null;
-            new Joy_GP().getCDKeyData("VIP888", s => answer = s);
-            Assert.Equal(GMGSDKUser.CDKeyRefused, answer);
-        }
-
-        [Fact]
         public void WatchingAVideoTellsThatNoneIsReadyAndGrantsNothing()
         {
             var go = new GameObject("SdkTestManagers");
@@ -78,23 +70,6 @@ namespace Game.Tests
             Assert.Contains("GameOverLog win=True resurrect=1 distance=480 score=1200 time=60 coin=35", SdkLog);
         }
 
-        [Fact]
-        public void AGiftCodeTypedIntoTheRedeemPanelIsRefusedWithTheMessageAndAnEmptyFieldIsPrompted()
-        {
-            var go = new GameObject("SdkTestRedeem");
-            if (UIManager.instance == null) go.AddComponent<UIManager>();
-            go.AddComponent<AldeniaManager>();
-            var panel = new GameObject(InputCodeUI.Name).AddComponent<InputCodeUI>();
-            panel.OnSure();
-            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "请输入兑换码！");
-            panel.inputText.text = "VIP888";
-            panel.OnSure();
-            Assert.Contains("getCDKey VIP888 -> refused", SdkLog);
-            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == GMGSDKUser.CDKeyRefused);
-            UnityEngine.Object.DestroyImmediate(panel.gameObject);
-            UnityEngine.Object.DestroyImmediate(go);
-        }
-
         static readonly string[] ToMenu = { "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3" };
         static GameRun.Result FromMenu(params string[] lines) => GameRun.Run(ToMenu.Concat(lines).ToArray());
 
@@ -111,11 +86,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMenusCodeRedeemPanelPromptsForAnEmptyCode()
+        public void TheMenusCodeRedeemPanelPromptsForAnEmptyCodeAndATypedCodeIsRefused()
         {
-            var r = FromMenu("tap MainUI.ShowInputCode", "tap InputCodeUI.OnSure", "show", "quit");
+            var r = FromMenu("tap MainUI.ShowInputCode", "tap InputCodeUI.OnSure", "show",
+                "tap inputText", "key V", "key I", "key P", "key Alpha8", "key Backspace", "key Alpha9", "show", "tap InputCodeUI.OnSure", "show", "quit");
             Assert.Contains("m_PlayerUid: \"用户编号:10001\"", r.Output);
             Assert.Contains("\"请输入兑换码！\"", r.Output);
+            Assert.Contains("inputText: \"vip9\"", r.Output);
+            Assert.Contains("getCDKey vip9 -> refused", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
+            Assert.Contains("\"" + GMGSDKUser.CDKeyRefused + "\"", r.Output.Split("inputText: \"vip9\"").Last());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // Stands in for the publisher's SDK: the account side that the game reaches as AldeniaManager.aldeniaSDK.
-// This channel (the GP build) is no operator, telecom or store channel, no server is reached, and no ad,
+// This channel (the GP build) is no operator, telecom or store channel, no server is reached (the device is
+// online only where the settings file says "internet": true), and no ad,
 // rank page or promotion is ever available.
 using System;
 using UnityEngine;
@@ -24,7 +25,7 @@ public abstract class AldeniaSDK
     public virtual void onGotPackageListData(string data) { packageList = data ?? ""; }
 
     public virtual AndroidJavaClass GetSDKJavaClass() => null;
-    public virtual bool IsHaveInternet => false;
+    public virtual bool IsHaveInternet => GMGSDK.Online;
     public virtual bool isOperators() => false;
     public virtual bool is4399() => false;
     public virtual bool isPPS() => false;

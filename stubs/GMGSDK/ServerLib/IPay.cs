@@ -8,7 +8,7 @@ public abstract class IPay
     public abstract string getAbout();
     public abstract string getHelp();
 
-    public virtual bool isHaveInternet => false;
+    public virtual bool isHaveInternet => GMGSDK.Online;
     public virtual bool IsSpecialUser => false;
     public virtual bool isCUCard() => false;
     public virtual bool IsCMUser() => false;
