@@ -11,7 +11,7 @@ public class GameUI : IptvPanel {
     public Text textGetCoinNum;
     public Text textScoreNum;
 
-    public GameObject[] m_RoleBlood = new GameObject[5];
+    public GameObject[] m_RoleBlood;
     [HowinInspectorLabel("水壶")]
     public GameObject objWater;
     [HowinInspectorLabel("化肥")]
@@ -79,13 +79,13 @@ public class GameUI : IptvPanel {
     public Text m_shootTime;
     public Text m_requireNum;
     public GameObject objRequireNum;
-    public GameObject[] m_RoleShootBall = new GameObject[5];
+    public GameObject[] m_RoleShootBall;
     /// <summary> 当前已经射门机会 </summary>
-    public int[] cur_RoleShootTimes = { 5, 5, 5 };
+    public int[] cur_RoleShootTimes;
     // 当前射门成功次数
     private int m_ShootIn_Times = 0;
     // 通关需要射门成功次数
-    public int[] require_ShootIn = { 2, 3, 4 };
+    public int[] require_ShootIn;
     public UIPowerMeter m_powerMeter;
 
     public GAME_TYPE cur_Game_type;

@@ -168,7 +168,7 @@ public class MainUI : MonoBehaviour
 
 	public static void Show()
 	{
-		UIManager.instance.ShowPanel("MainPanel");
+		UIManager.instance.ShowPanel(UIPanelNames.MAINUI);
 		instance.SelfOnEnable();
 	}
 
@@ -398,7 +398,7 @@ public class MainUI : MonoBehaviour
 		int num;
 		GameDataManager.setVal(G_DataType.TEMPORARY_ENTER_GAME_MODEL, num = int.Parse(ob.name.Substring(10)));
 		LTUIInterface.instance.gameModel = (GameModel)num;
-		UIManager.instance.HidePanel("MainPanel", destroy: false);
+		UIManager.instance.HidePanel(UIPanelNames.MAINUI, destroy: false);
 		UnityEngine.GameObject.Find("Start").SendMessage("ZoomIn");
 		LTUIInterface.instance.OpenQhDiscountPage(1);
 		Invoke("ShowPushPanel", 1.2f);

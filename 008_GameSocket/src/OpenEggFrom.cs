@@ -6,7 +6,6 @@ public enum OpenEggFrom
     Equip,
     Pet,
     PlayerWeapon,
-    Mode,
     Activity,
     Endless,
     TowerEndless,
@@ -17,4 +16,5 @@ public enum OpenEggFrom
     主界面 = Normal,
     EndLess = Endless,
     TowerEndLess = TowerEndless,
+    Mode = Activity,
 }

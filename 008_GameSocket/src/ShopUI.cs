@@ -178,7 +178,6 @@ public class ShopUI : IptvPanel {
             _obj.transform.localEulerAngles = Vector3.zero;
             _obj.transform.localScale = Vector3.one;
             ShopItemUI _itemUI = _obj.GetComponent<ShopItemUI>();
-            if (_itemUI == null) _itemUI = _obj.AddComponent<ShopItemUI>();
 
             _itemUI.RefreshItem(m_ShopAttrList[i]);
             // A month gift that may not be shown is still instantiated and placed, but is not

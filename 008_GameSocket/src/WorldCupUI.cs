@@ -11,7 +11,7 @@ public class WorldCupUI : IptvPanel
 {
     public static WorldCupUI instance;
 
-    public string m_award = "diamond_20_coin_1000";
+    public string m_award;
     public Text text_CoinNum;
     public Text text_DiamondNum;
 
@@ -19,13 +19,13 @@ public class WorldCupUI : IptvPanel
     [HideInInspector]
     public string m_GetTeamNames0;
 
-    public GameObject[] QuarterFinalPlayer = new GameObject[8];
-    public GameObject[] SemiFinalPlayer = new GameObject[4];
-    public GameObject[] FinalPlayer = new GameObject[2];
+    public GameObject[] QuarterFinalPlayer;
+    public GameObject[] SemiFinalPlayer;
+    public GameObject[] FinalPlayer;
 
-    public Text[] QuartPlayerName = new Text[8];
-    public Text[] SemiPlayerName = new Text[4];
-    public Text[] FinPlayerName = new Text[2];
+    public Text[] QuartPlayerName;
+    public Text[] SemiPlayerName;
+    public Text[] FinPlayerName;
 
     public Text textWorldCupTicket;
     public Text textBuyRoleGift;

@@ -468,12 +468,14 @@ namespace UnityEngine
             try { var r = m.Invoke(target, args); if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, method); }
             catch (Exception e) { LogException(e); }
         }
+        static GameObject Asset(string name) { AssetMode++; try { return new GameObject(name); } finally { AssetMode--; } }
         static object Convert(string s, Type t)
         {
             if (t == typeof(string)) return s;
             if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
             if (t.IsEnum) return Enum.Parse(t, s, true);
-            if (t == typeof(GameObject) || t == typeof(Object)) return FindForPlayer(s) ?? FindForPlayer(s, false);
+            // The button that a prefab's listener hands on: the object at that path, else a blank one of that name.
+            if (t == typeof(GameObject) || t == typeof(Object)) return FindForPlayer(s) ?? FindForPlayer(s, false) ?? Asset(s);
             if (typeof(Component).IsAssignableFrom(t)) return (FindForPlayer(s) ?? FindForPlayer(s, false))?.GetComponent(t);
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }

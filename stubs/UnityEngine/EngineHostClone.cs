@@ -112,6 +112,36 @@ namespace UnityEngine
             return v;
         }
 
+        // Rule 3: a placeholder prefab takes the view data that a job needs from Resources/Views/<name>.json:
+        // field values, a count of blank slots for an array or list of objects, the game class a GameObject field's prefab carries.
+        internal static void ApplyView(Component c, string file)
+        {
+            using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
+            foreach (var p in doc.RootElement.EnumerateObject())
+            {
+                FieldInfo f = null;
+                for (var k = c.GetType(); f == null && k != null; k = k.BaseType) f = k.GetField(p.Name, InstanceFields);
+                if (f == null) { Console.Error.WriteLine("view " + file + ": no field " + p.Name); continue; }
+                var t = f.FieldType;
+                var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+                if (e != null && p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e)))
+                {
+                    var slots = Enumerable.Range(0, p.Value.GetInt32()).Select(i => Blank(e, f.Name + i, c, 0)).ToArray();
+                    var a = Array.CreateInstance(e, slots.Length);
+                    Array.Copy(slots, a, slots.Length);
+                    f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
+                }
+                else if (t == typeof(GameObject) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
+                {
+                    var g = f.GetValue(c) as GameObject ?? (GameObject)Blank(t, f.Name, c, 0);
+                    AssetMode++;
+                    try { AddComponent(g, FindType(p.Value.GetString())); } finally { AssetMode--; }
+                    f.SetValue(c, g);
+                }
+                else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t));
+            }
+        }
+
         // Rule 1: a new component's serialized fields that are still null get what an empty prefab gives them.
         static int fillDepth;
         const int MaxFillDepth = 2;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Resources (files under Resources/, else blank placeholders: the GUIDE's rule 2), TextAsset, PlayerPrefs, Application.
+// Stand-in for Unity's engine: Resources (files under Resources/, else blank placeholders: the GUIDE's rule 2, with the view data in Resources/Views/), TextAsset, PlayerPrefs, Application.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +52,7 @@ namespace UnityEngine
                 try
                 {
                     var go = new GameObject(last);
-                    if (EngineHost.PrefabComponentFor(last) is Type t) go.AddComponent(t);
+                    if (EngineHost.PrefabComponentFor(last) is Type t && go.AddComponent(t) is Component c && FileFor("Views/" + last) is string view) EngineHost.ApplyView(c, view);
                     if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? go.GetComponent(type) : go.GetComponent(type) ?? go.AddComponent(type);
                     return go;
                 }

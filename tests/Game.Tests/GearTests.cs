@@ -189,7 +189,7 @@ namespace Game.Tests
         {
             var dir = GameRun.NewDataDir();
             System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
-            var r = GameRun.RunIn(dir, "wait 3", "tap StartSceneCtrl.ShowRolesUIFromGame", "wait 1", "tap RolesUI.OpenWeaponUI", "wait 1", "show",
+            var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_1", "wait 3", "tap RolesUI.OpenWeaponUI", "wait 1", "show",
                 "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClose", "wait 1", "show");
             var shows = ("\n" + r.Output).Split("\nUIRoot\n").Skip(1).ToArray();
             Assert.Equal(4, shows.Length);
