@@ -79,8 +79,15 @@ public static class Program
     // Scene 1, "Demo", which LoadingUI loads: Managers, Player (with its Fairy), the camera.
     static void BuildDemo()
     {
-        // The 3-D menu stage: "Start" (StartSceneCtrl) asks for the privacy consent at first start.
-        new GameObject("Start").AddComponent<StartSceneCtrl>();
+        // The 3-D menu stage: "Start" (StartSceneCtrl) asks for the privacy consent at first start. Its camera carries
+        // the stage's camera moves (to the ride, to the pet); the stage holds the boat's stand for the chosen role's
+        // model, the camera's place in front of it and the pet's stand.
+        var stage = new GameObject("Start").AddComponent<StartSceneCtrl>();
+        stage.sceneCamera.AddComponent<Animation>();
+        Transform Stand(string name, Transform parent) { var t = new GameObject(name).transform; t.SetParent(parent, false); return t; }
+        Stand("pos1", stage.Boat);
+        Stand("PetPosition", Stand("Pet", stage.transform));
+        stage.playerCameraPosition = new[] { Stand("CameraPosition", stage.transform) };
 
         var managers = new GameObject("Managers");
         var mm = managers.AddComponent<MapManager>();

@@ -17,7 +17,11 @@ public class LTUIInterface : MonoBehaviour
     /// <summary>This session has not yet passed the first entry into the game.</summary>
     public bool IsFirstEnterGame = true;
     public bool IsMute;
-    public bool isCameraMove = true;
+    /// <summary>
+    /// Off: role select builds the chosen role's model on the stage's boat (StartSceneCtrl.CreateRoles), which
+    /// its replay of the select pose after a role is bought or upgraded needs; on, no model is built.
+    /// </summary>
+    public bool isCameraMove = false;
     public bool IsTowerTutorial;
     public bool IsTestPet;
     public bool HasQihuLogin;
@@ -181,12 +185,18 @@ public class LTUIInterface : MonoBehaviour
         GotoGameScene();
     }
 
-    /// <summary>Starts a run of the chosen mode.</summary>
+    /// <summary>
+    /// Starts a run of the chosen mode with the role its start saved (SelRoleID): the game scene here
+    /// is the run that the role select of the current UI (RoleUI) starts, with its intro, HUD, revive and result.
+    /// </summary>
     public void GotoGameScene()
     {
         Time.timeScale = 1f;
         IsFirstEnterGame = false;
-        BearUIManager.getInstance().mInf.StartGame1(GAME_TYPE.EndLess);
+        RolesUI.Hide();
+        int roleId = GameDataManager.getCurrentRoleId();
+        RoleUI.Show(roleId < 100 ? -1 : roleId);
+        RoleUI.instance.OnClickStartEndlessGame();
     }
 
     /// <summary>The PK activity's banners (UIActivityManager.bannerPaths); nothing is downloaded, so a banner is the picture of that name in Resources.</summary>

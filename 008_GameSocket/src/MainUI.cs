@@ -532,7 +532,7 @@ public class MainUI : MonoBehaviour
 
 	public void OnPet()
 	{
-		UIManager.instance.ShowPanel(PetUI.Name);
+		PetUI.Show();
 	}
 
 	public void OnVIP()

@@ -11,8 +11,9 @@ public class RideChoosePanel : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>Back to role select: the camera turns from the ride back to the role.</summary>
     public void OnClose()
     {
-        UIManager.instance.HidePanel(Name, true);
+        RolesUI.instance.BackFromeRide();
     }
 }

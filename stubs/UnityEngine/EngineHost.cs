@@ -460,9 +460,10 @@ namespace UnityEngine
             var target = live.Where(c => t.IsInstanceOfType(c) && !c.destroyed && c.go.activeInHierarchy).LastOrDefault()
                       ?? live.Where(c => t.IsInstanceOfType(c) && !c.destroyed).LastOrDefault();
             if (target == null) { Console.Error.WriteLine("tap: no instance of " + t.Name); return; }
-            var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == method)
-                     .OrderBy(x => Math.Abs(x.GetParameters().Count(p => !p.HasDefaultValue) - (arg == null ? 0 : 1))).FirstOrDefault();
-            if (m == null) { Console.Error.WriteLine("tap: no public method " + t.Name + "." + method); return; }
+            // An NGUI button's UIButtonMessage reaches a private method too (SendMessage): a public one comes first.
+            var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == method)
+                     .OrderBy(x => x.IsPublic ? 0 : 1).ThenBy(x => Math.Abs(x.GetParameters().Count(p => !p.HasDefaultValue) - (arg == null ? 0 : 1))).FirstOrDefault();
+            if (m == null) { Console.Error.WriteLine("tap: no method " + t.Name + "." + method); return; }
             var ps = m.GetParameters();
             var args = ps.Select((p, i) => i == 0 && arg != null ? Convert(arg, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
             try { var r = m.Invoke(target, args); if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, method); }

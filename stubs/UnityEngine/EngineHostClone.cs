@@ -113,18 +113,33 @@ namespace UnityEngine
         }
 
         // Rule 3: a placeholder prefab takes the view data that a job needs from Resources/Views/<name>.json:
-        // field values, a count of blank slots for an array or list of objects, the game class a GameObject field's prefab carries.
+        // field values, a count of blank slots for an array or list of objects (or of a prefab's [Serializable] entries), the game class a GameObject field's prefab carries.
+        // "class" names the game class that a placeholder carries when neither its name nor a panel's Name constant tells it.
+        internal static Type ViewClass(string file)
+        {
+            if (file == null) return null;
+            using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
+            return doc.RootElement.TryGetProperty("class", out var k) ? FindType(k.GetString()) : null;
+        }
         internal static void ApplyView(Component c, string file)
         {
             using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
             foreach (var p in doc.RootElement.EnumerateObject())
             {
+                if (p.Name == "class") continue;
+                // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions).
+                if (p.Name == "components")
+                {
+                    AssetMode++;
+                    try { foreach (var n in p.Value.EnumerateArray()) AddComponent(c.gameObject, FindType(n.GetString())); } finally { AssetMode--; }
+                    continue;
+                }
                 FieldInfo f = null;
                 for (var k = c.GetType(); f == null && k != null; k = k.BaseType) f = k.GetField(p.Name, InstanceFields);
                 if (f == null) { Console.Error.WriteLine("view " + file + ": no field " + p.Name); continue; }
                 var t = f.FieldType;
                 var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-                if (e != null && p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e)))
+                if (e != null && p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e) || e.IsClass && (e.Attributes & TypeAttributes.Serializable) != 0 && IsGameType(e)))
                 {
                     var slots = Enumerable.Range(0, p.Value.GetInt32()).Select(i => Blank(e, f.Name + i, c, 0)).ToArray();
                     var a = Array.CreateInstance(e, slots.Length);
@@ -138,11 +153,19 @@ namespace UnityEngine
                     try { AddComponent(g, FindType(p.Value.GetString())); } finally { AssetMode--; }
                     f.SetValue(c, g);
                 }
+                else if (p.Value.ValueKind == System.Text.Json.JsonValueKind.Null && typeof(Object).IsAssignableFrom(t))
+                {
+                    // An object reference the prefab leaves empty (the code finds it at run time): no blank stands in.
+                    if (f.GetValue(c) is Object old && Object.Alive(old)) Object.DestroyImmediate(old is Component oc ? oc.gameObject : old);
+                    f.SetValue(c, null);
+                    viewEmpty.Add(f);
+                }
                 else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t));
             }
         }
 
         // Rule 1: a new component's serialized fields that are still null get what an empty prefab gives them.
+        static readonly HashSet<FieldInfo> viewEmpty = new HashSet<FieldInfo>();
         static int fillDepth;
         const int MaxFillDepth = 2;
         internal static void Fill(Component c)
@@ -155,6 +178,7 @@ namespace UnityEngine
             for (var k = type; k != null && IsGameType(k); k = k.BaseType)
                 foreach (var f in k.GetFields(InstanceFields).Where(Serialized))
                 {
+                    if (viewEmpty.Contains(f)) continue;
                     var v = f.GetValue(target);
                     // A preallocated array of objects stands for the prefab's filled slots: null elements get blanks too.
                     if (v is Array arr && arr.Length > 0 && (arr.GetType().GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(arr.GetType().GetElementType())))

@@ -52,7 +52,8 @@ namespace UnityEngine
                 try
                 {
                     var go = new GameObject(last);
-                    if (EngineHost.PrefabComponentFor(last) is Type t && go.AddComponent(t) is Component c && FileFor("Views/" + last) is string view) EngineHost.ApplyView(c, view);
+                    var view = FileFor("Views/" + last);
+                    if ((EngineHost.PrefabComponentFor(last) ?? EngineHost.ViewClass(view)) is Type t && go.AddComponent(t) is Component c && view != null) EngineHost.ApplyView(c, view);
                     if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? go.GetComponent(type) : go.GetComponent(type) ?? go.AddComponent(type);
                     return go;
                 }
