@@ -563,7 +563,7 @@ public class MainUI : MonoBehaviour
 	[ContextMenu("显示翻牌")]
 	public void ShowCardUI()
 	{
-		UIManager.instance.ShowPanel("CardChoosePanel");
+		CardUI.Show(null);
 	}
 
 	public void ShowKefu()
