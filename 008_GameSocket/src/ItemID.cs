@@ -50,7 +50,7 @@ public enum ItemID
     石鳌碎片 = 1000, 乌那拉碎片 = 1009,
     ITEM_MALE_SOCCER = 1100, ITEM_FEMALE_SOCCER = 1101, ITEM_FAIRY_SOCCER = 1102, ITEM_WORLD_CUP_TICKET = 1048,
     ITEM_ID_WATER1400 = 1400, ITEM_ID_WATER1404 = 1404,
-    Fertilizer = 1410, 植树化肥 = Fertilizer, huafei = Fertilizer,
+    Fertilizer = 1043, 植树化肥 = Fertilizer, huafei = Fertilizer,
     ALLROLE = 1600, ALLSHOES = 1601, CM_MONTH_GIFT = 1602, CU_MONTH_GIFT = 1603,
-    Water = 1411, 植树水壶 = Water, shuihu = Water,
+    Water = 1042, 植树水壶 = Water, shuihu = Water,
 }

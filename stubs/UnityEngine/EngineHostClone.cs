@@ -146,12 +146,16 @@ namespace UnityEngine
                     Array.Copy(slots, a, slots.Length);
                     f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
                 }
-                else if (t == typeof(GameObject) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
+                else if ((t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
+                    f.SetValue(c, Carrying(f.GetValue(c) as Object ?? (Object)Blank(t, f.Name, c, 0), p.Value.GetString()));
+                // A list of class names for an array or list of GameObjects/components: that many slots, each carrying its class.
+                else if (e != null && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e)) && p.Value.ValueKind == System.Text.Json.JsonValueKind.Array
+                    && p.Value.EnumerateArray().All(x => x.ValueKind == System.Text.Json.JsonValueKind.String))
                 {
-                    var g = f.GetValue(c) as GameObject ?? (GameObject)Blank(t, f.Name, c, 0);
-                    AssetMode++;
-                    try { AddComponent(g, FindType(p.Value.GetString())); } finally { AssetMode--; }
-                    f.SetValue(c, g);
+                    var names = p.Value.EnumerateArray().Select(x => x.GetString()).ToArray();
+                    var a = Array.CreateInstance(e, names.Length);
+                    for (int i = 0; i < names.Length; i++) a.SetValue(Carrying((Object)Blank(e, f.Name + i, c, 0), names[i]), i);
+                    f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
                 }
                 else if (p.Value.ValueKind == System.Text.Json.JsonValueKind.Null && typeof(Object).IsAssignableFrom(t))
                 {
@@ -162,6 +166,15 @@ namespace UnityEngine
                 }
                 else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t));
             }
+        }
+
+        /// <summary>A view's class name: the slot's object (a prefab or a child) also carries that game class.</summary>
+        static Object Carrying(Object slot, string cls)
+        {
+            var g = slot as GameObject ?? ((Component)slot).gameObject;
+            AssetMode++;
+            try { AddComponent(g, FindType(cls)); } finally { AssetMode--; }
+            return slot;
         }
 
         // Rule 1: a new component's serialized fields that are still null get what an empty prefab gives them.
