@@ -124,7 +124,11 @@ namespace UnityEngine
         internal static void ApplyView(Component c, string file)
         {
             using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
-            foreach (var p in doc.RootElement.EnumerateObject())
+            ApplyView(c, doc.RootElement, file);
+        }
+        static void ApplyView(Component c, System.Text.Json.JsonElement view, string file)
+        {
+            foreach (var p in view.EnumerateObject())
             {
                 if (p.Name == "class") continue;
                 // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions).
@@ -136,8 +140,21 @@ namespace UnityEngine
                 }
                 FieldInfo f = null;
                 for (var k = c.GetType(); f == null && k != null; k = k.BaseType) f = k.GetField(p.Name, InstanceFields);
-                if (f == null) { Console.Error.WriteLine("view " + file + ": no field " + p.Name); continue; }
+                if (f == null)
+                {
+                    // An engine component's own data in a child's view (an Image's sprite): a blank sprite named as the view says.
+                    if (c.GetType().GetProperty(p.Name) is PropertyInfo pr && pr.PropertyType == typeof(Sprite) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
+                        pr.SetValue(c, Blank(typeof(Sprite), p.Value.GetString(), c, 0));
+                    else Console.Error.WriteLine("view " + file + ": no field " + p.Name);
+                    continue;
+                }
                 var t = f.FieldType;
+                // An object for a component field: that child's own view data.
+                if (typeof(Component).IsAssignableFrom(t) && p.Value.ValueKind == System.Text.Json.JsonValueKind.Object)
+                {
+                    if (f.GetValue(c) is Component child && Object.Alive(child)) ApplyView(child, p.Value, file);
+                    continue;
+                }
                 var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
                 if (e != null && p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e) || e.IsClass && (e.Attributes & TypeAttributes.Serializable) != 0 && IsGameType(e)))
                 {
