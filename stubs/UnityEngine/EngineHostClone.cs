@@ -174,6 +174,13 @@ namespace UnityEngine
                     for (int i = 0; i < names.Length; i++) a.SetValue(Carrying((Object)Blank(e, f.Name + i, c, 0), names[i]), i);
                     f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
                 }
+                // false: the prefab keeps that object inactive until the code shows it.
+                else if (p.Value.ValueKind == System.Text.Json.JsonValueKind.False && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
+                {
+                    var o = f.GetValue(c) as Object ?? (Object)Blank(t, f.Name, c, 0);
+                    (o as GameObject ?? ((Component)o).gameObject).SetActive(false);
+                    f.SetValue(c, o);
+                }
                 else if (p.Value.ValueKind == System.Text.Json.JsonValueKind.Null && typeof(Object).IsAssignableFrom(t))
                 {
                     // An object reference the prefab leaves empty (the code finds it at run time): no blank stands in.

@@ -34,11 +34,10 @@ namespace Game.Tests
         [Fact]
         public void CollectAllWith20DiamondsGoesToBillingWhichAnswersUnpaid()
         {
-            var s = Screens(GameRun.Run(FromMenu("tap CardUI.CollectionAll", "show", "tap CardUI.OnclickGMGVideoBtn", "show")));
-            Assert.Contains("钻石不足，需要50", s[^2]);
-            Assert.Equal(1, Count(Cards(s[^2]), "objGot"));
-            Assert.Contains("视频未加载完毕或播放失败!", s[^1]);
+            var s = Screens(GameRun.Run(FromMenu("tap CardUI.CollectionAll", "show")));
+            Assert.Contains("钻石不足，需要50", s[^1]);
             Assert.Equal(1, Count(Cards(s[^1]), "objGot"));
+            Assert.DoesNotContain("GMGVideoBtn", Cards(s[^1]));
         }
     }
 }
