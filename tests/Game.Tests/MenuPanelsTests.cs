@@ -80,13 +80,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheActivityHubShowsThePlayersNumberAndHelpShowsTheSdksHelp()
+        public void TheActivityHubShowsThePlayersNumberAndHelpAndAboutShowTheSdksTexts()
         {
-            var r = GameRun.Run(FromMenu("tap MainUI.ShowActivity", "wait 1", "show", "tap ActivityUI.OnClose", "tap MainUI.OnHelpButtonClick", "wait 1", "show"));
+            var r = GameRun.Run(FromMenu("tap MainUI.ShowActivity", "wait 1", "show", "tap ActivityUI.OnClose", "tap MainUI.OnHelpButtonClick", "wait 1", "show",
+                "tap HelpUI.OnClose", "tap MainUI.OnAboutButtonClick", "wait 1", "show"));
             string[] s = Screens(r);
-            Assert.Contains("uidLabel: \"游戏编号:10001\"", s[^2]);
-            Assert.DoesNotContain("ActivityPanel", s[^1]);
-            Assert.Contains("help: \"遥控器左右键换道，上键跳跃，下键滑铲。\"", s[^1]);
+            Assert.Contains("uidLabel: \"游戏编号:10001\"", s[^3]);
+            Assert.DoesNotContain("ActivityPanel", s[^2]);
+            Assert.Contains("help: \"遥控器左右键换道，上键跳跃，下键滑铲。\"", s[^2]);
+            Assert.DoesNotContain("HelpPanel", s[^1]);
+            Assert.Contains("about: \"本游戏由发行方提供服务。\"", s[^1]);
         }
     }
 }
