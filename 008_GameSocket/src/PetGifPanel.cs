@@ -1,9 +1,9 @@
 using UnityEngine;
 
-/// <summary>The pet gift offer.</summary>
+/// <summary>The pet gift offer (the menu opens it by its panel name, "GifPanel").</summary>
 public class PetGifPanel : MonoBehaviour
 {
-    public const string Name = "PetGifPanel";
+    public const string Name = "GifPanel";
     public static PetGifPanel instance;
 
     void Awake()
