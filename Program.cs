@@ -99,7 +99,10 @@ public static class Program
         intro.xiongEr.AddComponent<StartPlayerCtrl>();
         intro.guangTouQiang.AddComponent<StartPlayerCtrl>();
         new GameObject("model").transform.SetParent(intro.guangTouQiang.transform, false);
-        managers.AddComponent<AssetManager>();
+        // The football road prefab, with its penalty sequence (Resources/Views/WorldCupRoad.json).
+        var assets = managers.AddComponent<AssetManager>();
+        Unset(assets, "worldCupRoadPrefab");
+        assets.worldCupRoadPrefab = Resources.Load<GameObject>("WorldCupRoad");
         managers.AddComponent<BossManager>();
         managers.AddComponent<SceneLoadManager>();
         managers.AddComponent<SpawnManager>().pickups = new[] { Resources.Load<GameObject>("Coins") };

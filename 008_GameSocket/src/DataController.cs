@@ -176,10 +176,11 @@ public class DataController : MonoBehaviour
         return ids;
     }
 
-    /// <summary>From a finished run back to the menus: the run's HUD goes.</summary>
+    /// <summary>From a finished run back to the menus: the run's HUD goes and the run stops, as in the menu at the start.</summary>
     public void BackTOUI()
     {
         GameHelper.HidePanelCustom(UIManager.instance, "currentUI/GameUI");
         Time.timeScale = 1f;
+        Master.gameState = GameState.Pause;
     }
 }

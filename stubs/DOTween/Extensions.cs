@@ -28,7 +28,8 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { if (!t.killed && !t.completed) t.playing = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
+        // DOTween logs a null tween as invalid and goes on.
+        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.playing = false; return t; }
         public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
         public static void Restart(this Tween t) { t.Rewind(); t.playing = true; }
         public static void Rewind(this Tween t) => t.Rewind();

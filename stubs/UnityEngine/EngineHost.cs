@@ -367,7 +367,7 @@ namespace UnityEngine
                     case "key":
                         if (Enum.TryParse(rest, true, out KeyCode k)) { Input.Press(k); TypeKey(k); } else Console.Error.WriteLine("key: unknown key " + rest);
                         break;
-                    case "tap": Tap(rest); break;
+                    case "tap": if (rest.Length == 0) Input.TouchScreen(); else Tap(rest); break;
                     default: Console.Error.WriteLine("unknown command: " + line); break;
                 }
             }

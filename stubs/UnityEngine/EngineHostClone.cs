@@ -138,6 +138,22 @@ namespace UnityEngine
                     try { foreach (var n in p.Value.EnumerateArray()) AddComponent(c.gameObject, FindType(n.GetString())); } finally { AssetMode--; }
                     continue;
                 }
+                // "children": named objects that the prefab holds under this object, each with its own view data (a model's bone that the code finds by name, a road's ground).
+                if (p.Name == "children")
+                {
+                    if (c.go.isAsset) AssetMode++;
+                    try
+                    {
+                        foreach (var n in p.Value.EnumerateObject())
+                        {
+                            var child = new GameObject(n.Name).transform;
+                            child.SetParent(c.transform, false);
+                            ApplyView(child, n.Value, file);
+                        }
+                    }
+                    finally { if (c.go.isAsset) AssetMode--; }
+                    continue;
+                }
                 FieldInfo f = null;
                 for (var k = c.GetType(); f == null && k != null; k = k.BaseType) f = k.GetField(p.Name, InstanceFields);
                 if (f == null)
@@ -145,6 +161,9 @@ namespace UnityEngine
                     // An engine component's own data in a child's view (an Image's sprite): a blank sprite named as the view says.
                     if (c.GetType().GetProperty(p.Name) is PropertyInfo pr && pr.PropertyType == typeof(Sprite) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
                         pr.SetValue(c, Blank(typeof(Sprite), p.Value.GetString(), c, 0));
+                    // Or a value of its own (a transform's place and scale).
+                    else if (!IsGameType(c.GetType()) && c.GetType().GetProperty(p.Name) is PropertyInfo pv && pv.CanWrite)
+                        pv.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), pv.PropertyType, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
                     else Console.Error.WriteLine("view " + file + ": no field " + p.Name);
                     continue;
                 }
@@ -188,7 +207,7 @@ namespace UnityEngine
                     f.SetValue(c, null);
                     viewEmpty.Add(f);
                 }
-                else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t));
+                else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             }
         }
 

@@ -47,8 +47,12 @@ namespace UnityEngine
         /// <summary>Raised when a key from the player's `key` command goes down (before the frame's updates).</summary>
         public static event Action<KeyCode> KeyPressed;
         internal static void Press(KeyCode k) => pending.Add(k);
+        // A `tap` with no object: one finger touches the screen away from any button (Began for one frame).
+        static bool touchPending, touching;
+        internal static void TouchScreen() => touchPending = true;
         internal static void BeginFrame()
         {
+            touching = touchPending; touchPending = false;
             up.Clear(); up.UnionWith(down); down.Clear();
             down.UnionWith(pending); pending.Clear();
             foreach (var k in down) KeyPressed?.Invoke(k);
@@ -65,9 +69,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        public static int touchCount => touching ? 1 : 0;
+        public static Touch[] touches => touching ? new[] { GetTouch(0) } : new Touch[0];
+        public static Touch GetTouch(int index) => touching && index == 0 ? new Touch { phase = TouchPhase.Began, tapCount = 1 } : throw new ArgumentException("Index out of bounds.");
         public static bool touchSupported => false;
         public static bool multiTouchEnabled { get; set; }
         public static Vector3 acceleration => Vector3.zero;
