@@ -68,6 +68,8 @@ public static class Program
         achievementTips.textTips.transform.SetParent(achievementTips.objContent.transform, false);
         achievementTips.objContent.SetActive(false);
 
+        // WorldCupManager: the scene holds the World Cup's teams (the first is the player's).
+        root.AddComponent<WorldCupManager>().AllWorldCupTeam = new System.Collections.Generic.List<string> { "中国", "巴西", "德国", "阿根廷", "法国", "西班牙", "意大利", "英格兰" };
         root.AddComponent<PropManager>();
         root.AddComponent<WinterPartyManager>();
         root.AddComponent<LocalRankManager>();

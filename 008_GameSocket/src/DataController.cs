@@ -69,6 +69,7 @@ public class DataController : MonoBehaviour
         ShoesManager.instance.Initialize();
         FightValueManger.instance.Initialize();
         AchievementManager.instance.Initialize();
+        WorldCupManager.instance.Initialize();
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }
 

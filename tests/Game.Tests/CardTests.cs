@@ -13,6 +13,7 @@ namespace Game.Tests
         static string[] Screens(GameRun.Result r) => r.Output.Split("\nUIRoot\n");
         static string Cards(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => l != "  CardUI").Skip(1).TakeWhile(l => l.StartsWith("    ")));
         static int Count(string s, string what) => s.Split('\n').Count(l => l.Trim() == what);
+        static int Diamonds(string screen) => int.Parse(screen.Split('\n').First(l => l.StartsWith("      textDiamond: ")).Split('"')[1]);
 
         [Fact]
         public void AFlippedCardRewardsItselfAndCollectAllPays50DiamondsForTheOtherFive()
@@ -27,7 +28,8 @@ namespace Game.Tests
             Assert.Equal(6, Count(Cards(s[^2]), "objGot"));
             Assert.DoesNotContain("objCollectAllBtn", Cards(s[^2]));
             Assert.Equal(5, s[^2].Split('\n').Count(l => l.StartsWith("    Item: ")));
-            Assert.Contains("textDiamond: \"25\"", s[^2]);
+            int won = s[^2].Split('\n').Where(l => l.StartsWith("    Item: \"钻石 x")).Sum(l => int.Parse(l.Split('x')[1].TrimEnd('"')));
+            Assert.Equal(Diamonds(s[^3]) - 50 + won, Diamonds(s[^2]));
             Assert.DoesNotContain("  CardUI\n", s[^1]);
         }
 

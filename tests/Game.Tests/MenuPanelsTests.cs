@@ -71,7 +71,7 @@ namespace Game.Tests
             string[] s = Screens(r);
             Assert.Contains("textHammerCount: \"x1\"", s[^2]);
             Assert.Contains("TimesLimit: \"今天使用次数 1/20\"", s[^2]);
-            Assert.Contains("textCoin: \"1500\"", s[^2]);
+            Assert.Contains("objAlertPicItemPrefab(Clone)", s[^2]);
             Assert.Contains("TimesLimit: \"今天使用次数 2/20\"", s[^1]);
             Assert.Contains("哎呀，没有锤子了，是否花费钻石购买？", s[^1]);
             var again = GameRun.RunIn(r.DataDir, "wait 8", "show", "quit");

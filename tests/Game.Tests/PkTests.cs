@@ -1,5 +1,6 @@
 // The PK and arena state in-process: the points ladder (ranks, stars, boxes), the single-PK opponent
 // and its reward, and the daily end of the arena's sign-ups.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -99,12 +100,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWorldCupOpensFromRoleSelectAndATicketIsBoughtWithDiamondsAndKept()
+        public void TheWorldCupOpensFromRoleSelectWithItsDrawnTeamsAndATicketIsBoughtWithDiamondsAndKept()
         {
             var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
                 "tap RoleUI.OnClickStartGameWorldCup", "wait 1", "show", "tap GiftWorldCupRoleUI.OnClickBuyTicketBtn", "wait 0.5", "show", "quit");
             var shows = r.Output.Split("UIRoot\n");
             Assert.Contains("StartGameText: \"参加比赛\"", shows[1]);
+            Assert.Contains("QuartPlayerName0: \"中国\"", shows[1]);
+            Assert.Equal(8, shows[1].Split('\n').Where(l => l.StartsWith("    QuartPlayerName")).Distinct().Count());
             Assert.Contains("  GiftWorldCupRoleUI", shows[1]);
             Assert.DoesNotContain("入场劵x1", shows[1]);
             Assert.Contains("\"恭喜获得：入场劵x1\"", shows[2]);
