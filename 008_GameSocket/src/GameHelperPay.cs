@@ -91,19 +91,14 @@ public static partial class GameHelper
     {
         int itemId = data.Iitem.itemId;
         LogSender.SaveIntentPayInfo(KindOf(reason) == DealKind.Unlock ? PayReason.Buy : PayReason.Upgrade, itemId, toLevel, payConfigId, pos, reason.ToString());
-        // A level-up without a pay row (0: a pet's, paid by the apples it was fed) needs no payment.
-        if (payConfigId == 0 && KindOf(reason) == DealKind.Upgrade)
-        {
-            data.dealSuccess(reason, toLevel);
-            if (callBack != null) callBack(true);
-            return;
-        }
-        PayConfigItem price = PayConfigManager.getPayConfig(payConfigId);
-        Pay(price, 1, itemId, requestCode, paid =>
+        CallBack_Void_B done = paid =>
         {
             if (paid) data.dealSuccess(reason, toLevel);
             if (callBack != null) callBack(paid);
-        });
+        };
+        // A level-up without a pay row (0: a pet's, paid by the apples it was fed) needs no payment.
+        if (payConfigId == 0 && KindOf(reason) == DealKind.Upgrade) done(true);
+        else Pay(PayConfigManager.getPayConfig(payConfigId), 1, itemId, requestCode, done);
     }
 
     /// <summary>Pays a pay-table row count times, then calls back.</summary>

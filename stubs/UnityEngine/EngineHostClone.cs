@@ -114,19 +114,8 @@ namespace UnityEngine
 
         // Rule 3: a placeholder prefab takes the view data that a job needs from Resources/Views/<name>.json:
         // field values, a count of blank slots for an array or list of objects (or of a prefab's [Serializable] entries), the game class a GameObject field's prefab carries.
-        // "class" names the game class that a placeholder carries when neither its name nor a panel's Name constant tells it.
-        internal static Type ViewClass(string file)
-        {
-            if (file == null) return null;
-            using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
-            return doc.RootElement.TryGetProperty("class", out var k) ? FindType(k.GetString()) : null;
-        }
-        internal static void ApplyView(Component c, string file)
-        {
-            using var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file));
-            ApplyView(c, doc.RootElement, file);
-        }
-        static void ApplyView(Component c, System.Text.Json.JsonElement view, string file)
+        // "class" names the game class that a placeholder carries when neither its name nor a panel's Name constant tells it (Resources.Make reads it).
+        internal static void ApplyView(Component c, System.Text.Json.JsonElement view, string file)
         {
             foreach (var p in view.EnumerateObject())
             {
@@ -134,8 +123,7 @@ namespace UnityEngine
                 // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions).
                 if (p.Name == "components")
                 {
-                    AssetMode++;
-                    try { foreach (var n in p.Value.EnumerateArray()) AddComponent(c.gameObject, FindType(n.GetString())); } finally { AssetMode--; }
+                    foreach (var n in p.Value.EnumerateArray()) Carrying(c.gameObject, n.GetString());
                     continue;
                 }
                 // "children": named objects that the prefab holds under this object, each with its own view data (a model's bone that the code finds by name, a road's ground).
@@ -175,24 +163,24 @@ namespace UnityEngine
                     continue;
                 }
                 var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-                if (e != null && p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e) || e.IsClass && (e.Attributes & TypeAttributes.Serializable) != 0 && IsGameType(e)))
+                bool objects = e != null && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e));
+                // A count of blank slots, or (for objects) a list of class names: that many slots, each carrying its class.
+                string[] classes = p.Value.ValueKind == System.Text.Json.JsonValueKind.Number && (objects || e != null && e.IsClass && (e.Attributes & TypeAttributes.Serializable) != 0 && IsGameType(e))
+                    ? new string[p.Value.GetInt32()]
+                    : objects && p.Value.ValueKind == System.Text.Json.JsonValueKind.Array && p.Value.EnumerateArray().All(x => x.ValueKind == System.Text.Json.JsonValueKind.String)
+                    ? p.Value.EnumerateArray().Select(x => x.GetString()).ToArray() : null;
+                if (classes != null)
                 {
-                    var slots = Enumerable.Range(0, p.Value.GetInt32()).Select(i => Blank(e, f.Name + i, c, 0)).ToArray();
-                    var a = Array.CreateInstance(e, slots.Length);
-                    Array.Copy(slots, a, slots.Length);
+                    var a = Array.CreateInstance(e, classes.Length);
+                    for (int i = 0; i < classes.Length; i++)
+                    {
+                        var slot = Blank(e, f.Name + i, c, 0);
+                        a.SetValue(classes[i] == null ? slot : Carrying((Object)slot, classes[i]), i);
+                    }
                     f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
                 }
                 else if ((t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && p.Value.ValueKind == System.Text.Json.JsonValueKind.String)
                     f.SetValue(c, Carrying(f.GetValue(c) as Object ?? (Object)Blank(t, f.Name, c, 0), p.Value.GetString()));
-                // A list of class names for an array or list of GameObjects/components: that many slots, each carrying its class.
-                else if (e != null && (e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e)) && p.Value.ValueKind == System.Text.Json.JsonValueKind.Array
-                    && p.Value.EnumerateArray().All(x => x.ValueKind == System.Text.Json.JsonValueKind.String))
-                {
-                    var names = p.Value.EnumerateArray().Select(x => x.GetString()).ToArray();
-                    var a = Array.CreateInstance(e, names.Length);
-                    for (int i = 0; i < names.Length; i++) a.SetValue(Carrying((Object)Blank(e, f.Name + i, c, 0), names[i]), i);
-                    f.SetValue(c, t.IsArray ? a : Activator.CreateInstance(t, a));
-                }
                 // false: the prefab keeps that object inactive until the code shows it.
                 else if (p.Value.ValueKind == System.Text.Json.JsonValueKind.False && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
                 {

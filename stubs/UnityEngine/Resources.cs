@@ -53,7 +53,9 @@ namespace UnityEngine
                 {
                     var go = new GameObject(last);
                     var view = FileFor("Views/" + last);
-                    if ((EngineHost.PrefabComponentFor(last) ?? EngineHost.ViewClass(view)) is Type t && go.AddComponent(t) is Component c && view != null) EngineHost.ApplyView(c, view);
+                    using var doc = view == null ? null : JsonDocument.Parse(File.ReadAllText(view));
+                    var t = EngineHost.PrefabComponentFor(last) ?? (doc != null && doc.RootElement.TryGetProperty("class", out var k) ? EngineHost.FindType(k.GetString()) : null);
+                    if (t != null && go.AddComponent(t) is Component c && doc != null) EngineHost.ApplyView(c, doc.RootElement, view);
                     if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? go.GetComponent(type) : go.GetComponent(type) ?? go.AddComponent(type);
                     return go;
                 }
