@@ -43,7 +43,7 @@ public class DataController : MonoBehaviour
     public int WorldCupPromotionLevel { get { return PlayerUtils.GetInt("WorldCupPromotionLevel", 0); } set { PlayerUtils.Save("WorldCupPromotionLevel", value); } }
     public int IsOnWorldCupGame { get { return PlayerUtils.GetInt("IsOnWorldCupGame", 0); } set { PlayerUtils.Save("IsOnWorldCupGame", value); } }
     public int IsFailureTeam { get { return PlayerUtils.GetInt("IsFailureTeam", 0); } set { PlayerUtils.Save("IsFailureTeam", value); } }
-    public int TimeCountDown { get { return PlayerUtils.GetInt("WorldCupTimeCountDown", 0); } set { PlayerUtils.Save("WorldCupTimeCountDown", value); } }
+    public float TimeCountDown { get { return PlayerUtils.GetFloat("WorldCupTimeCountDown", 0); } set { PlayerUtils.Save("WorldCupTimeCountDown", value); } }
     public string PlayerList { get { return PlayerUtils.GetString("WorldCupPlayerList", ""); } set { PlayerUtils.Save("WorldCupPlayerList", value); } }
     public string SemiPlayerList { get { return PlayerUtils.GetString("WorldCupSemiPlayerList", ""); } set { PlayerUtils.Save("WorldCupSemiPlayerList", value); } }
     public string FinalPlayerList { get { return PlayerUtils.GetString("WorldCupFinalPlayerList", ""); } set { PlayerUtils.Save("WorldCupFinalPlayerList", value); } }

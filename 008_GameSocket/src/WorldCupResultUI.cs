@@ -79,7 +79,7 @@ public class WorldCupResultUI : IptvPanel
     public void CloseResBtn()
     {
         isPause = true;
-        DataController.instance.TimeCountDown = (int)durationTime;
+        DataController.instance.TimeCountDown = durationTime;
         StopAllCoroutines();
         objResurrect.SetActive(false);
         // The second write truncates the remaining time to whole seconds, e.g. 7.6 is stored as 7.

@@ -419,7 +419,7 @@ public class WorldCupUI : IptvPanel
                 durationTime = 1;
             SetCountDownText();
             // The time is saved every frame so closing the panel keeps the remaining time.
-            DataController.instance.TimeCountDown = (int)durationTime;
+            DataController.instance.TimeCountDown = durationTime;
             yield return 1;
         }
         CloseResBtn();
