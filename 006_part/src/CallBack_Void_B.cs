@@ -1,1 +1,1 @@
-public delegate void CallBack_Void_B(bool result);
+public delegate void CallBack_Void_B(bool ob);

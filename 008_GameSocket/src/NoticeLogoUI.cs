@@ -50,7 +50,7 @@ public class NoticeLogoUI : MonoBehaviour
 		flag = true;
 		if (callback != null)
 		{
-			callback(result: true);
+			callback(ob: true);
 		}
 		OnClose();
 	}
@@ -60,7 +60,7 @@ public class NoticeLogoUI : MonoBehaviour
 		flag = true;
 		if (callback != null)
 		{
-			callback(result: false);
+			callback(ob: false);
 		}
 		OnClose();
 	}
@@ -69,7 +69,7 @@ public class NoticeLogoUI : MonoBehaviour
 	{
 		if (!flag && callback != null)
 		{
-			callback(result: false);
+			callback(ob: false);
 		}
 		UIManager.instance.HidePanel("NoticeLogoUI", destroy: false);
 	}

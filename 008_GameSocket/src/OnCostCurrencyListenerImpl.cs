@@ -31,7 +31,7 @@ public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPayme
 	{
 		if (mCostCallback != null)
 		{
-			mCostCallback(false);
+			mCostCallback(ob: false);
 		}
 	}
 
@@ -39,7 +39,7 @@ public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPayme
 	{
 		if (mCostCallback != null)
 		{
-			mCostCallback(true);
+			mCostCallback(ob: true);
 		}
 	}
 }
