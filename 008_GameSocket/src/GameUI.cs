@@ -160,8 +160,6 @@ public class GameUI : IptvPanel {
 
     public static void Show() {
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/GameUI");
-        // A run starts: its play log (code -100).
-        AldeniaManager.instance.logSender.sendPlayLog("", 0, 0, 0, 0, 0, 0, "", 0, -100, "", 0, 0);
         // Show relies on Awake having set instnce while the panel opened, before Refresh runs.
         instnce.Refresh();
         instnce.CheckIsShowWinterParty();

@@ -477,11 +477,6 @@ public class ResurrectionUI : IptvPanel
         }
     }
 
-    public override void Cancel()
-    {
-        OnClose();
-    }
-
     public override void OnDisable()
     {
         if (AldeniaManager.instance.aldeniaSDK.IsVIVOChannel)

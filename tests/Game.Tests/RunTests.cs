@@ -105,8 +105,7 @@ namespace Game.Tests
             Assert.Contains("  GameUI", screens[5]);
             int score = Values(screens[3], "textScore").Single(), best = Values(screens[3], "textBestScore").Single();
             Assert.True(score > 0 && best == score, r.ToString());
-            // The play log reaches the SDK: the start (code -100) and the game over with the run's score.
-            Assert.Contains("[GMGSDK] StartGameLog", r.Errors);
+            // The game over's play log reaches the SDK with the run's score.
             Assert.Matches("GameOverLog win=False .* score=" + score + " ", r.Errors);
 
             // Kept in the saved values: 10 of the 20 diamonds spent on the revive, the coins, the best score.
