@@ -69,6 +69,9 @@ public class DataController : MonoBehaviour
         ShoesManager.instance.Initialize();
         FightValueManger.instance.Initialize();
         AchievementManager.instance.Initialize();
+        // An old version's save is moved over once (the achievements' part was moved just above).
+        DataConvert.instance.DoConvertData();
+        if (DataConvert.instance.Is_NeedConvertNickName) DataConvert.instance.PlayerNickNameConvert();
         WorldCupManager.instance.Initialize();
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The inventory: every item of the item table (Resources/ItemConfig) with its count and level. The
-/// table gives a new player's counts; every change is saved through PlayerUtils and raises
+/// table gives a new player's gear (the coins, diamonds and props come from DataConvert's first-start
+/// conversion); every change is saved through PlayerUtils and raises
 /// ItemCountChangeEvent or ItemUpgradeEvent. An id the table lacks is a blank item with count 0.
 /// </summary>
 public class ItemManager : MonoBehaviour

@@ -11,11 +11,12 @@ namespace Game.Tests
         static readonly string[] ToMenu = { "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3" };
         static string[] FromMenu(params string[] lines) => ToMenu.Concat(lines).ToArray();
 
+        // A save of this version (its first-start conversion done, the starting flyer given) with these coins and diamonds.
         static string Seed(int coins, int diamonds)
         {
             var dir = GameRun.NewDataDir();
             File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-                "{\"item_count_2\":[\"i\",\"" + coins + "\"],\"item_count_1\":[\"i\",\"" + diamonds + "\"]}");
+                "{\"DATACONVERT\":[\"i\",\"1\"],\"item_count_8\":[\"i\",\"1\"],\"item_count_2\":[\"i\",\"" + coins + "\"],\"item_count_1\":[\"i\",\"" + diamonds + "\"]}");
             return dir;
         }
 
