@@ -1,12 +1,8 @@
-/// <summary>The lucky wheel that role select's lottery button opens.</summary>
-public class LotteryUI : PagePanel
+/// <summary>The lucky wheel that role select's lottery button opens: the wheel paid with tokens, LotteryUI_IOS.</summary>
+public static class LotteryUI
 {
-    public const string Name = "currentUI/LotteryUI";
-
-    protected override string PanelName { get { return Name; } }
-
     public static void Show()
     {
-        Open(Name);
+        LotteryUI_IOS.Show();
     }
 }

@@ -1,0 +1,42 @@
+// The pages that role select's and the menu's buttons open and that the code has under other names: the lucky wheel,
+// the activity page's wheel and exchange, the red packets, the pet gift and the support page.
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PagesTests
+    {
+        static readonly string[] ToMenu = { "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap SkipCGPanel.OnClickSkip" };
+        static string[] FromMenu(params string[] lines) => ToMenu.Concat(lines).Append("quit").ToArray();
+        static string[] Screens(GameRun.Result r) => r.Output.Split("\nUIRoot\n");
+        static string Panel(string screen, string name) =>
+            string.Join("\n", screen.Split('\n').SkipWhile(l => l != "  " + name).TakeWhile((l, i) => i == 0 || l.StartsWith("    ")));
+
+        [Fact]
+        public void RoleSelectsWheelSpinsOnATicketBoughtWithCoinsCountsTheDayAndRefusesPast20()
+        {
+            var r = GameRun.Run(FromMenu("tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickLotteryBtn", "wait 1", "show",
+                "tap LotteryUI_IOS.OnClickStartBtn", "wait 1", "show", "tap IosBuyLotteryTicketUI.OnClickBuyBtn", "wait 1", "tap IosBuyLotteryTicketUI.OnClose",
+                "tap LotteryUI_IOS.OnClickStartBtn", "wait 5", "show"));
+            string[] s = Screens(r);
+            Assert.Contains("TimesLimit: \"今天使用次数 0/20\"", Panel(s[^3], "LotteryUI_IOS"));
+            Assert.Contains("textLotteryTicket: \"0\"", Panel(s[^3], "LotteryUI_IOS"));
+            Assert.Contains("textDescribe: \"是否花费500金币购买1抽奖劵\"", Panel(s[^2], "IosBuyLotteryTicketUI"));
+            Assert.Contains("TimesLimit: \"今天使用次数 1/20\"", Panel(s[^1], "LotteryUI_IOS"));
+            Assert.Contains("textLotteryTicket: \"0\"", Panel(s[^1], "LotteryUI_IOS"));
+            Assert.Matches("Text: \"恭喜获得:\\S+x\\d+\"", s[^1]);
+
+            string prefs = Path.Combine(r.DataDir, "playerprefs.json");
+            string json = Regex.Replace(File.ReadAllText(prefs), "\"TODAY_LOTTERY_TIMES\":\\s*\\[[^\\]]*\\]", "\"TODAY_LOTTERY_TIMES\":[\"i\",\"20\"]");
+            File.WriteAllText(prefs, json.Replace("\"item_count_1047\":", "\"item_count_1047\":[\"i\",\"1\"],\"unused\":"));
+            s = Screens(GameRun.RunIn(r.DataDir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickLotteryBtn", "wait 1",
+                "tap LotteryUI_IOS.OnClickStartBtn", "wait 1", "show", "quit"));
+            Assert.Contains("TimesLimit: \"今天使用次数已用完\"", Panel(s[^1], "LotteryUI_IOS"));
+            Assert.Contains("textLotteryTicket: \"1\"", Panel(s[^1], "LotteryUI_IOS"));
+            Assert.Contains("今日次数已经用完，请明天再来", s[^1]);
+        }
+    }
+}
