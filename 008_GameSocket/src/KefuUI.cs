@@ -1,21 +1,8 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-/// <summary>The customer-service panel: the service contact from remote config ("kefuTel").</summary>
-public class KefuUI : MonoBehaviour
+/// <summary>The customer-service button's page: the support page ServiceUI.</summary>
+public static class KefuUI
 {
-    public const string Name = "KefuPanel";
-    public Text textTel;
-
     public static void Show()
     {
-        GameObject panel = UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 500);
-        panel.GetComponent<KefuUI>().textTel.text = ServerData.GetStringParam("kefuTel", "");
-    }
-
-    public void OnClose()
-    {
-        MusicManager.instance.PlayBtnClick();
-        UIManager.instance.HidePanel(Name, false);
+        ServiceUI.Show();
     }
 }

@@ -38,5 +38,15 @@ namespace Game.Tests
             Assert.Contains("textLotteryTicket: \"1\"", Panel(s[^1], "LotteryUI_IOS"));
             Assert.Contains("今日次数已经用完，请明天再来", s[^1]);
         }
+
+        [Fact]
+        public void TheMenusServiceButtonsShowTheSupportPageAndItsCloseHidesIt()
+        {
+            string[] s = Screens(GameRun.Run(FromMenu("tap MainUI.ShowKefu", "wait 1", "show", "tap ServiceUI.OnClose", "tap MainUI.OpenKefu", "show",
+                "tap ServiceUI.OnClose", "show")));
+            Assert.Contains("\n  ServiceUI\n", s[^3]);
+            Assert.Contains("\n  ServiceUI\n", s[^2]);
+            Assert.DoesNotContain("ServiceUI", s[^1]);
+        }
     }
 }
