@@ -41,6 +41,9 @@ public static class Program
         root.AddComponent<GiftManager>();
         root.AddComponent<MonthGiftMgr>();
         root.AddComponent<DataController>();
+        // The receivers of the SDK's missed-order answer (MissionOrders), awake before the SDK starts.
+        root.AddComponent<MissionOrderCensor>();
+        root.AddComponent<MissionOrderLogic>();
         root.AddComponent<AldeniaManager>();
         root.AddComponent<ItemManager>();
         root.AddComponent<PaymentManager>();

@@ -16,6 +16,8 @@ public static class GMGSDK
     public static bool TestChargeAnswersPaid;
     /// <summary>The name of the game object that receives the SDK's SendMessage replies.</summary>
     public static string MessageReceiver = "UIListenerSDKMessage";
+    /// <summary>The object that receives the missed-order answer (MissionOrders): the game's boot root.</summary>
+    public static string OrderReceiver = "UIRoot";
 
     public static readonly GMGSDKUser user = new GMGSDKUser();
     public static event Action<string> OnGotPackageListDataEvent;
@@ -75,6 +77,10 @@ public static class GMGSDK
         settings = null;
         Log("Init uid=" + user.getUid() + " channel=" + user.getChannelId());
         OnGotPackageListDataEvent?.Invoke(SettingString("packageList", ""));
+        // Billing's start asks for the orders paid but not delivered: none, since no charge is ever paid here.
+        Log("missed orders -> none");
+        var receiver = GameObject.Find(OrderReceiver);
+        if (receiver != null) receiver.SendMessage("MissionOrders", "{}", SendMessageOptions.DontRequireReceiver);
     }
 
     // Remote config: the "params" object of the settings file, else the caller's default.

@@ -1,0 +1,45 @@
+// The weapon screen from role select (WeaponUI with its three stages) and the order that a paid evolution
+// records for the SDK's missed-order answer (MissionOrderCensor on the boot root).
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WeaponOrderTests
+    {
+        static GameRun.Result Weapons(params string[] lines)
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            return GameRun.RunIn(dir, new[] { "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_1", "wait 3",
+                "tap RolesUI.OpenWeaponUI", "wait 1", "show" }.Concat(lines).ToArray());
+        }
+
+        // Each stage shows its weapon's name, level and attack; an upgrade of the first shows its new level.
+        [Fact]
+        public void AWeaponUpgradeShowsTheNewLevel()
+        {
+            var r = Weapons("tap WeaponUI.OnClickUpgrade", "wait 1", "show");
+            var shows = r.Output.Split("\nUIRoot\n");
+            Assert.Contains("m_weaponName: \"鲁班七号之刃\"\n      m_lv: \"1/5\"\n      m_fight: \"100\"\n      m_attack: \"10\"", shows[0]);
+            Assert.Contains("m_weaponName: \"鲁班七号神兵\"", shows[0]);
+            Assert.Contains("m_weaponName: \"鲁班七号之刃\"\n      m_lv: \"2/5\"\n      m_fight: \"140\"\n      m_attack: \"14\"", shows[1]);
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+
+        // The SDK's missed-order answer (none) reaches MissionOrders at the start; a super evolution records its
+        // order ("1_" and the role) before the payment.
+        [Fact]
+        public void ASuperEvolutionRecordsItsOrderBeforeThePayment()
+        {
+            var r = Weapons("tap WeaponMsg.OnClickSuperEvolution", "wait 1");
+            Assert.Contains("MissionOrders:{}", r.Errors);
+            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
+                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            Assert.Equal("1_1", saved["RecordForCharge2"][1]);
+            Assert.Contains("pay intent: Upgrade item 852", r.Errors);
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+    }
+}
