@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -455,19 +456,56 @@ namespace UnityEngine
         static bool IsTapHandler(Component c) => c is ITappable || c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler
             || c is MonoBehaviour && (FindMethod(c.GetType(), "OnClick") != null || FindMethod(c.GetType(), "OnPress") != null);
 
+        // A tap stands for a touch on a button of a shown panel: it reaches the instance that is active in the hierarchy, and never a
+        // method that the game's code hands on as a delegate (a purchase's, a video's or a timer's result is called back, not touched).
         static void TapMethod(Type t, string method, string arg)
         {
-            var target = live.Where(c => t.IsInstanceOfType(c) && !c.destroyed && c.go.activeInHierarchy).LastOrDefault()
-                      ?? live.Where(c => t.IsInstanceOfType(c) && !c.destroyed).LastOrDefault();
-            if (target == null) { Console.Error.WriteLine("tap: no instance of " + t.Name); return; }
+            var target = live.Where(c => t.IsInstanceOfType(c) && !c.destroyed && c.go.activeInHierarchy).LastOrDefault();
+            if (target == null) { Console.Error.WriteLine("tap: no shown " + t.Name + ": its panel is not on the screen"); return; }
             // An NGUI button's UIButtonMessage reaches a private method too (SendMessage): a public one comes first.
             var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == method)
                      .OrderBy(x => x.IsPublic ? 0 : 1).ThenBy(x => Math.Abs(x.GetParameters().Count(p => !p.HasDefaultValue) - (arg == null ? 0 : 1))).FirstOrDefault();
             if (m == null) { Console.Error.WriteLine("tap: no method " + t.Name + "." + method); return; }
+            if (HandedOn(m) || HandedOn(m.GetBaseDefinition())) { Console.Error.WriteLine("tap: " + t.Name + "." + method + " is a result the code calls back, no button's"); return; }
             var ps = m.GetParameters();
             var args = ps.Select((p, i) => i == 0 && arg != null ? Convert(arg, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
             try { var r = m.Invoke(target, args); if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, method); }
             catch (Exception e) { LogException(e); }
+        }
+        // The methods that a game assembly's code hands on as delegates: each ldftn or ldvirtftn in its IL.
+        static readonly Dictionary<Assembly, HashSet<int>> handedOn = new Dictionary<Assembly, HashSet<int>>();
+        static bool HandedOn(MethodInfo m)
+        {
+            var asm = m.DeclaringType.Assembly;
+            if (handedOn.TryGetValue(asm, out var set)) return set.Contains(m.MetadataToken);
+            set = handedOn[asm] = new HashSet<int>();
+            var ops = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => (ushort)o.Value);
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            Type[] types;
+            try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+            foreach (var body in types.SelectMany(x => x.GetMethods(all).Cast<MethodBase>().Concat(x.GetConstructors(all))))
+            {
+                byte[] il;
+                try { il = body.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
+                for (int i = 0; il != null && i < il.Length;)
+                {
+                    var op = ops[il[i] == 0xFE ? (ushort)(0xFE00 | il[i + 1]) : il[i]];
+                    i += op.Size;
+                    if ((op.Value == OpCodes.Ldftn.Value || op.Value == OpCodes.Ldvirtftn.Value))
+                        try { var f = body.Module.ResolveMethod(BitConverter.ToInt32(il, i), body.DeclaringType.IsGenericType ? body.DeclaringType.GetGenericArguments() : null, body.IsGenericMethod ? body.GetGenericArguments() : null); if (f.Module == body.Module) set.Add(f.MetadataToken); }
+                        catch (Exception) { }
+                    switch (op.OperandType)
+                    {
+                        case OperandType.InlineNone: break;
+                        case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
+                        case OperandType.InlineVar: i += 2; break;
+                        case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+                        case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+                        default: i += 4; break;
+                    }
+                }
+            }
+            return set.Contains(m.MetadataToken);
         }
         static GameObject Asset(string name) { AssetMode++; try { return new GameObject(name); } finally { AssetMode--; } }
         static object Convert(string s, Type t)
