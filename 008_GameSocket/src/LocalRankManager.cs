@@ -8,6 +8,7 @@ public class LocalRankManager : MonoBehaviour {
     public static LocalRankManager instance;
     void Awake() {
         instance = this;
+        ReadData();
     }
 
     private static string defaultData = "1_1_0_-1";
