@@ -120,8 +120,11 @@ public static class Program
         fairy.AddComponent<FairyControl>();
 
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>();
-        camera.AddComponent<CameraFollow>();
+        // CameraFollow's cam is this camera (the run's intro switches it on); its target rides on the runner.
+        var follow = camera.AddComponent<CameraFollow>();
+        Unset(follow, "cam");
+        follow.cam = camera.AddComponent<Camera>();
+        follow.target.SetParent(player.transform, false);
         camera.AddComponent<SmoothShakeEffect>();
     }
 }

@@ -55,8 +55,7 @@ public class EquipmentConfig : LevelPayConfig
             return;
         }
         ItemManager.instance.UpgradeItemTo(itemID, toLevel);
-        bool evolved = step < 3 && (reason == DealReason.武器进化第一阶段 || reason == DealReason.武器进化第二阶段
-            || reason == DealReason.UpgradeEvolution || reason == DealReason.UpgradeSuperEvolution || toLevel == maxLevel);
+        bool evolved = step < 3 && (reason == DealReason.Evolution || reason == DealReason.SuperEvolution || toLevel == maxLevel);
         if (evolved)
         {
             EquipmentConfig next = EquipmentManager.instance.getNextEquipmentItemID(this);

@@ -16,18 +16,13 @@ public static partial class GameHelper
     {
         switch (reason)
         {
-            case DealReason.Upgrade: case DealReason.ItemUpgrade: case DealReason.UpgradeLevel: case DealReason.PlayerLvUp:
-            case DealReason.PlayerSkill: case DealReason.PlayerWeapon: case DealReason.PlayerWeaponSuper: case DealReason.QiCheUpgrade:
-            case DealReason.升级技能: case DealReason.武器升级:
+            case DealReason.Upgrade: case DealReason.ItemUpgrade:
                 return DealKind.Upgrade;
-            case DealReason.QuickUpgrade: case DealReason.ItemOnekeyUpgrade: case DealReason.Upgrade_OneKey: case DealReason.QuickUpgradeLevel:
-            case DealReason.UpgradeQuickUpgrade: case DealReason.QiCheQuickUpgrade: case DealReason.快速升级技能: case DealReason.Intelligent:
+            case DealReason.QuickUpgrade: case DealReason.ItemOnekeyUpgrade: case DealReason.Intelligent:
                 return DealKind.QuickUpgrade;
-            case DealReason.Evolution: case DealReason.EvolutionUpgrade: case DealReason.UpgradeEvolution: case DealReason.QuickEvolution:
-            case DealReason.武器进化第一阶段:
+            case DealReason.Evolution:
                 return DealKind.Evolution;
-            case DealReason.SuperEvolution: case DealReason.UpgradeSuperEvolution: case DealReason.QuickSuperEvolution:
-            case DealReason.PetSuperEvolutionUpgrade: case DealReason.武器进化第二阶段:
+            case DealReason.SuperEvolution:
                 return DealKind.SuperEvolution;
             default:
                 return DealKind.Unlock;

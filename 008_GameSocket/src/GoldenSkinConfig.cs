@@ -23,7 +23,7 @@ public class GoldenSkinConfig : LevelPayConfig
 
     public override void dealSuccess(DealReason reason, int toLevel)
     {
-        if (reason == DealReason.Upgrade || reason == DealReason.Upgrade_OneKey || reason == DealReason.QuickUpgrade)
+        if (reason == DealReason.Upgrade || reason == DealReason.QuickUpgrade)
         {
             ItemManager.instance.UpgradeItemTo(itemID, toLevel);
             return;

@@ -54,12 +54,21 @@ public class ItemManager : MonoBehaviour
 
     public Item GetItem(ItemID itemId) { return GetItem((int)itemId); }
 
-    /// <summary>Adds count (negative takes away) and saves the new count.</summary>
+    /// <summary>The kinds of item that have a level table; each table's levels start at 1 (minLevel).</summary>
+    static readonly string[] LevelledTags = { "role", "pet", "equipment", "wing", "ship", "shoes", "skill" };
+    const int MinLevel = 1;
+
+    /// <summary>
+    /// Adds count (negative takes away) and saves the new count. An item with levels that becomes owned
+    /// stands at least at its first level.
+    /// </summary>
     public void AddItem(int itemId, int count)
     {
         Item item = GetItem(itemId);
+        bool becomesOwned = item.Count <= 0 && item.Count + count > 0;
         item.Count += count;
         PlayerUtils.Save(CountKey(itemId), item.Count);
+        if (becomesOwned && item.Level < MinLevel && System.Array.IndexOf(LevelledTags, item.tag) >= 0) UpgradeItemTo(itemId, MinLevel);
         GameEventDispatcher.dispatcherEvent(this, new ItemCountChangeEvent((ItemID)itemId, count));
     }
 

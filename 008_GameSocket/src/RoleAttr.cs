@@ -63,7 +63,6 @@ public class RoleAttr : LevelPayConfig
         switch (reason)
         {
             case DealReason.Upgrade:
-            case DealReason.Upgrade_OneKey:
             case DealReason.QuickUpgrade:
                 ItemManager.instance.UpgradeItemTo(itemID, toLevel);
                 UIManager.instance.showAlertTip(name + "升到" + toLevel + "级");
