@@ -57,7 +57,7 @@ namespace Game.Tests
         public void TheReasonsOfADealAreHandledAsTheirCallersMeanThem()
         {
             var items = GameRun.Items;
-            if (PetManager.instance == null) new UnityEngine.GameObject("FirstRunPets").AddComponent<PetManager>().Initialize();
+            new UnityEngine.GameObject("FirstRunPets").AddComponent<PetManager>().Initialize(); // pets read this inventory
             if (ShoesManager.instance == null) new UnityEngine.GameObject("FirstRunShoes").AddComponent<ShoesManager>().Initialize();
             void Lose(int id) { items.AddItem(id, -items.GetItem(id).Count); items.UpgradeItemTo(id, 0); }
             Lose(31);
