@@ -375,7 +375,7 @@ public class MainUI : MonoBehaviour
 			{
 				if (checkShouldShowPetGift())
 				{
-					UIManager.instance.ShowPanel("GifPanel");
+					PetGiftUI.Show();
 				}
 			}
 			else
@@ -423,7 +423,7 @@ public class MainUI : MonoBehaviour
 	public void OnGiftBox()
 	{
 		MusicManager.instance.PlayGiftBag();
-		UIManager.instance.ShowPanel("GifPanel");
+		PetGiftUI.Show();
 	}
 
 	public void OnclickUserPrivacy()

@@ -48,5 +48,18 @@ namespace Game.Tests
             Assert.Contains("\n  ServiceUI\n", s[^2]);
             Assert.DoesNotContain("ServiceUI", s[^1]);
         }
+
+        [Fact]
+        public void TheMenusGiftBoxShowsThePetGiftWhoseVideoAnswersNoVideoAndWhoseCloseComesAfterTheCountdown()
+        {
+            string[] s = Screens(GameRun.Run(FromMenu("tap MainUI.OnGiftBox", "wait 1", "tap PetGiftUI.OnCLickGMGVideoBtn", "wait 1", "show",
+                "wait 4", "show", "tap PetGiftUI.OnCloseClick", "show")));
+            Assert.Contains("countDownText: \"00:02\"", Panel(s[^3], "PetGiftPanel"));
+            Assert.DoesNotContain("btnClose", Panel(s[^3], "PetGiftPanel"));
+            Assert.Contains("Text: \"视频未加载完毕或播放失败!\"", s[^3]);
+            Assert.DoesNotContain("恭喜获得金翼天马", s[^3] + s[^2]);
+            Assert.Contains("btnClose", Panel(s[^2], "PetGiftPanel"));
+            Assert.DoesNotContain("PetGiftPanel", s[^1]);
+        }
     }
 }
