@@ -19,7 +19,7 @@ public static class Program
         {
             var f = c.GetType().GetField(name);
             if (f == null) continue;
-            if (f.GetValue(c) is Object v && v != null) Object.Destroy(v is Component comp ? comp.gameObject : v);
+            if (f.GetValue(c) is Object v && v != null) Object.DestroyImmediate(v is Component comp ? comp.gameObject : v);
             f.SetValue(c, null);
         }
     }
@@ -102,8 +102,9 @@ public static class Program
         mm.startScene.AddComponent<Ground>();
         var intro = mm.startScene.AddComponent<StartScene>();
         intro.xiongEr.AddComponent<StartPlayerCtrl>();
+        intro.xiongEr.AddComponent<Animation>();
         intro.guangTouQiang.AddComponent<StartPlayerCtrl>();
-        new GameObject("model").transform.SetParent(intro.guangTouQiang.transform, false);
+        new GameObject("model").AddComponent<Animation>().transform.SetParent(intro.guangTouQiang.transform, false);
         // The football road prefab, with its penalty sequence (Resources/Views/WorldCupRoad.json).
         var assets = managers.AddComponent<AssetManager>();
         Unset(assets, "worldCupRoadPrefab");

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-[RequireComponent(typeof(Animation))]
 public class ModelControl : MonoBehaviour {
 
     public string skateName;

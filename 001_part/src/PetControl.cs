@@ -4,7 +4,6 @@ using System.Collections;
 /// <summary>
 /// Loops Run, and after more than 5 seconds may play one Idle cycle before returning to Run.
 /// </summary>
-[RequireComponent(typeof(Animation))]
 public class PetControl : MonoBehaviour {
 
 

@@ -5,7 +5,6 @@ using System.Collections;
 /// Moves the intro character along a spline after SetSplineRun and plays its shooting cutscene when
 /// it enters the "shoot" trigger.
 /// </summary>
-[RequireComponent(typeof(Animation))]
 public class StartPlayerCtrl : MonoBehaviour
 {
 	public bool isGuangTou = false;
