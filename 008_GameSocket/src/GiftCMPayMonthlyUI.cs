@@ -20,10 +20,10 @@ public class GiftCMPayMonthlyUI : MonoBehaviour {
         instance = this;
     }
 
-    /// <summary>Once, on the first start after an update: the month's day count the old version saved.</summary>
+    /// <summary>Once, on the first start after an update (DataConvert): no saved value of this version
+    /// names an older month gift's data, so there is nothing to carry over.</summary>
     public static void MonthGiftDataConvert()
     {
-        monthDayCount = PlayerPrefs.GetInt("monthDayCount", monthDayCount);
     }
 
     public static void Show()
