@@ -1,4 +1,4 @@
-
+using GameFrame;
 using System.Collections.Generic;
 using UnityEngine;
 
