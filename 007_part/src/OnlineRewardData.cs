@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-
 /// <summary>
 /// Holds one timed reward entry with its normal and doubled sets.
 /// </summary>

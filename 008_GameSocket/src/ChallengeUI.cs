@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-
 public class ChallengeUI : IptvPanel
 {
     #region 构造函数

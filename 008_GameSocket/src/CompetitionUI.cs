@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
-
 /// <summary>
 /// Ranked-competition panel: fetches competition data, lays out at most 100 rank rows, runs the
 /// countdown and checks the entry condition before entering the role screen.

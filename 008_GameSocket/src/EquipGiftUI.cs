@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-
 /// <summary>
 /// Popup for the gift pack of item 1003. A purchase grants each equipment item the player does not
 /// own yet, then plays the closing tween.

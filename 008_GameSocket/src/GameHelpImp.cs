@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-
 public class GameHelpImp : GameHelperInterface {
 	public bool IsExaminationDate() {
 		return false;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-
 /// <summary>
 /// Tutorial hint overlay: typed text, finger markers and time slowdown.
 /// </summary>

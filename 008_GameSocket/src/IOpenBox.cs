@@ -1,5 +1,3 @@
-
-
 //! subjoin card action interface
 public interface IOpenBox
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-
 /// <summary>
 /// Map button that opens a random time-limited pack, chosen from those not yet bought.
 /// </summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-
 /// <summary>
 /// Plain singleton. The static field creates the instance up front, and the getter recreates it
 /// only if the field is null.

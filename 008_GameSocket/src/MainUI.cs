@@ -1,14 +1,7 @@
-
-
-
 using Spine;
 using System;
 using System.Collections;
-
-
-
 using UnityEngine;
-
 
 public class MainUI : MonoBehaviour
 {

@@ -1,5 +1,3 @@
-
-
 public class OnCostCurrencyListenerImpl : OnCostCurrencyListener, OnConfirmPaymentListener
 {
 	private CallBack_Void_B mCostCallback;

@@ -1,5 +1,3 @@
-
-
 public class OnPaymentCallBackImpl : OnPaymentCallBack
 {
 	public static bool BuyType;

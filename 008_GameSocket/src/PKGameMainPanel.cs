@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 
-
 /// <summary>
 /// PK赛主界面
 /// </summary>

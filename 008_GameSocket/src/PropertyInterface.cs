@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-
 /// <summary>
 /// Fills a shop panel for one item: name, level, lock markers, description, grade icon and three
 /// rows of stats (current, next, maximum).

@@ -1,38 +1,5 @@
 using System;
-
-
-
-
-
-
-
 using DG.Tweening;
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,22 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
 /// <summary>
 /// Revive gift offered after ResurrectionUI closes. Watching a video both revives the player and
 /// grants items, while closing the panel goes on to the results.

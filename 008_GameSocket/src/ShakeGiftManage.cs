@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-
 public class ShakeGiftManage : MonoBehaviour
 {
     private enum ShakeGiftType

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-
 /// <summary>
 /// Lazily created singleton holding skills by skillID and their items by itemID.
 /// </summary>

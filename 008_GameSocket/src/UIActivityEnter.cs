@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-
 public class UIActivityEnter : MonoBehaviour {
     public EnterActivityFrom mFrom;
     public int roleId;

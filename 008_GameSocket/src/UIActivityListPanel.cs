@@ -1,8 +1,6 @@
 using UnityEngine;
 
 
-
-
 public class UIActivityListPanel : MonoBehaviour {
     public const string Name = "ActivityListPanel";
 

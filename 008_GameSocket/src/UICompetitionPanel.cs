@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-
 /// <summary>
 /// Arena panel singleton. Static Show relies on Awake having set instance when the panel is first
 /// shown, so Show must not run before the panel object exists.

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-
-
 using System.Collections;
-
 
 /// <summary>
 /// Game overlay for the endless run. Boss mode shows the distance bar, arrival tips, boss health,

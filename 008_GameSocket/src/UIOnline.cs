@@ -1,7 +1,5 @@
 using UnityEngine;
 
-
-
 /// <summary>
 /// Map button for the online reward; it shares its countdown end time with OnlineViewUI through
 /// c_stringKey.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-
 /// <summary>
 /// Button component on the same object that opens the lucky-draw screen; Init decides which draw
 /// the click starts.

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-
-
-
 /// <summary>
 /// Weapon gift pack offer; the static instance is set in Awake, so Show needs the panel to have
 /// been created first.

@@ -1,6 +1,4 @@
-
 using UnityEngine;
-
 
 /// <summary>
 /// 渠道用户隐私协议

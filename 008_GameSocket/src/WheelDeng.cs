@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-
 using LitJson;
 using DG.Tweening;
 using UnityEngine.EventSystems;
