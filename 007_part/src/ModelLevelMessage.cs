@@ -1,4 +1,4 @@
-/// <summary>One level of the level mode: its id and kind, the title icon, the unit of its target, and its time limit.</summary>
+/// <summary>One level of the level mode: its id and kind, the title icon, its target and the target's unit, and its time limit.</summary>
 public class ModelLevelMessage
 {
     public int levelID;
@@ -6,6 +6,7 @@ public class ModelLevelMessage
     public bool isEncouragement;
     public string iconSpriteName = "";
     public string Unit = "";
+    public int target;
     public int limitTime;
 
     /// <summary>Seconds the level allows (0 = no limit).</summary>

@@ -26,12 +26,13 @@ public class EquipmentConfig : LevelPayConfig
     public int fightMax { get { return ByLevel(fightingValue, maxLevel); } }
     int firstItemID { get { return itemID - (step - 1); } }
 
+    public override int getShowIndex() { return index; }
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
     public int getFightingValueDataByLevel(int level) { return ByLevel(fightingValue, level); }
-    public int getEvolutionMaxLevel() { return evolutionStep1Lv + 1; }
-    public int getSuperEvolutionMaxLevel() { return evolutionStep2Lv + 1; }
-    public int getPayConfigIDEvolution() { return evolutionPayId; }
-    public int getPayConfigIDSuperEvolution() { return superEvolutionPayId; }
+    public override int getEvolutionMaxLevel() { return evolutionStep1Lv + 1; }
+    public override int getSuperEvolutionMaxLevel() { return evolutionStep2Lv + 1; }
+    public override int getPayConfigIDEvolution() { return evolutionPayId; }
+    public override int getPayConfigIDSuperEvolution() { return superEvolutionPayId; }
 
     /// <summary>The stage (1..3) the weapon of this row's role has reached: its highest owned stage.</summary>
     public int getWeaponStepLv()

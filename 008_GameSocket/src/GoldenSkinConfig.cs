@@ -17,6 +17,7 @@ public class GoldenSkinConfig : LevelPayConfig
     public int attackMax { get { return getAttackDataByLevel(maxLevel); } }
     public int defenseMax { get { return getDefenseDataByLevel(maxLevel); } }
 
+    public override int getShowIndex() { return showIndex; }
     public int getBloodDataByLevel(int level) { return ByLevel(blood, level); }
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
     public int getDefenseDataByLevel(int level) { return ByLevel(defense, level); }

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// What the level-priced config rows (ships, wings, weapons, golden skins) share: the item, its level range,
-/// its prices, the per-level values, and the grant or upgrade that a paid deal makes.
+/// its prices, the per-level values, and the grant or upgrade that a paid deal makes. As the upgrade screens'
+/// ICommonPay: the index of the role it shows with, and no evolution steps unless a row has them (weapons).
 /// </summary>
-public class LevelPayConfig : IPayData
+public class LevelPayConfig : IPayData, ICommonPay
 {
     public int itemID;
     public int minLevel = 1;
@@ -21,6 +22,16 @@ public class LevelPayConfig : IPayData
         if (values.Count == 0) return default(T);
         return values[UnityEngine.Mathf.Clamp(level - 1, 0, values.Count - 1)];
     }
+
+    public virtual int getShowIndex() { return 0; }
+    public virtual int getEvolutionMaxLevel() { return 0; }
+    public virtual int getSuperEvolutionMaxLevel() { return 0; }
+    public virtual int getPayConfigIDEvolution() { return -1; }
+    public virtual int getPayConfigIDSuperEvolution() { return -1; }
+    public virtual string getGradeSpriteName() { return ""; }
+    public virtual string Desc() { return ""; }
+    /// <summary>The idx-th shown value of the row at level ("" where the row has none).</summary>
+    public virtual string getPropertyInfor(int level, int idx) { return ""; }
 
     public bool isGet() { return Iitem.Count > 0; }
     public int getMaxLevel() { return maxLevel; }

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The level mode: its levels (table "ModelLevelConfig"), the level being played, the latest
-/// level reached, the bought difficulty reductions and the role-property tutorial step. Saved.
+/// The level mode: its levels (table "ModelLevelConfig"), the level being played, the levels passed (the
+/// count of the item ItemID.LEVEL, which opens the next level), the bought difficulty reductions and the
+/// role-property tutorial step. Saved.
 /// </summary>
 public class ModelLevelManager
 {
@@ -36,10 +37,27 @@ public class ModelLevelManager
         set { PlayerUtils.Save("RolePropertyTouchCount", value); }
     }
 
-    /// <summary>The latest level opened (the first level until one is passed).</summary>
+    /// <summary>The latest level opened: the one after the levels passed (the first level until one is passed).</summary>
     public int lastLevelIndex()
     {
-        return PlayerUtils.GetInt("ModelLevelLastIndex", 1);
+        return ItemManager.instance.GetItem(ItemID.LEVEL).Count + 1;
+    }
+
+    public List<ModelLevelMessage> getModelLevelMessages()
+    {
+        return levels;
+    }
+
+    /// <summary>
+    /// The end of a run of the current level: it is passed when the run's distance (a target in 米) or coins
+    /// reach the level's target; passing the latest level opens the next. True when passed.
+    /// </summary>
+    public bool OnLevelEnd(int distance, int coins)
+    {
+        ModelLevelMessage level = getModelLevelMessage();
+        if (level == null || (level.Unit == "米" ? distance : coins) < level.target) return false;
+        if (level.levelID == lastLevelIndex()) ItemManager.instance.AddItem((int)ItemID.LEVEL, 1);
+        return true;
     }
 
     public ModelLevelMessage getModelLevelMessage()

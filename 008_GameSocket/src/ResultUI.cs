@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The end of an endless run: the run's score, coins and distance. The coins (with their bonuses) go
-/// into the inventory and a new best score is kept; its button leads back to the menu.
+/// into the inventory and a new best score is kept; a level's run is judged against the level's target
+/// (ModelLevelManager). Its button leads back to the menu.
 /// </summary>
 public class ResultUI : IptvPanel
 {
@@ -42,6 +43,8 @@ public class ResultUI : IptvPanel
         AchievementManager.instance.onGameOver();
 
         ItemManager.instance.AddItem((int)ItemID.Coin, coin);
+        if (LTUIInterface.instance.gameModel == GameModel.LevelModel)
+            ModelLevelManager.instance.OnLevelEnd(distance, coin);
         int best = PlayerUtils.GetInt("HighScore", 0);
         objNewBest.SetActive(score > best);
         if (score > best)

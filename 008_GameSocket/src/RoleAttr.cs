@@ -41,6 +41,9 @@ public class RoleAttr : LevelPayConfig
     public int attackMax { get { return ByLevel(attack, maxLevel); } }
     public int defenseMax { get { return ByLevel(defense, maxLevel); } }
 
+    public override int getShowIndex() { return showIndex; }
+    public override string getGradeSpriteName() { return gradeSpriteName; }
+    public override string Desc() { return describe; }
     public int getBloodDataByLevel(int level) { return ByLevel(blood, level); }
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
     public int getDefenseDataByLevel(int level) { return ByLevel(defense, level); }

@@ -20,6 +20,7 @@ public class WingConfig : LevelPayConfig
     public int attackMax { get { return ByLevel(attack, maxLevel); } }
     public int defenseMax { get { return ByLevel(defense, maxLevel); } }
 
+    public override int getShowIndex() { return showIndex; }
     public int getBloodDataByLevel(int level) { return ByLevel(blood, level); }
     public int getAttackDataByLevel(int level) { return ByLevel(attack, level); }
     public int getDefenseDataByLevel(int level) { return ByLevel(defense, level); }

@@ -1,0 +1,100 @@
+// The level mode: role select's level button opens the level map; a level's page starts the level's run,
+// whose result opens the next level; the page's upgrade station and skill screen.
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LevelModeTests
+    {
+        // From the first start (guide and consent done) to the level map: the level mode's role select, its
+        // difficulty, and the start.
+        static readonly string[] ToTheMap = { "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_2", "wait 3",
+            "tap DailyLoginPanel.OnClose", "tap RolesUI.StartGame", "wait 1", "tap DifficultyChoice.SetDifficult",
+            "tap DifficultyChoice.Close", "wait 1", "tap RolesUI.StartGame", "wait 1" };
+
+        static string NewGame()
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            return dir;
+        }
+
+        static string[] Screens(GameRun.Result r) => r.Output.Split("UIRoot\n").Skip(1).ToArray();
+
+        /// <summary>The marker of a level on the map's screen, up to the next marker.</summary>
+        static string Marker(string screen, int level)
+        {
+            int at = screen.IndexOf("    Level" + level + "\n");
+            Assert.True(at >= 0, screen);
+            int next = screen.IndexOf("\n    Level", at + 1);
+            return next < 0 ? screen.Substring(at) : screen.Substring(at, next - at);
+        }
+
+        [Fact]
+        public void TheMapListsTheLevelsWithOnlyTheFirstOpenAndALockedLevelIsRefused()
+        {
+            var r = GameRun.RunIn(NewGame(), ToTheMap.Concat(new[] { "show", "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1", "show",
+                "tap ModelLevelMapShowPanel.OnClose", "tap ModelLevel_Gamelevel.OnClickLevel 2", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickStartGame", "show", "quit" }).ToArray());
+            string[] s = Screens(r);
+            Assert.Contains("  ModelLevel_Gamelevel\n", s[0]);
+            Assert.Contains("num: \"1\"", Marker(s[0], 1));
+            Assert.Contains("guidParticle", Marker(s[0], 1));
+            Assert.Contains("num: \"2\"", Marker(s[0], 2));
+            Assert.DoesNotContain("guidParticle", Marker(s[0], 2));
+            Assert.Contains("m_tileLevel: \"第1关\"", s[1]);
+            Assert.Contains("m_textLab: \"开始战斗\"", s[1]);
+            Assert.Contains("m_tileLevel: \"第2关\"", s[2]);
+            Assert.Contains("m_textLab: \"暂未开启\"", s[2]);
+            Assert.Contains("该关卡尚未开启!", s[2]);
+            Assert.DoesNotContain("  GameUI", s[2]);
+            Assert.Contains("  ModelLevel_Gamelevel\n", s[2]);
+        }
+
+        [Fact]
+        public void TheFirstLevelPlayedToItsResultOpensTheSecondAndARestartKeepsIt()
+        {
+            var dir = NewGame();
+            var r = GameRun.RunIn(dir, ToTheMap.Concat(new[] { "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickStartGame", "wait 14", "show", "wait 30", "tap ResurrectionUI.OnClose", "wait 1", "show",
+                "quit" }).ToArray());
+            string[] s = Screens(r);
+            Assert.Contains("  GameUI", s[0]);
+            Assert.DoesNotContain("  ModelLevel_Gamelevel", s[0]);
+            Assert.Contains("  ResultUI", s[1]);
+            Assert.Matches("textDistance: \"([2-9][0-9]|[1-9][0-9][0-9]+)m\"", s[1]);
+
+            // After a restart: no intro movie this time.
+            r = GameRun.RunIn(dir, ToTheMap.Where(l => !l.Contains("SkipCG")).Concat(new[] { "show",
+                "tap ModelLevel_Gamelevel.OnClickLevel 2", "wait 1", "show", "quit" }).ToArray());
+            s = Screens(r);
+            Assert.DoesNotContain("guidParticle", Marker(s[0], 1));
+            Assert.Contains("guidParticle", Marker(s[0], 2));
+            Assert.Contains("m_tileLevel: \"第2关\"", s[1]);
+            Assert.Contains("m_textLab: \"开始战斗\"", s[1]);
+        }
+
+        // A level's run is judged in its target's unit (level 1: metres, level 2: coins); only passing the
+        // latest level opens another, and a run short of the target opens nothing.
+        [Fact]
+        public void ALevelPassesOnItsTargetInItsUnitAndOnlyTheLatestOpensTheNext()
+        {
+            var items = GameRun.Items;
+            items.AddItem((int)ItemID.LEVEL, -items.GetItem(ItemID.LEVEL).Count);
+            var levels = ModelLevelManager.instance;
+            levels.CurLevelID = 1;
+            Assert.False(levels.OnLevelEnd(19, 1000));
+            Assert.Equal(1, levels.lastLevelIndex());
+            Assert.True(levels.OnLevelEnd(20, 0));
+            Assert.Equal(2, levels.lastLevelIndex());
+            Assert.True(levels.OnLevelEnd(500, 0));
+            Assert.Equal(2, levels.lastLevelIndex());
+            levels.CurLevelID = 2;
+            Assert.False(levels.OnLevelEnd(500, 29));
+            Assert.True(levels.OnLevelEnd(0, 30));
+            Assert.Equal(3, levels.lastLevelIndex());
+        }
+    }
+}
