@@ -78,7 +78,6 @@ public static class Program
         root.AddComponent<LocalRankManager>();
         new GameObject("Canvas", typeof(RectTransform), typeof(UnityEngine.UI.CanvasScaler)).transform.SetParent(root.transform, false);
         root.AddComponent<ShoesManager>().objShoesEffects = Enumerable.Range(0, 5).Select(i => Resources.Load<GameObject>("Effect/ShoesEffect_" + i)).ToArray();
-        // The loading screen (LoadingUI), last.
     }
 
     // Scene 1, "Demo", which LoadingUI loads: Managers, Player (with its Fairy), the camera.

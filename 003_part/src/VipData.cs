@@ -101,7 +101,7 @@ public class VipData : IPayData
     {
         switch (reason)
         {
-            // Only unlocking is handled and toLevel is not used. VipManager.m_VipLevel reports
+            // Unlock, buy and UI all grant the item at level 1; toLevel is not used. VipManager.m_VipLevel reports
             // level 1 on the item as the player's tier.
             case DealReason.UNLOCK:
             case DealReason.BUY:

@@ -16,7 +16,7 @@ public class DebugMapInfo : MonoBehaviour
 
     /// <summary>
     /// OnGUI can run several times a frame, so the text is rebuilt on every call. Nothing is drawn
-    /// while MapManager.self is null.
+    /// while MapManager.Instance is null.
     /// </summary>
     void OnGUI()
     {

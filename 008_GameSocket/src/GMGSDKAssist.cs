@@ -37,18 +37,23 @@ public class GMGSDKAssist : MonoBehaviour
         return isAds_VideoOpen();
     }
 
+    public static void AndroidPlayVideo(int _pos, CallBack_Void_B _callBack = null)
+    {
+        AndroidPlayVideo(_pos, 0, 0, _callBack);
+    }
+
+    public static void AndroidPlayVideo(int _pos, int _itemId)
+    {
+        AndroidPlayVideo(_pos, _itemId, 0, null);
+    }
+
     /// <summary>
     /// 需要视频广告
     /// </summary>
     /// <param name="_pos"></param>
     /// <param name="_itemId"></param>
     /// <param name="_itemCount"></param>
-    public static void AndroidPlayVideo(int _pos, CallBack_Void_B _callBack)
-    {
-        AndroidPlayVideo(_pos, 0, 0, _callBack);
-    }
-
-    public static void AndroidPlayVideo(int _pos, int _itemId = 0, int _itemCount = 0, CallBack_Void_B _callBack = null)
+    public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void_B _callBack)
     {
         // No ad plays in the editor. The item is granted at once, and the callback always gets
         // true.
