@@ -754,89 +754,89 @@ public class MainUI : MonoBehaviour
 		SDKManager.instance.sdkInstance.Login();
 	}
 
-    // The menu of the 3-D stage (the panel "currentUI/MainUI"): the coin and diamond bar, the role
-    // sitting on the stage, and the endless-run button that leads to role select.
-    public PlayerAssetUI m_PlayerAsset;
+	// The menu of the 3-D stage (the panel UIPanelNames.MAINUI): the coin and diamond bar, the role
+	// sitting on the stage, and the endless-run button that leads to role select.
+	public PlayerAssetUI m_PlayerAsset;
 
-    public TweenScale m_LogoTween;
+	public TweenScale m_LogoTween;
 
-    /// <summary>Opens the menu; with refreshModel the current role is put on the stage and the logo plays.</summary>
-    public static void Show(bool refreshModel)
-    {
-        GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/MainUI");
-        instance.SelfOnEnable();
-        if (refreshModel)
-        {
-            instance.RefreshModel();
-            instance.PlayLogoAnim();
-        }
-    }
+	/// <summary>Opens the menu; with refreshModel the current role is put on the stage and the logo plays.</summary>
+	public static void Show(bool refreshModel)
+	{
+		GameHelper.ShowPanelCustom(UIManager.instance, UIPanelNames.MAINUI);
+		instance.SelfOnEnable();
+		if (refreshModel)
+		{
+			instance.RefreshModel();
+			instance.PlayLogoAnim();
+		}
+	}
 
-    /// <summary>The show index of the role the menu was last opened at (a role's weapon or wing screen returns to it).</summary>
-    public int ShowIndex = 1;
+	/// <summary>The show index of the role the menu was last opened at (a role's weapon or wing screen returns to it).</summary>
+	public int ShowIndex = 1;
 
-    /// <summary>
-    /// Opens the menu at the role of show index showIndex (0 keeps the last one). isShow false only records the
-    /// index; fromSubPanel (back from a role's weapon or wing screen) puts that role's model back on the stage.
-    /// </summary>
-    public static void Show(bool refreshModel, bool isShow, int showIndex, bool fromSubPanel = false)
-    {
-        if (isShow)
-        {
-            Show(refreshModel || fromSubPanel);
-        }
-        if (instance != null && showIndex != 0)
-        {
-            instance.ShowIndex = showIndex;
-        }
-    }
+	/// <summary>
+	/// Opens the menu at the role of show index showIndex (0 keeps the last one). isShow false only records the
+	/// index; fromSubPanel (back from a role's weapon or wing screen) puts that role's model back on the stage.
+	/// </summary>
+	public static void Show(bool refreshModel, bool isShow, int showIndex, bool fromSubPanel = false)
+	{
+		if (isShow)
+		{
+			Show(refreshModel || fromSubPanel);
+		}
+		if (instance != null && showIndex != 0)
+		{
+			instance.ShowIndex = showIndex;
+		}
+	}
 
-    /// <summary>Runs call only when the current role is owned; otherwise the player is told to unlock it.</summary>
-    public void checkRoleAvailable(CallBack_Void call)
-    {
-        RoleAttr role = RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId);
-        if (role != null && role.isGet())
-        {
-            call();
-        }
-        else
-        {
-            UIManager.instance.showAlertTip("请先解锁角色!");
-        }
-    }
+	/// <summary>Runs call only when the current role is owned; otherwise the player is told to unlock it.</summary>
+	public void checkRoleAvailable(CallBack_Void call)
+	{
+		RoleAttr role = RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId);
+		if (role != null && role.isGet())
+		{
+			call();
+		}
+		else
+		{
+			UIManager.instance.showAlertTip("请先解锁角色!");
+		}
+	}
 
-    public void PlayLogoAnim()
-    {
-        m_LogoTween.ResetToBeginning();
-        m_LogoTween.PlayForward();
-    }
+	public void PlayLogoAnim()
+	{
+		m_LogoTween.ResetToBeginning();
+		m_LogoTween.PlayForward();
+	}
 
-    /// <summary>The current role sits on the menu stage.</summary>
-    public void RefreshModel()
-    {
-        DemoSceneManager.Instance.ShowRoleModel(RoleManager.instance.cur_RoleId);
-        DemoSceneManager.Instance.IsShowBear2(RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId));
-        DemoSceneManager.Instance.PlaySit(RoleManager.instance.cur_RoleId);
-    }
+	/// <summary>The current role sits on the menu stage.</summary>
+	public void RefreshModel()
+	{
+		DemoSceneManager.Instance.ShowRoleModel(RoleManager.instance.cur_RoleId);
+		DemoSceneManager.Instance.IsShowBear2(RoleManager.instance.GetRoleAttrsByItemID(RoleManager.instance.cur_RoleId));
+		DemoSceneManager.Instance.PlaySit(RoleManager.instance.cur_RoleId);
+	}
 
-    /// <summary>The endless-run button: role select with an owned role.</summary>
-    public void OnClickStartGameEndLess()
-    {
-        if (!isToogleOn)
-        {
-            ShowTip();
-            return;
-        }
-        MusicManager.instance.PlayButtonClick();
-        AldeniaManager.instance.logSender.SendPageLog(false, "主界面", "无尽模式按钮", "");
-        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/MainUI", false);
-        CompetitionUI.Is_JoinCompetition = false;
-        ChallengeManager.instance.m_ChallengeType = ChallengeType.无;
-        if (ItemManager.instance.GetItem(RoleManager.instance.cur_RoleId).Count < 1)
-        {
-            RoleManager.instance.cur_RoleId = 100;
-        }
-        RefreshModel();
-        RoleUI.Show(-1);
-    }
+	/// <summary>The endless-run button: role select with an owned role.</summary>
+	public void OnClickStartGameEndLess()
+	{
+		if (!isToogleOn)
+		{
+			ShowTip();
+			return;
+		}
+		MusicManager.instance.PlayButtonClick();
+		AldeniaManager.instance.logSender.SendPageLog(false, "主界面", "无尽模式按钮", "");
+		GameHelper.HidePanelCustom(UIManager.instance, UIPanelNames.MAINUI, false);
+		CompetitionUI.Is_JoinCompetition = false;
+		ChallengeManager.instance.m_ChallengeType = ChallengeType.无;
+		if (ItemManager.instance.GetItem(RoleManager.instance.cur_RoleId).Count < 1)
+		{
+			RoleManager.instance.cur_RoleId = 100;
+		}
+		RefreshModel();
+		RoleUI.Show(-1);
+	}
 }
