@@ -114,7 +114,13 @@ public static class Program
 
         var player = new GameObject("Player") { tag = "Player" };
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
-        Unset(player.AddComponent<PlayerControl>(), "controller", "splineCtrl", "modeCtrl", "pet", "petControl", "hunterControl", "tr", "football", "curCollider", "magnetObject");
+        player.AddComponent<Animation>();
+        var control = player.AddComponent<PlayerControl>();
+        Unset(control, "controller", "splineCtrl", "modeCtrl", "pet", "petControl", "hunterControl", "tr", "football", "curCollider", "magnetObject");
+        // The player's animation (the Titan's growing), the rides' mounts: models with their animation (Resources/Views/TigerPrefab.json, sealPrefab.json).
+        Unset(control, "TigerPrefab", "sealPrefab", "sealQiangPrefab");
+        control.TigerPrefab = Resources.Load<GameObject>("TigerPrefab");
+        control.sealPrefab = control.sealQiangPrefab = Resources.Load<GameObject>("sealPrefab");
         var fairy = new GameObject("Fairy");
         fairy.transform.SetParent(player.transform, false);
         fairy.AddComponent<FairyControl>();

@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Reads a segment file (JSON): {"width", "tracks": [[{"position","rotation","type","waypoints"}]],
 /// "splines": [path, first, last, ...], "obstacles": [{"id","position","size","center","type"}],
-/// "pickups": [{"spawnID","distance","positions"}]}; vectors are [x, y, z].
+/// "props": [{"spawnID","position","showRate"}], "pickups": [{"spawnID","distance","positions"}]};
+/// vectors are [x, y, z].
 /// </summary>
 public static class DataSerializer
 {
@@ -58,6 +59,19 @@ public static class DataSerializer
                 list.Add(info);
             }
             segment.obstacles = list.ToArray();
+        }
+        if (root.ContainsKey("props"))
+        {
+            List<PropSpawnInfo> list = new List<PropSpawnInfo>();
+            foreach (JsonData o in root["props"])
+            {
+                PropSpawnInfo info = new PropSpawnInfo();
+                info.spawnID = (int)o["spawnID"];
+                info.localPosition = Vec(o["position"]);
+                if (o.ContainsKey("showRate")) info.showRate = Float(o["showRate"]);
+                list.Add(info);
+            }
+            segment.props = list.ToArray();
         }
         if (root.ContainsKey("pickups"))
         {

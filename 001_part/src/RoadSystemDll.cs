@@ -8,7 +8,7 @@ public static class RoadSystemDll
         /// <summary>
         /// Lays out the road under road: track nodes "Track{path}_{i}" from the segment's chunks, the
         /// Ground that runs on them, a Spline for guide lines, the RoadModelGenerator that makes the
-        /// floor under model, and the section's obstacles and pickups (Obstacles with one ObstacleGroup).
+        /// floor under model, and the section's obstacles, props and pickups (Obstacles with one ObstacleGroup).
         /// </summary>
         public static void CreateChunkFromSegmentGenerators(Segment segment, Transform road, Transform model)
         {
@@ -51,7 +51,7 @@ public static class RoadSystemDll
             generator.model = model;
             generator.width = segment.width;
 
-            if (segment.obstacles.Length > 0 || segment.pickups.Length > 0)
+            if (segment.obstacles.Length > 0 || segment.props.Length > 0 || segment.pickups.Length > 0)
             {
                 GameObject groupObj = new GameObject("Obstacle1");
                 groupObj.transform.parent = road;
@@ -60,6 +60,7 @@ public static class RoadSystemDll
                 groupObj.SetActive(false);
                 ObstacleGroup group = groupObj.AddComponent<ObstacleGroup>();
                 group.obstacleInfoList = segment.obstacles;
+                group.propSpawnInfos = segment.props;
                 group.pickupGroups = new PickupSpawnGroup[segment.pickups.Length];
                 for (int i = 0; i < segment.pickups.Length; i++)
                 {

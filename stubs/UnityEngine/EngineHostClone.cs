@@ -120,10 +120,17 @@ namespace UnityEngine
             foreach (var p in view.EnumerateObject())
             {
                 if (p.Name == "class") continue;
-                // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions).
+                // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions);
+                // an object names each with its own view data (a pickup's trigger collider: {"BoxCollider": {"isTrigger": true}}).
                 if (p.Name == "components")
                 {
-                    foreach (var n in p.Value.EnumerateArray()) Carrying(c.gameObject, n.GetString());
+                    foreach (var n in p.Value.EnumerateArray())
+                        if (n.ValueKind == System.Text.Json.JsonValueKind.String) Carrying(c.gameObject, n.GetString());
+                        else foreach (var k in n.EnumerateObject())
+                            {
+                                AssetMode++;
+                                try { ApplyView(AddComponent(c.gameObject, FindType(k.Name)), k.Value, file); } finally { AssetMode--; }
+                            }
                     continue;
                 }
                 // "children": named objects that the prefab holds under this object, each with its own view data (a model's bone that the code finds by name, a road's ground).

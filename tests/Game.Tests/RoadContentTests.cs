@@ -1,0 +1,70 @@
+// What the roads carry: the props of the roads' obstacle groups (Resources/Segments, Resources/SpawnConfig.json)
+// met in an endless run steered on the remote, each doing what its class does.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RoadContentTests
+    {
+        const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
+        const string Model = "Player/Player_100(Clone)";
+
+        static GameRun.Result Play(string prefs, params string[] lines)
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
+            var start = new[] { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
+            return GameRun.RunIn(dir, start.Concat(lines).ToArray());
+        }
+
+        // The screen a second at a time: each second's `show` lines, split at the full screen.
+        static string[] Seconds(string output) => output.Split("UIRoot\n").Skip(1).ToArray();
+
+        static int First(string[] seconds, int from, System.Func<string, bool> what)
+        {
+            for (int i = from; i < seconds.Length; i++) if (what(seconds[i])) return i;
+            Assert.Fail("not met after second " + from);
+            return -1;
+        }
+
+        static int Coins(string screen) => int.Parse(Regex.Match(screen, "textGetCoinNum: \"(\\d+)\"").Groups[1].Value);
+
+        [Fact]
+        public void TheRidesAndPickupsOfTheRoadsAreMetAndDoWhatTheirClassesDo()
+        {
+            // The runner keeps to the right lane, clear of the first roads' obstacles, and meets the later roads' props there.
+            var lines = new List<string> { "key RightArrow", "wait 36" };
+            for (int i = 0; i < 160; i++)
+            {
+                if (i % 4 == 0) lines.Add("show");
+                lines.AddRange(new[] { "wait 0.25", "show " + Model, "show Player/TigerPrefab(Clone)", "show Player/sealPrefab(Clone)", "show monkeyPrefab(Clone)" });
+            }
+            var r = Play("", lines.ToArray());
+            var s = Seconds(r.Output);
+            Assert.True(s.Length == 40, r.ToString());
+            // The tiger: the runner rides it (the role's model sits on the tiger's head) until the road's end-of-ride trigger.
+            int tiger = First(s, 0, x => x.Contains("Player/TigerPrefab(Clone) position=") && x.Contains(Model + ": not found"));
+            int tigerOff = First(s, tiger, x => !x.Contains("TigerPrefab(Clone) position=") && x.Contains(Model + " position="));
+            // The seal: the same ride on the seal, which plays its riding animation, and its end.
+            int seal = First(s, tigerOff, x => x.Contains("Player/sealPrefab(Clone) position=") && x.Contains("playing=骑海豹_骑行"));
+            int sealOff = First(s, seal, x => x.Contains("Player/sealPrefab(Clone): not found"));
+            // The speed item: the runner speeds up (the model plays its dash) for a while.
+            int acc = First(s, sealOff, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Acc"));
+            First(s, acc, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
+            // The double-coin item: the coins after it count twice (five coins, ten more).
+            int coinsBefore = Coins(s[acc]);
+            // The kickable animal: kicked, it flies off and is gone.
+            int kick = First(s, acc, x => Regex.IsMatch(x, @"monkeyPrefab\(Clone\) position=\([^,]*, [1-9]"));
+            First(s, kick, x => x.Contains("monkeyPrefab(Clone): not found"));
+            Assert.Equal(coinsBefore + 10, Coins(s[kick]));
+            // The Titan: the runner grows up and runs as the Titan until the road's trigger turns him back.
+            int titan = First(s, kick, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Titan"));
+            First(s, titan, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+    }
+}
