@@ -20,14 +20,15 @@ namespace Game.Tests
         {
             var r = GameRun.Run(FromMenu("tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickLotteryBtn", "wait 1", "show",
                 "tap LotteryUI_IOS.OnClickStartBtn", "wait 1", "show", "tap IosBuyLotteryTicketUI.OnClickBuyBtn", "wait 1", "tap IosBuyLotteryTicketUI.OnClose",
-                "tap LotteryUI_IOS.OnClickStartBtn", "wait 5", "show"));
+                "tap LotteryUI_IOS.OnClickStartBtn", "wait 4.5", "show", "wait 1.8", "show"));
             string[] s = Screens(r);
-            Assert.Contains("TimesLimit: \"今天使用次数 0/20\"", Panel(s[^3], "LotteryUI_IOS"));
-            Assert.Contains("textLotteryTicket: \"0\"", Panel(s[^3], "LotteryUI_IOS"));
-            Assert.Contains("textDescribe: \"是否花费500金币购买1抽奖劵\"", Panel(s[^2], "IosBuyLotteryTicketUI"));
+            Assert.Contains("TimesLimit: \"今天使用次数 0/20\"", Panel(s[^4], "LotteryUI_IOS"));
+            Assert.Contains("textLotteryTicket: \"0\"", Panel(s[^4], "LotteryUI_IOS"));
+            Assert.Contains("textDescribe: \"是否花费500金币购买1抽奖劵\"", Panel(s[^3], "IosBuyLotteryTicketUI"));
             Assert.Contains("TimesLimit: \"今天使用次数 1/20\"", Panel(s[^1], "LotteryUI_IOS"));
             Assert.Contains("textLotteryTicket: \"0\"", Panel(s[^1], "LotteryUI_IOS"));
-            Assert.Matches("Text: \"恭喜获得:\\S+x\\d+\"", s[^1]);
+            // The needle stops 3.7 to 6.2 s after the start, as the draw falls; the prize's tip stays 2 s.
+            Assert.Matches("Text: \"恭喜获得:\\S+x\\d+\"", s[^2] + s[^1]);
 
             string prefs = Path.Combine(r.DataDir, "playerprefs.json");
             string json = Regex.Replace(File.ReadAllText(prefs), "\"TODAY_LOTTERY_TIMES\":\\s*\\[[^\\]]*\\]", "\"TODAY_LOTTERY_TIMES\":[\"i\",\"20\"]");
