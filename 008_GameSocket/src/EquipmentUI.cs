@@ -1,34 +1,21 @@
-using UnityEngine;
-
-/// <summary>The equipment screen of a role's equipment.</summary>
-public class EquipmentUI : MonoBehaviour
+/// <summary>
+/// Role select's equipment button: the equipment screen is WeaponUI (it pays at PayPosCustom.EquipmentUI), shown on
+/// the stages of the role that carries the equipment.
+/// </summary>
+public static class EquipmentUI
 {
     public enum EnterEquipType
     {
         normal,
     }
 
-    public const string Name = "EquipmentPanel";
-    public static EquipmentUI instance;
-    public int equipId;
-    public int depth;
-    public EnterEquipType enterType;
-
-    void Awake()
-    {
-        instance = this;
-    }
-
     public static void Show(int equipId, int depth, EnterEquipType enterType)
     {
-        UIManager.instance.ShowPanel(Name, depth);
-        instance.equipId = equipId;
-        instance.depth = depth;
-        instance.enterType = enterType;
-    }
-
-    public void OnClose()
-    {
-        UIManager.instance.HidePanel(Name, true);
+        RoleAttr role = RoleManager.instance.GetRoleAttrs().Find(r => equipId >= r.weaponID && equipId < r.weaponID + 3);
+        if (role != null)
+        {
+            ChallengeManager.SelectRoleIndex = role.showIndex;
+        }
+        WeaponUI.Show();
     }
 }

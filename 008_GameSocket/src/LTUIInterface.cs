@@ -194,6 +194,8 @@ public class LTUIInterface : MonoBehaviour
         Time.timeScale = 1f;
         IsFirstEnterGame = false;
         RolesUI.Hide();
+        // The one-key offer that role select pushes (RoleUpgradeUI) goes with it.
+        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/RoleUpgradeUI", true);
         int roleId = GameDataManager.getCurrentRoleId();
         RoleUI.Show(roleId < 100 ? -1 : roleId);
         RoleUI.instance.OnClickStartEndlessGame();

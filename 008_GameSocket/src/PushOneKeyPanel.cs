@@ -1,24 +1,11 @@
-using UnityEngine;
-
-/// <summary>The one-key offer for a role: buy it and raise it to the top level at once.</summary>
-public class PushOneKeyPanel : MonoBehaviour
+/// <summary>
+/// The one-key offer pushed for a role (after it is bought, or when a task hands it out): the one-key button to the top
+/// level is RoleUpgradeUI's, so the offer opens that screen on the role.
+/// </summary>
+public static class PushOneKeyPanel
 {
-    public const string Name = "PushOneKeyPanel";
-    public static PushOneKeyPanel instance;
-    public int itemId;
-    void Awake()
-    {
-        instance = this;
-    }
-
     public static void Show(int itemId)
     {
-        UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 500);
-        instance.itemId = itemId;
-    }
-
-    public void OnClose()
-    {
-        UIManager.instance.HidePanel(Name, true);
+        RoleUpgradeUI.Show(itemId);
     }
 }

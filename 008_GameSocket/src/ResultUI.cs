@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The end of an endless run: the run's score, coins and distance. The coins (with their bonuses) go
-/// into the inventory and a new best score is kept; a level's run is judged against the level's target
-/// (ModelLevelManager). Its button leads back to the menu.
+/// into the inventory, the winter party's pickups are handed on and a new best score is kept; a level's run is
+/// judged against the level's target (ModelLevelManager). Its button leads back to the menu.
 /// </summary>
 public class ResultUI : IptvPanel
 {
@@ -45,6 +45,7 @@ public class ResultUI : IptvPanel
         ItemManager.instance.AddItem((int)ItemID.Coin, coin);
         if (LTUIInterface.instance.gameModel == GameModel.LevelModel)
             ModelLevelManager.instance.OnLevelEnd(distance, coin);
+        WinterPartyManager.instance.OnRunEnd();
         int best = PlayerUtils.GetInt("HighScore", 0);
         objNewBest.SetActive(score > best);
         if (score > best)

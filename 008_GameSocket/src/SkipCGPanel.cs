@@ -1,6 +1,10 @@
 using UnityEngine;
 
-/// <summary>The button over the first start's intro movie: skipping marks the movie played, so the menu's modes go on to role select.</summary>
+/// <summary>
+/// The button over the first start's intro movie: skipping ends the movie (the CGStartPrefab instance that the consent
+/// or the menu stage made) and marks it played, so the menu's modes go on to role select; a mode picked during the
+/// movie, which hid the menu while the stage could not yet zoom in, goes on to role select now.
+/// </summary>
 public class SkipCGPanel : MonoBehaviour
 {
     public const string Name = "SkipCGPanel";
@@ -8,7 +12,13 @@ public class SkipCGPanel : MonoBehaviour
     public void OnClickSkip()
     {
         MusicManager.instance.PlayBtnClick();
+        Destroy(GameObject.Find("CGStartPrefab(Clone)"));
         LTUIInterface.instance.IsCgStartPlay = true;
         UIManager.instance.HidePanel(Name, true);
+        GameObject menu = UIManager.instance.GetPanel(UIPanelNames.MAINUI);
+        if (menu != null && !menu.activeSelf)
+        {
+            GameObject.Find("Start").SendMessage("ZoomIn");
+        }
     }
 }

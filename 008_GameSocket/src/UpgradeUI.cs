@@ -1,26 +1,8 @@
-using UnityEngine;
-
-/// <summary>The upgrade screen of a role.</summary>
-public class UpgradeUI : MonoBehaviour
+/// <summary>Role select's upgrade button: the role's upgrade screen is RoleUpgradeUI, opened on the role's item id.</summary>
+public static class UpgradeUI
 {
-    public const string Name = "UpgradeUIPanel";
-    public static UpgradeUI instance;
-    public int itemId;
-    public EnterUpgradeUIReason reason;
-    void Awake()
-    {
-        instance = this;
-    }
-
     public static void Show(int itemId, EnterUpgradeUIReason reason)
     {
-        UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 500);
-        instance.itemId = itemId;
-        instance.reason = reason;
-    }
-
-    public void OnClose()
-    {
-        UIManager.instance.HidePanel(Name, true);
+        RoleUpgradeUI.Show(itemId);
     }
 }
