@@ -63,6 +63,7 @@ public static class Program
         root.AddComponent<ActiveValueManager>();
         root.AddComponent<PlantingTreeRewardItemManager>();
         root.AddComponent<ScoreLotteryManager>();
+        root.AddComponent<ShakeGiftManage>();
         root.AddComponent<LoginManager>();
         root.AddComponent<DataConvert>();
         root.AddComponent<AchievementManager>();

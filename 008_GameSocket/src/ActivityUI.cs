@@ -26,7 +26,7 @@ public class ActivityUI : MonoBehaviour
 
 	void ShowWheelPanel()
 	{
-		UIManager.instance.ShowPanel ("LotteryPanel", 0);
+		LotteryModuleManager.Instance.Show();
 	}
 
 	void ShowExchangeCodePanel()
@@ -36,7 +36,7 @@ public class ActivityUI : MonoBehaviour
 
 	void ShowExchangeCenter()
 	{
-		UIManager.instance.ShowPanel ("ExchangePanel", 0);
+		UIExchangeScorePanel.Show();
 	}
     void ShowAwardRankPanel()
 	{

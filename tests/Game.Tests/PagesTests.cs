@@ -62,5 +62,24 @@ namespace Game.Tests
             Assert.Contains("btnClose", Panel(s[^2], "PetGiftPanel"));
             Assert.DoesNotContain("PetGiftPanel", s[^1]);
         }
+
+        [Fact]
+        public void TheActivityPagesWheelShowsTheMenusWheelAndItsExchangeTradesPointsForItemsOnlyWhenThereAreEnough()
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"ShakeScore\":[\"i\",\"150\"]}");
+            string[] s = Screens(GameRun.RunIn(dir, FromMenu("tap MainUI.ShowActivity", "wait 1", "tap ActivityUI.ShowWheelPanel", "wait 1", "show",
+                "tap LotteryModuleUI.OnClose", "tap ActivityUI.ShowExchangeCenter", "wait 1", "show", "tap ExchangeItem.OnExchangeClick", "show",
+                "tap ExchangeItem.OnExchangeClick", "show")));
+            Assert.Contains("labCanStartTimes: \"今天剩余次数:20\"", Panel(s[^4], "LotteryModuleUI"));
+            string page = Panel(s[^3], "UIExchangeScorePanel");
+            Assert.Contains("ScoreLab: \"150\"", page);
+            Assert.Contains("NameLb: \"金币\"\n        NeedScoreLb: \"10积分\"", page);
+            Assert.Contains("NameLb: \"雷娜\"\n        NeedScoreLb: \"100积分\"", page);
+            Assert.Contains("ScoreLab: \"50\"", Panel(s[^2], "UIExchangeScorePanel"));
+            Assert.Contains("Text: \"成功兑换 雷娜×1\"", s[^2]);
+            Assert.Contains("ScoreLab: \"50\"", Panel(s[^1], "UIExchangeScorePanel"));
+            Assert.Contains("积分不足", s[^1]);
+        }
     }
 }
