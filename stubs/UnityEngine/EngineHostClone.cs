@@ -163,10 +163,11 @@ namespace UnityEngine
                     continue;
                 }
                 var t = f.FieldType;
-                // An object for a component field: that child's own view data.
-                if (typeof(Component).IsAssignableFrom(t) && p.Value.ValueKind == System.Text.Json.JsonValueKind.Object)
+                // An object for a component field: that child's own view data (for a GameObject field, its transform's).
+                if ((typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject)) && p.Value.ValueKind == System.Text.Json.JsonValueKind.Object)
                 {
-                    if (f.GetValue(c) is Component child && Object.Alive(child)) ApplyView(child, p.Value, file);
+                    var child = f.GetValue(c) is GameObject g ? g.transform : f.GetValue(c) as Component;
+                    if (child != null && Object.Alive(child)) ApplyView(child, p.Value, file);
                     continue;
                 }
                 var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;

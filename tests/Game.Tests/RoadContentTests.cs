@@ -1,5 +1,5 @@
-// What the roads carry: the props of the roads' obstacle groups (Resources/Segments, Resources/SpawnConfig.json)
-// met in an endless run steered on the remote, each doing what its class does.
+// What the roads carry: the props of the roads' obstacle groups (Resources/Segments, Resources/SpawnConfig.json) and the
+// pickups that a road's coin rows take (ObjectUtil), met in an endless run steered on the remote, each doing what its class does.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -64,6 +64,25 @@ namespace Game.Tests
             // The Titan: the runner grows up and runs as the Titan until the road's trigger turns him back.
             int titan = First(s, kick, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Titan"));
             First(s, titan, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+        [Fact]
+        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsAndTheShoes()
+        {
+            // A first endless run: after the seventh road the map table's rope row chains the tutorial road (AssetManager's
+            // ropeRoadList), whose coin rows ObjectUtil fills: the shoes first (their switch is on at the start), then coins.
+            var r = Play("", "key RightArrow", "wait 80", "show", "key LeftArrow", "key LeftArrow", "wait 4", "show",
+                "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show");
+            var s = Seconds(r.Output);
+            Assert.True(s.Length == 3, r.ToString());
+            Assert.Matches("\nRope_2_1_[0-9.]+\n", s[0]);
+            Assert.Contains("\n  shoesPrefab(Clone)\n", s[0]);
+            // Met in the left lane, the shoes are worn (their effect on the role) and the HUD says so.
+            Assert.DoesNotContain("shoesPrefab(Clone)", s[1]);
+            Assert.Contains("imgGetShoesTip", s[1]);
+            Assert.Contains("ShoesEffect_0(Clone)", s[1]);
+            // The coins of the rows met in the middle and the right lanes count.
+            Assert.True(Coins(s[2]) > Coins(s[1]) && Coins(s[1]) > Coins(s[0]), r.ToString());
             Assert.DoesNotContain("Exception", r.Errors);
         }
     }
