@@ -1,12 +1,8 @@
-/// <summary>The red-packet reward page that role select's red-packet button opens.</summary>
-public class RedPacketUI : PagePanel
+/// <summary>The red-packet page that role select's red-packet button opens: the red-packet game UIRedPaperPanel.</summary>
+public static class RedPacketUI
 {
-    public const string Name = "currentUI/RedPacketUI";
-
-    protected override string PanelName { get { return Name; } }
-
     public static void Show()
     {
-        Open(Name);
+        UIRedPaperPanel.Show();
     }
 }

@@ -260,6 +260,8 @@ public class UIRedPaperPanel : MonoBehaviour
     void OnGameOver()
     {
         isReadToCreateRedpaper = false;
+        foreach (var reward in GetRewards)
+            ItemManager.instance.AddItem(reward.Key, reward.Value);
 
         if (isGetBox)
         {

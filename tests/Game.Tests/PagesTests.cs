@@ -81,5 +81,22 @@ namespace Game.Tests
             Assert.Contains("ScoreLab: \"50\"", Panel(s[^1], "UIExchangeScorePanel"));
             Assert.Contains("积分不足", s[^1]);
         }
+
+        [Fact]
+        public void RoleSelectsRedPacketsOpenTheirGameWhoseCaughtPacketsAndChestGoToTheInventory()
+        {
+            var taps = Enumerable.Repeat(new[] { "tap UIRedPaperItem.OnClick", "wait 1" }, 22).SelectMany(t => t);
+            string[] s = Screens(GameRun.Run(FromMenu(new[] { "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickRedPacketBtn", "wait 1", "show",
+                "tap UIRedPaperPanel.OnClickStart", "tap UIRedPaperItem.OnClick", "tap UIRedPaperItem.OnClick", "tap UIRedPaperItem.OnClick", "wait 3" }
+                .Concat(taps).Concat(new[] { "show", "tap UIRedPaperPanel.OnClose", "tap RoleUI.OnClose", "wait 1", "show" }).ToArray())));
+            Assert.Contains("labPrice: \"本次抢红包免费\"", Panel(s[^3], "UIRedPaperPanel"));
+            Assert.Contains("labCanStartTimes: \"今天剩余次数:10\"", Panel(s[^3], "UIRedPaperPanel"));
+            Assert.Contains("Text: \"获得金币 x 1000 \\n 钻石 x 5\"", s[^2]);
+            Assert.Contains("labCanStartTimes: \"今天剩余次数:9\"", Panel(s[^2], "UIRedPaperPanel"));
+            Assert.Contains("labPrice: \"金币 x 10000\"", Panel(s[^2], "UIRedPaperPanel"));
+            int Count(string what) => int.Parse(s[^1].Split('\n').First(l => l.Trim().StartsWith(what)).Split('"')[1]);
+            Assert.True(Count("textCoin:") > 1000 + 1000, s[^1]);
+            Assert.True(Count("textDiamond:") >= 20 + 5, s[^1]);
+        }
     }
 }
