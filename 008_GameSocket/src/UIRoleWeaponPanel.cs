@@ -17,6 +17,18 @@ public class UIRoleWeaponPanel : MonoBehaviour
     void Awake()
     {
         instance = this;
+        GameEventDispatcher.addListener("ItemCountChangeEvent", OnItemCountChange);
+    }
+
+    void OnDestroy()
+    {
+        GameEventDispatcher.removeListener("ItemCountChangeEvent", OnItemCountChange);
+    }
+
+    /// <summary>The weapon got (by the gift) shows at once.</summary>
+    void OnItemCountChange(object sender, GameEvent evt)
+    {
+        if ((int)((ItemCountChangeEvent)evt).itemId == weaponId) Refresh();
     }
 
     public static void Show(int weaponId, EnterRoleWeapon from)

@@ -102,6 +102,21 @@ namespace Game.Tests
             Assert.Contains("labDiamond: \"20\"", last);
         }
 
+        // A weapon that becomes owned while its page is up shows as owned: the get button goes.
+        [Fact]
+        public void TheRoleWeaponPageShowsAWeaponGotMeanwhile()
+        {
+            var items = GameRun.Items;
+            int weaponId = 304;
+            items.AddItem(weaponId, -items.GetItem(weaponId).Count);
+            UIRoleWeaponPanel.Show(weaponId, EnterRoleWeapon.RolePanel);
+            Assert.True(UIRoleWeaponPanel.instance.btnGet.activeSelf);
+            items.AddItem(weaponId, 1);
+            Assert.False(UIRoleWeaponPanel.instance.btnGet.activeSelf);
+            UIRoleWeaponPanel.instance.OnClose();
+            items.AddItem(weaponId, -1);
+        }
+
         // With the party open, the endless role select's party button shows the snowmen and the planting tree's water and
         // fertilizer that the runs gathered.
         [Fact]
