@@ -24,7 +24,7 @@ public enum ItemID
     Apple = 9, 苹果 = Apple, 宠物食物1 = Apple,
     Honey = 10, 蜂蜜 = Honey, 宠物食物 = Honey,
     MAGNET = 20, 磁铁 = MAGNET,
-    PetOne = 31, PetIDCustom = PetOne, 金翼天马 = PetOne,
+    PetOne = 31, PetIDCustom = PetOne, 金翼天马 = 37,
     RoleIDCustom = 100, S_Player = RoleIDCustom, ROLE_START_ID = RoleIDCustom, 角色解锁_0 = RoleIDCustom, 鲁班七号 = RoleIDCustom,
     雷娜 = 101,
     ITEM_ID_ROLE_TIME_PACKAGE = 120, ITEM_ID_WING_TIME_PACKAGE = 121, ITEM_ID_PET_TIME_PACKAGE = 122,

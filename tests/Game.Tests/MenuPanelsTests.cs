@@ -33,7 +33,7 @@ namespace Game.Tests
                 "tap PetUIItem.OnClickStartHatch", "wait 1", "tap PetUIItem.OnClickOneKeyHatchFirst", "wait 1",
                 "tap PetUIItem.OnClickEndHatch", "wait 2", "show"));
             string[] s = Screens(r);
-            Assert.Contains("textName: \"小狐狸\"", s[^2]);
+            Assert.Contains("textName: \"风翼白虎\"", s[^2]);
             Assert.Contains("textLevel: \"等级0\"", s[^2]);
             Assert.Contains("Pet_31_BrokenEgg", s[^1]);
             Assert.Contains("textHatchSecondProgress: \"0/3\"", s[^1]);

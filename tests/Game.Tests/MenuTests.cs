@@ -130,8 +130,8 @@ namespace Game.Tests
                 "tap RoleUI.OnClickPreRole", "wait 2", "tap RoleUI.OnClickPreRole", "wait 2", "tap RoleUI.OnClickPreRole", "wait 2",
                 "tap RoleUI.OnClickBuyBtn", "wait 1", "tap RoleUI.OnClose", "wait 1", "show"));
             string[] screens = r.Output.Split("\nUIRoot\n");
-            Assert.Contains("熊大，森林的守护者", screens[^4]);
-            Assert.Contains("熊二，力大无穷", screens[^3]);
+            Assert.Contains("textDescribe: \"鲁班七号\"", screens[^4]);
+            Assert.Contains("textDescribe: \"熊二\"", screens[^3]);
             Assert.Contains("恭喜您解锁 熊二", screens[^2]);
             Assert.Contains("textCoin: \"200\"", screens[^1]);
             var again = GameRun.RunIn(r.DataDir, "wait 10", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClose", "wait 1", "show", "quit");

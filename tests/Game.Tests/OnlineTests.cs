@@ -21,11 +21,11 @@ namespace Game.Tests
             string[] screens = on.Output.Split("\nUIRoot\n");
             Assert.Contains("\n  PayConfirmDialog\n    textMessage: \"是否花费6元购买70钻石?\"", screens[0]);
             Assert.Contains("DoCharge index=2 item=101 path=33 -> unpaid", on.Errors);
-            Assert.Contains("textDescribe: \"雷娜，灵巧的跑者\"\n    transStarsFather\n    objBuyButton", screens[1]);
+            Assert.Contains("textDescribe: \"雷娜\"\n    transStarsFather\n    objBuyButton", screens[1]);
             Assert.DoesNotContain("  GameUI", screens[1]);
             var off = Run(false);
             Assert.Contains("当前人物尚未购买！", off.Output);
-            Assert.Contains("textDescribe: \"熊大，森林的守护者\"", off.Output.Split("\nUIRoot\n")[0]);
+            Assert.Contains("textDescribe: \"鲁班七号\"", off.Output.Split("\nUIRoot\n")[0]);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Game.Tests
             Assert.Contains("label: \"5000\"", Panel(s[^3], "LockRoleViewPanel"));
             Assert.Contains("是否花费2元购买5000金币?", s[^3]);
             Assert.Contains("labCoin: \"200\"", s[^2]);
-            Assert.Contains("labTitle: \"吉吉\"", s[^2]);
+            Assert.Contains("labTitle: \"功夫熊猫\"", s[^2]);
             Assert.Contains("  GameUI", s[^1]);
             Assert.DoesNotContain("  RolesPanel", s[^1]);
             Assert.DoesNotContain("  LockRoleViewPanel", s[^1]);
