@@ -110,12 +110,13 @@ public static class Program
         Unset(assets, "worldCupRoadPrefab");
         assets.worldCupRoadPrefab = Resources.Load<GameObject>("WorldCupRoad");
         // The coin and the pickups that the roads' coin rows place (ObjectUtil), placeholders carrying their class
-        // (Resources/Views/<field>.json); the rope section's tutorial road (Resources/Views/Rope_2_1.json).
+        // (Resources/Views/<field>.json); the rope and the swim sections' tutorial roads (Resources/Views/Rope_2_1.json, Swim_2_1.json).
         var pickups = new[] { "PropCoin", "puzzlePrefab", "jewelPrefab", "pineapplePrefab", "bananaPrefab", "lollipopPrefab", "pineapplePrefabNew",
             "strawberryPrefabNew", "orangePrefabNew", "shoesPrefab", "objSnowManPrefab", "objWaterPrefab", "objFertilizePrefab" };
         Unset(assets, pickups);
         foreach (var f in pickups) typeof(AssetManager).GetField(f).SetValue(assets, Resources.Load<GameObject>(f == "PropCoin" ? "Coins" : f));
         assets.ropeRoadList = new[] { Resources.Load<GameObject>("scene2/Rope_2_1") };
+        assets.swimRoadList = new[] { Resources.Load<GameObject>("scene2/Swim_2_1") };
         managers.AddComponent<BossManager>();
         managers.AddComponent<SceneLoadManager>();
         managers.AddComponent<SpawnManager>().pickups = new[] { Resources.Load<GameObject>("Coins") };

@@ -85,5 +85,31 @@ namespace Game.Tests
             Assert.True(Coins(s[2]) > Coins(s[1]) && Coins(s[1]) > Coins(s[0]), r.ToString());
             Assert.DoesNotContain("Exception", r.Errors);
         }
+        [Fact]
+        public void TheSwimSectionIsMetWithItsTutorialFirstAndThenWithout()
+        {
+            // After the rope tutorial (the saved counter at 2) the table's swim row chains the swim tutorial road: the runner
+            // swims, the guide asks for an up swipe and goes on the remote's up key, the runner climbs out at the road's end.
+            const string swimming = "playing=游泳_狗刨式";
+            var lines = new List<string> { "key RightArrow", "wait 79" };
+            for (int i = 0; i < 6; i++) lines.AddRange(new[] { "wait 2", "show", "show " + Model });
+            lines.AddRange(new[] { "key UpArrow", "wait 1", "show", "wait 8", "show", "show " + Model });
+            var r = Play(",\"PlayEndlessTimer\":[\"i\",\"2\"]", lines.ToArray());
+            var s = Seconds(r.Output);
+            Assert.True(s.Length == 8, r.ToString());
+            Assert.Matches("\nSwim_2_1_[0-9.]+\n", s[0]);
+            First(s, 0, x => x.Contains("\n  GuideUI\n    upPanel\n") && x.Contains(swimming));
+            Assert.Contains("  GuideUI\n    upPanel", s[5]);
+            Assert.DoesNotContain("GuideUI", s[6]);
+            Assert.DoesNotContain(swimming, s[7]);
+            // The next run: the tutorial is done, so the swim row chains the swim section's own road, met without the guide.
+            lines = new List<string> { "key RightArrow", "wait 81" };
+            for (int i = 0; i < 8; i++) lines.AddRange(new[] { "wait 1.5", "show", "show " + Model });
+            var again = Seconds(GameRun.RunIn(r.DataDir, new[] { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap RoleUI.OnClickStartEndlessGame", "wait 14" }.Concat(lines).ToArray()).Output);
+            Assert.DoesNotContain(again, x => x.Contains("Swim_2_1") || x.Contains("GuideUI"));
+            First(again, First(again, 0, x => x.Contains(swimming)), x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
     }
 }

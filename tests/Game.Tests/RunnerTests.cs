@@ -14,8 +14,8 @@ namespace Game.Tests
             random.ResetMapRandom();
             var ids = new List<int>();
             MapConfig c = null;
-            for (int i = 0; i < 11; i++) { c = random.GetNextMapContent(); ids.Add(c.mapID); }
-            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 2, 9, 8, 1 }, ids);
+            for (int i = 0; i < 12; i++) { c = random.GetNextMapContent(); ids.Add(c.mapID); }
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 2, 3, 9, 8, 1 }, ids);
             Assert.Equal(1, c.loop);
             Assert.False(random.IsSceneMapFinished());
             random.ResetMapRandom();
