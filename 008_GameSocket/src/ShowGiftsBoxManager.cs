@@ -83,7 +83,7 @@ public class ShowGiftsBoxManager
             case ShowGiftsPushGiftType.奥特家族大礼包: FightGiftUI.Show(EnterGifType.family, depth); break;
             case ShowGiftsPushGiftType.装备大礼包: UIManager.instance.ShowPanel("EquipGiftPanel", depth); break;
             case ShowGiftsPushGiftType.宠物大礼包: PetGiftUI.Show(); break;
-            case ShowGiftsPushGiftType.武器大礼包: UIManager.instance.ShowPanel("UIWeaponGiftPanel", depth); break;
+            case ShowGiftsPushGiftType.武器大礼包: UIWeaponGiftPanel.Show(depth); break;
             case ShowGiftsPushGiftType.新手礼包: LittleGiftPanel.Show(depth); break;
             case ShowGiftsPushGiftType.双礼包: DoubleGiftBoxUI.Show((GiftPushPageId)(int)pageId, true, true, false); break;
             default: UIManager.instance.ShowPanel("SuperGiftPanel", depth); break;

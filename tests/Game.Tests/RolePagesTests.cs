@@ -151,7 +151,8 @@ namespace Game.Tests
             Assert.Equal(0, party.m_GetWaterCountInGame + party.m_GetFertilizeCountInGame + party.m_GetSnowManCountInGame);
         }
 
-        // Gifts pushed by the remote config open through their pages: the family gift at role select shows its price.
+        // Gifts pushed by the remote config open through their pages: the family and weapon gifts at role select show their
+        // prices.
         [Fact]
         public void APushedGiftShowsItsPrice()
         {
@@ -162,6 +163,11 @@ namespace Game.Tests
             string[] s = Screens(r);
             Assert.Contains("BtnName: \"获得\"", Panel(s[^2], "LittleGiftPanel"));
             Assert.Contains("label: \"300钻石\"", Panel(s[^1], "AutomanFamilyGiftPanel"));
+
+            dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), "{\"uid\":\"10001\",\"params\":{\"ShowGiftsBox\":\"4_2_100_1\"}}");
+            r = GameRun.RunIn(dir, ToRoleSelect.Append("show").ToArray());
+            Assert.Contains("label: \"100\"", Panel(Screens(r)[^1], "UIWeaponGiftPanel"));
         }
 
         // The consent's links go to the SDK's pages (logged) and leave the consent usable; the intro movie that follows
