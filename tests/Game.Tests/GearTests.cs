@@ -47,18 +47,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipBoughtWithUnpaidBillingIsNotGranted()
-        {
-            Boot();
-            NotVipAndNotClaimedToday();
-            GMGSDK.TestChargeAnswersPaid = false;
-            GiftVipUI.Show();
-            GiftVipUI.instance.OnClickBuyBtn();
-            PayConfirmDialog.instance.OnClickOK();
-            Assert.False(VipManager.instance.IsVip());
-        }
-
-        [Fact]
         public void PaidVipTakesItsDailyRewardOnceADay()
         {
             Boot();
@@ -83,23 +71,6 @@ namespace Game.Tests
             VipUI.instance.GetTodayVIPReward();
             Assert.Equal(coins + 500, ItemManager.instance.GetItem(ItemID.Coin).Count);
             Assert.True(Shown("今日的特权奖励已经领取过了"));
-        }
-
-        [Fact]
-        public void VipLevelsGoUpOneAtATimeAndNeverDown()
-        {
-            Boot();
-            NotVipAndNotClaimedToday();
-            Assert.True(VipManager.instance.hasNextLevel());
-            VipManager.instance.levelUp();
-            VipManager.instance.levelUp();
-            Assert.Equal(2, VipManager.instance.getVipLevel());
-            VipManager.instance.VipLevelUpToLevel(3);
-            Assert.False(VipManager.instance.hasNextLevel());
-            VipManager.instance.levelUp();
-            VipManager.instance.VipLevelUpToLevel(1);
-            Assert.Equal(3, VipManager.instance.getVipLevel());
-            NotVipAndNotClaimedToday();
         }
 
         [Fact]

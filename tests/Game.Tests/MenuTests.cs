@@ -1,5 +1,5 @@
-// Role select's rules, in-process: the role table, a role bought with coins only when there are
-// enough, an owned role upgraded one level through the pay pipeline, and both kept in the saved values.
+// Role select and the menu: a role's experience and property clicks in-process; from the start the privacy consent, the menu's
+// coins and diamonds, the kept sound switch, role select moving between roles and buying, upgrading, and starting a run.
 using UnityEngine;
 using Xunit;
 
@@ -16,50 +16,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRoleTableStartsWithTheFirstRoleOwned()
-        {
-            Assert.Equal(5, RoleManager.instance.RoleCount);
-            Assert.Equal(100, RoleManager.instance.getRolesbyShowIndex(1).itemID);
-            Assert.True(RoleManager.instance.GetRoleAttrsByItemID(100).isGet());
-            RoleManager.instance.cur_RoleId = 999;
-            Assert.Equal(100, RoleManager.instance.cur_RoleId);
-        }
-
-        [Fact]
-        public void ARoleIsBoughtWithCoinsOnlyWhenThereAreEnough()
-        {
-            GMGSDK.TestChargeAnswersPaid = false;
-            Set(102, 0, 0);
-            Set(104, 0, 0);
-            Set(2, 1000, 0);
-            RoleAttr cheap = RoleManager.instance.GetRoleAttrsByItemID(102);
-            bool bought = false;
-            GameHelper.dealPay(cheap, DealReason.购买, PayPos.选人界面, () => bought = true);
-            Assert.True(bought);
-            Assert.Equal(200, Items.GetItem(2).Count);
-            Assert.Equal(1, Items.GetItem(102).Count);
-            Assert.Equal(1, Items.GetItem(102).Level);
-
-            RoleAttr dear = RoleManager.instance.GetRoleAttrsByItemID(104);
-            bought = false;
-            GameHelper.dealPay(dear, DealReason.购买, PayPos.选人界面, () => bought = true);
-            Assert.False(bought);
-            Assert.Equal(200, Items.GetItem(2).Count);
-            Assert.False(dear.isGet());
-        }
-
-        [Fact]
-        public void AnOwnedRoleIsUpgradedOneLevelAndTheLevelIsSaved()
-        {
-            Set(103, 1, 2);
-            Set(2, 1000, 0);
-            RoleAttr role = RoleManager.instance.GetRoleAttrsByItemID(103);
-            GameHelper.dealPay(role, DealReason.Upgrade, PayPos.Upgrade, null, -1);
-            Assert.Equal(3, Items.GetItem(103).Level);
-            Assert.Equal(400, Items.GetItem(2).Count);
-            Assert.Equal(3, PlayerUtils.GetInt("item_level_103", 0));
-        }
-            [Fact]
         public void ExperienceRaisesTheRoleLevelAndFullClicksRaiseAProperty()
         {
             Set(100, 1, 1);
@@ -80,7 +36,8 @@ namespace Game.Tests
             Assert.Equal(110f, role.GetPropertyAdd(0));
             Assert.Contains(0, RolePropertyManager.instance.GetUnmaxProperty(100));
         }
-            // From the start: the loading screen builds scene 1, whose "Start" stage asks for the privacy
+
+        // From the start: the loading screen builds scene 1, whose "Start" stage asks for the privacy
         // consent; agreeing and the end of the loading lead to the menu.
         static readonly string[] ToMenu = { "wait 2", "show", "tap UserPrivacyUI.OnclickAgreement", "wait 3" };
 

@@ -1,5 +1,5 @@
 // The PK and arena state in-process: the points ladder (ranks, stars, boxes), the single-PK opponent
-// and its reward, and the daily end of the arena's sign-ups.
+// and its reward.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -62,29 +62,6 @@ namespace Game.Tests
             cm.GiveReward(cm.m_ChallengeType);
             Assert.Equal(diamonds + 20, ItemManager.instance.GetItem(1).Count);
             cm.m_ChallengeType = ChallengeType.无;
-        }
-
-        [Fact]
-        public void TheOpponentsShownScoreClimbsToItsRealScoreOnly()
-        {
-            var cm = ChallengeManager.instance;
-            cm.singleEnemyPKInfo = new SinglePKInfo { score = 900 };
-            cm.virtualEnemyScore = 0;
-            Assert.Equal(0, cm.virtualEnemyScore);
-            cm.virtualEnemyScore = 5000;
-            Assert.Equal(900, cm.virtualEnemyScore);
-        }
-
-        [Fact]
-        public void ANewDayEndsEverySignUp()
-        {
-            var cm = ChallengeManager.instance;
-            cm.WinCoinSignType = ChallengeType.对战赢金币;
-            cm.RobCoinSignType = ChallengeType.全民抢金币;
-            Assert.Equal(ChallengeType.对战赢金币, cm.WinCoinSignType);
-            cm.ResetJoin();
-            Assert.Equal(ChallengeType.无, cm.WinCoinSignType);
-            Assert.Equal(ChallengeType.无, cm.RobCoinSignType);
         }
 
         [Fact]

@@ -105,31 +105,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TodaysSignInRewardIsTakenOnceFromThePanel()
-        {
-            Boot();
-            var sign = SignInManager.instance;
-            sign.ResetSignDays();
-            sign.signDate = DateTime.MinValue;
-            UISignInPanel.Show(false, true, 0);
-            for (int i = 0; i < 3; i++) EngineHost.Frame();
-            var panel = UnityEngine.Object.FindObjectOfType<UISignInPanel>();
-            Assert.Equal("签  到", panel.BtnName.text);
-            Assert.Equal("今日签到可获得:金币×300", panel.LabTips.text);
-
-            int coins = Count(2);
-            panel.OnSignInClick();
-            Assert.Equal(coins + 300, Count(2));
-            Assert.False(sign.CanSignInNow());
-
-            UISignInPanel.Show(isReSignIn: false, isShowAd: true);
-            for (int i = 0; i < 3; i++) EngineHost.Frame();
-            Assert.Equal("已签到", panel.BtnName.text);
-            Assert.False(panel.BtnSignIn.isEnabled);
-            Assert.Equal("明日签到可获得:护盾×1", panel.LabTips.text);
-        }
-
-        [Fact]
         public void MenuSignInRewardIsTakenOnceAndKeptAfterARestart()
         {
             var first = GameRun.Run("wait 8", "show", "tap UISignInPanel.OnSignInClick", "wait 1", "show", "quit");

@@ -45,7 +45,7 @@ namespace Game.Tests
         }
 
         // Starting with a locked role shows the lock page with the role and its price: 熊二 is bought with 800 of the 1000
-        // coins; 吉吉's 5000 are too many, the coins that lack are offered for money, which billing refuses; the lock page's
+        // coins; 功夫熊猫's 5000 are too many, the coins that lack are offered for money, which billing refuses; the lock page's
         // start then runs the mode with the role chosen before.
         [Fact]
         public void TheLockPageBuysARoleRefusesTooFewCoinsAndStartsWithTheOwnRole()

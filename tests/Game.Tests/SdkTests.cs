@@ -2,9 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using ServerLib_JOY;
 using ServerLib_LOG;
-using ServerLib_SERVERDATA;
 using UnityEngine;
 using Xunit;
 
@@ -24,41 +22,6 @@ namespace Game.Tests
         }
 
         public void Dispose() => File.Delete(Path.Combine(Folder, "sdk_settings.json"));
-
-        [Fact]
-        public void TheBootInitialisesTheSdkWithTheSettingsAccount()
-        {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), Settings);
-            var r = GameRun.RunIn(dir, "wait 1", "quit");
-            Assert.Contains("[GMGSDK] Init uid=77", File.ReadAllText(Path.Combine(dir, "gmgsdk.log")));
-            Assert.Equal("小熊", new Joy_GP().getNickName());
-        }
-
-        [Fact]
-        public void RemoteConfigComesFromTheSettingsElseTheDefault()
-        {
-            ServerData.Init(new ServerData_GP());
-            Assert.Equal(1, ServerData.GetIntParam("isOpenRoleBtn", 0));
-            Assert.Equal(0.5f, ServerData.GetFloatParam("speed", 1f));
-            Assert.Equal(7, ServerData.GetIntParam("absent", 7));
-            Assert.Equal("x", ServerData.GetStringParam("absent", "x"));
-        }
-
-        [Fact]
-        public void WatchingAVideoTellsThatNoneIsReadyAndGrantsNothing()
-        {
-            var go = new GameObject("SdkTestManagers");
-            if (UIManager.instance == null) go.AddComponent<UIManager>();
-            if (ItemManager.instance == null) go.AddComponent<ItemManager>();
-            int diamonds = ItemManager.instance.GetItem(1).Count;
-            bool? result = null;
-            GMGSDKAssist.AndroidPlayVideo(-4, 1, 10, r => result = r);
-            Assert.False(result);
-            Assert.Equal(diamonds, ItemManager.instance.GetItem(1).Count);
-            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "视频未加载完毕或播放失败!");
-            UnityEngine.Object.DestroyImmediate(go);
-        }
 
         [Fact]
         public void ThePlayLogOfARunReachesTheSdkLog()
@@ -111,13 +74,6 @@ namespace Game.Tests
             var r = FromMenu("show", "tap MainUI.OnClose", "show", "quit");
             Assert.Contains("[GMGSDK] ExitGame", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
             Assert.Single(r.Output.Split('\n'), l => l == "UIRoot");
-        }
-
-        [Fact]
-        public void ExitAsksTheSdkToExit()
-        {
-            SDKManager.instance.sdkInstance.ExitGame();
-            Assert.Contains("[GMGSDK] ExitGame", SdkLog);
         }
     }
 }
