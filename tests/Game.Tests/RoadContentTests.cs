@@ -67,12 +67,15 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", r.Errors);
         }
         [Fact]
-        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsAndTheShoes()
+        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsTheShoesAndAHighJumpPad()
         {
             // A first endless run: after the seventh road the map table's rope row chains the tutorial road (AssetManager's
             // ropeRoadList), whose coin rows ObjectUtil fills: the shoes first (their switch is on at the start), then coins.
-            var r = Play("", "key RightArrow", "wait 80", "show", "key LeftArrow", "key LeftArrow", "wait 4", "show",
-                "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show");
+            // The road also holds a high-jump pad (HighJumpItem), met on its old-style floor.
+            var lines = new List<string> { "key RightArrow", "wait 80", "show", "key LeftArrow", "key LeftArrow", "wait 4", "show",
+                "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show", "wait 1.5" };
+            for (int i = 0; i < 10; i++) lines.AddRange(new[] { "wait 0.25", "show " + Model });
+            var r = Play("", lines.ToArray());
             var s = Seconds(r.Output);
             Assert.True(s.Length == 3, r.ToString());
             Assert.Matches("\nRope_2_1_[0-9.]+\n", s[0]);
@@ -83,6 +86,8 @@ namespace Game.Tests
             Assert.Contains("ShoesEffect_0(Clone)", s[1]);
             // The coins of the rows met in the middle and the right lanes count.
             Assert.True(Coins(s[2]) > Coins(s[1]) && Coins(s[1]) > Coins(s[0]), r.ToString());
+            // The road's high-jump pad at the end of the right lane throws the runner up.
+            Assert.Matches(Regex.Escape(Model) + @" position=\([^,]*, [1-9][0-9.]*, .*playing=HighJump", s[2]);
             Assert.DoesNotContain("Exception", r.Errors);
         }
         [Fact]
