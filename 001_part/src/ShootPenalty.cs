@@ -212,7 +212,7 @@ public class ShootPenalty : ShootBallBase
 		isGoalKeeperMove = false;
 		goalKeeper.transform.localPosition = Vector3.zero;
 		goalKeeperAnim.Play("守门待机");
-		
+		GameUI.instnce.UpdateShootTimes();
 		
 		
 		

@@ -180,10 +180,13 @@ public class DataController : MonoBehaviour
         return ids;
     }
 
-    /// <summary>From a finished run back to the menus: the run's HUD goes and the run stops, as in the menu at the start.</summary>
+    /// <summary>
+    /// From a finished run back to the menus: the run's HUD goes (the next run's opens anew, with that run's
+    /// mode and counts) and the run stops, as in the menu at the start.
+    /// </summary>
     public void BackTOUI()
     {
-        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/GameUI");
+        GameHelper.HidePanelCustom(UIManager.instance, "currentUI/GameUI", true);
         Time.timeScale = 1f;
         Master.gameState = GameState.Pause;
     }

@@ -96,11 +96,17 @@ public static partial class GameHelper
         else Pay(PayConfigManager.getPayConfig(payConfigId), 1, itemId, requestCode, done);
     }
 
-    /// <summary>Pays a pay-table row count times, then calls back.</summary>
+    /// <summary>Pays a pay-table row count times, then calls back when paid.</summary>
     public static void dealPay(int payConfigId, int count, int itemId, int level, PayReason reason, PayPosCustom pos, CallBack_Void callBack)
     {
+        dealPay(payConfigId, count, itemId, level, reason, pos, (CallBack_Void_B)(paid => { if (paid && callBack != null) callBack(); }));
+    }
+
+    /// <summary>Pays a pay-table row count times, then calls back whether it was paid.</summary>
+    public static void dealPay(int payConfigId, int count, int itemId, int level, PayReason reason, PayPosCustom pos, CallBack_Void_B callBack)
+    {
         LogSender.SaveIntentPayInfo(reason, itemId, level, payConfigId, pos, "");
-        Pay(PayConfigManager.getPayConfig(payConfigId), count, itemId, -1, paid => { if (paid && callBack != null) callBack(); });
+        Pay(PayConfigManager.getPayConfig(payConfigId), count, itemId, -1, paid => { if (callBack != null) callBack(paid); });
     }
 
     /// <summary>

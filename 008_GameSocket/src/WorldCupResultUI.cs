@@ -168,8 +168,9 @@ public class WorldCupResultUI : IptvPanel
         DataController.instance.TimeCountDown = (int)durationTime;
         StopAllCoroutines();
         AldeniaManager.instance.logSender.SendPageLog(false, "购买抽奖劵提示框界面", "购买按钮", "");
-        GameHelper.dealPay(104, 1, -1, -1, PayReason.LotteryDraw, PayPosCustom.Dailychallenge, () =>
+        GameHelper.dealPay(104, 1, -1, -1, PayReason.LotteryDraw, PayPosCustom.Dailychallenge, (bool paid) =>
         {
+            if (!paid) { isPause = false; StartCountDown(); return; }
             UIManager.instance.showAlertTip("恭喜进入复活赛");
             DataController.instance.IsFailureTeam = 0;
             RoleUI.instance.OnClickStartGame();

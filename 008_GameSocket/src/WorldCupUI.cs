@@ -459,8 +459,9 @@ public class WorldCupUI : IptvPanel
         // flag.
         DataController.instance.TimeCountDown = (int)durationTime;
         StopAllCoroutines();
-        GameHelper.dealPay(104, 1, -1, -1, PayReason.LotteryDraw, PayPosCustom.Dailychallenge, () =>
+        GameHelper.dealPay(104, 1, -1, -1, PayReason.LotteryDraw, PayPosCustom.Dailychallenge, (bool paid) =>
         {
+            if (!paid) { isPause = false; StartCountDown(); return; }
             UIManager.instance.showAlertTip("恭喜进入复活赛");
             DataController.instance.IsFailureTeam = 0;
             RoleUI.instance.OnClickStartGame();
