@@ -48,14 +48,11 @@ public enum PayPos
     Wing,
     Skill,
     Main_WHBtn,
-    Custom_EquipmentShow,
-    Custom_WingShow,
     Custom_RoleShow,
     Main_WarWingBtn,
     Main_PetUpgradeBtn,
     Weapon,
     Custom_SkinShow,
-    Custom_PetShow,
     EquipmentUI,
     Main_SkinBtn,
     Dailychallenge,
@@ -93,5 +90,9 @@ public enum PayPos
     超级酷炫道具大礼包,
     gift_prop_shop,
     POS_EXCHANGE,
-    POS_VIP
+    POS_VIP,
+    // The level page opens its upgrade station's weapon, wing and pet panes under its showcase names.
+    Custom_EquipmentShow = Weapon,
+    Custom_WingShow = Wing,
+    Custom_PetShow = Pet
 }

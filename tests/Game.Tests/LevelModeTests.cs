@@ -96,5 +96,29 @@ namespace Game.Tests
             Assert.True(levels.OnLevelEnd(0, 30));
             Assert.Equal(3, levels.lastLevelIndex());
         }
+
+        // The level page's weapon button opens the upgrade station on the role's weapon: an upgrade is paid in
+        // coins; the next one costs more coins than are left, and the coins offered for money are refused by
+        // billing, so nothing is spent or raised.
+        [Fact]
+        public void TheLevelPagesUpgradeStationPaysAnUpgradeAndTooFewCoinsGoToBillingWhichAnswersUnpaid()
+        {
+            var r = GameRun.RunIn(NewGame(), ToTheMap.Concat(new[] { "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickWeapon", "wait 1", "show", "tap CustomPassUI.OnClickWeaponUpgrade", "wait 1", "show",
+                "tap CustomPassUI.OnClickWeaponUpgrade", "wait 1", "tap PayConfirmDialog.OnClickOK", "wait 1", "show", "quit" }).ToArray());
+            string[] s = Screens(r);
+            Assert.Contains("  CustomPassUI", s[0]);
+            Assert.Contains("\"鲁班七号之刃\"", s[0]);
+            Assert.Contains("labCoin: \"1000\"", s[0]);
+            Assert.Contains("step1Attack: \"10\"", s[0]);
+            Assert.Contains("labCoin: \"500\"", s[1]);
+            Assert.Contains("step1Attack: \"14\"", s[1]);
+            Assert.Contains("鲁班七号之刃升到2级", s[1]);
+            Assert.Contains("DoCharge", r.Errors);
+            Assert.Contains("-> unpaid", r.Errors);
+            Assert.Contains("支付未完成，未扣款", s[2]);
+            Assert.Contains("labCoin: \"500\"", s[2]);
+            Assert.Contains("step1Attack: \"14\"", s[2]);
+        }
     }
 }
