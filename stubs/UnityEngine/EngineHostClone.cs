@@ -133,7 +133,8 @@ namespace UnityEngine
                             }
                     continue;
                 }
-                // "children": named objects that the prefab holds under this object, each with its own view data (a model's bone that the code finds by name, a road's ground).
+                // "children": named objects that the prefab holds under this object, each with its own view data (a model's bone that the code finds by name, a road's ground);
+                // a child's "class" is the game class it carries, whose fields its view data then holds (a panel's buttons, each with its index).
                 if (p.Name == "children")
                 {
                     if (c.go.isAsset) AssetMode++;
@@ -143,7 +144,9 @@ namespace UnityEngine
                         {
                             var child = new GameObject(n.Name).transform;
                             child.SetParent(c.transform, false);
-                            ApplyView(child, n.Value, file);
+                            Component target = child;
+                            if (n.Value.TryGetProperty("class", out var k)) target = ((Transform)Carrying(child, k.GetString())).GetComponent(FindType(k.GetString()));
+                            ApplyView(target, n.Value, file);
                         }
                     }
                     finally { if (c.go.isAsset) AssetMode--; }

@@ -120,5 +120,24 @@ namespace Game.Tests
             Assert.Contains("labCoin: \"500\"", s[2]);
             Assert.Contains("step1Attack: \"14\"", s[2]);
         }
+
+        // The level page's skill button shows the role's three skills, none owned; a skill's button selects it,
+        // and its unlock is paid in coins.
+        [Fact]
+        public void TheLevelPagesSkillScreenShowsTheRolesSkillsAndUnlocksOne()
+        {
+            var r = GameRun.RunIn(NewGame(), ToTheMap.Concat(new[] { "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickSkill", "wait 1", "show", "tap skill2", "tap SkillUI.OnClickPay", "wait 1", "show",
+                "quit" }).ToArray());
+            string[] s = Screens(r);
+            Assert.Contains("  SkillUI", s[0]);
+            Assert.Contains("m_textName: \"冲刺\"", s[0]);
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(s[0], "m_levelTexts[0-2]: \"解锁\"").Count);
+            Assert.Contains("m_textName: \"磁铁\"", s[1]);
+            Assert.Contains("m_levelTexts2: \"LV.1\"", s[1]);
+            Assert.Contains("m_levelTexts0: \"解锁\"", s[1]);
+            Assert.Contains("恭喜您解锁 磁铁", s[1]);
+            Assert.Contains("labCoin: \"0\"", s[1]);
+        }
     }
 }
