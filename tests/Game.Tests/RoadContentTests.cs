@@ -13,10 +13,13 @@ namespace Game.Tests
         const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
         const string Model = "Player/Player_100(Clone)";
 
-        static GameRun.Result Play(string prefs, params string[] lines)
+        static GameRun.Result Play(string prefs, params string[] lines) => PlayWith(prefs, null, lines);
+
+        static GameRun.Result PlayWith(string prefs, string sdkSettings, params string[] lines)
         {
             var dir = GameRun.NewDataDir();
             File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
+            if (sdkSettings != null) File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), sdkSettings);
             var start = new[] { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
             return GameRun.RunIn(dir, start.Concat(lines).ToArray());
         }
@@ -67,7 +70,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", r.Errors);
         }
         [Fact]
-        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsTheShoesAndAHighJumpPad()
+        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsTheShoesTheWinterPartysSnowmanAndAHighJumpPad()
         {
             // A first endless run: after the seventh road the map table's rope row chains the tutorial road (AssetManager's
             // ropeRoadList), whose coin rows ObjectUtil fills: the shoes first (their switch is on at the start), then coins.
@@ -75,9 +78,14 @@ namespace Game.Tests
             var lines = new List<string> { "key RightArrow", "wait 80", "show", "key LeftArrow", "key LeftArrow", "wait 4", "show",
                 "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show", "wait 1.5" };
             for (int i = 0; i < 10; i++) lines.AddRange(new[] { "wait 0.25", "show " + Model });
-            var r = Play("", lines.ToArray());
+            // The winter party (a remote switch, turned on in the SDK's settings) puts a snowman on a row's first slot.
+            var r = PlayWith("", "{\"uid\": \"10001\", \"channelId\": \"0000000\", \"params\": {\"isOpenWinterParty\": 1}}", lines.ToArray());
             var s = Seconds(r.Output);
             Assert.True(s.Length == 3, r.ToString());
+            Assert.Contains("\n  objSnowManPrefab(Clone)\n", s[1]);
+            Assert.DoesNotContain("objSnowManPrefab(Clone)", s[2]);
+            Assert.DoesNotContain("textSnowMan:", s[1]);
+            Assert.Contains("textSnowMan: \"1\"", s[2]);
             Assert.Matches("\nRope_2_1_[0-9.]+\n", s[0]);
             Assert.Contains("\n  shoesPrefab(Clone)\n", s[0]);
             // Met in the left lane, the shoes are worn (their effect on the role) and the HUD says so.
