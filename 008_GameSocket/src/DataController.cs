@@ -73,6 +73,7 @@ public class DataController : MonoBehaviour
         DataConvert.instance.DoConvertData();
         if (DataConvert.instance.Is_NeedConvertNickName) DataConvert.instance.PlayerNickNameConvert();
         WorldCupManager.instance.Initialize();
+        UIActivityManager.Instance.Initialize();
         GameHelper.ShowPanelCustom(UIManager.instance, "currentUI/LoadingUI");
     }
 

@@ -60,7 +60,7 @@ public class UIActivityVSPanel : MonoBehaviour {
 		ActivityRankItem otherData = UIActivityManager.Instance.GetRankData(otherRoleId);
 
 		FillProperty(selfData, mSelfData);
-		FillProperty(otherData, mOhterData);
+		FillProperty(otherData ?? selfData, mOhterData);
 		rlSelfModel = FillRoleModel(tranSelfModel, curRoleId,true);
 		// The opponent model uses COMPETITION_ROLE_OLD, while otherRoleId, used for rank data,
 		// comes from COMPETITION_ROLE.

@@ -122,8 +122,11 @@ public static class GMGSDK
 
     // Logs.
     public static void SendStartGameLog() => Log("StartGameLog");
-    public static void SendGameOverLog(bool win, int resurrectCount, float distance, float score, int time, int coin) =>
+    public static void SendGameOverLog(bool win, int resurrectCount, float distance, float score, int time, int coin)
+    {
         Log("GameOverLog win=" + win + " resurrect=" + resurrectCount + " distance=" + distance + " score=" + score + " time=" + time + " coin=" + coin);
+        ActivityServer.KeepScore(score);
+    }
     public static void SendConsumeLog(bool isBuy, int costNum, int costItemId, int itemId, int path) =>
         Log("ConsumeLog buy=" + isBuy + " cost=" + costNum + " costItem=" + costItemId + " item=" + itemId + " path=" + path);
     public static void SendPageLog(bool isPage, string from, string to, string mark) =>

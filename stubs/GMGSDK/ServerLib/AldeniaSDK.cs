@@ -46,7 +46,7 @@ public abstract class AldeniaSDK
     public virtual void RegisterActLogo(Component logo, bool isWithPic, Action<bool> callback) => callback?.Invoke(false);
     public virtual void openOldRank(string from, string type) => GMGSDK.Log("openOldRank " + type + ": no rank server");
     public virtual void JumpIntoGameType(string type) => GMGSDK.Log("JumpIntoGameType " + type + ": no such page");
-    /// <summary>The competition server is not reached: the reply is empty data.</summary>
-    public virtual void GetCompetitionData(Delegate callback) => callback?.DynamicInvoke("");
+    /// <summary>The competition data of the activity server's stand-in (empty offline).</summary>
+    public virtual void GetCompetitionData(Delegate callback) => callback?.DynamicInvoke(ActivityServer.CompetitionData());
     public virtual void CollectionCompetitionReward(Action<string> callback) => callback?.Invoke("");
 }
