@@ -24,7 +24,7 @@ namespace Game.Tests
             return GameRun.RunIn(dir, start.Concat(lines).ToArray());
         }
 
-        // The screen a second at a time: each second's `show` lines, split at the full screen.
+        // The screen a stretch at a time: the `show` lines of each stretch, split at the full screen.
         static string[] Seconds(string output) => output.Split("UIRoot\n").Skip(1).ToArray();
 
         static int First(string[] seconds, int from, System.Func<string, bool> what)
@@ -43,12 +43,12 @@ namespace Game.Tests
             var lines = new List<string> { "key RightArrow", "wait 36" };
             for (int i = 0; i < 160; i++)
             {
-                if (i % 4 == 0) lines.Add("show");
+                if (i % 8 == 0) lines.Add("show");
                 lines.AddRange(new[] { "wait 0.25", "show " + Model, "show Player/TigerPrefab(Clone)", "show Player/sealPrefab(Clone)", "show monkeyPrefab(Clone)" });
             }
             var r = Play("", lines.ToArray());
             var s = Seconds(r.Output);
-            Assert.True(s.Length == 40, r.ToString());
+            Assert.True(s.Length == 20, r.ToString());
             // The tiger: the runner rides it (the role's model sits on the tiger's head) until the road's end-of-ride trigger.
             int tiger = First(s, 0, x => x.Contains("Player/TigerPrefab(Clone) position=") && x.Contains(Model + ": not found"));
             int tigerOff = First(s, tiger, x => !x.Contains("TigerPrefab(Clone) position=") && x.Contains(Model + " position="));
