@@ -1,5 +1,5 @@
-// The weapon screen from role select (WeaponUI with its three stages) and the order that a paid evolution
-// records for the SDK's missed-order answer (MissionOrderCensor on the boot root).
+// The weapon screen from role select (WeaponUI with its three stages) and the order that a paid evolution on the level
+// page's upgrade station records for the SDK's missed-order answer (MissionOrderCensor on the boot root).
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -28,17 +28,24 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", r.Errors);
         }
 
-        // The SDK's missed-order answer (none) reaches MissionOrders at the start; a super evolution records its
-        // order ("1_" and the role) before the payment.
+        // The SDK's missed-order answer (none) reaches MissionOrders at the start; on the level page's upgrade station a
+        // weapon evolution records its order ("1_" and the role) before the payment, which goes to billing for the lacking
+        // diamonds and is refused.
         [Fact]
-        public void ASuperEvolutionRecordsItsOrderBeforeThePayment()
+        public void TheUpgradeStationRecordsAnEvolutionsOrderBeforeBilling()
         {
-            var r = Weapons("tap WeaponMsg.OnClickSuperEvolution", "wait 1");
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_2", "wait 3", "tap DailyLoginPanel.OnClose",
+                "tap RolesUI.StartGame", "wait 1", "tap DifficultyChoice.SetDifficult", "tap DifficultyChoice.Close", "wait 1", "tap RolesUI.StartGame", "wait 1",
+                "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1", "tap ModelLevelMapShowPanel.OnClickWeapon", "wait 1",
+                "tap CustomPassUI.OnClickEvolution", "wait 1", "show", "tap PayConfirmDialog.OnClickOK", "wait 1");
             Assert.Contains("MissionOrders:{}", r.Errors);
             var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
                 File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
-            Assert.Equal("1_1", saved["RecordForCharge2"][1]);
-            Assert.Contains("pay intent: Upgrade item 852", r.Errors);
+            Assert.Equal("1_1", saved["RecordForCharge1"][1]);
+            Assert.Contains("Text: \"钻石不足，需要120\"", r.Output);
+            Assert.Contains("DoCharge index=3 item=851", r.Errors);
             Assert.DoesNotContain("Exception", r.Errors);
         }
     }
