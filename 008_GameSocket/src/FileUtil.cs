@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Configs: JSON files in Resources/, read with LitJson. The tables here are plain, so the encrypted
-/// flag changes nothing, and with no config server onUpdate is never called.
+/// flag changes nothing, and with no config server onUpdate is never called. An editor tool writes one
+/// into the editor's Resources (under Application.dataPath, the data folder while the tool runs).
 /// </summary>
 public static class FileUtil
 {
@@ -19,6 +20,7 @@ public static class FileUtil
     {
         string path = Path.Combine(Application.dataPath, "Resources", name + ".json");
         Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllText(path, JsonMapper.ToJson(config));
+        // A table's fields only: a row's read-only properties (a config's Item, say) are worked out from them and would not read back.
+        File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(config, new System.Text.Json.JsonSerializerOptions { IncludeFields = true, IgnoreReadOnlyProperties = true }));
     }
 }

@@ -369,6 +369,7 @@ namespace UnityEngine
                         if (Enum.TryParse(rest, true, out KeyCode k)) { Input.Press(k); TypeKey(k); } else Console.Error.WriteLine("key: unknown key " + rest);
                         break;
                     case "tap": if (rest.Length == 0) Input.TouchScreen(); else Tap(rest); break;
+                    case "tool": Tool(rest); break;
                     default: Console.Error.WriteLine("unknown command: " + line); break;
                 }
             }
@@ -382,7 +383,7 @@ namespace UnityEngine
             path = path.Trim();
             bool fromRoot = path.StartsWith("/");
             path = path.Trim('/');
-            return AllSceneObjects().Where(g => (!activeOnly || g.activeInHierarchy) &&
+            return AllSceneObjects().Concat(EditedObjects()).Where(g => (!activeOnly || g.activeInHierarchy) &&
                 (g.name == path || !fromRoot && path.Contains("/") && PathOf(g).EndsWith("/" + path) || PathOf(g) == path));
         }
         internal static GameObject FindActive(string path) => Matches(path, true).FirstOrDefault();
@@ -390,7 +391,7 @@ namespace UnityEngine
 
         static void ShowAll()
         {
-            foreach (var r in roots.ToList()) ShowTree(r, 0);
+            foreach (var r in roots.ToList().Concat(editStage.Where(Object.Alive))) ShowTree(r, 0);
             screenOut.Flush();
         }
         static void ShowTree(GameObject g, int depth)

@@ -152,8 +152,13 @@ namespace UnityEngine
                     finally { if (c.go.isAsset) AssetMode--; }
                     continue;
                 }
-                FieldInfo f = null;
-                for (var k = c.GetType(); f == null && k != null; k = k.BaseType) f = k.GetField(p.Name, InstanceFields);
+                var f = FieldNamed(c.GetType(), p.Name);
+                // A child's view names its components' fields too (an obstacle's id): the game component that has the field takes it.
+                if (f == null && c.go.comps.FirstOrDefault(o => !ReferenceEquals(o, c) && IsGameType(o.GetType()) && FieldNamed(o.GetType(), p.Name) != null) is Component holder)
+                {
+                    ApplyView(holder, System.Text.Json.JsonDocument.Parse("{" + System.Text.Json.JsonSerializer.Serialize(p.Name) + ":" + p.Value.GetRawText() + "}").RootElement, file);
+                    continue;
+                }
                 if (f == null)
                 {
                     // An engine component's own data in a child's view (an Image's sprite): a blank sprite named as the view says.
@@ -208,6 +213,13 @@ namespace UnityEngine
                 }
                 else f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value.GetRawText(), t, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             }
+        }
+
+        static FieldInfo FieldNamed(Type t, string name)
+        {
+            FieldInfo f = null;
+            for (var k = t; f == null && k != null; k = k.BaseType) f = k.GetField(name, InstanceFields);
+            return f;
         }
 
         /// <summary>A view's class name: the slot's object (a prefab or a child) also carries that game class.</summary>

@@ -23,9 +23,12 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         internal static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
-        static string FileFor(string path)
+        // The editor's project folder is the data folder: a file that a tool wrote in its Resources/ comes first, and is read afresh.
+        static string EditorFile(string path) => FileIn(Path.Combine(Application.persistentDataPath, "Resources"), path);
+        static string FileFor(string path) => EditorFile(path) ?? FileIn(Folder, path);
+        static string FileIn(string folder, string path)
         {
-            var full = Path.Combine(Folder, path.Replace('\\', '/'));
+            var full = Path.Combine(folder, path.Replace('\\', '/'));
             var dir = Path.GetDirectoryName(full);
             if (!Directory.Exists(dir)) return null;
             var name = Path.GetFileName(full);
@@ -38,6 +41,7 @@ namespace UnityEngine
         {
             if (path == null) return null;
             var key = path + "|" + systemTypeInstance.FullName;
+            if (EditorFile(path) != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return Make(path, systemTypeInstance);
             if (cache.TryGetValue(key, out var hit) && Object.Alive(hit)) return hit;
             return cache[key] = Make(path, systemTypeInstance);
         }
@@ -130,11 +134,11 @@ namespace UnityEngine
                 return dataFolder;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+        public static string dataPath => EngineHost.Editing ? persistentDataPath : AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
+        public static bool isEditor => EngineHost.Editing;
         public static bool isPlaying => true;
         public static bool isMobilePlatform => true;
         public static bool runInBackground { get; set; }
