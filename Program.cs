@@ -134,12 +134,32 @@ public static class Program
         fairy.transform.SetParent(player.transform, false);
         fairy.AddComponent<FairyControl>();
 
-        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        // CameraFollow's cam is this camera (the run's intro switches it on); its target rides on the runner.
+        // The hunter who chases the runner after a stumble and taunts it at a death (its model is Player_9); it waits
+        // hidden. Its camera target looks back at it from in front.
+        var hunter = new GameObject("Hunter");
+        hunter.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+        var hunterControl = hunter.AddComponent<HunterControl>();
+        Unset(hunterControl, "spline");
+        hunterControl.cameraTarget.localPosition = new Vector3(0, 5, 10);
+        hunterControl.cameraTarget.localRotation = Quaternion.Euler(0, 180, 0);
+        player.GetComponent<PlayerControl>().hunterControl = hunterControl;
+
+        // The coin prefab of the spawn table moves itself (its tr) to the runner under a magnet.
+        var coin = Resources.Load<GameObject>("Spawn/Coins").GetComponent<Coins>();
+        Unset(coin, "tr");
+        coin.tr = coin.transform;
+
+        // The camera rig, which CameraFollow moves (its target rides on the runner). Its child, SmoothShakeEffect's
+        // shakeTarget, is the camera (CameraFollow's cam, which the run's intro switches on), shaken in its local
+        // place: shake 1 (a hit) is two loops of up and down.
+        var camera = new GameObject("Main Camera");
         var follow = camera.AddComponent<CameraFollow>();
+        var shake = camera.AddComponent<SmoothShakeEffect>();
         Unset(follow, "cam");
-        follow.cam = camera.AddComponent<Camera>();
+        shake.shakeTarget.tag = "MainCamera";
+        follow.cam = shake.shakeTarget.gameObject.AddComponent<Camera>();
         follow.target.SetParent(player.transform, false);
-        camera.AddComponent<SmoothShakeEffect>();
+        SmoothShakeAttribute Step(SmoothShakeDirect direct) => new SmoothShakeAttribute { shakeDirect = direct, shakeSpeed = 20, shakeOffset = 0.5f };
+        shake.shakeList = new[] { new SmoothShakeInfo { loopTimer = 2, shakeAttributes = new[] { Step(SmoothShakeDirect.Up), Step(SmoothShakeDirect.Down) } } };
     }
 }

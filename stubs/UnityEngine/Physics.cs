@@ -86,8 +86,9 @@ namespace UnityEngine
                 foreach (var o in others)
                 {
                     var ob = o.bounds;
-                    var moved = b; var c = moved.center; c[axis] += m; moved.center = c;
-                    if (!Overlap(moved, ob) || Overlap(b, ob)) continue;
+                    // The box swept along the move, so a fast move stops at a thin collider rather than passing it.
+                    var swept = b; var c = b.center; c[axis] += m; swept.Encapsulate(new Bounds(c, b.size));
+                    if (!Overlap(swept, ob) || Overlap(b, ob)) continue;
                     float allowed = m > 0 ? Math.Max(0, ob.min[axis] - b.max[axis]) : Math.Min(0, ob.max[axis] - b.min[axis]);
                     if (Math.Abs(allowed) > Math.Abs(m)) continue;
                     m = allowed;

@@ -20,20 +20,52 @@ namespace Game.Tests
         }
 
         static float[] Position(string output, string path, int axis) =>
-            Regex.Matches(output, "^" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
+            Regex.Matches(output, "^(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
                 .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
+        // The camera (the rig's child) follows the runner; the start-flyer offer stays hidden (the new player's start
+        // flyer is used); the hunter waits hidden and taunts at the death, behind the runner, with the camera's shake;
+        // the revive costs 10 diamonds, and its panel says so.
         [Fact]
-        public void TheCameraFollowsTheRunnerAndTheReviveShowsThePriceItTakes()
+        public void TheCameraFollowsTheHunterTauntsAtADeathAndTheReviveShowsItsPrice()
         {
-            var r = Play("", "show Player", "show Main Camera", "wait 2", "show Player", "show Main Camera", "wait 28", "show");
-            float[] player = Position(r.Output, "Player", 2), cam = Position(r.Output, "Main Camera", 2);
-            Assert.Matches("^Main Camera .*active=true", r.Output.Split('\n').First(l => l.StartsWith("Main Camera")));
-            Assert.True(cam[1] > cam[0] && cam[0] < player[0] && cam[1] < player[1] && player[1] - cam[1] < 30, r.ToString());
-            // The revive costs 10 diamonds, and its panel says so.
+            const string cam = "Main Camera/shakeTarget";
+            var r = Play("", "show Player", "show " + cam, "show Hunter", "show", "wait 2", "show Player", "show " + cam, "wait 28", "show", "show Hunter", "show Player");
+            float[] player = Position(r.Output, "Player", 2), camZ = Position(r.Output, cam, 2), hunter = Position(r.Output, "Hunter", 2);
+            Assert.Matches("^" + cam + " .*active=true", r.Output.Split('\n').First(l => l.StartsWith(cam)));
+            Assert.True(camZ[1] > camZ[0] && camZ[0] < player[0] && camZ[1] < player[1] && player[1] - camZ[1] < 30, r.ToString());
+            Assert.Matches("^Hunter .*active=false", r.Output.Split('\n').First(l => l.StartsWith("Hunter")));
+            Assert.Matches("^Hunter .*active=true", r.Output.Split('\n').Last(l => l.StartsWith("Hunter")));
+            Assert.True(hunter[1] < player[2] && hunter[1] > player[2] - 100, r.ToString());
+            Assert.DoesNotContain("objPushStartFly", r.Output);
+            Assert.DoesNotContain("震屏", r.Errors);
             string revive = r.Output.Substring(r.Output.IndexOf("  ResurrectionUI"));
             Assert.Matches("m_Price\n(.*\n)*? +textCoinOrDiamond: \"10\"", revive);
             Assert.DoesNotContain("免费", revive);
+        }
+
+        // A slide keeps the runner on the road; a magnet draws a coin of another lane to the runner's lane.
+        [Fact]
+        public void ASlideKeepsTheRunnerOnTheRoadAndAMagnetDrawsInACoinOfAnotherLane()
+        {
+            string[] lines = { "wait 4", "key DownArrow", "wait 0.1", "show Player", "wait 0.5", "show Player", "wait 5.5", "key LeftArrow", "wait 1" };
+            const string coin = "Pickup1/Coins";
+            var plain = Play("", lines.Concat(new[] { "wait 1", "show " + coin, "show Player", "show" }).ToArray());
+            var magnet = Play("", lines.Concat(new[] { "key Return", "wait 1", "show " + coin, "show Player" }).ToArray());
+            Assert.All(Position(plain.Output, "Player", 1), y => Assert.True(y >= 0, plain.ToString()));
+            Assert.DoesNotContain("  ResurrectionUI", plain.Output);
+            Assert.NotEqual(Position(plain.Output, "Player", 0).Last(), Position(plain.Output, coin, 0).Single());
+            Assert.Equal(Position(magnet.Output, "Player", 0).Last(), Position(magnet.Output, coin, 0).Single());
+        }
+
+        // An equipped pet (level 2) rides beside the runner, with its animation, and nothing throws.
+        [Fact]
+        public void ThePetRunsBesideTheRunner()
+        {
+            var r = Play(",\"CUR_PET_ID\":[\"i\",\"31\"],\"item_count_31\":[\"i\",\"1\"],\"item_level_31\":[\"i\",\"2\"]",
+                "key UpArrow", "wait 15", "show Player", "show Player/Fairy/Model31_31(Clone)");
+            Assert.Equal(Position(r.Output, "Player", 0)[0] + 6, Position(r.Output, "Player/Fairy/Model31_31(Clone)", 0).Single());
+            Assert.DoesNotContain("Exception", r.Errors);
         }
 
         // A role bought in role select stands at its first level.
