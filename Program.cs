@@ -116,6 +116,8 @@ public static class Program
         Unset(assets, pickups);
         foreach (var f in pickups) typeof(AssetManager).GetField(f).SetValue(assets, Resources.Load<GameObject>(f == "PropCoin" ? "Coins" : f));
         assets.ropeRoadList = new[] { Resources.Load<GameObject>("scene2/Rope_2_1") };
+        // A new player's first run goes over the guide road (Resources/Views/Guide_1.json: the guide's steps and its end).
+        assets.GuideMapList = new[] { Resources.Load<GameObject>("scene1/Guide_1") };
         assets.swimRoadList = new[] { Resources.Load<GameObject>("scene2/Swim_2_1") };
         managers.AddComponent<BossManager>();
         managers.AddComponent<SceneLoadManager>();
@@ -144,10 +146,12 @@ public static class Program
         hunterControl.cameraTarget.localRotation = Quaternion.Euler(0, 180, 0);
         player.GetComponent<PlayerControl>().hunterControl = hunterControl;
 
-        // The coin prefab of the spawn table moves itself (its tr) to the runner under a magnet.
-        var coin = Resources.Load<GameObject>("Spawn/Coins").GetComponent<Coins>();
-        Unset(coin, "tr");
-        coin.tr = coin.transform;
+        // The coin prefabs (the roads' and the spawn table's) move themselves (their tr) to the runner under a magnet.
+        foreach (var coin in new[] { "Coins", "Spawn/Coins" }.Select(p => Resources.Load<GameObject>(p).GetComponent<Coins>()))
+        {
+            Unset(coin, "tr");
+            coin.tr = coin.transform;
+        }
 
         // The camera rig, which CameraFollow moves (its target rides on the runner). Its child, SmoothShakeEffect's
         // shakeTarget, is the camera (CameraFollow's cam, which the run's intro switches on), shaken in its local

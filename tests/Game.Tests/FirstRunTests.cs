@@ -19,9 +19,41 @@ namespace Game.Tests
             return GameRun.RunIn(dir, ToRun.Concat(lines).ToArray());
         }
 
+        static int[] Values(string screen, string label) =>
+            Regex.Matches(screen, label + ": \"(-?\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+
         static float[] Position(string output, string path, int axis) =>
             Regex.Matches(output, "^(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
                 .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+
+        // A new player's first run is the guide: after the privacy consent and the intro, its hints ask for a swipe
+        // left, right, up and down, each gone with the swipe; at its end the guide is saved as done and the run
+        // counts on to its result; back in the menu, the next run is a normal one with its result.
+        [Fact]
+        public void ANewPlayersGuidedFirstRunShowsItsStepsEndsAndTheNextRunIsANormalOne()
+        {
+            var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap SkipCGPanel.OnClickSkip",
+                "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 24", "show",
+                "key LeftArrow", "wait 6", "show", "key RightArrow", "wait 7", "show", "key UpArrow", "wait 6", "show", "key DownArrow",
+                "wait 5", "show", "wait 25", "show", "tap ResurrectionUI.OnClose", "wait 1", "show", "tap ResultUI.OnClickBack", "wait 2", "show",
+                "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14", "show", "wait 30",
+                "tap ResurrectionUI.OnClose", "wait 1", "show");
+            string[] s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            string[] steps = { "leftPanel", "rightPanel", "upPanel", "downPanel" };
+            for (int i = 0; i < steps.Length; i++)
+                Assert.Matches("  GuideUI\n    " + steps[i] + "\n", s[i]);
+            Assert.DoesNotContain("  GuideUI", s[4]);
+            Assert.Contains("  ResurrectionUI", s[5]);
+            Assert.Contains("  ResultUI", s[6]);
+            Assert.True(Values(s[6], "textScore").Single() > 0, r.ToString());
+            Assert.Contains("  MainUI", s[7]);
+            Assert.Contains("  GameUI", s[8]);
+            Assert.DoesNotContain("  GuideUI", s[8]);
+            Assert.True(Values(s[9], "textScore").Single() > 0, r.ToString());
+            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
+                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            Assert.Equal("1", saved["isGuide"][1]);
+        }
 
         // The camera (the rig's child) follows the runner; the start-flyer offer stays hidden (the new player's start
         // flyer is used); the hunter waits hidden and taunts at the death, behind the runner, with the camera's shake;
