@@ -119,7 +119,13 @@ public static class Program
         // A new player's first run goes over the guide road (Resources/Views/Guide_1.json: the guide's steps and its end).
         assets.GuideMapList = new[] { Resources.Load<GameObject>("scene1/Guide_1") };
         assets.swimRoadList = new[] { Resources.Load<GameObject>("scene2/Swim_2_1") };
-        managers.AddComponent<BossManager>();
+        assets.BossMapList = new[] { Resources.Load<GameObject>("scene1/Boss_1_1"), Resources.Load<GameObject>("scene1/Boss_1_2") };
+        // The forest boss (Resources/Views/BossFly.json) with the bomb it drops and the weapon it throws.
+        var bosses = managers.AddComponent<BossManager>();
+        Unset(bosses, "BossFly");
+        bosses.BossFly = Resources.Load<GameObject>("BossFly");
+        var forest = bosses.BossFly.GetComponent<BossControl>();
+        (forest.bomb, forest.weapon) = (Resources.Load<GameObject>("BossBomb"), Resources.Load<GameObject>("BossWeapon"));
         managers.AddComponent<SceneLoadManager>();
         managers.AddComponent<SpawnManager>().pickups = new[] { Resources.Load<GameObject>("Coins") };
 
