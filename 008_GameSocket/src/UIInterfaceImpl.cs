@@ -55,17 +55,11 @@ public class UIInterfaceImpl : UIInterface
                 if (panel != null) panel.ShowBuff(PKGameRunPanel.TypeBuff.Defense, 1, prop.num);
                 break;
             case UIPropInfo.PropInfoType.生命:
-                Heal(G_DataType.mode_pk_playerCurHP, GameDataManager.getVali(G_DataType.mode_pk_playerMaxHP), prop.num);
-                Heal(G_DataType.PK赛当前角色生命, GameDataManager.getVali(G_DataType.PK赛角色生命, false), prop.num);
+                int max = GameDataManager.getVali(G_DataType.mode_pk_playerMaxHP);
+                GameDataManager.setVal(G_DataType.mode_pk_playerCurHP, Mathf.Min(max, GameDataManager.getVali(G_DataType.mode_pk_playerCurHP) + max * prop.num / 100));
                 if (panel != null) panel.m_playeBlood.UpdateBlood(false);
                 break;
         }
-    }
-
-    static void Heal(G_DataType cur, int max, int percent)
-    {
-        bool saved = cur != G_DataType.PK赛当前角色生命;
-        GameDataManager.setVal(cur, Mathf.Min(max, GameDataManager.getVali(cur, saved) + max * percent / 100));
     }
 
     /// <summary>A PK skill is released only in the run and only when the player owns it.</summary>
