@@ -4,28 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class FirstRunTests
     {
-        const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
-        static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
-
-        static GameRun.Result Play(string prefs, params string[] lines)
-        {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
-            return GameRun.RunIn(dir, ToRun.Concat(lines).ToArray());
-        }
-
-        static int[] Values(string screen, string label) =>
-            Regex.Matches(screen, label + ": \"(-?\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-
-        static float[] Position(string output, string path, int axis) =>
-            Regex.Matches(output, "^(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
-                .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-
         // A new player's first run is the guide: after the privacy consent and the intro, its hints ask for a swipe
         // left, right, up and down, each gone with the swipe; at its end the guide is saved as done and the run
         // counts on to its result; back in the menu, the next run is a normal one with its result.

@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -74,6 +75,28 @@ namespace Game.Tests
             }
             return new Result { Output = outTask.Result, Errors = errTask.Result, ExitCode = p.ExitCode, DataDir = dataDir };
         }
+
+        /// <summary>A player who has agreed to the privacy terms and done the first-run guide.</summary>
+        public const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
+        /// <summary>From the menu into role select, and an endless run started there (the intro takes about 10 s).</summary>
+        public static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
+
+        /// <summary>A returning player's endless run, with more saved values (prefs: ",\"key\":[...]") and the lines typed in it.</summary>
+        public static Result Play(string prefs, params string[] lines)
+        {
+            var dir = NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
+            return RunIn(dir, ToRun.Concat(lines).ToArray());
+        }
+
+        /// <summary>The numbers that a label shows on the screen, in order.</summary>
+        public static int[] Values(string screen, string label) =>
+            Regex.Matches(screen, label + ": \"(-?\\d+)m?\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+
+        /// <summary>One axis of the positions that `show PATH` printed for PATH.</summary>
+        public static float[] Position(string output, string path, int axis) =>
+            Regex.Matches(output, "^(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
+                .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
         static string GameDll()
         {

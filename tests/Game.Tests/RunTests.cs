@@ -4,30 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class RunTests
     {
-        // A player who has agreed to the privacy terms and done the first-run guide.
-        const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
-        // From the menu into role select, and an endless run started there (the intro takes about 10 s).
-        static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
-
-        static GameRun.Result Play(string prefs, params string[] lines)
-        {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
-            return GameRun.RunIn(dir, ToRun.Concat(lines).ToArray());
-        }
-
-        static int[] Values(string output, string label) =>
-            Regex.Matches(output, label + ": \"(-?\\d+)m?\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-
-        static float[] Position(string output, string path, int axis) =>
-            Regex.Matches(output, "^" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
-                .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-
         [Fact]
         public void TheHudCountsAGrowingScoreAndDistance()
         {
