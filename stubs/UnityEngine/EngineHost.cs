@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Text.RegularExpressions;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -473,40 +474,73 @@ namespace UnityEngine
             try { var r = m.Invoke(target, args); if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, method); }
             catch (Exception e) { LogException(e); }
         }
-        // The methods that a game assembly's code hands on as delegates: each ldftn or ldvirtftn in its IL.
+        // The methods that a game assembly's code calls back, not a touch: each that it hands on as a delegate (ldftn, ldvirtftn), and each
+        // that an anonymous callback calls when the callback is handed to a pay or a video (a call named for paying, buying, charging or a
+        // video that takes a delegate, e.g. `dealPay(..., () => OnDrawn(n))`). A method that starts a pay or a video itself (a retry once
+        // the lacking diamonds are bought), or that the code names as it names its buttons (OnClick..., OnClose), stays a button.
         static readonly Dictionary<Assembly, HashSet<int>> handedOn = new Dictionary<Assembly, HashSet<int>>();
+        static readonly Regex payOrVideo = new Regex("pay|buy|charge|video", RegexOptions.IgnoreCase), buttonName = new Regex("^(OnClick|OnClose$)");
         static bool HandedOn(MethodInfo m)
         {
             var asm = m.DeclaringType.Assembly;
             if (handedOn.TryGetValue(asm, out var set)) return set.Contains(m.MetadataToken);
             set = handedOn[asm] = new HashSet<int>();
-            var ops = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => (ushort)o.Value);
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             Type[] types;
             try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+            var results = new List<MethodBase>();
+            var starters = new HashSet<(Type, string)>();
             foreach (var body in types.SelectMany(x => x.GetMethods(all).Cast<MethodBase>().Concat(x.GetConstructors(all))))
             {
-                byte[] il;
-                try { il = body.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
-                for (int i = 0; il != null && i < il.Length;)
+                var calls = Calls(body).ToList();
+                for (int k = 0; k < calls.Count; k++)
                 {
-                    var op = ops[il[i] == 0xFE ? (ushort)(0xFE00 | il[i + 1]) : il[i]];
-                    i += op.Size;
-                    if ((op.Value == OpCodes.Ldftn.Value || op.Value == OpCodes.Ldvirtftn.Value))
-                        try { var f = body.Module.ResolveMethod(BitConverter.ToInt32(il, i), body.DeclaringType.IsGenericType ? body.DeclaringType.GetGenericArguments() : null, body.IsGenericMethod ? body.GetGenericArguments() : null); if (f.Module == body.Module) set.Add(f.MetadataToken); }
-                        catch (Exception) { }
-                    switch (op.OperandType)
-                    {
-                        case OperandType.InlineNone: break;
-                        case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
-                        case OperandType.InlineVar: i += 2; break;
-                        case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
-                        case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
-                        default: i += 4; break;
-                    }
+                    if (calls[k].op != OpCodes.Ldftn && calls[k].op != OpCodes.Ldvirtftn) continue;
+                    var f = calls[k].m;
+                    if (f.Module == body.Module) set.Add(f.MetadataToken);
+                    // The call that takes the delegate: the first after its construction.
+                    var taker = calls.Skip(k + 1).FirstOrDefault(c => !(c.op == OpCodes.Newobj && typeof(Delegate).IsAssignableFrom(c.m.DeclaringType))).m;
+                    if (taker == null || !payOrVideo.IsMatch(taker.Name) || !taker.GetParameters().Any(p => typeof(Delegate).IsAssignableFrom(p.ParameterType))) continue;
+                    starters.Add(Owner(body));
+                    if (f.Name.StartsWith("<")) results.AddRange(Calls(f).Where(c => (c.op == OpCodes.Call || c.op == OpCodes.Callvirt) && c.m.Module == body.Module).Select(c => c.m));
                 }
             }
+            foreach (var r in results) if (!starters.Contains((r.DeclaringType, r.Name)) && !buttonName.IsMatch(r.Name)) set.Add(r.MetadataToken);
             return set.Contains(m.MetadataToken);
+        }
+        // The method of the code that a compiler-made one (a lambda, a closure's, an iterator's) stands in.
+        static (Type, string) Owner(MethodBase body)
+        {
+            Type t = body.DeclaringType;
+            string name = body.Name;
+            while (t.Name.StartsWith("<") && t.DeclaringType != null) { if (!t.Name.StartsWith("<>")) name = t.Name; t = t.DeclaringType; }
+            return (t, name.StartsWith("<") ? name.Substring(1, name.IndexOf('>') - 1) : name);
+        }
+        static readonly Dictionary<ushort, OpCode> opCodes = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => (ushort)o.Value);
+        // The instructions of a method's IL that name a method (calls, newobj, ldftn), with the method they name.
+        static IEnumerable<(OpCode op, MethodBase m)> Calls(MethodBase body)
+        {
+            byte[] il;
+            try { il = body.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { yield break; }
+            for (int i = 0; il != null && i < il.Length;)
+            {
+                var op = opCodes[il[i] == 0xFE ? (ushort)(0xFE00 | il[i + 1]) : il[i]];
+                i += op.Size;
+                MethodBase f = null;
+                if (op.OperandType == OperandType.InlineMethod)
+                    try { f = body.Module.ResolveMethod(BitConverter.ToInt32(il, i), body.DeclaringType.IsGenericType ? body.DeclaringType.GetGenericArguments() : null, body.IsGenericMethod ? body.GetGenericArguments() : null); }
+                    catch (Exception) { }
+                if (f != null) yield return (op, f);
+                switch (op.OperandType)
+                {
+                    case OperandType.InlineNone: break;
+                    case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
+                    case OperandType.InlineVar: i += 2; break;
+                    case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+                    case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+                    default: i += 4; break;
+                }
+            }
         }
         static GameObject Asset(string name) { AssetMode++; try { return new GameObject(name); } finally { AssetMode--; } }
         static object Convert(string s, Type t)
