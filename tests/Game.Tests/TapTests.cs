@@ -28,10 +28,8 @@ namespace Game.Tests
         [Fact]
         public void AVideosResultCalledInsideItsCallbackIsNoButton()
         {
-            var dir = GameRun.NewDataDir();
-            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"],\"DATACONVERT\":[\"i\",\"1\"]}");
-            var r = GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 44", "show",
-                "tap ResurrectionUI.FreeVideoResult", "wait 2", "show", "tap ResurrectionUI.OnClose", "wait 1", "show", "quit");
+            var r = GameRun.Play(",\"DATACONVERT\":[\"i\",\"1\"]", "wait 30", "show", "tap ResurrectionUI.FreeVideoResult", "wait 2", "show",
+                "tap ResurrectionUI.OnClose", "wait 1", "show", "quit");
             var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
             Assert.Contains("tap: ResurrectionUI.FreeVideoResult is a result the code calls back, no button's", r.Errors);
             Assert.Contains("\n  ResurrectionUI\n", s[0]);
