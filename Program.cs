@@ -138,6 +138,13 @@ public static class Program
         Unset(control, "TigerPrefab", "sealPrefab", "sealQiangPrefab");
         control.TigerPrefab = Resources.Load<GameObject>("TigerPrefab");
         control.sealPrefab = control.sealQiangPrefab = Resources.Load<GameObject>("sealPrefab");
+        // The touch steering (Scoll): a swipe's lane change, the rope swing's hold.
+        player.AddComponent<Scoll>();
+        // The rope swing's tuning (PlayerRopeFlap): plain values, as the code gives none: a 2 s jump, a 45° swing each side of a pivot 10 ahead and 10 up.
+        control.ropeFlap.offset = new Vector2(10, 10);
+        control.ropeFlap.maxAngle = 45;
+        control.ropeFlap.m_startSpeed = 15;
+        control.ropeFlap.gravity = 20;
         var fairy = new GameObject("Fairy");
         fairy.transform.SetParent(player.transform, false);
         fairy.AddComponent<FairyControl>();

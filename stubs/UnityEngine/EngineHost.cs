@@ -363,7 +363,9 @@ namespace UnityEngine
                     case "quit": Quit(); return false;
                     case "show": if (rest.Length == 0) ShowAll(); else ShowOne(rest); break;
                     case "wait":
+                    case "hold":
                         int n = (int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Time.frameStep);
+                        if (cmd == "hold") Input.TouchScreen(n);
                         for (int i = 0; i < n && !quitRequested; i++) Frame();
                         break;
                     case "key":

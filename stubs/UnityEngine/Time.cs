@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Time (fixed 1/30 s frames) and Input (keys from the player's `key` command).
+// Stand-in for Unity's engine: Time (fixed 1/30 s frames) and Input (keys from the player's `key` command, a touch from `tap` and `hold`).
 using System;
 using System.Collections.Generic;
 
@@ -47,12 +47,15 @@ namespace UnityEngine
         /// <summary>Raised when a key from the player's `key` command goes down (before the frame's updates).</summary>
         public static event Action<KeyCode> KeyPressed;
         internal static void Press(KeyCode k) => pending.Add(k);
-        // A `tap` with no object: one finger touches the screen away from any button (Began for one frame).
-        static bool touchPending, touching;
-        internal static void TouchScreen() => touchPending = true;
+        // A `tap` with no object: one finger touches the screen away from any button (Began for one frame); a `hold` keeps
+        // it down for its frames (Began, then Stationary), then lifts it.
+        static int touchPending, touchLeft, touchAge;
+        static bool touching => touchLeft > 0;
+        internal static void TouchScreen(int frames = 1) => touchPending = frames;
         internal static void BeginFrame()
         {
-            touching = touchPending; touchPending = false;
+            if (touchPending > 0) { touchLeft = touchPending; touchAge = 0; touchPending = 0; }
+            else if (touchLeft > 0) { touchLeft--; touchAge++; }
             up.Clear(); up.UnionWith(down); down.Clear();
             down.UnionWith(pending); pending.Clear();
             foreach (var k in down) KeyPressed?.Invoke(k);
@@ -71,7 +74,7 @@ namespace UnityEngine
         public static Vector3 mousePosition => Vector3.zero;
         public static int touchCount => touching ? 1 : 0;
         public static Touch[] touches => touching ? new[] { GetTouch(0) } : new Touch[0];
-        public static Touch GetTouch(int index) => touching && index == 0 ? new Touch { phase = TouchPhase.Began, tapCount = 1 } : throw new ArgumentException("Index out of bounds.");
+        public static Touch GetTouch(int index) => touching && index == 0 ? new Touch { phase = touchAge == 0 ? TouchPhase.Began : TouchPhase.Stationary, tapCount = 1 } : throw new ArgumentException("Index out of bounds.");
         public static bool touchSupported => false;
         public static bool multiTouchEnabled { get; set; }
         public static Vector3 acceleration => Vector3.zero;

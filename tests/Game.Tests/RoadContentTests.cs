@@ -40,7 +40,7 @@ namespace Game.Tests
         public void TheRidesAndPickupsOfTheRoadsAreMetAndDoWhatTheirClassesDo()
         {
             // The runner keeps to the right lane, clear of the first roads' obstacles, and meets the later roads' props there.
-            var lines = new List<string> { "key RightArrow", "wait 36" };
+            var lines = new List<string> { "key RightArrow", "wait 47" };
             for (int i = 0; i < 160; i++)
             {
                 if (i % 8 == 0) lines.Add("show");
