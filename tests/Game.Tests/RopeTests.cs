@@ -1,8 +1,5 @@
 // The rope swing (RopeFlapTrigger, PlayerRopeFlap): met at the end of the first endless run's rope tutorial road, with
 // its tutorial (TutorialStart, the guide asking for a held touch), swung on a touch held over frames (Scoll), then left.
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -13,23 +10,18 @@ namespace Game.Tests
     {
         const string Model = "Player/Player_100(Clone)";
 
-        // The model's place (y, z) and clip in one stretch of the screen.
-        static (float y, float z, string clip) Runner(string screen, int nth = 0)
-        {
-            var m = Regex.Matches(screen, Regex.Escape(Model) + @" position=\([^,]*, ([-0-9.]+), ([-0-9.]+)\)[^\n]*?(?:playing=(\S+))?\n")[nth];
-            return (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture),
-                float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), m.Groups[3].Value);
-        }
+        // The model's place (y, z) and clip at each `show` of it in one stretch of the screen.
+        static (float y, float z, string clip)[] Runner(string screen) =>
+            GameRun.Position(screen, Model, 1).Zip(GameRun.Position(screen, Model, 2),
+                Regex.Matches(screen, Regex.Escape(Model) + " position=[^\n]*").Select(m => Regex.Match(m.Value, @"playing=(\S+)").Groups[1].Value))
+            .Select(t => (t.First, t.Second, t.Third)).ToArray();
 
         [Fact]
         public void TheFirstRunMeetsTheRopeWithItsTutorialAndAHeldTouchSwingsTheRunnerAcross()
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
             // A first endless run in the right lane; on the rope road's last coin row the runner takes the middle lane
             // (clear of the high-jump pad) and runs on to the rope.
-            var r = GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14",
-                "key RightArrow", "wait 89", "key LeftArrow", "wait 8.2", "show", "show " + Model,
+            var r = GameRun.Play("", "key RightArrow", "wait 89", "key LeftArrow", "wait 8.2", "show", "show " + Model,
                 "hold 0.8", "show", "show " + Model, "wait 0.5", "show " + Model, "hold 1.5", "show", "show " + Model, "wait 3", "show " + Model);
             var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
             Assert.True(s.Length == 3, r.ToString());
@@ -37,20 +29,19 @@ namespace Game.Tests
             Assert.Matches("\nRope_2_1_[0-9.]+\n", s[0]);
             Assert.Contains("\n  GuideUI\n    pressPanel\n", s[0]);
             Assert.DoesNotContain("\n  藤蔓绳子\n", s[0]);
-            var top = Runner(s[0]);
+            var top = Runner(s[0])[0];
             Assert.True(top.y > 5 && top.clip == "Jump", r.ToString());
             // Held, the touch throws the rope and the runner swings; let go too early in the tutorial, the swing waits
             // (the runner hangs still) and the guide asks again.
             Assert.Contains("\n  藤蔓绳子\n", s[1]);
             Assert.Contains("\n  GuideUI\n    pressPanel\n", s[1]);
             var hung = Runner(s[1]);
-            Assert.True(hung.z > top.z && hung.z == Runner(s[1], 1).z && hung.y == Runner(s[1], 1).y, r.ToString());
+            Assert.True(hung[0].z > top.z && hung[0].z == hung[1].z && hung[0].y == hung[1].y, r.ToString());
             // Held long enough, the swing carries the runner across and lets go: the guide is gone, the runner flies on
             // and lands, then runs on.
             Assert.DoesNotContain("GuideUI\n    pressPanel", s[2]);
-            var off = Runner(s[2]);
-            Assert.True(off.z > hung.z + 15 && off.y > 0 && off.clip.StartsWith("荡绳子_松开绳子后"), r.ToString());
-            var on = Runner(s[2], 1);
+            var (off, on) = (Runner(s[2])[0], Runner(s[2])[1]);
+            Assert.True(off.z > hung[0].z + 15 && off.y > 0 && off.clip.StartsWith("荡绳子_松开绳子后"), r.ToString());
             Assert.True(on.z > off.z && on.y == 0 && on.clip == "Run", r.ToString());
             Assert.DoesNotContain("Exception", r.Errors);
         }
