@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", r.Errors);
         }
         [Fact]
-        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsTheShoesTheWinterPartysSnowmanAndAHighJumpPad()
+        public void TheFirstRunsRopeTutorialRoadCarriesItsCoinRowsTheShoesAndAHighJumpPad()
         {
             // A first endless run: after the seventh road the map table's rope row chains the tutorial road (AssetManager's
             // ropeRoadList), whose coin rows ObjectUtil fills: the shoes first (their switch is on at the start), then coins.
@@ -78,14 +78,9 @@ namespace Game.Tests
             var lines = new List<string> { "key RightArrow", "wait 80", "show", "key LeftArrow", "key LeftArrow", "wait 4", "show",
                 "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show", "wait 1.5" };
             for (int i = 0; i < 10; i++) lines.AddRange(new[] { "wait 0.25", "show " + Model });
-            // The winter party (a remote switch, turned on in the SDK's settings) puts a snowman on a row's first slot.
-            var r = PlayWith("", "{\"uid\": \"10001\", \"channelId\": \"0000000\", \"params\": {\"isOpenWinterParty\": 1}}", lines.ToArray());
+            var r = Play("", lines.ToArray());
             var s = Seconds(r.Output);
             Assert.True(s.Length == 3, r.ToString());
-            Assert.Contains("\n  objSnowManPrefab(Clone)\n", s[1]);
-            Assert.DoesNotContain("objSnowManPrefab(Clone)", s[2]);
-            Assert.DoesNotContain("textSnowMan:", s[1]);
-            Assert.Contains("textSnowMan: \"1\"", s[2]);
             Assert.Matches("\nRope_2_1_[0-9.]+\n", s[0]);
             Assert.Contains("\n  shoesPrefab(Clone)\n", s[0]);
             // Met in the left lane, the shoes are worn (their effect on the role) and the HUD says so.

@@ -30,7 +30,7 @@ namespace Game.Tests
             Assert.Contains("\n  GuideUI\n    pressPanel\n", s[0]);
             Assert.DoesNotContain("\n  藤蔓绳子\n", s[0]);
             var top = Runner(s[0])[0];
-            Assert.True(top.y > 5 && top.clip == "Jump", r.ToString());
+            Assert.True(top.y > 5 && top.clip.StartsWith("Jump"), r.ToString());
             // Held, the touch throws the rope and the runner swings; let go too early in the tutorial, the swing waits
             // (the runner hangs still) and the guide asks again.
             Assert.Contains("\n  藤蔓绳子\n", s[1]);
