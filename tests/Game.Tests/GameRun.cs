@@ -82,11 +82,14 @@ namespace Game.Tests
         public static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
 
         /// <summary>A returning player's endless run, with more saved values (prefs: ",\"key\":[...]") and the lines typed in it.</summary>
-        public static Result Play(string prefs, params string[] lines)
+        public static Result Play(string prefs, params string[] lines) => RunIn(ReturningDir(prefs), ToRun.Concat(lines).ToArray());
+
+        /// <summary>A fresh GAME_DATA folder whose saved values are a returning player's, with more (prefs: ",\"key\":[...]").</summary>
+        public static string ReturningDir(string prefs)
         {
             var dir = NewDataDir();
             File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
-            return RunIn(dir, ToRun.Concat(lines).ToArray());
+            return dir;
         }
 
         /// <summary>The numbers that a label shows on the screen, in order.</summary>

@@ -158,8 +158,7 @@ namespace Game.Tests
         [Fact]
         public void RoleSelectsWeaponButtonOpensWeaponUIWhereAnUpgradeSpendsCoins()
         {
-            var dir = GameRun.NewDataDir();
-            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_1", "wait 3", "tap RolesUI.OpenWeaponUI", "wait 1", "show",
                 "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClickUpgrade", "wait 1", "show", "tap WeaponUI.OnClose", "wait 1", "show");
             var shows = ("\n" + r.Output).Split("\nUIRoot\n").Skip(1).ToArray();

@@ -33,8 +33,7 @@ namespace Game.Tests
         [Fact]
         public void AnEmptyPropButtonOpensTheShopOverThePausedRunAndClosingItResumes()
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             var r = GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14",
                 "tap GameUI.OnClickDoubleCoin", "wait 1", "show", "show Player", "wait 2", "show Player", "tap ShopUI.OnClose", "wait 2", "show Player", "quit");
             Assert.Contains("  ShopUI", r.Output);

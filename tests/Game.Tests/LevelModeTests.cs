@@ -16,8 +16,7 @@ namespace Game.Tests
 
         static string NewGame()
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             return dir;
         }
 

@@ -15,8 +15,7 @@ namespace Game.Tests
         [InlineData(6, "EnterTowerEndless", false)]
         public void AModeChoosesADifficultyThenRunsToTheResultAndBackToTheMenu(int mode, string start, bool startAgain)
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             var lines = new[] { "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_" + mode, "wait 3",
                 "tap DailyLoginPanel.OnClose", "tap RolesUI." + start, "wait 1", "show", "tap DifficultyChoice.SetDifficult",
                 "tap DifficultyChoice.Close", "wait 1" }

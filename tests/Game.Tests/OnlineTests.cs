@@ -11,8 +11,7 @@ namespace Game.Tests
         {
             GameRun.Result Run(bool online)
             {
-                var dir = GameRun.NewDataDir();
-                File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+                var dir = GameRun.ReturningDir("");
                 File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), "{\"uid\":\"77\",\"internet\":" + (online ? "true" : "false") + "}");
                 return GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickNextRole", "wait 2",
                     "tap RoleUI.OnClickStartEndlessGame", "wait 1", "show", "tap PayConfirmDialog.OnClickOK", "wait 2", "show", "quit");

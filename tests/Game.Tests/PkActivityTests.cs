@@ -10,8 +10,7 @@ namespace Game.Tests
         [Fact]
         public void TheVsPageShowsThePlayersOwnRowAndThePkRunStarts()
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), "{\"uid\":\"77\",\"nickName\":\"小熊\",\"internet\":true}");
             // A run's score reaches the server with its game-over log.
             var run = GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 44",

@@ -12,8 +12,7 @@ namespace Game.Tests
         // An endless run from the menu that ends in its result (the runner dies after about 30 s, the revive is refused).
         static GameRun.Result RunToResult(string prefs)
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"],\"DATACONVERT\":[\"i\",\"1\"]" + prefs + "}");
+            var dir = GameRun.ReturningDir(",\"DATACONVERT\":[\"i\",\"1\"]" + prefs);
             return GameRun.RunIn(dir, "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 44",
                 "tap ResurrectionUI.OnClose", "wait 1", "show");
         }

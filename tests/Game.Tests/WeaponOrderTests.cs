@@ -10,8 +10,7 @@ namespace Game.Tests
     {
         static GameRun.Result Weapons(params string[] lines)
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             return GameRun.RunIn(dir, new[] { "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_1", "wait 3",
                 "tap RolesUI.OpenWeaponUI", "wait 1", "show" }.Concat(lines).ToArray());
         }
@@ -34,8 +33,7 @@ namespace Game.Tests
         [Fact]
         public void TheUpgradeStationRecordsAnEvolutionsOrderBeforeBilling()
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]}");
+            var dir = GameRun.ReturningDir("");
             var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_2", "wait 3", "tap DailyLoginPanel.OnClose",
                 "tap RolesUI.StartGame", "wait 1", "tap DifficultyChoice.SetDifficult", "tap DifficultyChoice.Close", "wait 1", "tap RolesUI.StartGame", "wait 1",
                 "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1", "tap ModelLevelMapShowPanel.OnClickWeapon", "wait 1",

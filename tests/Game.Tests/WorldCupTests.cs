@@ -11,8 +11,7 @@ namespace Game.Tests
     {
         static string Seed(string prefs)
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"],\"DATACONVERT\":[\"i\",\"1\"]" + prefs + "}");
+            var dir = GameRun.ReturningDir(",\"DATACONVERT\":[\"i\",\"1\"]" + prefs);
             return dir;
         }
 
