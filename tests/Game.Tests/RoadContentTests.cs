@@ -10,18 +10,15 @@ namespace Game.Tests
 {
     public class RoadContentTests
     {
-        const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
         const string Model = "Player/Player_100(Clone)";
 
         static GameRun.Result Play(string prefs, params string[] lines) => PlayWith(prefs, null, lines);
 
         static GameRun.Result PlayWith(string prefs, string sdkSettings, params string[] lines)
         {
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{" + Returning + prefs + "}");
+            var dir = GameRun.ReturningDir(prefs);
             if (sdkSettings != null) File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), sdkSettings);
-            var start = new[] { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
-            return GameRun.RunIn(dir, start.Concat(lines).ToArray());
+            return GameRun.RunIn(dir, GameRun.ToRun.Concat(lines).ToArray());
         }
 
         // The screen a stretch at a time: the `show` lines of each stretch, split at the full screen.
