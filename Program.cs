@@ -120,6 +120,9 @@ public static class Program
         assets.GuideMapList = new[] { Resources.Load<GameObject>("scene1/Guide_1") };
         assets.swimRoadList = new[] { Resources.Load<GameObject>("scene2/Swim_2_1") };
         assets.BossMapList = new[] { Resources.Load<GameObject>("scene1/Boss_1_1"), Resources.Load<GameObject>("scene1/Boss_1_2") };
+        // After the boss, scene 1's translate road (its LoadMap trigger loads scene 2) and its transition road lead into scene 2's roads.
+        assets.SceneTranslateList = new[] { Resources.Load<GameObject>("scene1/SceneTranslate_1_1") };
+        assets.TranslateMapList = new[] { Resources.Load<GameObject>("scene1/Translate_1_1") };
         // The forest boss (Resources/Views/BossFly.json) with the bomb it drops and the weapon it throws.
         var bosses = managers.AddComponent<BossManager>();
         Unset(bosses, "BossFly");

@@ -12,6 +12,12 @@ public class SplineController : MonoBehaviour
     private SpawnSplineInterpolator interp = new SpawnSplineInterpolator();
     private bool isSetup;
 
+    // A pooled road comes back elsewhere: its path is built again from where its points now lie.
+    void OnEnable()
+    {
+        isSetup = false;
+    }
+
     /// <summary>Builds the path from the children; force rebuilds it when already built.</summary>
     public void Setup(bool force)
     {

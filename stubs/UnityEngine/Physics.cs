@@ -144,7 +144,28 @@ namespace UnityEngine
         {
             if (isKinematic || destroyed || !go.activeInHierarchy) return;
             if (useGravity) velocity += Physics.gravity * Time.fixedDeltaTime;
-            transform.position += velocity * Time.fixedDeltaTime;
+            // A static solid collider stops the body's own solid colliders that move into it: the body rests on it, a hair inside
+            // (so the contact is reported), and loses its velocity along that axis.
+            var own = Physics.All().Where(c => !c.isTrigger && ReferenceEquals(c.attachedRigidbody, this)).ToList();
+            var solid = own.Count == 0 ? own : Physics.All().Where(c => !c.isTrigger && c.attachedRigidbody is null && !(c is CharacterController)).ToList();
+            Vector3 move = velocity * Time.fixedDeltaTime, v = velocity;
+            const float eps = 1e-3f;
+            foreach (int axis in new[] { 1, 0, 2 })
+            {
+                float m = move[axis];
+                if (m == 0) continue;
+                foreach (var b in own.Select(c => c.bounds))
+                    foreach (var o in solid.Select(c => c.bounds))
+                    {
+                        bool across = Enumerable.Range(0, 3).All(i => i == axis || Math.Min(b.max[i], o.max[i]) - Math.Max(b.min[i], o.min[i]) > 2 * eps);
+                        if (!across) continue;
+                        if (m < 0 && b.min[axis] >= o.max[axis] - 2 * eps) m = Math.Max(m, Math.Min(0, o.max[axis] - eps - b.min[axis]));
+                        if (m > 0 && b.max[axis] <= o.min[axis] + 2 * eps) m = Math.Min(m, Math.Max(0, o.min[axis] + eps - b.max[axis]));
+                    }
+                if (m != move[axis]) v[axis] = 0;
+                var p = transform.position; p[axis] += m; transform.position = p;
+            }
+            velocity = v;
         }
     }
 

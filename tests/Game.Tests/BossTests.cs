@@ -1,8 +1,9 @@
 // The boss: after scene 1's roads the map table's later scene makes MapManager chain the boss's roads (AssetManager's
-// BossMapList), whose trigger starts the forest boss (BossManager, BossControl); it drops its bombs in the runner's lane
-// until one of them ends the fight with the runner's death.
+// BossMapList), whose trigger starts the forest boss (BossManager, BossControl). On the boss road's guide line the runner
+// changes lanes in the fight's mode and catches the weapons that the boss drops; six hits kill it, EndBoss turns the run
+// back to normal and the run goes on over scene 1's translate roads into scene 2's.
 using System.Collections.Generic;
-using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,42 +12,60 @@ namespace Game.Tests
 {
     public class BossTests
     {
-        const string Model = "Player/Player_100(Clone)";
+        static float[] At(string screen, string path)
+        {
+            var m = Regex.Match(screen, "(?:^|\n)(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)");
+            return m.Success ? m.Groups[1].Value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray() : null;
+        }
 
         [Fact]
-        public void TheForestBossComesAfterSceneOnesRoadsDropsItsBombsInTheRunnersLaneAndTheFightEndsWithTheRunnersDeath()
+        public void TheForestBossComesAfterSceneOnesRoadsTheRunnerCatchesItsWeaponsSixHitsKillItAndTheRunGoesOn()
         {
             // A returning player whose rope and swim tutorials are done keeps to the right lane through scene 1's roads.
-            var dir = GameRun.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-                "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"],\"PlayEndlessTimer\":[\"i\",\"3\"]}");
-            var lines = new List<string> { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame",
-                "wait 14", "key RightArrow", "wait 80" };
-            for (int i = 0; i < 20; i++) lines.AddRange(new[] { "wait 2", "show", "show BossFly(Clone)", "show " + Model, "show BossBomb(Clone)" });
-            var r = GameRun.RunIn(dir, lines.ToArray());
-            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
-            Assert.True(s.Length == 20, r.ToString());
-            // Scene 1's last road (Road_1_8) comes before the boss's start road, whose trigger starts the boss.
+            var lines = new List<string> { "key RightArrow", "wait 88" };
+            for (int i = 0; i < 110; i++)
+            {
+                // On the boss's start road (the Boss mode, which drops the remote's keys) the keyboard's A takes the
+                // runner to the middle lane, away from the bomb.
+                if (i == 23) lines.Add("key A");
+                lines.AddRange(new[] { "wait 0.5", "show Player", "show BossFly(Clone)", "show BossFly(Clone)/flyer", "show BossBomb(Clone)",
+                    "show BossWeapon(Clone)", "show HitFire(Clone)" });
+            }
+            lines.AddRange(new[] { "wait 30", "show" });
+            var r = GameRun.Play(",\"PlayEndlessTimer\":[\"i\",\"3\"]", lines.ToArray());
+            var s = r.Output.Split("Player position=").Skip(1).Select(x => "Player position=" + x).ToArray();
+            Assert.True(s.Length == 110, r.ToString());
+            // Scene 1's last road (Road_1_8) comes before the boss's start road, whose trigger starts the boss; it keeps 40
+            // above the road, some 300 ahead of the runner once it has flown in.
             Assert.Contains("进入新路段：Road_1_8", r.Errors);
-            int roads = System.Array.FindIndex(s, x => x.Contains("\nBoss_1_1(Clone)_"));
-            Assert.True(roads > 0, r.ToString());
-            Assert.Contains(s.Take(roads + 1), x => x.Contains("\nRoad_1_8_"));
-            Assert.DoesNotContain("BossFly(Clone) position=", s[roads]);
-            int boss = System.Array.FindIndex(s, roads, x => x.Contains("BossFly(Clone) position="));
-            Assert.True(boss > roads, r.ToString());
-            // The boss keeps 40 above the road, ahead of the runner; the boss road's trigger sets the fight's mode.
-            var at = Regex.Match(s[boss], @"BossFly\(Clone\) position=\(0, 40, ([0-9.]+)\)");
-            var runner = Regex.Match(s[boss], Regex.Escape(Model) + @" position=\(1, 0, ([0-9.]+)\)");
-            Assert.True(at.Success && runner.Success, s[boss]);
-            Assert.True(float.Parse(at.Groups[1].Value) > float.Parse(runner.Groups[1].Value) + 100, s[boss]);
+            int boss = System.Array.FindIndex(s, x => At(x, "BossFly(Clone)") != null);
+            Assert.True(boss >= 0, r.ToString());
+            var (b, p) = (At(s[boss + 4], "BossFly(Clone)"), At(s[boss + 4], "Player"));
+            Assert.True(b[1] == 40 && b[2] > p[2] + 250, s[boss + 4]);
+            // Its first bomb lands on the start road in the runner's (right) lane and comes at him; he steps aside and it
+            // passes him.
+            var bomb = At(s[22], "BossBomb(Clone)");
+            Assert.True(s[22].Contains("Boss_1_1(Clone)_") && bomb[0] == 1 && bomb[1] > -0.1f && bomb[1] < 0.1f && At(s[22], "Player")[0] == 1, s[22]);
+            Assert.True(At(s[24], "Player")[0] == 0 && At(s[28], "Player")[2] > bomb[2], s[24] + s[28]);
+            // The boss road's trigger sets the fight's mode; there a weapon lies in the runner's lane ahead, he takes it
+            // (it homes on the boss: a hit's fire) and the others that come his way.
             Assert.Contains("ChangeGameMode:BossShanFight", r.Errors);
-            // It drops its bombs in the runner's (right) lane; one of them meets the runner, who dies by it (its spark):
-            // the fight ends with the run, on the revive offer.
-            Assert.Contains(s.Skip(boss), x => x.Contains("/BossBomb(Clone) position=(1, "));
-            int end = System.Array.FindIndex(s, boss, x => x.Contains("\nbombSpark(Clone)\n"));
-            Assert.True(end >= boss, r.ToString());
-            Assert.Contains("  ResurrectionUI\n", s.Last());
-            Assert.DoesNotContain("playing=Run", s.Last());
+            int lies = System.Array.FindIndex(s, 24, x => x.Contains("Boss_1_2(Clone)_") && At(x, "BossWeapon(Clone)") is float[] w
+                && w[0] == 0 && w[1] < 1 && w[2] > At(x, "Player")[2] && At(x, "Player")[0] == 0);
+            Assert.True(lies > 0 && lies < 40, r.ToString());
+            Assert.Contains(s.Skip(lies), x => At(x, "HitFire(Clone)") is float[] f && f[1] > 30);
+            // The sixth hit kills the boss: its flyer falls off and it is gone; the runner lives and runs on.
+            int fall = System.Array.FindIndex(s, x => x.Contains("/flyer position=") && x.Contains("playing=FallOff"));
+            Assert.True(fall > lies, r.ToString());
+            var tree = r.Output.Substring(r.Output.LastIndexOf("UIRoot\n")).Split('\n').Where(l => !l.StartsWith(" ")).ToList();
+            Assert.Equal(6, tree.Count(l => l == "HitFire(Clone)"));
+            Assert.Null(At(s.Last(), "BossFly(Clone)"));
+            Assert.True(At(s.Last(), "Player")[2] > At(s[fall], "Player")[2] + 500, s.Last());
+            // The run goes on normally: scene 1's translate road (its trigger loads scene 2), the transition road, then scene 2's road.
+            int Road(string name) => tree.FindIndex(l => l.StartsWith(name));
+            Assert.True(Road("SceneTranslate_1_1") > 0 && Road("SceneTranslate_1_1") < Road("Translate_1_1_") && Road("Translate_1_1_") < Road("Road_2_1_"), string.Join("\n", tree));
+            Assert.DoesNotContain("bombSpark(Clone)", tree);
+            Assert.DoesNotContain("ResurrectionUI", tree);
             Assert.DoesNotContain("Exception", r.Errors);
         }
     }
