@@ -61,7 +61,9 @@ namespace Game.Tests
             Assert.Equal(6, tree.Count(l => l == "HitFire(Clone)"));
             Assert.Null(At(s.Last(), "BossFly(Clone)"));
             Assert.True(At(s.Last(), "Player")[2] > At(s[fall], "Player")[2] + 500, s.Last());
-            // The run goes on normally: scene 1's translate road (its trigger loads scene 2), the transition road, then scene 2's road.
+            // The run goes on normally: scene 1's translate road (its triggers set the mode back to normal and load scene 2), the
+            // transition road, then scene 2's road.
+            Assert.Matches("ChangeGameMode:BossShanFight[\\s\\S]*ChangeGameMode:Normal", r.Errors);
             int Road(string name) => tree.FindIndex(l => l.StartsWith(name));
             Assert.True(Road("SceneTranslate_1_1") > 0 && Road("SceneTranslate_1_1") < Road("Translate_1_1_") && Road("Translate_1_1_") < Road("Road_2_1_"), string.Join("\n", tree));
             Assert.DoesNotContain("bombSpark(Clone)", tree);
