@@ -1,7 +1,8 @@
 // The boss: after scene 1's roads the map table's later scene makes MapManager chain the boss's roads (AssetManager's
-// BossMapList), whose trigger starts the forest boss (BossManager, BossControl). On the boss road's guide line the runner
-// changes lanes in the fight's mode and catches the weapons that the boss drops; six hits kill it, EndBoss turns the run
-// back to normal and the run goes on over scene 1's translate roads into scene 2's.
+// BossMapList), whose trigger starts the forest boss (BossManager, BossControl). On the start road the runner steps aside
+// from its bomb; on the boss road's guide line he changes lanes in the fight's mode and catches the weapons that the boss
+// drops; six hits kill it, EndBoss turns the run back to normal and the run goes on over scene 1's translate roads into
+// scene 2's.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheForestBossComesAfterSceneOnesRoadsTheRunnerCatchesItsWeaponsSixHitsKillItAndTheRunGoesOn()
+        public void TheForestBossComesAfterSceneOnesRoadsTheRunnerDodgesItsBombAndCatchesItsWeaponsSixHitsKillItAndTheRunGoesOn()
         {
             // A returning player whose rope and swim tutorials are done keeps to the right lane through scene 1's roads.
             var lines = new List<string> { "key RightArrow", "wait 88" };
@@ -28,10 +29,12 @@ namespace Game.Tests
                 // On the boss's start road (the Boss mode, which drops the remote's keys) the keyboard's A takes the
                 // runner to the middle lane, away from the bomb.
                 if (i == 23) lines.Add("key A");
+                // On the boss road the remote's right key (it passes in the fight's mode) takes him to the right lane.
+                if (i == 52) lines.Add("key RightArrow");
                 lines.AddRange(new[] { "wait 0.5", "show Player", "show BossFly(Clone)", "show BossFly(Clone)/flyer", "show BossBomb(Clone)",
                     "show BossWeapon(Clone)", "show HitFire(Clone)" });
             }
-            lines.AddRange(new[] { "wait 30", "show" });
+            lines.AddRange(new[] { "wait 40", "show" });
             var r = GameRun.Play(",\"PlayEndlessTimer\":[\"i\",\"3\"]", lines.ToArray());
             var s = r.Output.Split("Player position=").Skip(1).Select(x => "Player position=" + x).ToArray();
             Assert.True(s.Length == 110, r.ToString());
@@ -54,6 +57,13 @@ namespace Game.Tests
                 && w[0] == 0 && w[1] < 1 && w[2] > At(x, "Player")[2] && At(x, "Player")[0] == 0);
             Assert.True(lies > 0 && lies < 40, r.ToString());
             Assert.Contains(s.Skip(lies), x => At(x, "HitFire(Clone)") is float[] f && f[1] > 30);
+            // Later a weapon lies ahead in the right lane: the remote's key, which the guide line takes in this mode, puts him
+            // there as he passes it, and the boss takes more hits.
+            var right = At(s[51], "BossWeapon(Clone)");
+            Assert.True(At(s[51], "Player")[0] == 0 && right[0] == 1 && right[1] < 1 && right[2] > At(s[51], "Player")[2] && At(s[52], "Player")[0] == 1, s[51] + s[52]);
+            int past = System.Array.FindIndex(s, 52, x => At(x, "Player")[2] > right[2]);
+            Assert.True(past > 52 && At(s[past], "Player")[0] == 1, r.ToString());
+            Assert.Contains(s.Skip(past), x => At(x, "HitFire(Clone)") is float[] f && f[2] > right[2]);
             // The sixth hit kills the boss: its flyer falls off and it is gone; the runner lives and runs on.
             int fall = System.Array.FindIndex(s, x => x.Contains("/flyer position=") && x.Contains("playing=FallOff"));
             Assert.True(fall > lies, r.ToString());
