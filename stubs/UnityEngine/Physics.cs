@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: just-enough physics (collider bounds, triggers, CharacterController.Move, raycasts).
+// Stand-in for Unity's engine: just-enough physics (collider bounds, triggers, CharacterController.Move, rigidbodies that rest on solid colliders, raycasts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
