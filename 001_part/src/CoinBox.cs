@@ -115,6 +115,9 @@ public class CoinBox : MonoBehaviour {
 		SplineController splineController = null;
 		for( int c = 0 ; c < controllerCount ; ++c)
 		{
+			// A frame before each spline: the road that enables the box is put in place after it is
+			// enabled, and one spline per frame spreads the pool requests over several frames.
+			yield return 1;
 			splineController = coinControllers[c];
 			
 			splineController.Setup(true);
@@ -127,8 +130,6 @@ public class CoinBox : MonoBehaviour {
 				// Placed hidden at enable so the reveal only has to switch them on.
 				coins[c, i].SetActive(false);
 			}
-			// One spline per frame spreads the pool requests over several frames.
-			yield return 1;
 		}
 	}
 
