@@ -18,5 +18,22 @@ public class JewelItemTrigger : MonoBehaviour {
         tr = transform;
 	}
 
+    // Its colour is drawn from JewelManager's table when it shows; the runner's touch counts it
+    // there (within the colour's daily limit) and hides it.
+    void OnEnable()
+    {
+        jewelType = JewelManager.instance.GetRandomItem();
+        isEnable = true;
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (!isEnable || !col.gameObject.CompareTag("Player"))
+            return;
+        isEnable = false;
+        JewelManager.instance.AddJewelInGame(jewelType);
+        gameObject.SetActive(false);
+    }
+
     Transform tr;
 }

@@ -67,6 +67,7 @@ public class DataController : MonoBehaviour
         AndroidFreeVideoManager.Initialize();
         LoginManager.instance.Initialize();
         ShoesManager.instance.Initialize();
+        JewelManager.instance.Initialize(new JewelInterfaceImpl());
         FightValueManger.instance.Initialize();
         AchievementManager.instance.Initialize();
         // An old version's save is moved over once (the achievements' part was moved just above).

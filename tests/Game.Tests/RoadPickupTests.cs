@@ -1,8 +1,11 @@
 // The pickups that a road's coin rows take (ObjectUtil) beyond the shoes: the winter party's snowman and the planting
-// tree's water, and the jewels that JewelManager's table (Resources/JewelCfg.json) lets them draw, met on the first
-// endless run's rope tutorial road and counted as their classes count them.
+// tree's water, and the jewels that JewelManager's table (Resources/JewelCfg.json) lets them draw; and the road's coin
+// box (CoinBox). Met on the first endless run's rope tutorial road and counted as their classes count them.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -46,6 +49,44 @@ namespace Game.Tests
             Assert.Contains("textSnowMan: \"1\"", party);
             Assert.Contains("textWater: \"1\"", party);
             Assert.Contains("textFertilize: \"0\"", party);
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+
+        static int Coins(string screen) => int.Parse(Regex.Match(screen, "textGetCoinNum: \"(\\d+)\"").Groups[1].Value);
+
+        [Fact]
+        public void TheRopeRoadsCoinBoxTouchedHidesTheRoadsCoinsAndShowsItsOwnWhichCount()
+        {
+            // A first endless run that takes the left lane on the rope tutorial road: its first row, then the coin box
+            // beside the second row, then the box's own row of coins.
+            var r = GameRun.Play("", "key RightArrow", "wait 80", "key LeftArrow", "key LeftArrow", "wait 5", "show", "wait 6", "show");
+            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            Assert.True(s.Length == 2, r.ToString());
+            Assert.Contains("\n  CoinBox\n    coin\n      row1\n        p0\n        p1\n    box\n", s[0]);
+            Assert.Contains("jewelPrefab(Clone)", s[0]);
+            // Touched, the box is gone, the road's own pickups with it (its jewels in the other lanes), and its five coins,
+            // hidden until then, are collected.
+            Assert.DoesNotContain("\n    box\n", s[1]);
+            Assert.DoesNotContain("jewelPrefab(Clone)", s[1]);
+            Assert.Equal(Coins(s[0]) + 5, Coins(s[1]));
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+
+        [Fact]
+        public void AJewelThatTheRunnerTouchesIsCountedInItsColour()
+        {
+            // A first endless run in the right lane meets the rope road's jewel on its last row.
+            var r = GameRun.Play("", "key RightArrow", "wait 80", "show jewelPrefab(Clone)", "wait 10", "show");
+            Assert.Matches(@"^jewelPrefab\(Clone\) position=\(1, ", r.Output);
+            Assert.Equal(1, r.Output.Split("\njewelPrefab(Clone)\n").Length - 1);
+            // Its colour, drawn from the table when it showed, is saved with one more (a colour that nothing saved yet reads
+            // 1 for red, 3 for the others) and today's count of it is 1.
+            var saved = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var today = saved.Where(p => p.Key.StartsWith("TodayCount") && MD5Code.Decode(p.Value[1]) != "0").ToArray();
+            Assert.True(today.Length == 1 && MD5Code.Decode(today[0].Value[1]) == "1", r.ToString());
+            int colour = int.Parse(today[0].Key.Substring("TodayCount".Length));
+            Assert.InRange(colour, 0, 5);
+            Assert.Equal((colour == 0 ? 1 : 3) + 1, int.Parse(MD5Code.Decode(saved["Jewel" + colour + "0000"][1])));
             Assert.DoesNotContain("Exception", r.Errors);
         }
     }
