@@ -91,7 +91,9 @@ public class Ground : MonoBehaviour
     {
         if (!isOld || PlayerControl.self == null || EndPoint == null) return;
         float behind = Vector3.Dot(EndPoint.forward, PlayerControl.self.tr.position - EndPoint.position);
-        if (behind > MapManager.Instance.hideObstacleDistance) Recycle();
+        // Left far behind, or an ended run's road once the next run starts before it.
+        bool before = StartPoint != null && Vector3.Dot(StartPoint.forward, PlayerControl.self.tr.position - StartPoint.position) < 0;
+        if (behind > MapManager.Instance.hideObstacleDistance || before) Recycle();
     }
 
     /// <summary>Hands a road the runner has left far behind back to the pool.</summary>

@@ -89,5 +89,29 @@ namespace Game.Tests
             Assert.Equal((colour == 0 ? 1 : 3) + 1, int.Parse(MD5Code.Decode(saved["Jewel" + colour + "0000"][1])));
             Assert.DoesNotContain("Exception", r.Errors);
         }
+
+        [Fact]
+        public void AfterTriesThatEndBeforeItTheRopeRoadCarriesTheDropBoxWhichTheRunnerTakes()
+        {
+            // The coin rows' drop box (PuzzleItem) comes on one road in ten (ItemDropMgr); the rope tutorial road is the one
+            // road with coin rows, chained on the first run that reaches it. A player's runs that die in the middle lane on
+            // the first roads, each ended from the revive and the result screens, draw on; with the stand-in's seeded draws
+            // the thirteenth run's rope road carries the box, in the right lane's row.
+            var tries = Enumerable.Repeat(GameRun.ToRun.Concat(new[] { "wait 30", "tap ResurrectionUI.OnClose", "wait 1", "tap ResultUI.OnClickBack", "wait 2" }), 12);
+            var r = GameRun.RunIn(GameRun.ReturningDir(""), tries.SelectMany(t => t).Concat(GameRun.ToRun)
+                .Concat(new[] { "show", "key RightArrow", "wait 80", "show", "wait 13", "show" }).ToArray());
+            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            Assert.True(s.Length == 3, r.ToString());
+            // The roads that the ended runs left ahead went as the next run started before them: the new run's first road alone.
+            Assert.DoesNotMatch("\nRoad_1_[2-9]", s[0]);
+            Assert.Single(Regex.Matches(s[0], "\nRoad_1_1\n"));
+            Assert.Matches("\nRope_2_1_[0-9.]+\n", s[1]);
+            Assert.Contains("\npuzzlePrefab(Clone)\n", s[1]);
+            Assert.Contains("textBoxCount: \"0\"", s[1]);
+            // Taken, the box is gone and flies to the HUD, which counts it.
+            Assert.DoesNotContain("puzzlePrefab(Clone)", s[2]);
+            Assert.Contains("textBoxCount: \"1\"", s[2]);
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
     }
 }
