@@ -1,6 +1,6 @@
 // The pickups that a road's coin rows take (ObjectUtil) beyond the shoes: the winter party's snowman and the planting
-// tree's water, and the jewels that JewelManager's table (Resources/JewelCfg.json) lets them draw; and the road's coin
-// box (CoinBox). Met on the first endless run's rope tutorial road and counted as their classes count them.
+// tree's water, the jewels that JewelManager's table (Resources/JewelCfg.json) lets them draw and the drop box (PuzzleItem);
+// and the road's coin box (CoinBox). Met on the first endless run's rope tutorial road and counted as their classes count them.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
