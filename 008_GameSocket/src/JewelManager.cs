@@ -318,6 +318,7 @@ public partial class JewelManager : MonoBehaviour
     public void Initialize(JewelInterface inter) {
         jewelImpl = inter;
         Debug.Log("jewelmanager--------ResetLoginDay");
+        ResetLoginDay();
     
     }
 

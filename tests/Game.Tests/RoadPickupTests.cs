@@ -75,8 +75,11 @@ namespace Game.Tests
         [Fact]
         public void AJewelThatTheRunnerTouchesIsCountedInItsColour()
         {
-            // A first endless run in the right lane meets the rope road's jewel on its last row.
-            var r = GameRun.Play("", "key RightArrow", "wait 80", "show jewelPrefab(Clone)", "wait 10", "show");
+            // A first endless run in the right lane meets the rope road's jewel on its last row; each colour's daily count
+            // saved on another day (at its limit of 1) is reset at the boot, so the colours are drawn again.
+            var day = ",\"isFirstOpenEveryday\":[\"i\",\"1\"],\"EveryDayOfYear\":[\"s\",\"0\"]" + string.Concat(Enumerable.Range(0, 6)
+                .Select(c => ",\"TodayCount" + c + "\":[\"s\",\"" + MD5Code.Encode("1") + "\"]"));
+            var r = GameRun.Play(day, "key RightArrow", "wait 80", "show jewelPrefab(Clone)", "wait 10", "show");
             Assert.Matches(@"^jewelPrefab\(Clone\) position=\(1, ", r.Output);
             Assert.Equal(1, r.Output.Split("\njewelPrefab(Clone)\n").Length - 1);
             // Its colour, drawn from the table when it showed, is saved with one more (a colour that nothing saved yet reads
