@@ -1,6 +1,8 @@
 // The pickups that a road's coin rows take (ObjectUtil) beyond the shoes: the winter party's snowman and the planting
 // tree's water, the jewels that JewelManager's table (Resources/JewelCfg.json) lets them draw and the drop box (PuzzleItem);
-// and the road's coin box (CoinBox). Met on the first endless run's rope tutorial road and counted as their classes count them.
+// the road's coin box (CoinBox) and its kickable animals (SongshukickCtrol, MonkeyWalkControl). Met on the first endless
+// run's rope tutorial road and counted as their classes count them.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -90,6 +92,40 @@ namespace Game.Tests
             int colour = int.Parse(today[0].Key.Substring("TodayCount".Length));
             Assert.InRange(colour, 0, 5);
             Assert.Equal((colour == 0 ? 1 : 3) + 1, int.Parse(MD5Code.Decode(saved["Jewel" + colour + "0000"][1])));
+            Assert.DoesNotContain("Exception", r.Errors);
+        }
+
+        [Fact]
+        public void TheRopeRoadsSquirrelAndMonkeyTouchedFlyOffAndTheRunCountsTheKicks()
+        {
+            // A first endless run takes the middle lane on the rope tutorial road, where the squirrel stands and the monkey walks
+            // towards the runner once it is near; then the right lane, where the boss's bomb ends the run and the revive is refused.
+            const string Copy = "monkeyPrefab(Clone)", Model = "Player/Player_100(Clone)";
+            var r = GameRun.Play("", "key RightArrow", "wait 80", "key LeftArrow", "show", "show Monkey/Monkey", "wait 2.2", "show",
+                "show Monkey/Monkey", "show " + Copy, "show " + Model, "wait 0.3", "show " + Copy, "wait 1.1", "show", "show " + Model,
+                "key RightArrow", "wait 8", "hold 2", "wait 40", "tap ResurrectionUI.OnClose", "wait 1", "show");
+            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            Assert.True(s.Length == 4, r.ToString());
+            // Each stands with its model from the build pool.
+            Assert.Contains("\n  Songshu\n    monkeyPrefab\n    Songshu\n  Monkey\n    monkeyPrefab\n    Monkey\n", s[0]);
+            // The squirrel touched is hidden, the runner kicks and its copy flies off, ahead and aside faster than the runner runs;
+            // the monkey has walked towards the runner.
+            Assert.DoesNotContain("\n  Songshu\n", s[1]);
+            Assert.Contains("\n  Monkey\n", s[1]);
+            var monkey = GameRun.Position(r.Output, "Monkey/Monkey", 2);
+            Assert.True(monkey[1] < monkey[0], r.ToString());
+            Assert.Contains(Model + " position=(0, 0, ", s[1]);
+            Assert.Contains("playing=Kick\n", s[1]);
+            var (x, z) = (GameRun.Position(r.Output, Copy, 0), GameRun.Position(r.Output, Copy, 2));
+            Assert.True(z.Length == 2 && z[1] - z[0] > 10 && Math.Abs(x[1]) > Math.Abs(x[0]) + 3, r.ToString());
+            // So is the monkey, whose copy flies off in its turn.
+            Assert.DoesNotContain("\n  Monkey\n", s[2]);
+            Assert.Contains("\n" + Copy + "\n", s[2]);
+            Assert.Contains("playing=Kick\n", s[2]);
+            // The run's kicks are the achievements' count, added to the saved total when the run ends.
+            Assert.Contains("\n  ResultUI\n", s[3]);
+            var saved = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            Assert.Equal("2", MD5Code.Decode(saved["achievement_totalKickCount"][1]));
             Assert.DoesNotContain("Exception", r.Errors);
         }
 
