@@ -116,6 +116,8 @@ public static class Program
         Unset(assets, pickups);
         foreach (var f in pickups) typeof(AssetManager).GetField(f).SetValue(assets, Resources.Load<GameObject>(f == "PropCoin" ? "Coins" : f));
         assets.ropeRoadList = new[] { Resources.Load<GameObject>("scene2/Rope_2_1") };
+        // The rope road's BuildGroup lists its animals, as its editor's context menu did (view data names no child in a list).
+        assets.ropeRoadList[0].GetComponent<BuildGroup>().MatchControl();
         // A new player's first run goes over the guide road (Resources/Views/Guide_1.json: the guide's steps and its end).
         assets.GuideMapList = new[] { Resources.Load<GameObject>("scene1/Guide_1") };
         assets.swimRoadList = new[] { Resources.Load<GameObject>("scene2/Swim_2_1") };
