@@ -215,13 +215,14 @@ namespace UnityEngine
             foreach (var rb in live.OfType<Rigidbody>().ToList()) rb.Integrate();
             var cols = All().ToList();
             var bounds = cols.Select(c => c.bounds).ToList();
+            var bodies = cols.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
                     if (a.gameObject == b.gameObject) continue;
-                    var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
+                    var ra = bodies[i]; var rb = bodies[j];
                     if (!(a is CharacterController) && !(b is CharacterController) && ra is null && rb is null) continue;
                     if (!(ra is null) && ReferenceEquals(ra, rb)) continue;
                     if (!a.isTrigger && !b.isTrigger && (a is CharacterController || b is CharacterController)) continue;
