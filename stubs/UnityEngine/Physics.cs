@@ -140,14 +140,14 @@ namespace UnityEngine
         public void MoveRotation(Quaternion r) => transform.rotation = r;
         public void Sleep() => velocity = Vector3.zero;
         public void WakeUp() { }
-        internal void Integrate()
+        internal void Integrate(List<Collider> cols, List<Rigidbody> bodies)
         {
             if (isKinematic || destroyed || !go.activeInHierarchy) return;
             if (useGravity) velocity += Physics.gravity * Time.fixedDeltaTime;
             // A static solid collider stops the body's own solid colliders that move into it: the body rests on it, a hair inside
             // (so the contact is reported), and loses its velocity along that axis.
-            var own = Physics.All().Where(c => !c.isTrigger && ReferenceEquals(c.attachedRigidbody, this)).ToList();
-            var solid = own.Count == 0 ? own : Physics.All().Where(c => !c.isTrigger && c.attachedRigidbody is null && !(c is CharacterController)).ToList();
+            var own = cols.Where((c, i) => !c.isTrigger && ReferenceEquals(bodies[i], this)).ToList();
+            var solid = own.Count == 0 ? own : cols.Where((c, i) => !c.isTrigger && bodies[i] is null && !(c is CharacterController)).ToList();
             Vector3 move = velocity * Time.fixedDeltaTime, v = velocity;
             const float eps = 1e-3f;
             foreach (int axis in new[] { 1, 0, 2 })
@@ -212,10 +212,11 @@ namespace UnityEngine
 
         internal static void Step(IEnumerable<Component> live)
         {
-            foreach (var rb in live.OfType<Rigidbody>().ToList()) rb.Integrate();
+            // The colliders and their bodies are looked up once a frame: moving the bodies changes neither.
             var cols = All().ToList();
-            var bounds = cols.Select(c => c.bounds).ToList();
             var bodies = cols.Select(c => c.attachedRigidbody).ToList();
+            foreach (var rb in live.OfType<Rigidbody>().ToList()) rb.Integrate(cols, bodies);
+            var bounds = cols.Select(c => c.bounds).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
