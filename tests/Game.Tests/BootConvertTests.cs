@@ -45,8 +45,7 @@ namespace Game.Tests
 
         static string ChallengeNick(string dir)
         {
-            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
-                File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
+            var saved = GameRun.Saved(dir);
             return saved.TryGetValue("PK_NickName", out var v) ? MD5Code.Decode(v[1]) : null;
         }
     }

@@ -13,7 +13,7 @@ namespace Game.Tests
         {
             // The boss's run (BossTests): the right lane, the keyboard's A away from the first bomb; the runner beats the
             // boss in the middle lane and comes to scene 2's roads.
-            var lines = new System.Collections.Generic.List<string> { "key RightArrow", "wait 104.4", "key A", "wait 90" };
+            var lines = new System.Collections.Generic.List<string>(GameRun.PastTheBoss);
             for (int i = 0; i < 40; i++) lines.AddRange(new[] { "wait 1", "show Player", "show Road_2_2" });
             lines.Add("show");
             var r = GameRun.Play(",\"PlayEndlessTimer\":[\"i\",\"3\"]", lines.ToArray());

@@ -34,8 +34,7 @@ namespace Game.Tests
             Assert.Contains("  GameUI", s[8]);
             Assert.DoesNotContain("  GuideUI", s[8]);
             Assert.True(Values(s[9], "textScore").Single() > 0, r.ToString());
-            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
-                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var saved = GameRun.Saved(r.DataDir);
             Assert.Equal("1", saved["isGuide"][1]);
         }
 

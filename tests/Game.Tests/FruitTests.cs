@@ -13,7 +13,7 @@ namespace Game.Tests
         {
             // The boss's run (BossTests) into scene 2, whose roads follow one another with the dribble between them; the runner
             // steps into the right lane on the road whose row ends in the pineapple (and, one slot on, the new pineapple).
-            var lines = new System.Collections.Generic.List<string> { "key RightArrow", "wait 104.4", "key A", "wait 90", "wait 178", "key RightArrow", "wait 5" };
+            var lines = new System.Collections.Generic.List<string>(GameRun.PastTheBoss) { "wait 178", "key RightArrow", "wait 5" };
             for (int i = 0; i < 12; i++) lines.AddRange(new[] { "wait 0.5", "show Player", "show pineapplePrefab(Clone)", "show pineapplePrefabNew(Clone)", "show" });
             // Back from the football road, he steps back to the middle lane and runs on while the later roads are laid.
             lines.AddRange(new[] { "wait 25", "key LeftArrow" });

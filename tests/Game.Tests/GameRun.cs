@@ -79,6 +79,14 @@ namespace Game.Tests
         /// <summary>A player who has agreed to the privacy terms and done the first-run guide.</summary>
         public const string Returning = "\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]";
         /// <summary>From the menu into role select, and an endless run started there (the intro takes about 10 s).</summary>
+        /// <summary>The saved values (playerprefs.json) in a GAME_DATA folder: each key's kind and value.</summary>
+        public static System.Collections.Generic.Dictionary<string, string[]> Saved(string dataDir) =>
+            System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")));
+
+        /// <summary>After ToRun with a returning player (PlayEndlessTimer 3): the right lane through scene 1, the keyboard's A
+        /// away from the boss's first bomb; the runner beats the boss in the middle lane and comes to scene 2's roads.</summary>
+        public static readonly string[] PastTheBoss = { "key RightArrow", "wait 104.4", "key A", "wait 90" };
+
         public static readonly string[] ToRun = { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickStartEndlessGame", "wait 14" };
 
         /// <summary>A returning player's endless run, with more saved values (prefs: ",\"key\":[...]") and the lines typed in it.</summary>

@@ -31,8 +31,6 @@ namespace Game.Tests
             return -1;
         }
 
-        static int Coins(string screen) => int.Parse(Regex.Match(screen, "textGetCoinNum: \"(\\d+)\"").Groups[1].Value);
-
         [Fact]
         public void TheRidesAndPickupsOfTheRoadsAreMetAndDoWhatTheirClassesDo()
         {
@@ -56,11 +54,11 @@ namespace Game.Tests
             int acc = First(s, sealOff, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Acc"));
             First(s, acc, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
             // The double-coin item: the coins after it count twice (five coins, ten more).
-            int coinsBefore = Coins(s[acc]);
+            int coinsBefore = GameRun.Values(s[acc], "textGetCoinNum").Single();
             // The kickable animal: kicked, it flies off and is gone.
             int kick = First(s, acc, x => Regex.IsMatch(x, @"monkeyPrefab\(Clone\) position=\([^,]*, [1-9]"));
             First(s, kick, x => x.Contains("monkeyPrefab(Clone): not found"));
-            Assert.Equal(coinsBefore + 10, Coins(s[kick]));
+            Assert.Equal(coinsBefore + 10, GameRun.Values(s[kick], "textGetCoinNum").Single());
             // The Titan: the runner grows up and runs as the Titan until the road's trigger turns him back.
             int titan = First(s, kick, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Titan"));
             First(s, titan, x => Regex.IsMatch(x, Regex.Escape(Model) + ".*playing=Run"));
@@ -85,7 +83,8 @@ namespace Game.Tests
             Assert.Contains("imgGetShoesTip", s[1]);
             Assert.Contains("ShoesEffect_0(Clone)", s[1]);
             // The coins of the rows met in the middle and the right lanes count.
-            Assert.True(Coins(s[2]) > Coins(s[1]) && Coins(s[1]) > Coins(s[0]), r.ToString());
+            var coins = s.Take(3).Select(x => GameRun.Values(x, "textGetCoinNum").Single()).ToArray();
+            Assert.True(coins[2] > coins[1] && coins[1] > coins[0], r.ToString());
             // The road's high-jump pad at the end of the right lane throws the runner up.
             Assert.Matches(Regex.Escape(Model) + @" position=\([^,]*, [1-9][0-9.]*, .*playing=HighJump", s[2]);
             Assert.DoesNotContain("Exception", r.Errors);

@@ -3,10 +3,8 @@
 // the road's coin box (CoinBox) and its kickable animals (SongshukickCtrol, MonkeyWalkControl). Met on the first endless
 // run's rope tutorial road and counted as their classes count them.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -54,8 +52,6 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", r.Errors);
         }
 
-        static int Coins(string screen) => int.Parse(Regex.Match(screen, "textGetCoinNum: \"(\\d+)\"").Groups[1].Value);
-
         [Fact]
         public void TheRopeRoadsCoinBoxTouchedHidesTheRoadsCoinsAndShowsItsOwnWhichCount()
         {
@@ -70,7 +66,7 @@ namespace Game.Tests
             // hidden until then, are collected.
             Assert.DoesNotContain("\n    box\n", s[1]);
             Assert.DoesNotContain("jewelPrefab(Clone)", s[1]);
-            Assert.Equal(Coins(s[0]) + 5, Coins(s[1]));
+            Assert.Equal(GameRun.Values(s[0], "textGetCoinNum").Single() + 5, GameRun.Values(s[1], "textGetCoinNum").Single());
             Assert.DoesNotContain("Exception", r.Errors);
         }
 
@@ -86,7 +82,7 @@ namespace Game.Tests
             Assert.Equal(1, r.Output.Split("\njewelPrefab(Clone)\n").Length - 1);
             // Its colour, drawn from the table when it showed, is saved with one more (a colour that nothing saved yet reads
             // 1 for red, 3 for the others) and today's count of it is 1.
-            var saved = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var saved = GameRun.Saved(r.DataDir);
             var today = saved.Where(p => p.Key.StartsWith("TodayCount") && MD5Code.Decode(p.Value[1]) != "0").ToArray();
             Assert.True(today.Length == 1 && MD5Code.Decode(today[0].Value[1]) == "1", r.ToString());
             int colour = int.Parse(today[0].Key.Substring("TodayCount".Length));
@@ -124,7 +120,7 @@ namespace Game.Tests
             Assert.Contains("playing=Kick\n", s[2]);
             // The run's kicks are the achievements' count, added to the saved total when the run ends.
             Assert.Contains("\n  ResultUI\n", s[3]);
-            var saved = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var saved = GameRun.Saved(r.DataDir);
             Assert.Equal("2", MD5Code.Decode(saved["achievement_totalKickCount"][1]));
             Assert.DoesNotContain("Exception", r.Errors);
         }

@@ -19,9 +19,7 @@ namespace Game.Tests
 
         static int Score(GameRun.Result r) => int.Parse(Regex.Match(r.Output, "textScore: \"(\\d+)\"").Groups[1].Value);
 
-        static string Saved(GameRun.Result r, string key) =>
-            System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
-                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")))[key][1];
+        static string Saved(GameRun.Result r, string key) => GameRun.Saved(r.DataDir)[key][1];
 
         // Today's best (99999) stays first; the run's lower score goes second, not above it.
         [Fact]

@@ -91,8 +91,7 @@ namespace Game.Tests
             Assert.Matches("GameOverLog win=False .* score=" + score + " ", r.Errors);
 
             // Kept in the saved values: 10 of the 20 diamonds spent on the revive, the coins, the best score.
-            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
-                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var saved = GameRun.Saved(r.DataDir);
             Assert.Equal("10", MD5Code.Decode(saved["item_count_1"][1]));
             Assert.Equal((1000 + Values(screens[3], "textCoin").Single()).ToString(), MD5Code.Decode(saved["item_count_2"][1]));
             Assert.Equal(score.ToString(), MD5Code.Decode(saved["HighScore"][1]));

@@ -39,8 +39,7 @@ namespace Game.Tests
                 "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1", "tap ModelLevelMapShowPanel.OnClickWeapon", "wait 1",
                 "tap CustomPassUI.OnClickEvolution", "wait 1", "show", "tap PayConfirmDialog.OnClickOK", "wait 1");
             Assert.Contains("MissionOrders:{}", r.Errors);
-            var saved = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string[]>>(
-                File.ReadAllText(Path.Combine(r.DataDir, "playerprefs.json")));
+            var saved = GameRun.Saved(r.DataDir);
             Assert.Equal("1_1", saved["RecordForCharge1"][1]);
             Assert.Contains("Text: \"钻石不足，需要120\"", r.Output);
             Assert.Contains("DoCharge index=3 item=851", r.Errors);

@@ -26,9 +26,6 @@ namespace Game.Tests
 
         static string[] Huds(string[] shows) => shows.Where(s => s.Contains("m_requireNum")).ToArray();
 
-        static Dictionary<string, string[]> Saved(string dir) =>
-            System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
-
         [Fact]
         public void TheKitGiftGoesToBillingWhichAnswersUnpaid()
         {
@@ -37,7 +34,7 @@ namespace Game.Tests
             Assert.Contains("textMessage: \"是否花费30元购买球服礼包?\"", r.Output);
             Assert.Contains("DoCharge index=324 item=324", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
             Assert.Contains("  GiftWorldCupRoleUI", r.Output.Split("\nUIRoot\n").Last());
-            Assert.False(Saved(r.DataDir).ContainsKey("item_count_1100"));
+            Assert.False(GameRun.Saved(r.DataDir).ContainsKey("item_count_1100"));
             Assert.DoesNotContain("Exception", r.Errors);
         }
 
@@ -58,7 +55,7 @@ namespace Game.Tests
             Assert.Contains("objWinUI", shows[^2]);
             Assert.Contains("m_Coin: \"300\"\n    m_Diamond: \"5\"", shows[^2]);
             Assert.Contains("m_shootTime: \"还有4次机会\"\n    m_requireNum: \"目标进球数：0 / 3\"", shows[^1]);
-            var saved = Saved(r.DataDir);
+            var saved = GameRun.Saved(r.DataDir);
             Assert.Equal("1300", MD5Code.Decode(saved["item_count_2"][1]));
             Assert.Equal("25", MD5Code.Decode(saved["item_count_1"][1]));
         }
