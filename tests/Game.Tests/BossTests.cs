@@ -4,20 +4,14 @@
 // drops; six hits kill it, EndBoss turns the run back to normal and the run goes on over scene 1's translate roads into
 // scene 2's.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
 {
     public class BossTests
     {
-        static float[] At(string screen, string path)
-        {
-            var m = Regex.Match(screen, "(?:^|\n)(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)");
-            return m.Success ? m.Groups[1].Value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray() : null;
-        }
+        static float[] At(string screen, string path) => GameRun.Positions(screen, path).FirstOrDefault();
 
         [Fact]
         public void TheForestBossComesAfterSceneOnesRoadsTheRunnerDodgesItsBombAndCatchesItsWeaponsSixHitsKillItAndTheRunGoesOn()

@@ -104,10 +104,13 @@ namespace Game.Tests
         public static int[] Values(string screen, string label) =>
             Regex.Matches(screen, label + ": \"(-?\\d+)m?\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 
-        /// <summary>One axis of the positions that `show PATH` printed for PATH.</summary>
-        public static float[] Position(string output, string path, int axis) =>
+        /// <summary>The positions (x, y, z) that `show PATH` printed for PATH, in order.</summary>
+        public static float[][] Positions(string output, string path) =>
             Regex.Matches(output, "^(?:\\S*/)?" + Regex.Escape(path) + @" position=\(([^)]*)\)", RegexOptions.Multiline)
-                .Select(m => float.Parse(m.Groups[1].Value.Split(',')[axis], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                .Select(m => m.Groups[1].Value.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
+
+        /// <summary>One axis of the positions that `show PATH` printed for PATH.</summary>
+        public static float[] Position(string output, string path, int axis) => Positions(output, path).Select(p => p[axis]).ToArray();
 
         static string GameDll()
         {
