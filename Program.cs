@@ -7,6 +7,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        EngineHost.Editor = args.Contains("--editor");
         EngineHost.RegisterScene(0, "Boot", BuildBoot);
         EngineHost.RegisterScene(1, "Demo", BuildDemo);
         EngineHost.Run(System.Console.In, System.Console.Out);

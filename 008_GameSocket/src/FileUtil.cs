@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Configs: JSON files in Resources/, read with LitJson. The tables here are plain, so the encrypted
 /// flag changes nothing, and with no config server onUpdate is never called. An editor tool writes one
-/// into the editor's Resources (under Application.dataPath, the data folder while the tool runs).
+/// into the editor's Resources (under Application.dataPath, the editor's folder while the tool runs).
 /// </summary>
 public static class FileUtil
 {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity editor's part: a component's context-menu tool ([ContextMenu]) run as the editor runs it, on an object of
-// the running scene or on a prefab the editor opens (its placeholder, with its view data); its files go to the editor's project folder.
+// the running scene or on a prefab the editor opens (its placeholder, with its view data); only in the editor's session (started with
+// --editor), whose files (saved values, written configs) go to the editor's own folder, the data folder's editor/.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,9 @@ namespace UnityEngine
 {
     public static partial class EngineHost
     {
-        /// <summary>True while a tool runs: Application.isEditor, and Application.dataPath is the editor's project folder (the data folder).</summary>
+        /// <summary>True when the program was started as the editor (--editor): `tool` runs, and Application.persistentDataPath is the editor's folder.</summary>
+        public static bool Editor;
+        /// <summary>True while a tool runs: Application.isEditor, and Application.dataPath is the editor's project folder (the editor's folder).</summary>
         internal static bool Editing;
         // The prefabs the editor has opened: their objects are no part of the play (no lifecycle), and `show` and paths reach them.
         static readonly List<GameObject> editStage = new List<GameObject>();
@@ -19,6 +22,7 @@ namespace UnityEngine
         /// prefab that PATH starts with (opened in the editor), else on the prefab named after the class.</summary>
         static void Tool(string rest)
         {
+            if (!Editor) { Console.Error.WriteLine("tool: the editor's tools run only in the editor (start it with --editor)"); return; }
             var parts = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             int dot = parts[0].LastIndexOf('.');
             var t = dot > 0 ? FindType(parts[0].Substring(0, dot)) : null;

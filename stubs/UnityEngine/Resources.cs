@@ -23,8 +23,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         internal static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
-        // The editor's project folder is the data folder: a file that a tool wrote in its Resources/ comes first, and is read afresh.
-        static string EditorFile(string path) => FileIn(Path.Combine(Application.persistentDataPath, "Resources"), path);
+        // In the editor's session, the editor's project folder is its own folder: a file that a tool wrote in its Resources/ comes first, and is read afresh.
+        static string EditorFile(string path) => EngineHost.Editor ? FileIn(Path.Combine(Application.persistentDataPath, "Resources"), path) : null;
         static string FileFor(string path) => EditorFile(path) ?? FileIn(Folder, path);
         static string FileIn(string folder, string path)
         {
@@ -127,11 +127,12 @@ namespace UnityEngine
         {
             get
             {
-                if (dataFolder != null) return dataFolder;
                 var env = Environment.GetEnvironmentVariable("GAME_DATA");
-                dataFolder = Path.GetFullPath(string.IsNullOrEmpty(env) ? "save" : env);
-                Directory.CreateDirectory(dataFolder);
-                return dataFolder;
+                dataFolder ??= Path.GetFullPath(string.IsNullOrEmpty(env) ? "save" : env);
+                // The editor's session keeps its saved values and files in its own folder, which a player's session never reads.
+                var folder = EngineHost.Editor ? Path.Combine(dataFolder, "editor") : dataFolder;
+                Directory.CreateDirectory(folder);
+                return folder;
             }
         }
         public static string dataPath => EngineHost.Editing ? persistentDataPath : AppContext.BaseDirectory.TrimEnd('/', '\\');

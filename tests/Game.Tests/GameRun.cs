@@ -50,9 +50,12 @@ namespace Game.Tests
         public static Result Run(params string[] lines) => RunIn(NewDataDir(), lines);
 
         /// <summary>Starts the program on the given GAME_DATA folder (a restart, when it is a previous Result's DataDir).</summary>
-        public static Result RunIn(string dataDir, params string[] lines)
+        public static Result RunIn(string dataDir, params string[] lines) => RunIn(dataDir, false, lines);
+
+        /// <summary>The same, started as the editor (--editor) when editor is true.</summary>
+        public static Result RunIn(string dataDir, bool editor, params string[] lines)
         {
-            var psi = new ProcessStartInfo("dotnet", "\"" + GameDll() + "\"")
+            var psi = new ProcessStartInfo("dotnet", "\"" + GameDll() + "\"" + (editor ? " --editor" : ""))
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
                 UseShellExecute = false, WorkingDirectory = dataDir,

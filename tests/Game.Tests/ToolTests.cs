@@ -1,5 +1,5 @@
-// The editor's context-menu tools run on the engine stand-in (`tool Class.Method [PATH]`): the config writers and a road prefab's
-// serializers (Resources/Views/RoadPrefab.json), and the renaming tool (Resources/Views/ChangeNameTool.json).
+// The editor's context-menu tools run on the engine stand-in (`tool Class.Method [PATH]`) in the editor's session (--editor): the config
+// writers and a road prefab's serializers (Resources/Views/RoadPrefab.json), and the renaming tool (Resources/Views/ChangeNameTool.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,28 +11,53 @@ namespace Game.Tests
 {
     public class ToolTests
     {
+        static GameRun.Result Editor(params string[] lines) => GameRun.RunIn(GameRun.NewDataDir(), true, lines);
         static string Road(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => l != "RoadPrefab").TakeWhile(l => l == "RoadPrefab" || l.StartsWith(" ")));
 
         [Fact]
-        public void XmlCreaterWritesItsConfigsIntoTheDataFolderAndEachReadsBackThroughFileUtil()
+        public void ToolIsRefusedInAPlayersSessionAndInTheEditorsKeepsWhatItGivesInTheEditorsFolder()
+        {
+            var player = GameRun.Run("wait 3", "tool PlantingTreePanel.AddFertilizeAndWater", "quit");
+            Assert.Contains("tool: the editor's tools run only in the editor (start it with --editor)", player.Errors);
+            Assert.False(GameRun.Saved(player.DataDir).ContainsKey("item_count_1043"));
+            GameRun.RunIn(player.DataDir, true, "wait 3", "tool PlantingTreePanel.AddFertilizeAndWater", "quit");
+            Assert.Equal("100", MD5Code.Decode(GameRun.Saved(Path.Combine(player.DataDir, "editor"))["item_count_1043"][1]));
+            Assert.False(GameRun.Saved(player.DataDir).ContainsKey("item_count_1043"));
+        }
+
+        // The editor's sign-in config (seven loop rows of 1 coin) is read back by the editor's next session, on its own saved values
+        // (the loop set); a player's session on the same data folder still reads the build's table.
+        [Fact]
+        public void AConfigTheEditorWritesIsReadBackByTheEditorAndNeverByAPlayer()
         {
             var dir = GameRun.NewDataDir();
-            Directory.CreateDirectory(Path.Combine(dir, "Resources"));
-            File.WriteAllText(Path.Combine(dir, "Resources", "StoryConfig.json"), "[{\"RoleName\":\"熊大\"},{\"RoleName\":\"熊二\"}]");
-            File.WriteAllText(Path.Combine(dir, "Resources", "Online_Reward_Config.json"),
+            GameRun.RunIn(dir, true, "wait 1", "tool SignInManager.CreateCfg UIRoot", "quit");
+            File.WriteAllText(Path.Combine(dir, "editor", "playerprefs.json"), "{\"SignInRewardType\":[\"s\",\"" + MD5Code.Encode("0") + "\"]}");
+            Assert.Contains("LabTips: \"今日签到可获得:金币×1\"", GameRun.RunIn(dir, true, "wait 8", "show", "quit").Output);
+            Assert.Contains("LabTips: \"今日签到可获得:金币×500\"", GameRun.RunIn(dir, "wait 8", "show", "quit").Output);
+        }
+
+        [Fact]
+        public void XmlCreaterWritesItsConfigsIntoTheEditorsFolderAndEachReadsBackThroughFileUtil()
+        {
+            var dir = GameRun.NewDataDir();
+            Directory.CreateDirectory(Path.Combine(dir, "editor", "Resources"));
+            File.WriteAllText(Path.Combine(dir, "editor", "Resources", "StoryConfig.json"), "[{\"RoleName\":\"熊大\"},{\"RoleName\":\"熊二\"}]");
+            File.WriteAllText(Path.Combine(dir, "editor", "Resources", "Online_Reward_Config.json"),
                 "[{\"index\":1,\"time\":60,\"rewards\":\"1_100\",\"doubleRewards\":\"1_200\",\"payDoubleID\":0,\"priceID\":1}]");
-            var r = GameRun.RunIn(dir, "wait 1", "tool XmlCreater.CreateEquipConfig", "tool XmlCreater.CreateStoryConfig", "tool XmlCreater.CreateOnlineRewardConfig",
+            var r = GameRun.RunIn(dir, true, "wait 1", "tool XmlCreater.CreateEquipConfig", "tool XmlCreater.CreateStoryConfig", "tool XmlCreater.CreateOnlineRewardConfig",
                 "tool XmlCreater.Initialize", "quit");
             Assert.Contains("tool: no context-menu item XmlCreater.Initialize", r.Errors);
             Assert.False(File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", "StoryConfig.json")));
             var built = new List<EquipmentConfig>();
             FileUtil.loadConfig("EquipmentConfig", ref built);
-            // Read back as the game reads its tables: from this process's data folder, where the files are copied for the while.
+            // Read back as the editor reads its tables: from this process's editor's folder, where the files are copied for the while.
+            EngineHost.Editor = true;
             var mine = Path.Combine(Application.persistentDataPath, "Resources");
             Directory.CreateDirectory(mine);
             try
             {
-                foreach (var f in Directory.GetFiles(Path.Combine(dir, "Resources"))) File.Copy(f, Path.Combine(mine, Path.GetFileName(f)));
+                foreach (var f in Directory.GetFiles(Path.Combine(dir, "editor", "Resources"))) File.Copy(f, Path.Combine(mine, Path.GetFileName(f)));
                 var equips = new List<EquipmentConfig>();
                 var stories = new List<StoryConfig>();
                 var rewards = new List<OnlineRewardData>();
@@ -45,13 +70,13 @@ namespace Game.Tests
                 Assert.Equal("1_100", Assert.Single(rewards).rewards);
                 Assert.Equal(3, rewards[0].priceID);
             }
-            finally { Directory.Delete(mine, true); }
+            finally { Directory.Delete(mine, true); EngineHost.Editor = false; }
         }
 
         [Fact]
         public void ARoadsBuildsAndDecorationsAreSerializedToTheirDataAndRestoredFromIt()
         {
-            var r = GameRun.Run("wait 3", "tool BuildGroupNew.SerializeBuilds RoadPrefab/1-builds", "tool BuildGroup.CreateBuildInfos RoadPrefab", "show",
+            var r = Editor("wait 3", "tool BuildGroupNew.SerializeBuilds RoadPrefab/1-builds", "tool BuildGroup.CreateBuildInfos RoadPrefab", "show",
                 "tool BuildGroupNew.DeserializeBulids RoadPrefab/1-builds", "tool BuildGroup.CreateBuilds RoadPrefab", "show",
                 "show RoadPrefab/1-builds/Fence(Clone)", "show RoadPrefab/decorations/Tree", "quit");
             var s = r.Output.Split("\nUIRoot\n");
@@ -65,7 +90,7 @@ namespace Game.Tests
         [Fact]
         public void ObstacleGroupsSerializeTakesItsObstaclesAndPropSpawnsIntoItsData()
         {
-            var r = GameRun.Run("wait 3", "tool ObstacleGroup.SerializeObstacles RoadPrefab/Obstacle1", "show",
+            var r = Editor("wait 3", "tool ObstacleGroup.SerializeObstacles RoadPrefab/Obstacle1", "show",
                 "tool ObstacleGroup.DeserializeObstacles RoadPrefab/Obstacle1", "show RoadPrefab/Obstacle1/ObstacleComponent(Clone)", "quit");
             var s = r.Output.Split("\nUIRoot\n");
             Assert.EndsWith("\n  Obstacle1", Road(s[0]));
@@ -76,8 +101,10 @@ namespace Game.Tests
         [Fact]
         public void TheSerializedDataHoldsEachBuildObstacleAndPropSpawnWithItsPlace()
         {
+            EngineHost.Editor = true;
             EngineHost.Command("tool BuildGroupNew.SerializeBuilds RoadPrefab/1-builds");
             EngineHost.Command("tool ObstacleGroup.SerializeObstacles RoadPrefab/Obstacle1");
+            EngineHost.Editor = false;
             var builds = EngineHost.FindForPlayer("RoadPrefab/1-builds").GetComponent<BuildGroupNew>();
             var data = (BuildGroupData)builds.GetComponent<DataSerializableProxyBehavior>().data;
             Assert.Equal(new[] { "House", "Fence" }, data.buildList.Select(b => b.buildName));
@@ -96,7 +123,7 @@ namespace Game.Tests
         [Fact]
         public void ChangeNameToolFindsTheChildrenNamedInItsConfigAndRenamesThem()
         {
-            var r = GameRun.Run("wait 1", "tool ChangeNameTool.DoFindGameObject", "tool ChangeNameTool.DoChangeName", "show", "quit");
+            var r = Editor("wait 1", "tool ChangeNameTool.DoFindGameObject", "tool ChangeNameTool.DoChangeName", "show", "quit");
             // A match under an object of its own name is left alone, as the tool's scan says.
             Assert.EndsWith("\nChangeNameTool\n  Rock\n    Cube\n  Trees\n    Rock\n    Tree\n", r.Output);
         }
