@@ -6,8 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
-using System.Text.RegularExpressions;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -460,89 +458,22 @@ namespace UnityEngine
         static bool IsTapHandler(Component c) => c is ITappable || c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler
             || c is MonoBehaviour && (FindMethod(c.GetType(), "OnClick") != null || FindMethod(c.GetType(), "OnPress") != null);
 
-        // A tap stands for a touch on a button of a shown panel: it reaches the instance that is active in the hierarchy, and never a
-        // method that the game's code hands on as a delegate (a purchase's, a video's or a timer's result is called back, not touched).
+        // A tap stands for a touch on a button of a shown panel: it reaches a method that the view of the panel or prefab the instance
+        // sits in (its own object's or a parent's, Resources/Views/<name>.json) lists among its "buttons", on an instance active in the hierarchy.
         static void TapMethod(Type t, string method, string arg)
         {
-            var target = live.Where(c => t.IsInstanceOfType(c) && !c.destroyed && c.go.activeInHierarchy).LastOrDefault();
-            if (target == null) { Console.Error.WriteLine("tap: no shown " + t.Name + ": its panel is not on the screen"); return; }
+            var shown = live.Where(c => t.IsInstanceOfType(c) && !c.destroyed && c.go.activeInHierarchy).ToList();
+            if (shown.Count == 0) { Console.Error.WriteLine("tap: no shown " + t.Name + ": its panel is not on the screen"); return; }
+            var target = shown.LastOrDefault(c => c.go.tr.GetComponentsInParent<Transform>(true).Any(up => up.go.buttons.Contains(method)));
+            if (target == null) { Console.Error.WriteLine("tap: " + t.Name + "." + method + " is no button of a shown panel"); return; }
             // An NGUI button's UIButtonMessage reaches a private method too (SendMessage): a public one comes first.
             var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == method)
                      .OrderBy(x => x.IsPublic ? 0 : 1).ThenBy(x => Math.Abs(x.GetParameters().Count(p => !p.HasDefaultValue) - (arg == null ? 0 : 1))).FirstOrDefault();
             if (m == null) { Console.Error.WriteLine("tap: no method " + t.Name + "." + method); return; }
-            if (HandedOn(m) || HandedOn(m.GetBaseDefinition())) { Console.Error.WriteLine("tap: " + t.Name + "." + method + " is a result the code calls back, no button's"); return; }
             var ps = m.GetParameters();
             var args = ps.Select((p, i) => i == 0 && arg != null ? Convert(arg, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
             try { var r = m.Invoke(target, args); if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, method); }
             catch (Exception e) { LogException(e); }
-        }
-        // The methods that a game assembly's code calls back, not a touch: each that it hands on as a delegate (ldftn, ldvirtftn), and each
-        // that an anonymous callback calls when the callback is handed to a pay or a video (a call named for paying, buying, charging or a
-        // video that takes a delegate, e.g. `dealPay(..., () => OnDrawn(n))`). A method that starts a pay or a video itself (a retry once
-        // the lacking diamonds are bought), or that the code names as it names its buttons (OnClick..., OnClose), stays a button.
-        static readonly Dictionary<Assembly, HashSet<int>> handedOn = new Dictionary<Assembly, HashSet<int>>();
-        static readonly Regex payOrVideo = new Regex("pay|buy|charge|video", RegexOptions.IgnoreCase), buttonName = new Regex("^(OnClick|OnClose$)");
-        static bool HandedOn(MethodInfo m)
-        {
-            var asm = m.DeclaringType.Assembly;
-            if (handedOn.TryGetValue(asm, out var set)) return set.Contains(m.MetadataToken);
-            set = handedOn[asm] = new HashSet<int>();
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            Type[] types;
-            try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
-            var results = new List<MethodBase>();
-            var starters = new HashSet<(Type, string)>();
-            foreach (var body in types.SelectMany(x => x.GetMethods(all).Cast<MethodBase>().Concat(x.GetConstructors(all))))
-            {
-                var calls = Calls(body).ToList();
-                for (int k = 0; k < calls.Count; k++)
-                {
-                    if (calls[k].op != OpCodes.Ldftn && calls[k].op != OpCodes.Ldvirtftn) continue;
-                    var f = calls[k].m;
-                    if (f.Module == body.Module) set.Add(f.MetadataToken);
-                    // The call that takes the delegate: the first after its construction.
-                    var taker = calls.Skip(k + 1).FirstOrDefault(c => !(c.op == OpCodes.Newobj && typeof(Delegate).IsAssignableFrom(c.m.DeclaringType))).m;
-                    if (taker == null || !payOrVideo.IsMatch(taker.Name) || !taker.GetParameters().Any(p => typeof(Delegate).IsAssignableFrom(p.ParameterType))) continue;
-                    starters.Add(Owner(body));
-                    if (f.Name.StartsWith("<")) results.AddRange(Calls(f).Where(c => (c.op == OpCodes.Call || c.op == OpCodes.Callvirt) && c.m.Module == body.Module).Select(c => c.m));
-                }
-            }
-            foreach (var r in results) if (!starters.Contains((r.DeclaringType, r.Name)) && !buttonName.IsMatch(r.Name)) set.Add(r.MetadataToken);
-            return set.Contains(m.MetadataToken);
-        }
-        // The method of the code that a compiler-made one (a lambda, a closure's, an iterator's) stands in.
-        static (Type, string) Owner(MethodBase body)
-        {
-            Type t = body.DeclaringType;
-            string name = body.Name;
-            while (t.Name.StartsWith("<") && t.DeclaringType != null) { if (!t.Name.StartsWith("<>")) name = t.Name; t = t.DeclaringType; }
-            return (t, name.StartsWith("<") ? name.Substring(1, name.IndexOf('>') - 1) : name);
-        }
-        static readonly Dictionary<ushort, OpCode> opCodes = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => (ushort)o.Value);
-        // The instructions of a method's IL that name a method (calls, newobj, ldftn), with the method they name.
-        static IEnumerable<(OpCode op, MethodBase m)> Calls(MethodBase body)
-        {
-            byte[] il;
-            try { il = body.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { yield break; }
-            for (int i = 0; il != null && i < il.Length;)
-            {
-                var op = opCodes[il[i] == 0xFE ? (ushort)(0xFE00 | il[i + 1]) : il[i]];
-                i += op.Size;
-                MethodBase f = null;
-                if (op.OperandType == OperandType.InlineMethod)
-                    try { f = body.Module.ResolveMethod(BitConverter.ToInt32(il, i), body.DeclaringType.IsGenericType ? body.DeclaringType.GetGenericArguments() : null, body.IsGenericMethod ? body.GetGenericArguments() : null); }
-                    catch (Exception) { }
-                if (f != null) yield return (op, f);
-                switch (op.OperandType)
-                {
-                    case OperandType.InlineNone: break;
-                    case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
-                    case OperandType.InlineVar: i += 2; break;
-                    case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
-                    case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
-                    default: i += 4; break;
-                }
-            }
         }
         static GameObject Asset(string name) { AssetMode++; try { return new GameObject(name); } finally { AssetMode--; } }
         static object Convert(string s, Type t)

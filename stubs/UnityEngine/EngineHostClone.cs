@@ -56,7 +56,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name) { layer = src.layer, tag = src.tag, isStatic = src.isStatic, activeField = src.activeField };
+            var g = new GameObject(src.name) { layer = src.layer, tag = src.tag, isStatic = src.isStatic, activeField = src.activeField, buttons = src.buttons };
             map[src] = g;
             if (src.tr is RectTransform srt)
             {
@@ -120,6 +120,8 @@ namespace UnityEngine
             foreach (var p in view.EnumerateObject())
             {
                 if (p.Name == "class") continue;
+                // "buttons": the methods that the buttons of this object's prefab call (a tap reaches only these).
+                if (p.Name == "buttons") { c.go.buttons = p.Value.EnumerateArray().Select(x => x.GetString()).ToArray(); continue; }
                 // "components": the game or engine components that the prefab's root carries besides its class (e.g. two TweenPositions);
                 // an object names each with its own view data (a pickup's trigger collider: {"BoxCollider": {"isTrigger": true}}).
                 if (p.Name == "components")

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal Transform tr;
         internal readonly List<Component> comps = new List<Component>();
         internal bool activeField = true, isAsset, dontDestroy;
+        internal string[] buttons = new string[0];
         string tagField = "Untagged";
         public int layer;
         public bool isStatic;

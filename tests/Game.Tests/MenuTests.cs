@@ -72,9 +72,11 @@ namespace Game.Tests
         [Fact]
         public void TheMenuSoundSwitchIsKeptAfterARestart()
         {
-            var r = GameRun.Run(Lines("tap MainUI.OnSoundButtonClick", "tap MusicManager.PlayMenuBGM", "show UIRoot"));
+            // Role select's close goes back to the menu and its music.
+            var r = GameRun.Run(Lines("tap MainUI.OnSoundButtonClick", "tap MainUI.StartGame StartGame_1", "wait 3", "tap SkipCGPanel.OnClickSkip", "wait 3",
+                "tap DailyLoginPanel.OnClose", "tap RolesUI.OnClose", "wait 1", "show UIRoot"));
             Assert.DoesNotContain("playing", r.Output.Split('\n')[^2]);
-            var again = GameRun.RunIn(r.DataDir, "wait 2", "tap MusicManager.PlayMenuBGM", "show UIRoot", "quit");
+            var again = GameRun.RunIn(r.DataDir, "wait 3", "tap MainUI.StartGame StartGame_1", "wait 3", "tap DailyLoginPanel.OnClose", "tap RolesUI.OnClose", "wait 1", "show UIRoot", "quit");
             Assert.DoesNotContain("playing", again.Output);
         }
 

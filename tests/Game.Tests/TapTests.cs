@@ -1,4 +1,4 @@
-// The player's `tap Class.Method`: a touch on a button of a shown panel, never a purchase's result and never a hidden panel's button.
+// The player's `tap Class.Method`: a touch on a button that the view of a shown panel lists ("buttons"), never a manager's, the player's or a result's method.
 using System.Linq;
 using Xunit;
 
@@ -6,35 +6,37 @@ namespace Game.Tests
 {
     public class TapTests
     {
+        // A returning player's menu: the managers' methods, a card's reward after the unpaid collect-all and the pet gift's reward after
+        // its refused video are no buttons, and the saved values stay as the start left them; the card panel's collect-all (a
+        // purchase) and the gift's close are.
         [Fact]
-        public void APurchaseResultIsNoButtonAndAHiddenPanelTakesNoTap()
+        public void TapsOnNoListedButtonAreRefusedAndChangeNoSavedValue()
         {
-            var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap MainUI.ShowCardUI", "tap CardItemUI.OnClick", "wait 3", "show",
-                "tap CardUI.CollectionAll", "tap CardUI.OnBuyCollectionAllSuccess", "wait 1", "show", "tap CardUI.OnClose", "wait 1", "tap CardUI.CollectionAll", "show", "quit");
+            var dir = GameRun.ReturningDir("");
+            var start = GameRun.Saved(GameRun.RunIn(dir, "wait 3", "quit").DataDir);
+            var r = GameRun.RunIn(dir, "wait 3", "tap ItemManager.AddItem 1", "tap ItemManager.AddItem 1", "tap VipManager.levelUp", "tap VipManager.GetDailyReward",
+                "tap ItemManager.AddItem 101", "tap MissionOrderLogic.MissionOrders {\"2\":3}", "tap MainUI.ShowCardUI", "wait 1", "tap CardUI.CollectionAll", "wait 1", "show",
+                "tap CardItemUI.GiveReward", "tap MainUI.OnGiftBox", "wait 1", "tap PetGiftUI.OnCLickGMGVideoBtn", "wait 1", "tap PetGiftUI.GetGiftReward",
+                "wait 4", "tap PetGiftUI.OnCloseClick", "show", "tap PetGiftUI.OnCloseClick", "quit");
             var s = r.Output.Split("\nUIRoot\n");
-            string Cards(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => l != "  CardUI").Skip(1).TakeWhile(l => l.StartsWith("    ")));
-            Assert.Contains("钻石不足，需要50", s[1]);
-            Assert.Single(Cards(s[1]).Split('\n'), l => l.Trim() == "objGot");
-            Assert.Contains("objCollectAllBtn", Cards(s[1]));
-            string Diamonds(string screen) => screen.Split('\n').First(l => l.StartsWith("      textDiamond: "));
-            Assert.Equal(Diamonds(s[0]), Diamonds(s[1]));
-            Assert.Contains("tap: CardUI.OnBuyCollectionAllSuccess is a result the code calls back, no button's", r.Errors);
-            Assert.Contains("tap: no shown CardUI: its panel is not on the screen", r.Errors);
-            Assert.DoesNotContain("\n  CardUI\n", s[2]);
+            Assert.Contains("钻石不足，需要50", s[0]);
+            Assert.Contains("PayConfirmDialog", s[0]);
+            Assert.DoesNotContain("PetGiftPanel", s[1]);
+            Assert.Contains("tap: no shown PetGiftUI: its panel is not on the screen", r.Errors);
+            foreach (var m in new[] { "ItemManager.AddItem", "VipManager.levelUp", "VipManager.GetDailyReward", "MissionOrderLogic.MissionOrders", "CardItemUI.GiveReward", "PetGiftUI.GetGiftReward" })
+                Assert.Contains("tap: " + m + " is no button of a shown panel", r.Errors);
+            Assert.Equal(start, GameRun.Saved(dir));
         }
 
-        // The revive panel after a death: its video's result (`result => { if (result) FreeVideoResult(); }`) is no button, so the runner
-        // is not revived; its close still goes on to the result.
+        // The revive's purchase answers unpaid: the player's revive is no button, the runner stays dead.
         [Fact]
-        public void AVideosResultCalledInsideItsCallbackIsNoButton()
+        public void AnUnpaidReviveLeavesTheRunnerDead()
         {
-            var r = GameRun.Play(",\"DATACONVERT\":[\"i\",\"1\"]", "wait 30", "show", "tap ResurrectionUI.FreeVideoResult", "wait 2", "show",
-                "tap ResurrectionUI.OnClose", "wait 1", "show", "quit");
-            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
-            Assert.Contains("tap: ResurrectionUI.FreeVideoResult is a result the code calls back, no button's", r.Errors);
-            Assert.Contains("\n  ResurrectionUI\n", s[0]);
-            Assert.Contains("\n  ResurrectionUI\n", s[1]);
-            Assert.Contains("\n  ResultUI\n", s[2]);
+            var r = GameRun.Play(",\"DATACONVERT\":[\"i\",\"1\"],\"item_count_1\":[\"i\",\"0\"]", "wait 30", "tap ResurrectionUI.OnClickContinue", "tap PayConfirmDialog.OnClickOK",
+                "wait 1", "tap PlayerControl.SurrectionPlayer", "wait 2", "show", "quit");
+            Assert.Contains("tap: PlayerControl.SurrectionPlayer is no button of a shown panel", r.Errors);
+            Assert.Contains("\n  ResurrectionUI\n", r.Output);
+            Assert.DoesNotContain("\n  GameUI\n", r.Output);
         }
 
         [Fact]
