@@ -59,5 +59,16 @@ namespace Game.Tests
             }
             finally { items.UpgradeItemTo(100, was); }
         }
+
+        // Dead with no diamonds, the revive's 确定 on 钻石不足 asks billing for its charge (20), which answers unpaid: no revive.
+        [Fact]
+        public void ARevivePaidWithMoneyGoesToBillingWhichAnswersUnpaid()
+        {
+            var r = GameRun.Play(",\"DATACONVERT\":[\"i\",\"1\"],\"item_count_1\":[\"i\",\"0\"]", "wait 30", "tap ResurrectionUI.OnClickContinue",
+                "wait 1", "tap Dialog/Confirm", "wait 1", "show");
+            Assert.Contains("DoCharge index=20 ", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
+            Assert.Contains("Text: \"支付未完成，未扣款\"", r.Output);
+            Assert.Contains("  ResurrectionUI", r.Output);
+        }
     }
 }
