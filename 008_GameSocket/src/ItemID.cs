@@ -39,7 +39,7 @@ public enum ItemID
     XPstone = 900, XP_STONE = XPstone,
     Points = 901, 比赛中勋章 = Points,
     Cash = 902,
-    千金币 = 903,
+    千金币 = Coin,
     重置材料A = 910, 重置材料B = 911, 重置材料C = 912, 追踪药剂 = 913,
     Empyrean_Coin = 920,
     RedPaperOpenTimes = 930, RedPaperGetTimes = 931,

@@ -98,5 +98,17 @@ namespace Game.Tests
             Assert.True(Count("textCoin:") > 1000 + 1000, s[^1]);
             Assert.True(Count("textDiamond:") >= 20 + 5, s[^1]);
         }
+
+        // Exchanging a role the player owns turns the prize into 10000 coins.
+        [Fact]
+        public void TheExchangeOfAnOwnedRoleGivesCoins()
+        {
+            var dir = GameRun.ReturningDir(",\"ShakeScore\":[\"i\",\"150\"],\"item_count_101\":[\"i\",\"1\"]");
+            string[] s = Screens(GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.ShowActivity", "wait 1",
+                "tap ActivityUI.ShowExchangeCenter", "wait 1", "tap ExchangeItem.OnExchangeClick", "wait 1", "tap UIGetCoinPanel.OnConfirm", "wait 1",
+                "tap UIExchangeTipsPanel.OnConfirm", "wait 1", "show", "quit"));
+            Assert.Contains("Text: \"成功兑换10000金币\"", s[^1]);
+            Assert.Equal(11000, GameRun.Values(s[^1], "textCoin")[0]);
+        }
     }
 }
