@@ -86,7 +86,7 @@ public class ShowGiftsBoxManager
             case ShowGiftsPushGiftType.武器大礼包: UIWeaponGiftPanel.Show(depth); break;
             case ShowGiftsPushGiftType.新手礼包: LittleGiftPanel.Show(depth); break;
             case ShowGiftsPushGiftType.双礼包: DoubleGiftBoxUI.Show((GiftPushPageId)(int)pageId, true, true, false); break;
-            default: UIManager.instance.ShowPanel("SuperGiftPanel", depth); break;
+            default: SuperGiftPanel.Show(); break;
         }
     }
 }
