@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The button over the first start's intro movie: skipping ends the movie (the CGStartPrefab instance that the consent
 /// or the menu stage made) and marks it played, so the menu's modes go on to role select; a mode picked during the
-/// movie, which hid the menu while the stage could not yet zoom in, goes on to role select now.
+/// movie (StartGame's TEMPORARY_ENTER_GAME_MODEL), which the stage could not yet zoom in to, goes to role select now.
 /// </summary>
 public class SkipCGPanel : MonoBehaviour
 {
@@ -15,8 +15,7 @@ public class SkipCGPanel : MonoBehaviour
         Destroy(GameObject.Find("CGStartPrefab(Clone)"));
         LTUIInterface.instance.IsCgStartPlay = true;
         UIManager.instance.HidePanel(Name, true);
-        GameObject menu = UIManager.instance.GetPanel(UIPanelNames.MAINUI);
-        if (menu != null && !menu.activeSelf)
+        if (GameDataManager.getVali(G_DataType.TEMPORARY_ENTER_GAME_MODEL, false) != 0)
         {
             GameObject.Find("Start").SendMessage("ZoomIn");
         }

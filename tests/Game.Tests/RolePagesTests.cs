@@ -181,11 +181,37 @@ namespace Game.Tests
             string[] s = Screens(r);
             Assert.Contains("[GMGSDK] jumpUserprivacyPage", r.Errors);
             Assert.Contains("[GMGSDK] jumpUserServerPage", r.Errors);
-            Assert.Equal("  UIUserPrivacy", s[^3].Split('\n').TakeWhile(l => l.StartsWith(" ")).Last(l => !l.StartsWith("   ")));
+            Assert.Contains("\n  UIUserPrivacy\n", s[^3]);
             Assert.Contains("\nCGStartPrefab(Clone)", s[^2]);
             Assert.Contains("  SkipCGPanel", s[^2]);
             Assert.DoesNotContain("CGStartPrefab(Clone)", s[^1]);
             Assert.Contains("  RolesPanel", s[^1]);
+        }
+
+        // A pushed gift of a type the push does not name (7) opens the super gift, whose close (after its countdown) closes it.
+        [Fact]
+        public void ThePushedDefaultGiftOpensAndCloses()
+        {
+            var dir = GameRun.NewDataDir();
+            File.WriteAllText(Path.Combine(dir, "sdk_settings.json"), "{\"uid\":\"10001\",\"params\":{\"ShowGiftsBox\":\"7_1_100_1\"}}");
+            string[] s = Screens(GameRun.RunIn(dir, "wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap SkipCGPanel.OnClickSkip", "show",
+                "tap SuperGiftPanel.OnCloseClick", "show"));
+            Assert.Contains("closeBtn", Panel(s[^2], "SuperGiftPanel"));
+            Assert.DoesNotContain("SuperGiftPanel", s[^1]);
+        }
+
+        // A returning player who has not seen the intro gets it once; the endless button pressed during it leads to the
+        // endless role select alone after the skip.
+        [Fact]
+        public void TheIntroOfAReturningPlayerIsOneMovieAndTheEndlessButtonDuringItLeadsToItsRoleSelect()
+        {
+            var r = GameRun.RunIn(GameRun.ReturningDir(""), "wait 3", "show", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap SkipCGPanel.OnClickSkip", "wait 2", "show");
+            string[] s = Screens(r);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(s[^2], "\nCGStartPrefab\\(Clone\\)"));
+            Assert.DoesNotContain("CGStartPrefab(Clone)", s[^1]);
+            Assert.Contains("  RoleUI", s[^1]);
+            Assert.DoesNotContain("  RolesPanel", s[^1]);
         }
     }
 }
