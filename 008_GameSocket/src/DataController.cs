@@ -60,6 +60,7 @@ public class DataController : MonoBehaviour
     {
         VipManager.instance.Initialize();
         PetManager.instance.Initialize();
+        PetManger.instance.Initialize();
         SkillManager.instance.Initialize();
         GiftManager.instance.Initialize();
         MonthGiftMgr.instance.Initialize();

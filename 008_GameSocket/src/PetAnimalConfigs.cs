@@ -335,6 +335,8 @@ public class PetAnimalConfigs : IPayData, IItemData, IPropertyData, ICommonPay
         {
             string[] str = fightingValue.Split(',');
             if (level > str.Length - 1) level = str.Length - 1;
+            // A pet not owned yet (level 0) shows its first level's value.
+            if (level < 0) level = 0;
             return int.Parse(str[level]);
         }
         return -1;

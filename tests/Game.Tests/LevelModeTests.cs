@@ -138,5 +138,20 @@ namespace Game.Tests
             Assert.Contains("恭喜您解锁 磁铁", s[1]);
             Assert.Contains("labCoin: \"0\"", s[1]);
         }
+
+        // The level page's pet button shows a pet (the page's draw: 机械熊猫, not owned); its unlock costs 3000 coins, more
+        // than the 1000 held, and the coins offered for money are refused by billing.
+        [Fact]
+        public void TheLevelPagesPetPaneShowsAPetWhoseUnlockGoesToBilling()
+        {
+            var r = GameRun.RunIn(NewGame(), ToTheMap.Concat(new[] { "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickPet", "wait 1", "show", "tap CustomPassUI.OnClickUnlock", "wait 1",
+                "tap PayConfirmDialog.OnClickOK", "wait 1", "show", "quit" }).ToArray());
+            string[] s = Screens(r);
+            Assert.Contains("m_itemtName: \"机械熊猫\"\n      m_level: \"0/5\"", s[0]);
+            Assert.Contains("DoCharge", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
+            Assert.Contains("支付未完成，未扣款", s[1]);
+            Assert.Contains("labCoin: \"1000\"", s[1]);
+        }
     }
 }
