@@ -85,6 +85,8 @@ public static partial class GameHelper
     static void Pay(IPayData data, DealReason reason, PayPosCustom pos, int payConfigId, int toLevel, int requestCode, CallBack_Void_B callBack)
     {
         int itemId = data.Iitem.itemId;
+        // A deal that leads no higher than the level held has nothing to give: refused, nothing charged.
+        if (toLevel <= getLevel(data)) { if (callBack != null) callBack(false); return; }
         LogSender.SaveIntentPayInfo(KindOf(reason) == DealKind.Unlock ? PayReason.Buy : PayReason.Upgrade, itemId, toLevel, payConfigId, pos, reason.ToString());
         CallBack_Void_B done = paid =>
         {

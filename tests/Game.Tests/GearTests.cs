@@ -170,5 +170,18 @@ namespace Game.Tests
             Assert.DoesNotContain("\n  WeaponUI\n", shows[3]);
             Assert.Contains("\n  MainUI\n", shows[3]);
         }
+
+        // Role select's weapon screen: the evolution takes 60 diamonds once; pressed again on the evolved weapon it is
+        // refused with nothing charged.
+        [Fact]
+        public void ASecondWeaponEvolutionIsRefusedWithNothingCharged()
+        {
+            var dir = GameRun.ReturningDir(",\"DATACONVERT\":[\"i\",\"1\"],\"item_count_1\":[\"i\",\"200\"]");
+            var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.StartGame StartGame_1", "wait 3", "tap RolesUI.OpenWeaponUI",
+                "wait 1", "tap WeaponUI.OnClickEvolution", "wait 1", "show", "tap WeaponUI.OnClickEvolution", "wait 1", "show");
+            var shows = r.Output.Split("\nUIRoot\n");
+            Assert.Contains("鲁班七号之刃进化为鲁班七号之锋", shows[^2]);
+            Assert.Equal(new[] { 140, 140 }, new[] { GameRun.Values(shows[^2], "labDiamond")[0], GameRun.Values(shows[^1], "labDiamond")[0] });
+        }
     }
 }
