@@ -151,6 +151,14 @@ public static class Program
         control.ropeFlap.maxAngle = 45;
         control.ropeFlap.m_startSpeed = 15;
         control.ropeFlap.gravity = 20;
+        // The magnet's reach: Coins.MoveToPlayer draws a coin to 10 ahead of and 5 above the runner (less far ahead at a slow
+        // draw), where this trigger, the runner's and on a body of its own, meets it, so the drawn coins are collected.
+        var reach = new GameObject("MagnetReach") { tag = "Player" };
+        reach.transform.SetParent(player.transform, false);
+        reach.transform.localPosition = new Vector3(0, 5, 6);
+        reach.AddComponent<Rigidbody>().isKinematic = true;
+        var reachBox = reach.AddComponent<BoxCollider>();
+        (reachBox.isTrigger, reachBox.size) = (true, new Vector3(1, 2, 10));
         var fairy = new GameObject("Fairy");
         fairy.transform.SetParent(player.transform, false);
         fairy.AddComponent<FairyControl>();

@@ -59,18 +59,19 @@ namespace Game.Tests
             Assert.DoesNotContain("免费", revive);
         }
 
-        // A slide keeps the runner on the road; a magnet draws a coin of another lane to the runner's lane.
+        // A slide keeps the runner on the road; a magnet draws the coins of the other lanes to the runner, who collects them.
         [Fact]
-        public void ASlideKeepsTheRunnerOnTheRoadAndAMagnetDrawsInACoinOfAnotherLane()
+        public void ASlideKeepsTheRunnerOnTheRoadAndAMagnetCollectsTheCoinsOfOtherLanes()
         {
             string[] lines = { "wait 4", "key DownArrow", "wait 0.1", "show Player", "wait 0.5", "show Player", "wait 5.5", "key LeftArrow", "wait 1" };
             const string coin = "Pickup1/Coins";
             var plain = Play("", lines.Concat(new[] { "wait 1", "show " + coin, "show Player", "show" }).ToArray());
-            var magnet = Play("", lines.Concat(new[] { "key Return", "wait 1", "show " + coin, "show Player" }).ToArray());
+            var magnet = Play("", lines.Concat(new[] { "key Return", "wait 1", "show " + coin, "show Player", "show" }).ToArray());
             Assert.All(Position(plain.Output, "Player", 1), y => Assert.True(y >= 0, plain.ToString()));
             Assert.DoesNotContain("  ResurrectionUI", plain.Output);
             Assert.NotEqual(Position(plain.Output, "Player", 0).Last(), Position(plain.Output, coin, 0).Single());
             Assert.Equal(Position(magnet.Output, "Player", 0).Last(), Position(magnet.Output, coin, 0).Single());
+            Assert.Equal((0, 3), (Values(plain.Output, "textGetCoinNum").Single(), Values(magnet.Output, "textGetCoinNum").Single()));
         }
 
         // An equipped pet (level 2) rides beside the runner, with its animation, and nothing throws.
