@@ -34,14 +34,15 @@ namespace Game.Tests
         [Fact]
         public void TheRidesAndPickupsOfTheRoadsAreMetAndDoWhatTheirClassesDo()
         {
-            // The runner keeps to the right lane, clear of the first roads' obstacles, and meets the later roads' props there.
+            // The runner keeps to the right lane, clear of the first roads' obstacles, and meets the later roads' props there
+            // (a later run: the rope and the swim tutorials, which wait on a hold and a swipe, are done).
             var lines = new List<string> { "key RightArrow", "wait 47" };
             for (int i = 0; i < 160; i++)
             {
                 if (i % 8 == 0) lines.Add("show");
                 lines.AddRange(new[] { "wait 0.25", "show " + Model, "show Player/TigerPrefab(Clone)", "show Player/sealPrefab(Clone)", "show monkeyPrefab(Clone)" });
             }
-            var r = Play("", lines.ToArray());
+            var r = Play(",\"PlayEndlessTimer\":[\"i\",\"3\"]", lines.ToArray());
             var s = Seconds(r.Output);
             Assert.True(s.Length == 20, r.ToString());
             // The tiger: the runner rides it (the role's model sits on the tiger's head) until the road's end-of-ride trigger.

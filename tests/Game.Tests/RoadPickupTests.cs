@@ -25,7 +25,7 @@ namespace Game.Tests
                     // The left lane's row, then the right lane's; the rope at the road's end is swung across, the boss's
                     // bomb ends the run and the revive is refused.
                     "key LeftArrow", "key LeftArrow", "wait 4", "show", "key RightArrow", "wait 3", "key RightArrow", "wait 3", "show",
-                    "wait 2", "hold 2", "wait 40", "tap ResurrectionUI.OnClose", "wait 1",
+                    "wait 8", "hold 3", "wait 40", "tap ResurrectionUI.OnClose", "wait 1",
                     "tap ResultUI.OnClickBack", "wait 2", "tap MainUI.OnClickStartGameEndLess", "wait 1", "tap RoleUI.OnClickWinterPartyBtn", "wait 1", "show" });
             var r = GameRun.RunIn(dir, lines.ToArray());
             var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
@@ -95,11 +95,12 @@ namespace Game.Tests
         public void TheRopeRoadsSquirrelAndMonkeyTouchedFlyOffAndTheRunCountsTheKicks()
         {
             // A first endless run takes the middle lane on the rope tutorial road, where the squirrel stands and the monkey walks
-            // towards the runner once it is near; then the right lane, where the boss's bomb ends the run and the revive is refused.
+            // towards the runner once it is near; then the right lane, the rope swung across at its guide, and the boss's bomb
+            // ends the run and the revive is refused.
             const string Copy = "monkeyPrefab(Clone)", Model = "Player/Player_100(Clone)";
             var r = GameRun.Play("", "key RightArrow", "wait 80", "key LeftArrow", "show", "show Monkey/Monkey", "wait 2.2", "show",
                 "show Monkey/Monkey", "show " + Copy, "show " + Model, "wait 0.3", "show " + Copy, "wait 1.1", "show", "show " + Model,
-                "key RightArrow", "wait 8", "hold 2", "wait 40", "tap ResurrectionUI.OnClose", "wait 1", "show");
+                "key RightArrow", "wait 14.2", "hold 3", "wait 40", "tap ResurrectionUI.OnClose", "wait 1", "show");
             var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
             Assert.True(s.Length == 4, r.ToString());
             // Each stands with its model from the build pool.

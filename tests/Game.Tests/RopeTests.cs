@@ -45,5 +45,22 @@ namespace Game.Tests
             Assert.True(on.z > off.z && on.y == 0 && on.clip == "Run", r.ToString());
             Assert.DoesNotContain("Exception", r.Errors);
         }
+
+        // No floor under the swing: a first run that does not hold at the rope falls and dies there, is revived at the
+        // jump's top (the tutorial's own revive, no revive panel) with the guide asking again, and a hold then swings it across.
+        [Fact]
+        public void AMissedHoldFallsAndDiesAndTheGuideAsksAgainUntilTheSwing()
+        {
+            var r = GameRun.Play("", "key RightArrow", "wait 89", "key LeftArrow", "wait 10.2", "show", "show " + Model,
+                "wait 2.5", "show", "show " + Model, "hold 2.3", "wait 2", "show", "show " + Model);
+            var s = r.Output.Split("UIRoot\n").Skip(1).ToArray();
+            var (dead, revived, on) = (Runner(s[0])[0], Runner(s[1])[0], Runner(s[2])[0]);
+            Assert.True(dead.y < 0 && dead.clip == "DieFalloff", r.ToString());
+            Assert.DoesNotContain("ResurrectionUI", s[0] + s[1]);
+            Assert.Contains("\n  GuideUI\n    pressPanel\n", s[1]);
+            Assert.True(revived.y == 10 && revived.z == dead.z, r.ToString());
+            Assert.DoesNotContain("GuideUI\n    pressPanel", s[2]);
+            Assert.True(on.z > revived.z + 30 && on.y == 0 && on.clip == "Run", r.ToString());
+        }
     }
 }
