@@ -94,21 +94,26 @@ namespace Game.Tests
         public void TheSwimSectionIsMetWithItsTutorialFirstAndThenWithout()
         {
             // After the rope tutorial (the saved counter at 2) the table's swim row chains the swim tutorial road: the runner
-            // swims, the guide asks for an up swipe and goes on the remote's up key, the runner climbs out at the road's end.
+            // swims and the guide asks for an up swipe; missed, the runner dies at the obstacle that it asks to jump, is revived
+            // behind the guide (no revive panel) and asked again; the remote's up key jumps the obstacle, the guide goes and the
+            // runner climbs out at the road's end.
             const string swimming = "playing=游泳_狗刨式";
-            var lines = new List<string> { "key RightArrow", "wait 79" };
-            for (int i = 0; i < 6; i++) lines.AddRange(new[] { "wait 2", "show", "show " + Model });
-            lines.AddRange(new[] { "key UpArrow", "wait 1", "show", "wait 8", "show", "show " + Model });
-            var r = Play(",\"PlayEndlessTimer\":[\"i\",\"2\"]", lines.ToArray());
+            var r = Play(",\"PlayEndlessTimer\":[\"i\",\"2\"]", "key RightArrow", "wait 84.75", "show", "show " + Model, "wait 1", "show", "show " + Model,
+                "wait 2.8", "show", "show " + Model, "key UpArrow", "wait 1", "show", "wait 8", "show", "show " + Model);
             var s = Seconds(r.Output);
-            Assert.True(s.Length == 8, r.ToString());
+            float[] z = GameRun.Position(r.Output, Model, 2);
+            Assert.True(s.Length == 5, r.ToString());
             Assert.Matches("\nSwim_2_1_[0-9.]+\n", s[0]);
-            First(s, 0, x => x.Contains("\n  GuideUI\n    upPanel\n") && x.Contains(swimming));
-            Assert.Contains("  GuideUI\n    upPanel", s[5]);
-            Assert.DoesNotContain("GuideUI", s[6]);
-            Assert.DoesNotContain(swimming, s[7]);
+            Assert.Contains("\n  GuideUI\n    upPanel\n", s[0]);
+            Assert.Contains(swimming, s[0]);
+            Assert.Contains("playing=游泳死亡", s[1]);
+            Assert.DoesNotContain("ResurrectionUI", s[1] + s[2]);
+            Assert.Contains("\n  GuideUI\n    upPanel\n", s[2]);
+            Assert.True(z[2] < z[1] && s[2].Contains(swimming), r.ToString());
+            Assert.DoesNotContain("GuideUI", s[3]);
+            Assert.DoesNotContain(swimming, s[4]);
             // The next run: the tutorial is done, so the swim row chains the swim section's own road, met without the guide.
-            lines = new List<string> { "key RightArrow", "wait 81" };
+            var lines = new List<string> { "key RightArrow", "wait 81" };
             for (int i = 0; i < 8; i++) lines.AddRange(new[] { "wait 1.5", "show", "show " + Model });
             var again = Seconds(GameRun.RunIn(r.DataDir, new[] { "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
                 "tap RoleUI.OnClickStartEndlessGame", "wait 14" }.Concat(lines).ToArray()).Output);
