@@ -15,9 +15,9 @@ namespace Game.Tests
             // steps into the right lane on the road whose row ends in the pineapple (and, one slot on, the new pineapple).
             var lines = new System.Collections.Generic.List<string>(GameRun.PastTheBoss) { "wait 178", "key RightArrow", "wait 5" };
             for (int i = 0; i < 12; i++) lines.AddRange(new[] { "wait 0.5", "show Player", "show pineapplePrefab(Clone)", "show pineapplePrefabNew(Clone)", "show" });
-            // Back from the football road, he steps back to the middle lane and runs on while the later roads are laid.
-            lines.AddRange(new[] { "wait 25", "key LeftArrow" });
-            for (int i = 0; i < 12; i++) lines.AddRange(new[] { "wait 20", "show bananaPrefab(Clone)", "show strawberryPrefabNew(Clone)", "show lollipopPrefab(Clone)", "show orangePrefabNew(Clone)" });
+            // Back from the football road, he keeps to the right lane and runs on while the later roads are laid.
+            lines.Add("wait 25");
+            for (int i = 0; i < 12; i++) lines.AddRange(new[] { "wait 20", "show bananaPrefab(Clone)", "show strawberryPrefabNew(Clone)", "show lollipopPrefab(Clone)", "show orangePrefabNew(Clone)", "show Player" });
             var r = GameRun.Play(",\"PlayEndlessTimer\":[\"i\",\"3\"]", lines.ToArray());
             var steps = r.Output.Split("Player position=").Skip(1).Take(12).ToArray();
             Assert.True(steps.Length == 12, r.ToString());
@@ -38,6 +38,10 @@ namespace Game.Tests
             int First(string fruit) => System.Array.FindIndex(later, s => Regex.IsMatch(s, "(?m)^Road_2_1_[0-9.]+/" + Regex.Escape(fruit) + "\\(Clone\\) position=\\(1, 1, "));
             Assert.True(later.Length == 12 && First("bananaPrefab") >= 0 && First("strawberryPrefabNew") == First("bananaPrefab"), r.ToString());
             Assert.True(First("lollipopPrefab") > First("bananaPrefab") && First("orangePrefabNew") == First("lollipopPrefab"), r.ToString());
+            // He takes the orange: after the Titan (base speed 80) it speeds him up to 8 a frame, through the next ball, the
+            // football road and back, and the roads still chain: he runs on.
+            float y = GameRun.Position(r.Output, "Player", 1).Last();
+            Assert.True(later[^1].Contains("orangePrefabNew(Clone): not found") && (y == 0 || y == 5000), r.ToString());
             Assert.DoesNotContain("Exception", r.Errors);
         }
     }
