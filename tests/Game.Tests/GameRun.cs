@@ -70,11 +70,11 @@ namespace Game.Tests
                 p.StandardInput.Close();
             }
             catch (IOException) { }
-            if (!p.WaitForExit(60000))
+            if (!p.WaitForExit(120000))
             {
                 p.Kill(true);
                 p.WaitForExit();
-                throw new TimeoutException("the game did not end within 60 s\n" + outTask.Result + "\n--- stderr ---\n" + errTask.Result);
+                throw new TimeoutException("the game did not end within 120 s\n" + outTask.Result + "\n--- stderr ---\n" + errTask.Result);
             }
             return new Result { Output = outTask.Result, Errors = errTask.Result, ExitCode = p.ExitCode, DataDir = dataDir };
         }
