@@ -122,17 +122,20 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataFolder;
+        static string dataFolder, editorFolder;
         public static string persistentDataPath
         {
             get
             {
-                var env = Environment.GetEnvironmentVariable("GAME_DATA");
-                dataFolder ??= Path.GetFullPath(string.IsNullOrEmpty(env) ? "save" : env);
+                if (dataFolder == null)
+                {
+                    var env = Environment.GetEnvironmentVariable("GAME_DATA");
+                    Directory.CreateDirectory(dataFolder = Path.GetFullPath(string.IsNullOrEmpty(env) ? "save" : env));
+                }
+                if (!EngineHost.Editor) return dataFolder;
                 // The editor's session keeps its saved values and files in its own folder, which a player's session never reads.
-                var folder = EngineHost.Editor ? Path.Combine(dataFolder, "editor") : dataFolder;
-                Directory.CreateDirectory(folder);
-                return folder;
+                if (editorFolder == null) Directory.CreateDirectory(editorFolder = Path.Combine(dataFolder, "editor"));
+                return editorFolder;
             }
         }
         public static string dataPath => EngineHost.Editing ? persistentDataPath : AppContext.BaseDirectory.TrimEnd('/', '\\');
