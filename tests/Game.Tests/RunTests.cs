@@ -35,11 +35,15 @@ namespace Game.Tests
             Assert.Matches(Regex.Escape(model) + ".*playing=Slide", r.Output);
         }
 
+        // Paused by a tap, the run stands still; the back key resumes it, and after a second pause so does the pause
+        // screen's continue button.
         [Fact]
         public void PauseStopsTheRunAndTheBackKeyResumesIt()
         {
             var r = Play("", "tap GameUI.OnClickPause", "wait 1", "show", "show Player", "wait 2", "show Player",
-                "key Escape", "wait 2", "show Player", "show");
+                "key Escape", "wait 2", "show Player", "show",
+                "tap GameUI.OnClickPause", "wait 1", "show Player", "wait 2", "show Player",
+                "tap PauseUI.OnClickContinue", "wait 2", "show Player", "show");
             float[] z = Position(r.Output, "Player", 2);
             string[] screens = r.Output.Split("UIRoot\n").Skip(1).ToArray();
             Assert.Contains("  PauseUI", screens[0]);
@@ -47,6 +51,10 @@ namespace Game.Tests
             Assert.True(z[2] > z[1], r.ToString());
             Assert.Contains("  GameUI", screens[1]);
             Assert.DoesNotContain("  PauseUI", screens[1]);
+            Assert.Equal(z[3], z[4]);
+            Assert.True(z[5] > z[4], r.ToString());
+            Assert.Contains("  GameUI", screens[2]);
+            Assert.DoesNotContain("  PauseUI", screens[2]);
         }
 
         [Fact]
