@@ -141,16 +141,19 @@ namespace Game.Tests
 
         // The level page's pet button shows a pet (the page's draw: 机械熊猫, not owned); its unlock costs 3000 coins, more
         // than the 1000 held: the coins offered for money, declined, close the offer with nothing charged or spent; taken,
-        // they are refused by billing.
+        // they are refused by billing. The second draw after it shows pet 35 (show index 5).
         [Fact]
         public void TheLevelPagesPetPaneShowsAPetWhoseUnlockGoesToBilling()
         {
             var r = GameRun.RunIn(NewGame(), ToTheMap.Concat(new[] { "tap ModelLevel_Gamelevel.OnClickLevel 1", "wait 1",
                 "tap ModelLevelMapShowPanel.OnClickPet", "wait 1", "show", "tap CustomPassUI.OnClickUnlock", "wait 1", "show",
                 "tap PayConfirmDialog.OnClickCancel", "wait 1", "show", "tap CustomPassUI.OnClickUnlock", "wait 1",
-                "tap PayConfirmDialog.OnClickOK", "wait 1", "show", "quit" }).ToArray());
+                "tap PayConfirmDialog.OnClickOK", "wait 1", "show", "tap CustomPassUI.OnClose", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickPet", "wait 1", "show", "tap CustomPassUI.OnClose", "wait 1",
+                "tap ModelLevelMapShowPanel.OnClickPet", "wait 1", "show", "quit" }).ToArray());
             string[] s = Screens(r);
             Assert.Contains("m_itemtName: \"机械熊猫\"\n      m_level: \"0/5\"", s[0]);
+            Assert.Contains("m_itemtName: \"小天使\"\n      m_level: \"0/5\"", s[5]);
             Assert.Contains("  PayConfirmDialog", s[1]);
             Assert.DoesNotContain("  PayConfirmDialog", s[2]);
             Assert.Contains("  CustomPassUI", s[2]);
