@@ -118,7 +118,8 @@ namespace Game.Tests
         }
 
         // With the party open, the endless role select's party button shows the snowmen and the planting tree's water and
-        // fertilizer that the runs gathered.
+        // fertilizer that the runs gathered. Before it, its shoes button opens the shoes page on the role's shoes, not yet
+        // bought, with their price in coins.
         [Fact]
         public void TheWinterPartyPageShowsWhatTheRunsGathered()
         {
@@ -127,7 +128,14 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"isGuide\":[\"i\",\"1\"],\"isAgreePrivacy\":[\"i\",\"1\"]," +
                 "\"item_count_1042\":[\"i\",\"3\"],\"item_count_1043\":[\"i\",\"2\"],\"WinterPartySnowMan\":[\"i\",\"7\"]}");
             var r = GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap RoleUI.OnClickShoesBtn", "wait 1", "show", "tap ShoesUI.OnClose", "wait 2",
                 "tap RoleUI.OnClickWinterPartyBtn", "wait 1", "show");
+            string shoes = Panel(Screens(r)[^2], "ShoesUI");
+            Assert.Contains("textName: \"鲁班七号的跑鞋\"", shoes);
+            Assert.Contains("textRole: \"鲁班七号专属\"", shoes);
+            Assert.Contains("textAttribute: \"解锁后获得加成\"", shoes);
+            Assert.Contains("textCoinOrDiamond: \"1500\"", shoes);
+            Assert.DoesNotContain("  ShoesUI", Screens(r)[^1]);
             string party = Panel(Screens(r)[^1], "WinterPartyUI");
             Assert.Contains("textSnowMan: \"7\"", party);
             Assert.Contains("textWater: \"3\"", party);
