@@ -67,15 +67,19 @@ namespace Game.Tests
         public void EachEggCostsAHammerAndGivesAPrizeTheTwoFreeHammersComeOnceADay()
         {
             var r = GameRun.Run(FromMenu("tap PoundEggUI.OnClickEggLeft", "wait 3", "show", "tap PoundEggUI.OnClickEggRight", "wait 3",
-                "tap PoundEggUI.OnClickEggRight", "wait 1", "show"));
+                "tap PoundEggUI.OnClickEggRight", "wait 1", "show", "tap ChooseBuyTipUI.OnClickCheap", "wait 1", "show"));
             string[] s = Screens(r);
-            Assert.Contains("textHammerCount: \"x1\"", s[^2]);
-            Assert.Contains("TimesLimit: \"今天使用次数 1/20\"", s[^2]);
-            Assert.Contains("objAlertPicItemPrefab(Clone)", s[^2]);
-            Assert.Contains("TimesLimit: \"今天使用次数 2/20\"", s[^1]);
-            Assert.Contains("哎呀，没有锤子了，是否花费钻石购买？", s[^1]);
+            Assert.Contains("textHammerCount: \"x1\"", s[^3]);
+            Assert.Contains("TimesLimit: \"今天使用次数 1/20\"", s[^3]);
+            Assert.Contains("objAlertPicItemPrefab(Clone)", s[^3]);
+            Assert.Contains("TimesLimit: \"今天使用次数 2/20\"", s[^2]);
+            Assert.Contains("哎呀，没有锤子了，是否花费钻石购买？", s[^2]);
+            // The cheap pack: one hammer for 10 of the 20 diamonds.
+            Assert.Contains("textHammerCount: \"x1\"", s[^1]);
+            Assert.Contains("textDiamond: \"10\"", s[^1]);
+            Assert.DoesNotContain("  ChooseBuyTipUI", s[^1]);
             var again = GameRun.RunIn(r.DataDir, "wait 8", "show", "quit");
-            Assert.Contains("textHammerCount: \"x0\"", again.Output);
+            Assert.Contains("textHammerCount: \"x1\"", again.Output);
             Assert.Contains("TimesLimit: \"今天使用次数 2/20\"", again.Output);
         }
 
