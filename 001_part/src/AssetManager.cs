@@ -243,6 +243,10 @@ public class AssetManager : MonoBehaviour
             //更改成异步加载，加载完成后在回调函数中调用下面函数
             SpawnManager.Instance.Init(OnSpawnManagerLoaded);
         }
+        else
+        {
+            OnSpawnManagerLoaded();
+        }
 
         // Both flags must clear: the spawn callback and the road preload. Guide and transition
         // roads are pooled only after that.
@@ -932,8 +936,9 @@ public class AssetManager : MonoBehaviour
     
     IEnumerator RemoveAndLoadMapAsset()
     {
-        // Only the pool of the previous theme is searched. In low quality, every road of the old
-        // sceneLoadMaps must have a list there, or the indexer throws.
+        // Only the pool of the previous theme is searched. In low quality, a road of the old
+        // sceneLoadMaps with no list there (another theme's, merged in from the extra map sets) is
+        // skipped.
         var dicArry = dicArrys[preThemeId - 1];
         if (QualityManager.isLow)
         {
@@ -947,7 +952,9 @@ public class AssetManager : MonoBehaviour
                     foreach (int mapID in mapID_num.Keys)
                     {
                         var roadName = "Road_" + sceneID + "_" + mapID;
-                        var list = dicArry[roadName];
+                        List<GameObject> list;
+                        if (!dicArry.TryGetValue(roadName, out list))
+                            continue;
                         while (list.Count > 0)
                         {
                             GameObject roadObj = list[0];
