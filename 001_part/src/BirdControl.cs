@@ -82,8 +82,8 @@ public class BirdControl : MonoBehaviour {
 				child.transform.localPosition = modelPos;
 				child.transform.localEulerAngles = modelRot;
 				child.transform.localScale = modelScale;
-				// The pooled model is parented and posed, but left hidden.
-				child.SetActive (false);
+				// The pooled model is parented, posed and shown.
+				child.SetActive (true);
 			}
 		} 
 
