@@ -67,6 +67,7 @@ public class BossCityControl : MonoBehaviour, IBossController
     /// Boss的血量
     /// </summary>
     public int blood = 6;
+    private bool dying;
 
     void Awake()
     {
@@ -152,8 +153,12 @@ public class BossCityControl : MonoBehaviour, IBossController
                     break;
                 case State.Die:
                     self.position = new Vector3(target.position.x, intoScreenPos.y, target.position.z) - PlayerControl.self.curOffX * Vector3.Normalize(target.right) + target.forward * distance + Vector3.up * 3;
-                    // EndBoss is called on every Play frame while in Die.
-                    BossManager.self.EndBoss();
+                    // EndBoss runs once on entering Die; the position still follows every frame.
+                    if (!dying)
+                    {
+                        dying = true;
+                        BossManager.self.EndBoss();
+                    }
                     break;
             }
         }

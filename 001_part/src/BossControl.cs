@@ -65,6 +65,7 @@ public class BossControl : MonoBehaviour, IBossController
     /// </summary>
     public GameObject flyer;
     private int blood = 6;
+    private bool dying;
 
     Animation bossAni;
     Transform self;
@@ -151,11 +152,15 @@ public class BossControl : MonoBehaviour, IBossController
                 Vector3 killdir = target.position - PlayerControl.self.curOffX * Vector3.Normalize(target.right) + target.forward * distance;
                 killdir.y = PlayerControl.self.mapStartPoint.y + 40;
                 self.position = killdir;
-                // Runs every frame while in Die, so FallOff restarts and destroy is requested
-                // again each frame.
-                flyerAni.Play("FallOff");
-                Destroy(gameObject, flyerAni["FallOff"].length);
-                BossManager.self.EndBoss();
+                // FallOff, the destroy request and EndBoss run once on entering Die; the position
+                // still follows every frame.
+                if (!dying)
+                {
+                    dying = true;
+                    flyerAni.Play("FallOff");
+                    Destroy(gameObject, flyerAni["FallOff"].length);
+                    BossManager.self.EndBoss();
+                }
                 break;
         }
     }
