@@ -57,6 +57,10 @@ public class BossShanControl : MonoBehaviour {
             // The gap between bombs starts at 2 s and drops by 0.05 s per drop down to a floor of
             // 1.2 s, which is reached after 16 drops.
             if(time > attackGap){
+                if (bombNum >= TotalBomb) {
+                    state = State.Die;
+                    break;
+                }
                 bombNum++;
                 attackGap -= 0.05f;
                 attackGap = Mathf.Max(1.2f, attackGap);
