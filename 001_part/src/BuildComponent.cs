@@ -89,7 +89,7 @@ public class BuildComponent : MonoBehaviour {
 	}
 
 	void Update(){
-		if(moveType == MoveType.静止)return;
+		if(moveType == MoveType.静止 && animType == AnimType.无)return;
 		if(!showEffect){
 			if(playerTrans == null){
 				playerTrans = PlayerControl.self.tr;
@@ -163,7 +163,7 @@ public class BuildComponent : MonoBehaviour {
 
 	void UpdateRotation(){
 		// speed is degrees per second.
-		trans.Rotate(direction, speed * Time.deltaTime);
+		trans.Rotate(direction, speed * Time.deltaTime, Space.World);
 	}
 
 	/// <summary>
