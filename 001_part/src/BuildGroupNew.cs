@@ -407,7 +407,7 @@ public class BuildGroupNew : MonoBehaviour
             {
                 // A path-select build is recycled only when it is both behind the player (negative
                 // dot) and farther than the hide distance.
-                if (Vector3.Dot(builds[i].transform.position - PlayerControl.self.tr.position, PlayerControl.self.tr.forward) < 0)
+                if (builds[i] != null && Vector3.Dot(builds[i].transform.position - PlayerControl.self.tr.position, PlayerControl.self.tr.forward) < 0)
                 {
                     if (Vector3.SqrMagnitude(builds[i].transform.position - PlayerControl.self.tr.position) > MapManager.Instance.sqrtBuildHideDistance)
                     {
