@@ -8,6 +8,7 @@ public class CarControl : MonoBehaviour {
 	public int distance = 300;
 	public float speed = 20f;
 	private Vector3 initLocation;
+	private Vector3 initParentLocation;
 
 	void Awake()
 	{
@@ -15,6 +16,8 @@ public class CarControl : MonoBehaviour {
 		initLocation = new Vector3(transform.localPosition.x,
 		                           transform.localPosition.y,
 		                           transform.localPosition.z);
+		if(transform.parent != null)
+			initParentLocation = transform.parent.localPosition;
 	}
 
 	// Use this for initialization
@@ -25,6 +28,8 @@ public class CarControl : MonoBehaviour {
 	void OnEnable()
 	{
 		transform.localPosition = initLocation;
+		if(transform.parent != null)
+			transform.parent.localPosition = initParentLocation;
 	}
 
 	// Update is called once per frame
