@@ -5,9 +5,10 @@ public class CityBossObs1 : MonoBehaviour
     private bool isMorph = false;
     public string animationName = "";
     private Animation ani;
+    private bool isHidden = false;
 
     /// <summary>
-    /// Each time it is enabled the prop hides itself again, so it is only meant to show after
+    /// The first time it is enabled the prop hides itself, so it is only meant to show after
     /// something reactivates it.
     /// </summary>
     void OnEnable()
@@ -16,7 +17,11 @@ public class CityBossObs1 : MonoBehaviour
         {
             ani = GetComponent<Animation>();
         }
-        gameObject.SetActive(false);
+        if (!isHidden)
+        {
+            isHidden = true;
+            gameObject.SetActive(false);
+        }
     }
 
     /// <summary>
