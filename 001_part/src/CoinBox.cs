@@ -102,7 +102,7 @@ public class CoinBox : MonoBehaviour {
 				int coinCount = Mathf.FloorToInt(sc.Duration);
 				for(int j=0; j<coinCount; j++)
 				{
-					float percentage = j * 1f / (coinCount -1);
+					float percentage = j * 1f / Mathf.Max(1, coinCount -1);
 					Vector3 result = sc.GetPointAtPercent(percentage);
 					Gizmos.DrawIcon(result, "coin.png");
 				}
@@ -125,8 +125,8 @@ public class CoinBox : MonoBehaviour {
 			for(int i = 0; i < coinCount; i++)
 			{
 				coins[c, i] = AssetManager.self.GetCoin();
-				coins[c, i].transform.rotation = splineController.GetQuaternionAtPercent(i * 1f / (coinCount -1));
-				coins[c, i].transform.position = splineController.GetPointAtPercent(i * 1f / (coinCount -1));
+				coins[c, i].transform.rotation = splineController.GetQuaternionAtPercent(i * 1f / Mathf.Max(1, coinCount -1));
+				coins[c, i].transform.position = splineController.GetPointAtPercent(i * 1f / Mathf.Max(1, coinCount -1));
 				// Placed hidden at enable so the reveal only has to switch them on.
 				coins[c, i].SetActive(false);
 			}

@@ -166,8 +166,8 @@ public class ObjectUtil : MonoBehaviour
 			tmpCtrl.Setup(true);
 			AbsorbCoinsTrigger absorb = tmpCtrl.GetComponent<AbsorbCoinsTrigger>();
 			
-			// coinCount is reused as the per-spline count. With a count of 1, j / (coinCount - 1)
-			// divides by zero; with 5, the points sit at 0, 0.25, 0.5, 0.75 and 1.
+			// coinCount is reused as the per-spline count. With a count of 1, the one point sits at 0;
+			// with 5, the points sit at 0, 0.25, 0.5, 0.75 and 1.
 			coinCount = Mathf.FloorToInt(tmpCtrl.Duration);
 			for (int j = 0; j < coinCount; j ++) 
 			{
@@ -202,7 +202,7 @@ public class ObjectUtil : MonoBehaviour
 				if (isCreateMoonCake)
 				{//月饼生成
 					moonCakeObj = AssetManager.self.createMoonCakeObj();
-					moonCakeObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+					moonCakeObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 					moonCakeObj.transform.parent = gameObject.transform;
 					
 					normalShowCoins[coinIndex] = moonCakeObj;
@@ -210,7 +210,7 @@ public class ObjectUtil : MonoBehaviour
 				else if (isCreateShoes)
 				{//鞋子生成
 					shoesObj = AssetManager.self.createShoesObj();
-					shoesObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+					shoesObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 					shoesObj.transform.parent = gameObject.transform;
 					
 					normalShowCoins[coinIndex] = shoesObj;
@@ -220,7 +220,7 @@ public class ObjectUtil : MonoBehaviour
 					// Resets the jewel counter so the spacing restarts after each jewel.
 					JewelManager.instance.CoinCount = 0;
 					jewelObj = AssetManager.self.createJewelObj();
-					jewelObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+					jewelObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 					
 					normalShowCoins[coinIndex] = jewelObj;
 				}
@@ -229,7 +229,7 @@ public class ObjectUtil : MonoBehaviour
 				{
 					JewelManager.instance.PineappleCount = 0;
 					pineappleObj = AssetManager.self.CreatePineappleObj();
-					pineappleObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+					pineappleObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 					pineappleObj.transform.parent = gameObject.transform;
 				}
 				//香蕉
@@ -237,7 +237,7 @@ public class ObjectUtil : MonoBehaviour
 				{
 					JewelManager.instance.BananaCount = 0;
 					bananaObj = AssetManager.self.CreateBananaObj();
-					bananaObj.transform.position = tmpCtrl.GetPointAtPercent((float)j/(coinCount-1));
+					bananaObj.transform.position = tmpCtrl.GetPointAtPercent((float)j/Mathf.Max(1, coinCount-1));
 					bananaObj.transform.parent = gameObject.transform;
 				}
 				//棒棒糖
@@ -245,7 +245,7 @@ public class ObjectUtil : MonoBehaviour
 				{
 					JewelManager.instance.LollipopCount = 0;
 					lollipopObj = AssetManager.self.CreateLollipop();
-					lollipopObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j/(coinCount-1));
+					lollipopObj.transform.position = tmpCtrl.GetPointAtPercent ((float)j/Mathf.Max(1, coinCount-1));
 					lollipopObj.transform.parent = gameObject.transform;
 				}
 				//新菠蘿
@@ -253,7 +253,7 @@ public class ObjectUtil : MonoBehaviour
 				{
                     JewelManager.instance.PineAppleCountNew = 0;
 					pineappleObjNew = AssetManager.self.CreatePineappleObjNew();
-                    pineappleObjNew.transform.position = tmpCtrl.GetPointAtPercent((float)j / (coinCount - 1));
+                    pineappleObjNew.transform.position = tmpCtrl.GetPointAtPercent((float)j / Mathf.Max(1, coinCount - 1));
 					pineappleObjNew.transform.parent = gameObject.transform;
 				}
 				//新草莓
@@ -261,7 +261,7 @@ public class ObjectUtil : MonoBehaviour
 				{
 					JewelManager.instance.StrawBerryCountNew = 0;
 					strawberryObjNew = AssetManager.self.CreateStrawBerryNew();
-					strawberryObjNew.transform.position = tmpCtrl.GetPointAtPercent ((float)j/(coinCount-1));
+					strawberryObjNew.transform.position = tmpCtrl.GetPointAtPercent ((float)j/Mathf.Max(1, coinCount-1));
 					strawberryObjNew.transform.parent = gameObject.transform;
 				}
 				//新橙子
@@ -269,7 +269,7 @@ public class ObjectUtil : MonoBehaviour
 				{
 					JewelManager.instance.orangeCountNew = 0;
 					OrangeObjNew = AssetManager.self.CreateOrangeObjNew();
-					OrangeObjNew.transform.position = tmpCtrl.GetPointAtPercent ((float)j/(coinCount-1));
+					OrangeObjNew.transform.position = tmpCtrl.GetPointAtPercent ((float)j/Mathf.Max(1, coinCount-1));
 					OrangeObjNew.transform.parent = gameObject.transform;
 				}
 				else
@@ -282,7 +282,7 @@ public class ObjectUtil : MonoBehaviour
                         {
                             Debug.LogError("创建雪人");
                             objSnowMan = AssetManager.self.CreateSnowMan();
-                            objSnowMan.transform.position = tmpCtrl.GetPointAtPercent((float)j / (coinCount - 1));
+                            objSnowMan.transform.position = tmpCtrl.GetPointAtPercent((float)j / Mathf.Max(1, coinCount - 1));
                             objSnowMan.transform.parent = gameObject.transform;
                             objSnowMan.transform.localRotation = Quaternion.Euler(0, 0, 0);
                             isCreateSnowMan = false;
@@ -296,7 +296,7 @@ public class ObjectUtil : MonoBehaviour
                             {
                                 Debug.LogError("创建水壶");
                                 objWater = AssetManager.self.CreateWater();
-                                objWater.transform.position = tmpCtrl.GetPointAtPercent((float)j / (coinCount - 1));
+                                objWater.transform.position = tmpCtrl.GetPointAtPercent((float)j / Mathf.Max(1, coinCount - 1));
                                 // Parented to the MapNode start point, unlike the others, which
                                 // are parented to this object.
                                 objWater.transform.parent = tf_StartPoint;
@@ -310,7 +310,7 @@ public class ObjectUtil : MonoBehaviour
                             {
                                 HowinLog.Error(new object[] { "创建化肥" });
                                 objFertilize = AssetManager.self.CreateFertilize();
-                                objFertilize.transform.position = tmpCtrl.GetPointAtPercent((float)j / (coinCount - 1));
+                                objFertilize.transform.position = tmpCtrl.GetPointAtPercent((float)j / Mathf.Max(1, coinCount - 1));
                                 objFertilize.transform.parent = tf_StartPoint;
                                 objFertilize.transform.localRotation = transform.localRotation;
                                 isOpenPlantingTree = false;
@@ -324,15 +324,15 @@ public class ObjectUtil : MonoBehaviour
 						dropBox = AssetManager.self.CreatePuzzle();
 						dropBox.SetActiveRecursively(true);
 						dropBox.transform.rotation = Quaternion.Euler(0, 0, 0);
-						dropBox.transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+						dropBox.transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 						
 						normalShowCoins[coinIndex] = dropBox;
 					}
 					else
 					{
 						coins[coinIndex] = AssetManager.self.GetCoin();
-						coins[coinIndex].transform.rotation = tmpCtrl.GetQuaternionAtPercent ((float)j / (coinCount - 1));
-						coins[coinIndex].transform.position = tmpCtrl.GetPointAtPercent ((float)j / (coinCount - 1));
+						coins[coinIndex].transform.rotation = tmpCtrl.GetQuaternionAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
+						coins[coinIndex].transform.position = tmpCtrl.GetPointAtPercent ((float)j / Mathf.Max(1, coinCount - 1));
 						
 						normalShowCoins[coinIndex] = coins[coinIndex];
 						
