@@ -19,6 +19,7 @@ public class CoinEffect : MonoBehaviour {
 	void OnEnable()
 	{
 		// End runs once the longest particle duration found in Start has passed.
+		if (totalTime == 0f) Start ();
 		Invoke("End", totalTime);
 	}
 	
