@@ -423,7 +423,7 @@ public class HunterControl : MonoBehaviour
             }
             else
             {
-                dist -= maxDistance;
+                dist = maxDistance - dist;
                 MapNode preMapNode = MapManager.Instance.preMap.GetComponent<MapNode>();
                 if (preMapNode)
                 {
@@ -530,7 +530,7 @@ public class HunterControl : MonoBehaviour
                         // The track info is refreshed after the move, and the hunter may then
                         // switch to spline mode.
                         groundTrackInfo = GetMoveDirection(tr.position);
-                        CheckSplineState(groundTrackInfo.id);
+                        if (curGround != null) CheckSplineState(groundTrackInfo.id);
                     }
                     #endregion
 
@@ -1179,6 +1179,11 @@ public class HunterControl : MonoBehaviour
             return trackInfo;
         else
         {
+            if (curGround == null)
+            {
+                GetMoveDirectionByGround(position, MapManager.Instance.curGround);
+                return trackInfo;
+            }
             if (curGround.nextGround)
                 if (GetMoveDirectionByGround(position, curGround.nextGround))
                     return trackInfo;
