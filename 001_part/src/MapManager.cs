@@ -1166,6 +1166,7 @@ public class MapManager : MonoBehaviour
         // result past the next query must copy it. The search order is the current ground, then
         // the next, then the previous.
         if (curGround != null && curGround.MoveDirection(position,ref trackInfo,changeCurGround)) return trackInfo;
+        if (curGround == null) return trackInfo;
         if (curGround.nextGround)
             if (GetMoveDirectionByGround(position, curGround.nextGround, changeCurGround)) return trackInfo;
         if (curGround.preGround)
@@ -1242,6 +1243,7 @@ public class MapManager : MonoBehaviour
 
     public void CheckSplineState(int waypointIndex)
     {
+        if (curGround == null) return;
         int[] leadlines = curGround.GetSplineNodesInfo(waypointIndex);
         if (leadlines != null)
         {
