@@ -94,7 +94,7 @@ public class MoveObstacleCtrol : MonoBehaviour
                 self.Translate(speed * self.forward * Time.deltaTime, Space.World);
             }
 
-            if (PlayerControl.self.invincible) col.isTrigger = !PlayerControl.self.invincible;
+            col.isTrigger = PlayerControl.self.invincible;
         }
     }
 }
