@@ -135,10 +135,10 @@ public class ObjectUtil : MonoBehaviour
 			}
 		}
 
-        // mInf is not null-checked here, unlike the block above.
-        isCreateSnowMan = AssetManager.self.IsCreateSnowMan() && PriviVelManager.getInstance().mInf.IsShowSnowMan();
-        isCreateWater = AssetManager.self.IsCreateWater() && PriviVelManager.getInstance().mInf.IsShowWater();
-        isCreateFertilize = AssetManager.self.IsCreateFertilize() && PriviVelManager.getInstance().mInf.IsShowFertilize();
+        // mInf is null-checked here, as in the block above.
+        isCreateSnowMan = AssetManager.self.IsCreateSnowMan() && PriviVelManager.getInstance().mInf != null && PriviVelManager.getInstance().mInf.IsShowSnowMan();
+        isCreateWater = AssetManager.self.IsCreateWater() && PriviVelManager.getInstance().mInf != null && PriviVelManager.getInstance().mInf.IsShowWater();
+        isCreateFertilize = AssetManager.self.IsCreateFertilize() && PriviVelManager.getInstance().mInf != null && PriviVelManager.getInstance().mInf.IsShowFertilize();
 
         // Water takes priority over fertilizer below; only one planting item is placed per
         // segment.
@@ -431,6 +431,9 @@ public class ObjectUtil : MonoBehaviour
 		// Pooled coins go back to AssetManager; the other pickups are destroyed.
 		for (int i = 0; i < coins.Length; i++)
 		{
+			if (normalShowCoins[i] != null && normalShowCoins[i] != coins[i])
+				Destroy(normalShowCoins[i]);
+			normalShowCoins[i] = null;
 			if (coins[i] != null)
 			{
 				AssetManager.self.PutbackCoin(coins[i]);
@@ -455,6 +458,16 @@ public class ObjectUtil : MonoBehaviour
 		if (moonCakeObj != null)
 			Destroy (moonCakeObj);
 		moonCakeObj = null;
+		if (shoesObj != null) Destroy (shoesObj);
+		if (pineappleObj != null) Destroy (pineappleObj);
+		if (bananaObj != null) Destroy (bananaObj);
+		if (lollipopObj != null) Destroy (lollipopObj);
+		if (pineappleObjNew != null) Destroy (pineappleObjNew);
+		if (strawberryObjNew != null) Destroy (strawberryObjNew);
+		if (OrangeObjNew != null) Destroy (OrangeObjNew);
+		if (objSnowMan != null) Destroy (objSnowMan);
+		if (objWater != null) Destroy (objWater);
+		if (objFertilize != null) Destroy (objFertilize);
 	}
 	
 	/// <summary>
