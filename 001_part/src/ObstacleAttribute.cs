@@ -267,7 +267,7 @@ public class MoveObstacleAttribute
     {
         if (!A_B)
         {
-            child.Translate(PointB.normalized * Speed * Time.deltaTime, Space.Self);
+            child.localPosition += PointB.normalized * Speed * Time.deltaTime;
             // Local mode always travels from the local origin toward PointB; PointA is not used
             // here. It arrives once the remaining vector to PointB no longer points along PointB,
             // so a frame that overshoots still counts and is snapped back.
@@ -292,7 +292,7 @@ public class MoveObstacleAttribute
         }
         else
         {
-            child.Translate(-PointB.normalized * Speed * Time.deltaTime, Space.Self);
+            child.localPosition -= PointB.normalized * Speed * Time.deltaTime;
             // The return leg ends when the local position's projection onto PointB drops to zero
             // or below, which means it is back at or past the origin; hence the snap to
             // Vector3.zero.
