@@ -738,11 +738,10 @@ public class ObstacleGroup : MonoBehaviour
 		if(cameraParmRecord != null){
 			data.cameraParameterRecord = new CameraParameterRecorderData[cameraParmRecord.Length];
 			for(int i=0;i<cameraParmRecord.Length;i++){
-				data.cameraParameterRecord[i] = new CameraParameterRecorderData();
+				data.cameraParameterRecord[i] = cameraParmRecord[i].Serialize();
 				SphereCollider sc = cameraParmRecord[i].GetComponent<SphereCollider>();
 				data.cameraParameterRecord[i].colliderCenter = sc.center;
 				data.cameraParameterRecord[i].colliderRadius = sc.radius;
-				data.cameraParameterRecord[i] = cameraParmRecord[i].Serialize();
 			}
 		}
 	}
