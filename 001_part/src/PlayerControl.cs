@@ -2797,7 +2797,7 @@ public void StartTigerDrive(bool isTiger)
                 }
                 hit.gameObject.SetActive(false);
             }
-            else if (!frameProtect)
+            else if (!frameProtect && !invincible)
             {
                 if (life > 1)
                 {
@@ -2825,7 +2825,7 @@ public void StartTigerDrive(bool isTiger)
                 }
                 hit.gameObject.SetActive(false);
             }
-            else if (!frameProtect)
+            else if (!frameProtect && !invincible && !isJump)
             {
                 if (life > 1)
                 {
@@ -2864,11 +2864,11 @@ public void StartTigerDrive(bool isTiger)
             }
             else
             {
-                if (life > 1)
+                if (life > 1 && !isSlide && !invincible)
                 {
                     DoHurt();
                 }
-                else if (!isSlide) SetDead(DeadMode.Normal);
+                else if (!isSlide && !invincible) SetDead(DeadMode.Normal);
             }
         }
         else if (other.CompareTag("Obstacle") || other.CompareTag("Obstacle_Interective"))
