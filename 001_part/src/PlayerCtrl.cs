@@ -249,6 +249,9 @@ public class PlayerCtrl : MonoBehaviour
         }
         //执行转弯逻辑。
         applyTurn();
+        applyJump();
+        applyDown();
+        applyAnimation();
         //执行向左右前移动逻辑。
         applyShift();
         //通过相反的运算，得到玩家究竟朝哪个方向前进。
