@@ -780,7 +780,7 @@ public class PlayerRopeFlap
         {
             if (Master.gameState == GameState.Invincibility)
             {
-                curState = State_None;
+                OnFinished();
             }
             else
             {
