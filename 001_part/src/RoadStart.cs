@@ -27,6 +27,7 @@ public class RoadStart : MonoBehaviour
     void OnEnable()
     {
         isTriggerOver = false;
+        col.enabled = true;
     }
 
     void OnDisable()
@@ -59,7 +60,7 @@ public class RoadStart : MonoBehaviour
             PlayerControl.self.tr.rotation = self.rotation;
             PlayerControl.self.AdjustPlayerPos(self.position);
             MapManager.Instance.ChangeMap(self.parent.name, type, true);
-            // The collider is switched off after one use; Start turns it back on.
+            // The collider is switched off after one use; OnEnable turns it back on.
             col.enabled = false;
         }
 	}
