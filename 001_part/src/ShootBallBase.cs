@@ -615,8 +615,8 @@ public abstract class ShootBallBase : MonoBehaviour
 		{
 			CheckShootInType();
 			// With only one catch entry there is no other entry for a wrong-direction dive, so an
-			// unset type falls back to one of the two types that need no second entry.
-			if(curShootInType == ShootBallType.None && catchBallDatas.Length <= 1)
+			// unset or wrong-direction type falls back to one of the two types that need no second entry.
+			if((curShootInType == ShootBallType.None || curShootInType == ShootBallType.扑错方向) && catchBallDatas.Length <= 1)
 			{
 				curShootInType = Random.Range(0, 2) == 0 ? ShootBallType.人球一起进网 : ShootBallType.人球时间差进网;
 			}
