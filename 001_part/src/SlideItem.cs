@@ -26,8 +26,8 @@ public class SlideItem : MonoBehaviour {
     {
         if (other.CompareTag("Player"))
         {
-            // A spline bar counts as cleared only while sliding, and SetDead runs otherwise. A
-            // plain bar always counts as cleared.
+            // A spline bar counts as cleared only while sliding, and SetDead runs otherwise unless the
+            // player is invincible. A plain bar always counts as cleared.
             if (isSpline)
             {
                 if (PlayerControl.self.isSlide)
@@ -37,7 +37,7 @@ public class SlideItem : MonoBehaviour {
                         PriviVelManager.getInstance().mInf.AddSlideObstacle();
                     }
                 }
-                else
+                else if (!PlayerControl.self.invincible)
                     SetDead();
             }
             else
