@@ -71,11 +71,12 @@ public class ToySceneDoor : MonoBehaviour {
 								// Last ground with no next piece: the door is parked on its final
 								// segment.
 								if(groundTrackInfo.id == -1){//到头了，移动到线段终点
-									isNewRoad = false;
 									dis = groundTrackInfo.deltaDistance;
-									UpdateMapNodePoint();
-									transform.position = startPoint + roadDir * dis;
-									transform.rotation = Quaternion.LookRotation(roadDir, Vector3.up);
+									if(MapManager.Instance.nextMap && UpdateMapNodePoint()){
+										isNewRoad = false;
+										transform.position = startPoint + roadDir * dis;
+										transform.rotation = Quaternion.LookRotation(roadDir, Vector3.up);
+									}
 									return;
 								}
 							}else{
