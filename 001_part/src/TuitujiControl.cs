@@ -88,7 +88,7 @@ public class TuitujiControl : ItemControl
         if (type == 1)
         {
             UpdateItem();
-            if (Master.gameState == GameState.Run)
+            if (Master.gameState == GameState.Run && ani != null)
                 ani.Play(animName);
             else
             {
@@ -100,7 +100,7 @@ public class TuitujiControl : ItemControl
         {
             // Squared distance, so sqrtDistance must be a squared value.
             curSqrtDistance = Vector3.SqrMagnitude(self.position - PlayerControl.self.tr.position);
-            if (curSqrtDistance < sqrtDistance)
+            if (curSqrtDistance < sqrtDistance && ani != null)
             {
                 ani.Play(animName);
             }
