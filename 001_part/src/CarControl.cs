@@ -39,7 +39,7 @@ public class CarControl : MonoBehaviour {
 			// Moves the parent rather than the car, so everything under that parent travels with
 			// it.
 			if(Vector3.Distance(transform.position, PlayerControl.self.transform.position) < distance)
-				transform.parent.Translate(-speed * transform.forward * Time.deltaTime);
+				transform.parent.Translate(-speed * transform.forward * Time.deltaTime, Space.World);
 		}
 	}
 }

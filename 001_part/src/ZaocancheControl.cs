@@ -64,7 +64,7 @@ public class ZaocancheControl : MonoBehaviour {
 			float dis = Vector3.Distance(self.position , PlayerControl.self.tr.position);
 			if(dis < distance)
 			{
-				self.Translate(speed * -self.forward * Time.deltaTime);
+				self.Translate(speed * -self.forward * Time.deltaTime, Space.World);
 				// Stops once the cart is past the player, but only when distance is above 300, so
 				// the default of 300 never stops it.
 				if(Vector3.Dot(self.position - PlayerControl.self.tr.position ,-self.forward) > 0 && distance > 300)
