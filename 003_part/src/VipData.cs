@@ -15,6 +15,7 @@ public class VipData : IPayData
         int index = 0;
         string[] temps;
         string[] temps2;
+        int key = 0;
 
         DailyRewardData dailyRewardData = new DailyRewardData();
         // Split always yields at least one entry, so an empty showAttribute becomes one empty
@@ -37,21 +38,26 @@ public class VipData : IPayData
         {
             dailyRewardData = new DailyRewardData();;
             temps2 = temps[i].Split('_');
+            if (temps2.Length < 2 || temps2[0] == "" || temps2[1] == "")
+            {
+                continue;
+            }
 
             dailyRewardData.itemID = int.Parse(temps2[0]);
             dailyRewardData.count = int.Parse(temps2[1]);
 
             // Keys are entry positions, so running Init again overwrites entries instead of
             // duplicating them.
-            if (!m_DicDailyReward.ContainsKey(i))
+            if (!m_DicDailyReward.ContainsKey(key))
             {
-                m_DicDailyReward.Add(i, new DailyRewardData());
-                m_DicDailyReward[i] = dailyRewardData;
+                m_DicDailyReward.Add(key, new DailyRewardData());
+                m_DicDailyReward[key] = dailyRewardData;
             }
             else
             {
-                m_DicDailyReward[i] = dailyRewardData;
+                m_DicDailyReward[key] = dailyRewardData;
             }
+            ++key;
         }
     }
 
