@@ -145,9 +145,12 @@ public class ChangeModelTool : MonoBehaviour
                         // The new prefab must have the same controller and a BoxCollider on its
                         // root object.
                         BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                        newCollider.isTrigger = oldCollider.isTrigger;
-                        newCollider.center = oldCollider.center;
-                        newCollider.size = oldCollider.size;
+                        if (oldCollider != null)
+                        {
+                            newCollider.isTrigger = oldCollider.isTrigger;
+                            newCollider.center = oldCollider.center;
+                            newCollider.size = oldCollider.size;
+                        }
 
                         SongshukickCtrol newCtrol = obj.GetComponent<SongshukickCtrol>();
                         // DestroyImmediate is used because Destroy does not take effect in edit
@@ -168,9 +171,12 @@ public class ChangeModelTool : MonoBehaviour
                             Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                         }
                         BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                        newCollider.isTrigger = oldCollider.isTrigger;
-                        newCollider.center = oldCollider.center;
-                        newCollider.size = oldCollider.size;
+                        if (oldCollider != null)
+                        {
+                            newCollider.isTrigger = oldCollider.isTrigger;
+                            newCollider.center = oldCollider.center;
+                            newCollider.size = oldCollider.size;
+                        }
 
                         MonkeyWalkControl newCtrol = obj.GetComponent<MonkeyWalkControl>();
                         DestroyImmediate(newCtrol);
@@ -190,9 +196,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponent<SongshukickCtrol>() != null)
                 {
@@ -208,9 +217,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponent<MoveObstacleCtrol>() != null)
                 {
@@ -225,9 +237,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponent<TigerControl>() != null)
                 {
@@ -242,9 +257,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponent<TigerControl1>() != null)
                 {
@@ -259,9 +277,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponent<GunMuControll>() != null)
                 {
@@ -277,9 +298,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = obj.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
                 }
                 else if (configs[i].foundTrans[j].GetComponentInChildren<MonkeyJump>() != null)
                 {
@@ -296,9 +320,12 @@ public class ChangeModelTool : MonoBehaviour
                         Debug.Log(configs[i].foundTrans[j].name + "碰撞盒没找到！");
                     }
                     BoxCollider newCollider = newCtrl.gameObject.GetComponent<BoxCollider>();
-                    newCollider.isTrigger = oldCollider.isTrigger;
-                    newCollider.center = oldCollider.center;
-                    newCollider.size = oldCollider.size;
+                    if (oldCollider != null)
+                    {
+                        newCollider.isTrigger = oldCollider.isTrigger;
+                        newCollider.center = oldCollider.center;
+                        newCollider.size = oldCollider.size;
+                    }
 
                     // Both hierarchies must also contain a StartMonkeyJump with its own
                     // BoxCollider; its settings are copied the same way.
