@@ -28,20 +28,22 @@ class LevelSymbolItem : MonoBehaviour
         num.text = "" + message.id;
         {
             // Each material slot is set to light when the level is open, dark when locked.
-            for (var i = 0; i < body.materials.Length; i++)
+            var mats = body.materials;
+            for (var i = 0; i < mats.Length; i++)
             {
                 if (message.isOpen)
                 {
-                    body.materials[i] = lightBody;
+                    mats[i] = lightBody;
                 }
                 else
                 {
-                    body.materials[i] = darkBody;
+                    mats[i] = darkBody;
                     body.material = darkBody;
                 }
 
 
             }
+            body.materials = mats;
         }
         // Zero stars hides every star; otherwise all show, the first starNumber lit, e.g. 2 of 3
         // lit.
