@@ -106,13 +106,13 @@ public partial class VipManager : MonoBehaviour
         VipData tempData;
         List<VipData> tempList = new List<VipData>();
         FileUtil.loadConfig<List<VipData>>(VIPXMLFILENAME, ref tempList, OnLoadConfig, false);
+        m_DicVipData.Clear();
         if (tempList != null && tempList.Count > 0)
         {
             count = tempList.Count;
             for (int i = 0; i < count; i++)
             {
-                // Add throws on a repeated level, so each config entry needs a unique level and
-                // the dictionary must not already hold it.
+                // Add throws on a repeated level, so each config entry needs a unique level.
                 tempData = (VipData)(tempList[i]);
                 tempData.Init();
                 m_DicVipData.Add(tempData.level, tempData);

@@ -148,13 +148,13 @@ public class PrivilegeManage
 
         // The callback lets a config update trigger this load again.
         FileUtil.loadConfig(c_privilege_attrs_filename, ref list, OnCfgUpdateResult, false);
+        this.m_dicPrivilege.Clear();
         foreach (PrivilegeItem item in list)
         {
             // init() must run before the item is stored, so that readers of the dictionary see
             // filled lists.
             item.init();
-            // Dictionary.Add throws if two rows share an ID, or if an ID is already present from
-            // an earlier load.
+            // Dictionary.Add throws if two rows share an ID.
             this.m_dicPrivilege.Add(item.ID, item);
         }
     }
