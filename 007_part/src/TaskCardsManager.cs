@@ -75,8 +75,8 @@ public class TaskCardsManager
     /// </summary>
     public void AddTaskID()
     {
-        // Step example with 3 cards: 0→1→2→3, then back to 0. The value can equal Count.
-        if((this.m_curTask + 1) > this.m_taskCardsManager.Count) {
+        // Step example with 3 cards: 0→1→2, then back to 0. The value stays below Count.
+        if((this.m_curTask + 1) >= this.m_taskCardsManager.Count) {
             this.m_curTask = 0;
         }
         else {
