@@ -122,6 +122,7 @@ public class ChallengeRankUI : IptvPanel
         if (ChallengeManager.instance.rankChallengeUsersInfo == null)
         {
             Debug.LogError("wrong");
+            GameHelper.HidePanelCustom(UIManager.instance, "currentUI/LoadWaitUI");
             return;
         }
         int length2 = ChallengeManager.instance.rankChallengeUsersInfo.Length;
@@ -140,8 +141,8 @@ public class ChallengeRankUI : IptvPanel
             m_ChallengeRankList.Add(challengeRankUIItem);
             challengeRankUIItem.Refresh(ChallengeManager.instance.rankChallengeUsersInfo[i], ChallengeManager.instance.mChallengeUserInfo);
         }
-        // The wait overlay opened in Show is hidden only here, so the null-data early return above
-        // leaves it open.
+        // The wait overlay opened in Show is hidden here, and also on the null-data early return
+        // above.
         GameHelper.HidePanelCustom(UIManager.instance, "currentUI/LoadWaitUI");
     }
 
