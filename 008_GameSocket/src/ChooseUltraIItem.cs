@@ -12,12 +12,13 @@ public class ChooseUltraIItem : MonoBehaviour {
         {
             roleId = roleid;
             gameObject.SetActive(true);
-            // Both bounds are exclusive, so 31 and 31 plus the pet count take the sprite branch.
-            if (roleid > 31
+            // The lower bound is inclusive and the upper exclusive, so 31 plus the pet count takes the sprite branch.
+            if (roleid >= 31
                && roleid < 31 + PetManager.SharedPetManager().GetPetCount())
             {//宠物
                 // 34 falls inside the pet range but still shows a sprite, not a Spine model.
                 if (roleid == 34) {//在这里判断是宠物还是雷欧
+                    UI_TransformExtension.DeleteAllChild(avatarPos);
                     avatar.gameObject.SetActive(true);
                     avatar.spriteName = ItemManager.instance.GetItem(roleid).spriteName;
                     avatar.SetMaxScale(110);
@@ -37,6 +38,7 @@ public class ChooseUltraIItem : MonoBehaviour {
             }
             else
             {//雷欧
+                UI_TransformExtension.DeleteAllChild(avatarPos);
                 avatar.gameObject.SetActive(true);
                 avatar.spriteName = ItemManager.instance.GetItem(roleid).spriteName;
                 avatar.SetMaxScale(110);
