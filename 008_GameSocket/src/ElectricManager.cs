@@ -119,6 +119,13 @@ public class ElectricManager : MonoBehaviour {
     /// </summary>
     List<DropElectricItemConfig> GetReaminConfig()
     {
+        DateTime now = DateTime.Now;
+        DateTime time = ElectricLastGetTime;
+        if (time.DayOfYear < now.DayOfYear || time.Year < now.Year)
+        {
+            ElectricLastGetTime = now;
+            ResetTodayCount();
+        }
         List<DropElectricItemConfig> leftItems = new List<DropElectricItemConfig>();
         foreach (var item in dropItems)
         {
