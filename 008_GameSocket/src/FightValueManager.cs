@@ -87,8 +87,8 @@ public class FightValueManger : MonoBehaviour {
         else
         {
             Debug.LogError("wrong");
-            // Callers receive null for an unknown id, which GetTotalFightValue dereferences
-            // without checking.
+            // Callers receive null for an unknown id, which GetTotalFightValue leaves out of
+            // the total.
             return null;
         }
     }
@@ -109,13 +109,15 @@ public class FightValueManger : MonoBehaviour {
         Debug.LogError("_data :" + _data);
         
 
-        totalValue = _data.baseCombatValue + _item.Level * _data.addLevelValue;
+        if (_data != null)
+            totalValue = _data.baseCombatValue + _item.Level * _data.addLevelValue;
         //宠物
         if (PetManager.instance.cur_PetId > 0)
         {
             _item = ItemManager.instance.GetItem(PetManager.instance.cur_PetId);
             _data = GetFightValueData(PetManager.instance.cur_PetId);
-            totalValue = totalValue + _data.baseCombatValue + _item.Level * _data.addLevelValue;
+            if (_data != null)
+                totalValue = totalValue + _data.baseCombatValue + _item.Level * _data.addLevelValue;
         }
         
 
