@@ -751,9 +751,9 @@ public class GameUI : IptvPanel {
         if (is_PetSkillGetBox)
         {
             i_GetBoxTime += Time.deltaTime;
-            // The box timer compares against the fixed 20 s minimum, so with the skill a box drops
-            // about every 20 seconds of real time.
-            if (i_GetBoxTime >= m_GetBoxMinCDTime)
+            // The box timer compares against the drawn interval, so with the skill a box drops
+            // every 21 to 79 seconds of real time.
+            if (i_GetBoxTime >= m_GetBoxCDTime)
             {
                 PlayBoxAnim();
                 SetPetSkillGetBoxCDTime();
@@ -1140,7 +1140,7 @@ public class GameUI : IptvPanel {
         int minute = Mathf.FloorToInt(limitTime / 60f);
         limitTime %= 60f;
         int second = Mathf.FloorToInt(limitTime);
-        string timeText = limitTime.ToString("f2");
+        string timeText = limitTime.ToString("f2", System.Globalization.CultureInfo.InvariantCulture);
         // The "f2" format always leaves two digits after the point, so the second part of the
         // split is the hundredths, e.g. 65.437 seconds gives minute 1, second 5 and "5.44", so
         // hundredth 44.
