@@ -200,6 +200,7 @@ public class GuidUI : MonoBehaviour
 			if (Time.timeScale < 0.1f)
 			{
 				Time.timeScale = 0;
+				yield break;
 			}
 			
 			// WaitForSeconds runs on scaled time, so this step lengthens as the scale falls.
@@ -212,6 +213,7 @@ public class GuidUI : MonoBehaviour
 	{
 		blackBac.SetActive(false);
 		
+		StopCoroutine("SlowTimeScale");
 		LTUIInterface.instance.ResumeGame();
 		
 		
