@@ -88,8 +88,7 @@ public class ItemTipUI : IptvPanel
         itemTipLabel.text = tipsStr[index] + modelId;
     }
     /// <summary>
-    /// Records the model and version and shows the panel without calling Refresh, so the label
-    /// keeps whatever text it had.
+    /// Records the model and version, shows the panel and refreshes the label with the loading tip.
     /// </summary>
     public void showLoadTips(string _modelId,int _version)
     {
@@ -98,6 +97,7 @@ public class ItemTipUI : IptvPanel
         curType = BoxRewardType.GETINGPETTIPS;
         string[] strArr = _modelId.Split('_');
         modelId = strArr[0];
+        Refresh(curType);
     }
     public void OnClose()
     {
