@@ -60,9 +60,10 @@ public class LoadPackageModel : MonoBehaviour
         {
             m_AnimatorList[Index].InterruptMatchTarget(true);
             m_AnimatorList[Index].SetTrigger("IsWakeUp");
-            // Assumes m_AnimatorWingList is as long as m_AnimatorList; a model with no wing leaves
-            // it shorter and this index can go out of range.
-            m_AnimatorWingList[Index].SetTrigger("IsWakeUp");
+            // A model with no wing leaves m_AnimatorWingList shorter than m_AnimatorList, so its
+            // length is checked separately.
+            if (m_AnimatorWingList.Count > Index)
+                m_AnimatorWingList[Index].SetTrigger("IsWakeUp");
         }
        
 
@@ -73,7 +74,8 @@ public class LoadPackageModel : MonoBehaviour
             {
                 m_AnimatorList[0].InterruptMatchTarget(true);
                 m_AnimatorList[0].SetTrigger("IsWakeUp");
-                m_AnimatorWingList[0].SetTrigger("IsWakeUp");
+                if (m_AnimatorWingList.Count > 0)
+                    m_AnimatorWingList[0].SetTrigger("IsWakeUp");
             }
           
         }
