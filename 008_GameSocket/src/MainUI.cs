@@ -218,11 +218,11 @@ public class MainUI : MonoBehaviour
 			setArea.localPosition = Vector3.zero;
 			closeArea.localPosition = Vector3.zero;
 		}
-		if (AldeniaManager.instance.aldeniaSDK.isPPS())
+		if (AldeniaManager.instance.aldeniaSDK != null && AldeniaManager.instance.aldeniaSDK.isPPS())
 		{
 			QBSprite.spriteName = "";
 		}
-		else if (AldeniaManager.instance.aldeniaSDK.is4399())
+		else if (AldeniaManager.instance.aldeniaSDK != null && AldeniaManager.instance.aldeniaSDK.is4399())
 		{
 			QBSprite.spriteName = "";
 		}
