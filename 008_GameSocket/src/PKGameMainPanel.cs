@@ -395,10 +395,14 @@ public class PKGameMainPanel : IptvPanel
 
     public void RefreshStarsShow()
     {
-        // Turns on one star per win point, starting from the first. With zero points the method
-        // returns and no star is touched. Stars that are already on are never turned off here, and
-        // more than 3 points would run past the stars array.
+        // Turns off every star, then turns on one star per win point, starting from the first.
+        // With zero points the method returns with all stars off. More than 3 points would run
+        // past the stars array.
         int _playWinNum = RankLogic.instance.GetWinPointByScore(ChallengeManager.PlayerPoint);
+        for (int i = 0; i < stars.Length; i++)
+        {
+            stars[i].gameObject.SetActive(false);
+        }
         if (_playWinNum == 0)
         {
             return;

@@ -235,11 +235,14 @@ public class PKMatchPanel : MonoBehaviour
         enemyNickNameText.text = _enemyName;
     }
     /// <summary>
-    /// Only turns stars on, never off, so stars lit earlier stay lit; a point count above the array
-    /// length throws.
+    /// Turns every star off, then one on per point; a point count above the array length throws.
     /// </summary>
     private void RefreshStar(int _point, GameObject[] go)
     {
+        for (int i = 0; i < go.Length; i++)
+        {
+            go[i].SetActive(false);
+        }
         if (_point == 0) return;
         for (int i = 0; i < _point; i++)
         {
