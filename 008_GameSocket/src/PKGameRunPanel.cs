@@ -95,6 +95,7 @@ public class PKGameRunPanel : IptvPanel
 
     //最后10秒声效开始执行的时间
     public float aniTime = 11;
+    private float m_aniTimeStart;
     #endregion
 
     #region 战斗力
@@ -181,6 +182,7 @@ public class PKGameRunPanel : IptvPanel
     public void Awake()
     {
         instance = this;
+        m_aniTimeStart = aniTime;
         m_vec3Buff1 = m_buffAttack.transform.localPosition;
         m_vec3Buff2 = m_buffDefense.transform.localPosition;
         m_vec3Prop1 = attackPropInfo.button.transform.localPosition;
@@ -432,6 +434,7 @@ public class PKGameRunPanel : IptvPanel
         initSelf();
         StartCoroutine(ShowVSSprite());
         currentTime = startTime;
+        aniTime = m_aniTimeStart;
         m_isTarget = false;
         countTimeText.text = "";
         countTimeText.gameObject.SetActive(true);
