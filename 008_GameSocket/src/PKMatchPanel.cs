@@ -41,8 +41,8 @@ public class PKMatchPanel : MonoBehaviour
     private int tempEnemyIndex;
 
     /// <summary>
-    /// RandomSelect and InitMatchList run only once, so the bucket lists keep the opponents loaded
-    /// at that moment for the panel's lifetime.
+    /// RandomSelect runs only once, so the bucket lists keep the opponents loaded at that moment
+    /// for the panel's lifetime.
     /// </summary>
     void Awake()
     {
@@ -109,13 +109,14 @@ public class PKMatchPanel : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only the score split is cleared here; InitMatchList does not run again, so after the first
-    /// disable MatchLowAI sees an empty list.
+    /// Only the score split is reset here; InitMatchList refills it so MatchLowAI has entries on the
+    /// next enable.
     /// </summary>
     void OnDisable()
     {
         lowLevel = new List<UserInfo>();
         highLevel = new List<UserInfo>();
+        InitMatchList();
     }
     void ShowStar()
     {
@@ -396,10 +397,11 @@ public class PKMatchPanel : MonoBehaviour
     }
     /// <summary>
     /// Keeps buckets within 8 NeedScore of the player's, so at most five (offsets -8, -4, 0, +4,
-    /// +8). canMatchRank is never cleared, so each re-enable appends the buckets again.
+    /// +8). canMatchRank is cleared first, so each re-enable rebuilds the buckets.
     /// </summary>
     private void SelectRankByMyOwn()
     {
+        canMatchRank.Clear();
         for (int i = 0; i < matchedRank.Count; i++)
         {
             int need = RankLogic.instance.GetRankByScore(matchedRank[i][0].UserScore).NeedScore;
