@@ -42,9 +42,9 @@ public class PKRecordUserSkill
     public int GetRoleSkillID(int roleID)
     {
         var allRoleAttr = RoleManager.instance.GetRoleAttrs();
-        // The loop runs one past the list end, but only a roleID of 1 to Count matches; anything
+        // The loop covers the list, so only a roleID of 1 to Count matches; anything
         // else returns 0, as does a role never stored.
-        for (int i = 0; i < allRoleAttr.Count + 1; i++)
+        for (int i = 0; i < allRoleAttr.Count; i++)
         {
             if (roleID - 1 == i)
             {
