@@ -138,8 +138,8 @@ public class PKSkillPanel : IptvPanel
     public void RefreshButtonsStatus(int index)
     {
         s_saveButtonIndex = index;
-        // The loop stops at Count - 1, so the last skill never gets a highlight.
-        for (int i = 0; i < m_skillList.Count - 1; i++)
+        // Every skill's highlight follows the index, the last one included.
+        for (int i = 0; i < m_skillList.Count; i++)
         {
             if (i == index)
             {
@@ -154,8 +154,8 @@ public class PKSkillPanel : IptvPanel
 
     private void RefreshInfor()
     {
-        // The last skill's icon is also left unset.
-        for (int i = 0; i < m_skillList.Count - 1; i++)
+        // Every skill's icon is set, the last one included.
+        for (int i = 0; i < m_skillList.Count; i++)
         {
             ImageUtil.SetSprite(m_skillIcon[i], m_skillList[i].highSkillName);
         }
