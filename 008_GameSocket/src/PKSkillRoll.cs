@@ -111,12 +111,13 @@ public class PKSkillRoll : MonoBehaviour
         {
             if (m_time > 0)
             {
+                m_time -= Time.deltaTime;
+                if (m_time < 0.1f) { m_time = 0; }
                 if (m_time == 0)
                 {
                     if (m_tweenAniamtion != null) m_tweenAniamtion.DORestart();
                     playOnce();
                 }
-                if (m_time < 0.1f) { m_time = 0; }
                 RefreshProgressCD();
                 RefreshTextCD();
                 RefreshActive();
