@@ -83,6 +83,7 @@ public class PayTwiceInterfaceUI : IptvPanel
                 default:
                     if (_payAttr == null || m_showCustom != m_oldShowCustom || (_payAttr as RoleAttr).showIndex != m_payIndex)
                     {
+                        m_oldShowCustom = m_showCustom;
                         _payAttr = RoleManager.instance.getRoleAttrsByItemIDByIndex(m_payIndex);
                     }
                     break;
