@@ -78,6 +78,10 @@ public class PetAnimalConfigs : IPayData, IItemData, IPropertyData, ICommonPay
         if (!String.IsNullOrEmpty(quickUpgradePayConfigId))
         {
             string[] temp = quickUpgradePayConfigId.Split(',');
+            if (quickUpgradePayConfigIdList == null)
+            {
+                quickUpgradePayConfigIdList = new List<int>();
+            }
             int c = temp.Length;
             int v;
             for (int i = 0; i < c; i++)
