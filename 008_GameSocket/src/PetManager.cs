@@ -48,12 +48,13 @@ public partial class PetManager : MonoBehaviour
         if (null != listPetAttr && listPetAttr.Count > 0)
         {
             len = listPetAttr.Count;
+            m_DicPetAttr.Clear();
             for (int i = 0; i < len; i++)
             {
                 petAttr = listPetAttr[i];
                 petAttr.Init();
-                // Dictionary.Add throws on a duplicate itemId, including when it runs again over
-                // entries that are already loaded.
+                // Dictionary.Add throws on a duplicate itemId within the config; entries from an
+                // earlier load are cleared above.
                 m_DicPetAttr.Add(petAttr.itemId, petAttr);
             }
             // The count is the number of config entries. GetOwnPetCount uses it as the id range
