@@ -571,6 +571,7 @@ public class PetUIItem : MonoBehaviour
                     RefreshItem(cur_PetAttr.itemId);
                 }
             });
+            return;
         }
         LogSender.SaveIntentPayInfo(
                 PayReason.恢复体力1, 1, 1, cur_OnekeyHatchPrice,
@@ -799,7 +800,7 @@ public class PetUIItem : MonoBehaviour
         ItemCountChangeEvent _evt = (ItemCountChangeEvent)evt;
         // Only count changes of this card's own pet trigger a redraw with the model and the egg
         // display.
-        if ((int)_evt.itemId == cur_PetAttr.itemId)
+        if (cur_PetAttr != null && (int)_evt.itemId == cur_PetAttr.itemId)
         {
             RefreshItem(cur_PetAttr.itemId, false, true);
             PetUI.instance.ShowGetPetEgg(cur_PetAttr.itemId);
@@ -809,7 +810,7 @@ public class PetUIItem : MonoBehaviour
     private void OnItemUpgrade(object sender, GameEvent evt)
     {
         ItemUpgradeEvent _evt = (ItemUpgradeEvent)evt;
-        if ((int)_evt.itemId == cur_PetAttr.itemId)
+        if (cur_PetAttr != null && (int)_evt.itemId == cur_PetAttr.itemId)
         {
         }
     }
@@ -819,7 +820,7 @@ public class PetUIItem : MonoBehaviour
         OnPetEquipChangeEvent _evt = (OnPetEquipChangeEvent)evt;
 
         // When another pet replaces this one, this card falls back to offering Equip.
-        if (_evt.prePetId == cur_PetAttr.itemId)
+        if (cur_PetAttr != null && _evt.prePetId == cur_PetAttr.itemId)
         {
             objEquipBtn.SetActive(true);
             objDontEquipBtn.SetActive(false);
