@@ -135,6 +135,8 @@ public class PlantingTreePanel : IptvPanel
 
 	private float countDownNum = 10f;
 
+	private Coroutine countDownCoroutine;
+
 	public Text countDownText;
 
 	public Text coinNum;
@@ -564,6 +566,11 @@ public class PlantingTreePanel : IptvPanel
 		// per second, matching two items per swingDelayTime.
 		energySlider.maxValue = totalRewardCount;
 		float delay = 0.01f;
+		if (tempTotalCount <= 0)
+		{
+			SwingOver();
+			yield break;
+		}
 		while (delay > 0f)
 		{
 			if (tempTotalCount <= 0)
@@ -891,7 +898,7 @@ public class PlantingTreePanel : IptvPanel
 			// Stops any older countdown first, so two countdowns never write to the text at once.
 			// This also stops every other coroutine on this panel.
 			StopAllCoroutines();
-			StartCoroutine(TimeCountDown(countDownNum));
+			countDownCoroutine = StartCoroutine(TimeCountDown(countDownNum));
 			return;
 		}
 		if (timeSpan.TotalSeconds >= (double)coolDownTime[coolDownTime.Length - 1])
@@ -903,7 +910,7 @@ public class PlantingTreePanel : IptvPanel
 		isCanCountDown = true;
 		ShowCountDownText();
 		StopAllCoroutines();
-		StartCoroutine(TimeCountDown(countDownNum));
+		countDownCoroutine = StartCoroutine(TimeCountDown(countDownNum));
 	}
 
 	private IEnumerator TimeCountDown(float _time)
@@ -998,7 +1005,11 @@ public class PlantingTreePanel : IptvPanel
 	{
 		// Stops the running countdown before visits are re-enabled. The text it would keep writing
 		// is cleared.
-		StopAllCoroutines();
+		if (countDownCoroutine != null)
+		{
+			StopCoroutine(countDownCoroutine);
+			countDownCoroutine = null;
+		}
 		HideCountDownText();
 		CommonDefine.LastVisitFriendTime = "0";
 	}
