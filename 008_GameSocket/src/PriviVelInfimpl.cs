@@ -455,7 +455,7 @@ public class PriviVelInfimpl : PriviVelInf
                 break;
             case PropType.Helmet:
                 PropManager.instance.UseShield(false,true);
-                GameUI.instnce.IsShowPropProgress(PropType.Magnet, true);
+                GameUI.instnce.IsShowPropProgress(PropType.Helmet, true);
                 break;
             case PropType.DoubleCoin:
                 //双倍钱币
