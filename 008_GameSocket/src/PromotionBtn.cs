@@ -97,7 +97,9 @@ public class PromotionBtn : MonoBehaviour {
                                 }
                             } else {
                                 hasPromotion = true;
-                                img.gameObject.SetActive(true);
+                                if (img != null) {
+                                    img.gameObject.SetActive(true);
+                                }
                                 if (img != null && usePromotionTex) {
                                     img.texture = this.data.bannerTexture;
                                 }
