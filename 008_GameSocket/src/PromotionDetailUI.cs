@@ -29,6 +29,7 @@ public class PromotionDetailUI : IptvPanel
     /// Loads the detail image only when it was not cached on the entry.
     /// </summary>
     IEnumerator DownImg() {
+        yield return null;
         if (data != null) {
             if (data.imgTexture == null) {
                 WWW dataImg = new WWW(data.img);
@@ -36,8 +37,8 @@ public class PromotionDetailUI : IptvPanel
                 img.texture = dataImg.texture;
             }
         }
-        // OnEnable fires while ShowPanel runs, before SetData, so this coroutine sees the entry
-        // from the previous opening, or null the first time.
+        // OnEnable fires while ShowPanel runs, before SetData, so this coroutine waits one frame
+        // before reading the entry.
         yield return 0;
     }
 
