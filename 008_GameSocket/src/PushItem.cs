@@ -138,7 +138,7 @@ public class PushItem
         int selected;
         if (pushType != -1)
         {
-            if (randomTypeList.Contains(pushType))//特定推荐
+            if (randomTypeList.Contains(pushType) || pushType == (int)PushBuyType.Card)//特定推荐
             {
                 return (PushBuyType)pushType;
             }
@@ -165,7 +165,7 @@ public class PushItem
         {
             randomTypeList.Add(1);
         }
-        if (RoleManager.instance.IsCruRoleMaxLevel())
+        if (!RoleManager.instance.IsCruRoleMaxLevel())
         {
             randomTypeList.Add(2);
         }

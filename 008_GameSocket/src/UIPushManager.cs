@@ -73,7 +73,7 @@ public class UIPushManager : MonoBehaviour
 		{
 			randomTypeList.Add((int)PushBuyType.Role);
 		}
-		if (RoleManager.instance.IsCruRoleMaxLevel())
+		if (!RoleManager.instance.IsCruRoleMaxLevel())
 		{
 			randomTypeList.Add((int)PushBuyType.RoleUpgrad);
 		}
