@@ -424,6 +424,7 @@ public class RoleUI : IptvPanel
                         CompetitionUI.Is_JoinCompetition = false;
                     }
                 }, false);
+                return;
             }
         }
         GameHelper.HidePanelCustom(UIManager.instance, "currentUI/RoleUI", false);
