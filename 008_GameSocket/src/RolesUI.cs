@@ -277,9 +277,9 @@ public class RolesUI : MonoBehaviour
 
         initBeastTime();
 
-        // Stops any earlier pet-icon loop (and any fight-value animation) before starting a new
-        // one, so only one loop cycles the icon.
-        StopAllCoroutines();
+        // Stops any earlier pet-icon loop before starting a new one, so only one loop cycles the
+        // icon.
+        StopCoroutine("slidePetIcon");
         StartCoroutine("slidePetIcon");
     }
 
@@ -1326,6 +1326,7 @@ public class RolesUI : MonoBehaviour
         }
         else if (mRole.Count > 0 || !isSetRole)
         {
+            Item startRole = mRole;
             if (isSetRole)
             {
                 GameDataManager.setVal(G_DataType.SelRoleID, mRole.itemId);
@@ -1341,15 +1342,16 @@ public class RolesUI : MonoBehaviour
                 {
                     GameDataManager.setVal(G_DataType.SelRoleID, id);
                 }
+                startRole = ItemManager.instance.GetItem(id == 0 ? MIN_ROLE_ID : id);
             }
 
             GameDataManager.setVal(G_DataType.SelPetID, PetManager.SharedPetManager().GetSelectedPetId());
             GameDataManager.setVal(G_DataType.SelWeaponId, UIWeaponManager.instance.GetCurWeaponId());
             GameDataManager.setVal(G_DataType.SelEquipID, EquipmentManager.instance.GetCurrentEquipId());
-            GameDataManager.setVal(G_DataType.SelGameRoleWeaponLVL, mRole.Level);
-            GameDataManager.setVal(G_DataType.SelEquipLvl, mRole.Level);
+            GameDataManager.setVal(G_DataType.SelGameRoleWeaponLVL, startRole.Level);
+            GameDataManager.setVal(G_DataType.SelEquipLvl, startRole.Level);
             GameDataManager.setVal(G_DataType.SelGameDifficulty, LTUIInterface.instance.UIGameDifficulty);
-            LTUIInterface.instance.SelectRole(mRole.itemId);
+            LTUIInterface.instance.SelectRole(startRole.itemId);
             LTUIInterface.instance.IsTestPet = false;
 
             switch (LTUIInterface.instance.gameModel)
