@@ -251,6 +251,20 @@ public class ScoreLotteryManager : MonoBehaviour {
             }
         }
 
+        bool hasCandidate = false;
+        for (int i = 0; i < rlist.Count; i++)
+        {
+            if (rlist[i].Tag == "E" || itemIdsAvailable(rlist[i].RewardItemID))
+            {
+                hasCandidate = true;
+                break;
+            }
+        }
+        if (!hasCandidate)
+        {
+            return null;
+        }
+
         bool result = false;
         //根据概率随机抽取
         do
