@@ -108,12 +108,12 @@ public class ShoesAttr : IPayData
     }
 
     /// <summary>
-    /// The level is capped at the list length before indexing. With three ids, a level of 3 or more
-    /// gives index 3, which is past the last entry.
+    /// The level is capped at the last index before indexing. With three ids, a level of 2 or more
+    /// gives index 2, which is the last entry.
     /// </summary>
     public int getPayConfigIDUpgradeByLevel(int level)
     {
-        level = Mathf.Min(level, m_UpgradePayIdList.Count);
+        level = Mathf.Min(level, m_UpgradePayIdList.Count - 1);
         return m_UpgradePayIdList[level];
     }
 
