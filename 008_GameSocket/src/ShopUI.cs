@@ -156,16 +156,17 @@ public class ShopUI : IptvPanel {
 
         for (int i = 0; i < _configLength; i++)
         {
-            // Page and slot always use m_PageItemNum (6), even on iOS where the page count uses 4.
-            _pageIndex = i / m_PageItemNum;
-            _itemIndexInEachPage = i % m_PageItemNum;
+            // Page and slot use the same per-page count as the page count: 6, or 4 on iOS.
+            int _itemsPerPage = DataController.IsIos ? m_IOSPageItemNum : m_PageItemNum;
+            _pageIndex = i / _itemsPerPage;
+            _itemIndexInEachPage = i % _itemsPerPage;
             GameObject _obj = Instantiate(objShopItemPrefab);
             if (DataController.IsIos)
             {
                 _obj.transform.parent = IOSTransItemFather;
                 // iOS lays items out in one row at a fixed y of -550, spaced m_WidthAdd + 40; the
                 // paging moves in OnClickNextPageBtn use the same spacing.
-                _obj.transform.localPosition = new Vector3(m_StartPos.x + 20 + (m_WidthAdd+40) * (_itemIndexInEachPage + _pageIndex * m_ColumnNum), -550, 0);
+                _obj.transform.localPosition = new Vector3(m_StartPos.x + 20 + (m_WidthAdd+40) * (_itemIndexInEachPage + _pageIndex * m_IOSPageItemNum), -550, 0);
             }
             else
             {
@@ -355,7 +356,7 @@ public class ShopUI : IptvPanel {
         cur_PageIndex++;
         if (DataController.IsIos)
         {
-            m_EndItemFatherPos = -(m_WidthAdd+40) * m_ColumnNum * cur_PageIndex;
+            m_EndItemFatherPos = -(m_WidthAdd+40) * m_IOSPageItemNum * cur_PageIndex;
             IOSTransItemFather.DOLocalMoveX(m_EndItemFatherPos, m_MoveAnimTime, false);
         }
         else
@@ -376,7 +377,7 @@ public class ShopUI : IptvPanel {
         cur_PageIndex--;
         if (DataController.IsIos)
         {
-            m_EndItemFatherPos = -(m_WidthAdd + 40) * m_ColumnNum * cur_PageIndex;
+            m_EndItemFatherPos = -(m_WidthAdd + 40) * m_IOSPageItemNum * cur_PageIndex;
             IOSTransItemFather.DOLocalMoveX(m_EndItemFatherPos, m_MoveAnimTime, false);
         }
         else
