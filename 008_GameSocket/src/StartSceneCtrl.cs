@@ -157,6 +157,12 @@ public class StartSceneCtrl : MonoBehaviour {
     /// </summary>
     private void PlayPlayer2Anima() {
         int level = RoleManager.instance.GetRoleLevel(roleIndex);
+        StopCoroutine("DestroyPlayer");
+        if (player2 != null && player1 != player2) {
+            if (player1 != null)
+                Destroy(player1);
+            player1 = player2;
+        }
         player2 = RoleManager.instance.getRoleModel(roleIndex);
 
         // The coroutine starts before the new model is parented. After durTime it removes the
@@ -187,7 +193,7 @@ public class StartSceneCtrl : MonoBehaviour {
     {
         yield return new WaitForSeconds(durTime);
         // player1 is destroyed only when a replacement exists, so the boat is never left empty. If
-        // PlayPlayer2Anima runs twice within durTime, both coroutines read the same player2.
+        // PlayPlayer2Anima runs again within durTime, it stops this coroutine and swaps at once.
         if (player1 != null && player2 != null)
             Destroy(player1);
         if (player2 != null)
