@@ -177,7 +177,7 @@ public class TextureTool : MonoBehaviour
 
                 if (File.Exists(data.Path))
                 {
-                    www = new WWW(data.Path);
+                    www = new WWW(new Uri(data.Path).AbsoluteUri);
                     yield return www;
                     if (string.IsNullOrEmpty(www.error))
                     {
