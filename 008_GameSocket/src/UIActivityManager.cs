@@ -263,7 +263,7 @@ public class UIActivityManager
             try
             {
                 // Clears before parsing, so a failed parse leaves the lists empty or partial and
-                // fires no callback.
+                // reports false through the callback.
                 mRankData.rankItems.Clear();
                 mRankData.rankMaps.Clear();
                 Dictionary<string, object> json = MiniJSON.Json.Deserialize(data) as Dictionary<string, object>;
@@ -357,6 +357,10 @@ public class UIActivityManager
             catch (Exception ex)
             {
                 Debug.LogError("解析竞技场数据出错了 : " + ex.Message);
+                if (this.OnGotActivityRankDataCallback != null)
+                {
+                    this.OnGotActivityRankDataCallback(false);
+                }
             }
         }
         else {
