@@ -172,6 +172,11 @@ public class DataController : MonoBehaviour
 
     public void SaveEvolutionItemId(int itemId, int toLevel)
     {
+        AddUpgradeItem("QUICKUPGRADE", itemId);
+    }
+
+    public void SaveEnchantItemId(int itemId, int toLevel)
+    {
         AddUpgradeItem("QUICKENCHANT", itemId);
     }
 
