@@ -33,6 +33,7 @@ public class UIBuyPointPanel : MonoBehaviour {
 	{
 		Message.text = msg;
 		closeCallback = callback;
+		flag = false;
 
 		// 54 is passed to PriceItem.Refresh to set the displayed price.
 		price.Refresh(54);
