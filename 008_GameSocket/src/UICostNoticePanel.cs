@@ -40,11 +40,12 @@ public class UICostNoticePanel : MonoBehaviour {
     {
         // flag is set before OnClose so that closing after confirm does not also report false.
         flag = true;
-        if (callback != null)
-        {
-            callback(true);
-        }
+        CallBack_Void_B confirmed = callback;
         OnClose();
+        if (confirmed != null)
+        {
+            confirmed(true);
+        }
     }
 
     public void OnClose()
