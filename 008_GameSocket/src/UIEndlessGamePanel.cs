@@ -257,7 +257,7 @@ public class UIEndlessGamePanel : MonoBehaviour
 
     /// <summary>
     /// Banks all three collected material counts into the inventory before hiding. In boss mode the
-    /// counts keep whatever they last held.
+    /// counts stay at zero.
     /// </summary>
     public static void Hide()
     {
@@ -309,6 +309,9 @@ public class UIEndlessGamePanel : MonoBehaviour
         checkBoss = isBoss;
         LeftSlider.SetActive(isBoss);
         CollectPart.SetActive(!isBoss);
+        tempNumA = 0;
+        tempNumB = 0;
+        tempNumC = 0;
         if (eType == EndlessType.CollectMode)
         {
             tempNumA = 0;
