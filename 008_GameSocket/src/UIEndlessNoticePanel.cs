@@ -23,7 +23,7 @@ public class UIEndlessNoticePanel : MonoBehaviour
     private CallBack_Void_B tipsCallback; //回调
     /// <summary>
     /// This flag makes sure the callback fires only once, with true from Confirm, rather than again
-    /// with false from Close; it is never reset, so later opens also skip the false call.
+    /// with false from Close; it is reset each time the page is opened.
     /// </summary>
     private bool flag = false;
     #endregion
@@ -47,6 +47,7 @@ public class UIEndlessNoticePanel : MonoBehaviour
     private void initPage(CallBack_Void_B callback)
     {
         tipsCallback = callback;
+        flag = false;
     }
 
     /// <summary>
