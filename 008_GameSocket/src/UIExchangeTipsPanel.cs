@@ -18,6 +18,7 @@ public class UIExchangeTipsPanel : MonoBehaviour
     {
         UIManager.instance.ShowPanel(Name, depth);
         instance.showCallback = callback;
+        instance.flag = false;
         instance.initePage(message);
     }
 
@@ -45,7 +46,7 @@ public class UIExchangeTipsPanel : MonoBehaviour
 
     public void OnClose()
     {
-        // flag is never cleared, so after a confirm any later close of this instance skips the
+        // flag is cleared on each Show, so only the close that follows a confirm skips the
         // false callback.
         if (!flag)
         {
