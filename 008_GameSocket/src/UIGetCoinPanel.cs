@@ -38,6 +38,7 @@ public class UIGetCoinPanel : MonoBehaviour
     {
         flag = true;
         OnClose();
+        flag = false;
         if (showCallback != null)
         {
             showCallback(true);
@@ -46,7 +47,7 @@ public class UIGetCoinPanel : MonoBehaviour
 
     public void OnClose()
     {
-        // flag stays true after a confirm, so later cancels on this instance do not send false.
+        // flag is true only while a confirm closes the panel, so that close does not send false.
         if (!flag)
         {
             if (showCallback != null)
