@@ -222,9 +222,8 @@ public class UIPowerMeter : MonoBehaviour
 
         max = m_length - m_middleLength;
         cur = m_scroll.transform.localPosition.x - m_middleLength;
-        // The right side starts at 0.9 rather than at _rat, so it matches the left side only when
-        // the middle value is 90%.
-        return 0.9f - (Mathf.Clamp(cur / max, 0, 1) * (_rat - 0.1f)) / 2.0f;
+        // The right side starts at _rat, so it meets the left side at the middle tip.
+        return _rat - (Mathf.Clamp(cur / max, 0, 1) * (_rat - 0.1f)) / 2.0f;
 
     }
 
