@@ -299,7 +299,7 @@ public class UIKillBeastPanel : MonoBehaviour
 		{
 				DateTime lastRecoverTime = beastMgr.LastRecoverTime;
 				TimeSpan tsp = DateTime.Now - lastRecoverTime;
-				int diffTime = (int)tsp.TotalMilliseconds;
+				double diffTime = tsp.TotalMilliseconds;
 				// If a cycle has passed, the next beast is loaded only when the current reward was
 				// already claimed. Otherwise the defeated beast stays on screen until its chest is
 				// opened.
@@ -311,8 +311,7 @@ public class UIKillBeastPanel : MonoBehaviour
 						}
 				} else {
 						beastMgr.StartRefreshTimeCount = true;
-						// This writes back the same moment with the elapsed time truncated to
-						// whole milliseconds, and marks the countdown as running.
+						// This writes back the same moment and marks the countdown as running.
 						beastMgr.LastRecoverTime = DateTime.Now.AddMilliseconds (-diffTime);
 				}
 		}

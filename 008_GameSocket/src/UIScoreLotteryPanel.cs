@@ -304,7 +304,7 @@ public class UIScoreLotteryPanel : MonoBehaviour {
     {
         DateTime lastRefreshTime = lotteryManager.LastRefreshTime;
         TimeSpan t = DateTime.Now - lastRefreshTime;
-        int totalTime = (int) t.TotalMilliseconds;
+        double totalTime = t.TotalMilliseconds;
         // If more than a cycle has passed while closed, the rewards refresh and the clock restarts
         // at the leftover part, e.g. 13h elapsed keeps 1h.
         if (totalTime > CYCLE_TIME)
