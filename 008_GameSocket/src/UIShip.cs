@@ -118,7 +118,7 @@ public class UIShip : MonoBehaviour
         // An unowned ship has no level of its own, so its first property shows the minimum level.
         AdditionItem aI = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyDataByLevel(m_shipConfig.isGet() ? m_shipConfig.Iitem.Level : m_shipConfig.getMinLevel(), 0));
         m_listProperty[0].text = aI.desc;
-        aI = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyDataByLevel(m_shipConfig.Iitem.Level, 1));
+        aI = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyDataByLevel(m_shipConfig.isGet() ? m_shipConfig.Iitem.Level : m_shipConfig.getMinLevel(), 1));
         m_listProperty[1].text = aI.desc;
     }
 
