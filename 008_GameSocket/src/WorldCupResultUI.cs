@@ -47,6 +47,7 @@ public class WorldCupResultUI : IptvPanel
 
     private void StartCountDown()
     {
+        isPause = false;
         StopAllCoroutines();
         StartCoroutine("CountDown");
     }
