@@ -404,6 +404,7 @@ public class WorldCupUI : IptvPanel
     private void StartCountDown()
     {
         StopAllCoroutines();
+        isPause = false;
         StartCoroutine("CountDown");
     }
 
