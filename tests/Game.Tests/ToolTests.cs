@@ -37,6 +37,16 @@ namespace Game.Tests
             Assert.Contains("LabTips: \"今日签到可获得:金币×500\"", GameRun.RunIn(dir, "wait 8", "show", "quit").Output);
         }
 
+        // The editor's VIP config writer makes a sample whose first daily reward has no count ("1_"): the editor's next session,
+        // which reads it, still loads its configs and comes to the menu.
+        [Fact]
+        public void TheEditorsSampleVipConfigStillBootsTheEditorToTheMenu()
+        {
+            var dir = GameRun.NewDataDir();
+            GameRun.RunIn(dir, true, "wait 3", "tool VipManager.CreateVipXml", "quit");
+            Assert.Contains("\n  MainUI\n", GameRun.RunIn(dir, true, "wait 3", "show", "quit").Output);
+        }
+
         [Fact]
         public void XmlCreaterWritesItsConfigsIntoTheEditorsFolderAndEachReadsBackThroughFileUtil()
         {
