@@ -25,5 +25,23 @@ namespace Game.Tests
             Assert.Contains("textDiamondNum: \"10\"", tree);
             Assert.DoesNotContain("  PlantingBuyUI\n", s[2]);
         }
+
+        // After a visit, paying to visit again at once while the tree is being watered still grows the tree, and the
+        // panel closes.
+        [Fact]
+        public void PayingToVisitNowWhileWateringStillGrowsTheTree()
+        {
+            var r = GameRun.Run("wait 2", "tap UserPrivacyUI.OnclickAgreement", "wait 3", "tap MainUI.OnClickStartGameEndLess", "wait 1",
+                "tap RoleUI.OnClickPlantingTreeBtn", "wait 2", "tap PlantingTreePanel.OnClickVisiting", "wait 6",
+                "tap VisitOtherPlayerHomePanel.OnClose", "wait 7", "tap PlantingTreePanel.OnClickWatering", "wait 1", "tap PlantingBuyUI.OnClickBuy",
+                "wait 1", "tap PlantingTreePanel.OnClickWatering", "tap PlantingTreePanel.OnClickVisitNow", "tap Dialog/Confirm", "wait 3", "show",
+                "tap PlantingTreePanel.OnClose", "wait 1", "show", "quit");
+            var s = r.Output.Split("\nUIRoot\n");
+            var tree = Panel(s[0], "PlantingTreePanel");
+            Assert.Contains("energePotText: \"100/300\"", tree);
+            Assert.Contains("textDiamondNum: \"5\"", tree);
+            Assert.DoesNotContain("countDownText", tree);
+            Assert.DoesNotContain("  PlantingTreePanel\n", s[1]);
+        }
     }
 }
