@@ -39,5 +39,17 @@ namespace Game.Tests
             Assert.Contains("Player_101(Clone)", s[^2]);
             Assert.Contains("labTitle: \"鲁班七号\"", s[^1]);
         }
+
+        // Browsing on before the last model came in shows the role browsed to, alone on the boat.
+        [Fact]
+        public void BrowsingOnQuicklyLeavesTheShownRolesModelOnTheBoat()
+        {
+            var r = GameRun.Run(ToRoleSelect.Concat(new[] { "tap RolesUI.ResetClick", "tap RolesUI.NextBtnClick", "wait 0.5",
+                "tap RolesUI.ResetClick", "tap RolesUI.NextBtnClick", "wait 3", "show" }).ToArray());
+            string boat = string.Join("\n", r.Output.Split('\n').SkipWhile(l => l != "  Boat").Skip(1).TakeWhile(l => l.StartsWith("    ")));
+            Assert.Contains("labTitle: \"熊二\"", r.Output);
+            Assert.Contains("Player_102(Clone)", boat);
+            Assert.DoesNotContain("Player_101(Clone)", boat);
+        }
     }
 }
