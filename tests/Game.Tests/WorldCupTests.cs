@@ -1,5 +1,6 @@
 // The World Cup from role select: the kit gift goes to billing, a won round pays its reward and the next match
-// counts its goals and chances anew, a refused re-entry payment lets the re-entry countdown run on.
+// counts its goals and chances anew, a refused re-entry payment lets the re-entry countdown run on,
+// and a second lost match counts its own re-entry down.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -78,6 +79,24 @@ namespace Game.Tests
             Assert.Contains("countDownText: \"00:" + left + "\"", shows[1]);
             Assert.Contains("countDownText: \"00:" + (int.Parse(left) - 3) + "\"", shows[2]);
             Assert.Contains("DoCharge index=1 ", File.ReadAllText(Path.Combine(r.DataDir, "gmgsdk.log")));
+        }
+
+        // A lost final's re-entry countdown runs out and the cup starts anew; the quarter-final is won and the semi-final
+        // lost: that loss's re-entry countdown runs too.
+        [Fact]
+        public void ASecondLostMatchCountsItsReentryDown()
+        {
+            var lines = ToMatch.Concat(Shots(1.35)).Concat(new[] { "wait 31", "tap WorldCupUI.OnClickStartGameWorldCup", "wait 8" }).Concat(Shots(0.4))
+                .Concat(new[] { "tap WorldCupResultUI.OnClickBackMenu", "wait 1", "tap RoleUI.OnClickStartGameWorldCup", "wait 1",
+                    "tap WorldCupUI.OnClickStartGameWorldCup", "wait 8" }).Concat(Shots(0.7)).Concat(new[] { "show", "wait 3", "show" });
+            var r = GameRun.RunIn(Seed(",\"item_count_1048\":[\"i\",\"3\"],\"item_count_1\":[\"i\",\"0\"],\"ShootGoalTutorial\":[\"i\",\"0\"]," +
+                "\"WorldCupTutorial\":[\"i\",\"0\"],\"WorldCupPromotionLevel\":[\"i\",\"2\"],\"WorldCupSemiPlayerList\":[\"s\",\"" + MD5Code.Encode("中国_巴西_德国_法国") +
+                "\"],\"WorldCupFinalPlayerList\":[\"s\",\"" + MD5Code.Encode("中国_巴西") + "\"]"), lines.ToArray());
+            var shows = r.Output.Split("\nUIRoot\n").TakeLast(2).ToArray();
+            Assert.Contains("objLoseUI", shows[0]);
+            int left = int.Parse(System.Text.RegularExpressions.Regex.Match(shows[0], "countDownText: \"00:(\\d+)\"").Groups[1].Value);
+            Assert.True(left > 20, shows[0]);
+            Assert.Contains("countDownText: \"00:" + (left - 3) + "\"", shows[1]);
         }
     }
 }
