@@ -110,5 +110,17 @@ namespace Game.Tests
             Assert.Contains("Text: \"成功兑换10000金币\"", s[^1]);
             Assert.Equal(11000, GameRun.Values(s[^1], "textCoin")[0]);
         }
+
+        // Exchanged again, the coins come when the tip is closed as when it is confirmed.
+        [Fact]
+        public void ASecondExchangeOfAnOwnedRoleGivesCoinsWhenItsTipIsClosed()
+        {
+            var dir = GameRun.ReturningDir(",\"ShakeScore\":[\"i\",\"300\"],\"item_count_101\":[\"i\",\"1\"]");
+            string[] s = Screens(GameRun.RunIn(dir, "wait 3", "tap SkipCGPanel.OnClickSkip", "tap MainUI.ShowActivity", "wait 1",
+                "tap ActivityUI.ShowExchangeCenter", "wait 1", "tap ExchangeItem.OnExchangeClick", "wait 1", "tap UIGetCoinPanel.OnConfirm", "wait 1",
+                "tap UIExchangeTipsPanel.OnConfirm", "wait 1", "tap ExchangeItem.OnExchangeClick", "wait 1", "tap UIGetCoinPanel.OnConfirm", "wait 1",
+                "tap UIExchangeTipsPanel.OnClose", "wait 1", "show", "quit"));
+            Assert.Equal(21000, GameRun.Values(s[^1], "textCoin")[0]);
+        }
     }
 }
