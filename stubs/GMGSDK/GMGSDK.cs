@@ -143,7 +143,7 @@ public static class GMGSDK
     // Ads: none is ever ready.
     public static bool hasAdType(PushType type) => false;
     /// <summary>
-    /// The result codes are the game's AdPlayResultCode (004_CYLEFEN), which this assembly cannot name: the
+    /// The result codes are the game's AdPlayResultCode (src/CYLEFEN), which this assembly cannot name: the
     /// answer is always its "VideoNoData" (no video is ready).
     /// </summary>
     public static void ShowAdAndVideo<TCode>(int pos, Action<bool, PushType, TCode, int> callback) where TCode : struct, Enum
