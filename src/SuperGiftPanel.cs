@@ -14,8 +14,7 @@ public class SuperGiftPanel : MonoBehaviour
 {
     public static SuperGiftPanel instance;
     /// <summary>
-    /// Never reset, so after the first countdown reaches 1, a second Show ends its countdown almost
-    /// at once.
+    /// Set back to 5 on each Show, so every showing counts down in full.
     /// </summary>
     float durationTime = 5;
     public GameObject countDown;
@@ -68,6 +67,8 @@ public class SuperGiftPanel : MonoBehaviour
     private void RefreshPage()
     {
         closeBtn.SetActive(false);
+        durationTime = 5;
+        countDown.SetActive(true);
         countDownSlider.gameObject.SetActive(true);
         // The slider runs from durationTime - 1 down to 0, matching the loop that stops at 1.
         countDownSlider.maxValue = durationTime - 1;
