@@ -134,6 +134,7 @@ public class GameUI : IptvPanel {
         objBox.SetActive(false);
         objSnowMan.SetActive(false);
         is_CanPlayBoxAnim = true;
+        is_CanPlaySnowManAnim = objSnowManCount.activeSelf;
         imgHurt.gameObject.SetActive(false);
         RefreshBoxNum();
         RefreshSnowManNum();
@@ -423,7 +424,7 @@ public class GameUI : IptvPanel {
             }
         }
         // StopAllCoroutines also ends box, snowman and challenge animations that are midway. Their
-        // "can play" flags may be left false until OnEnable resets the box flag.
+        // "can play" flags may be left false until OnEnable resets them.
         StopAllCoroutines();
         IosFreeVideoManager.PlayVideo((IosVideoType)2);
         GMGSDKAssist.AndroidPlayVideo(2);
