@@ -70,6 +70,8 @@ public class LightBearPanel : IptvPanel
         // offered from here.
         GMGVideoBtn.SetActive(true);
         videoADButton.SetActive(false);
+        videoADButton.GetComponent<Button>().enabled = true;
+        GMGVideoBtn.GetComponent<Button>().enabled = true;
 
     }
     void ShowBear()
