@@ -239,6 +239,7 @@ public class UIKillBeastPanel : MonoBehaviour
 
 				comboCount = 0;
 				clickCount = 0;
+				stayFlag = false;
 				isComboing = false;
 				tempComboTime = ComboTime;
 				ComboTips.SetActive (false);
