@@ -300,7 +300,7 @@ public class RolesUI : MonoBehaviour
             Beast_CYCLETIME = mKillBeastMgr.GetRefreshCycleTime();
             BeastStartTime = mKillBeastMgr.LastRecoverTime;
             TimeSpan ts = DateTime.Now - BeastStartTime;
-            int timeStamp = (int)(ts.TotalMilliseconds);
+            double timeStamp = ts.TotalMilliseconds;
 
             if (timeStamp >= Beast_CYCLETIME)
             {
