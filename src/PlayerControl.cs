@@ -3323,6 +3323,7 @@ public void StartTigerDrive(bool isTiger)
     int pathId;
     public void CheckGroundPath(bool ignoreShift = false)
     {
+        if (MapManager.Instance.curGround == null) return;
         if (MapManager.Instance.curGround.trackNodes.Length > 1 && Master.gameMode != GameMode.HighJump && Master.gameMode != GameMode.Fly)
         {
             // Path detection waits until a lane change has settled, unless ignoreShift is set.
