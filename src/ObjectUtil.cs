@@ -411,7 +411,7 @@ public class ObjectUtil : MonoBehaviour
 				int count = Mathf.FloorToInt(tmpCtrl.Duration);
 				for (int j = 0; j < count; j ++) {
 					// Mirrors the placement in CreateCoins so the icons match the runtime coins.
-					float percent = j * 1.0f / (count - 1);
+					float percent = j * 1.0f / Mathf.Max(1, count - 1);
 					Vector3 point = tmpCtrl.GetPointAtPercent(percent);
 					Gizmos.DrawIcon(point, "coin.png");
 				}
