@@ -119,13 +119,7 @@ public class ElectricManager : MonoBehaviour {
     /// </summary>
     List<DropElectricItemConfig> GetReaminConfig()
     {
-        DateTime now = DateTime.Now;
-        DateTime time = ElectricLastGetTime;
-        if (time.DayOfYear < now.DayOfYear || time.Year < now.Year)
-        {
-            ElectricLastGetTime = now;
-            ResetTodayCount();
-        }
+        ResetTodayCountOnNewDay();
         List<DropElectricItemConfig> leftItems = new List<DropElectricItemConfig>();
         foreach (var item in dropItems)
         {
@@ -266,6 +260,16 @@ public class ElectricManager : MonoBehaviour {
     /// <param name="itemid"></param>
     public void AddTodayGetCount(int itemid, int addCount)
     {
+        ResetTodayCountOnNewDay();
+        int record = GetTodayElectricCount(itemid);
+        PlayerUtils.Save("UIGetTodayElectricCount" + itemid, record + addCount);
+    }
+
+    /// <summary>
+    /// On the first call of a new day, today's counters start again from 0.
+    /// </summary>
+    void ResetTodayCountOnNewDay()
+    {
         DateTime now = DateTime.Now;
         DateTime time = ElectricLastGetTime;
         if (time.DayOfYear < now.DayOfYear || time.Year < now.Year)
@@ -273,8 +277,6 @@ public class ElectricManager : MonoBehaviour {
             ElectricLastGetTime = now;
             ResetTodayCount();
         }
-        int record = GetTodayElectricCount(itemid);
-        PlayerUtils.Save("UIGetTodayElectricCount" + itemid, record + addCount);
     }
 
     /// <summary>

@@ -251,16 +251,7 @@ public class ScoreLotteryManager : MonoBehaviour {
             }
         }
 
-        bool hasCandidate = false;
-        for (int i = 0; i < rlist.Count; i++)
-        {
-            if (rlist[i].Tag == "E" || itemIdsAvailable(rlist[i].RewardItemID))
-            {
-                hasCandidate = true;
-                break;
-            }
-        }
-        if (!hasCandidate)
+        if (!rlist.Exists(r => r.Tag == "E" || itemIdsAvailable(r.RewardItemID)))
         {
             return null;
         }

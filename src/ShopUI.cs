@@ -154,10 +154,10 @@ public class ShopUI : IptvPanel {
         // is 600.
         transItemFather.sizeDelta = new Vector2((m_PageAllCount - 1) * m_WidthAdd * m_ColumnNum, m_LineNum * m_HeightAdd);
 
+        // Page and slot use the same per-page count as the page count: 6, or 4 on iOS.
+        int _itemsPerPage = DataController.IsIos ? m_IOSPageItemNum : m_PageItemNum;
         for (int i = 0; i < _configLength; i++)
         {
-            // Page and slot use the same per-page count as the page count: 6, or 4 on iOS.
-            int _itemsPerPage = DataController.IsIos ? m_IOSPageItemNum : m_PageItemNum;
             _pageIndex = i / _itemsPerPage;
             _itemIndexInEachPage = i % _itemsPerPage;
             GameObject _obj = Instantiate(objShopItemPrefab);

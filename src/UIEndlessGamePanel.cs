@@ -314,9 +314,6 @@ public class UIEndlessGamePanel : MonoBehaviour
         tempNumC = 0;
         if (eType == EndlessType.CollectMode)
         {
-            tempNumA = 0;
-            tempNumB = 0;
-            tempNumC = 0;
             MatCountA.text = "×" + 0;
             MatCountB.text = "×" + 0;
             MatCountC.text = "×" + 0;
