@@ -2831,7 +2831,7 @@ public void StartTigerDrive(bool isTiger)
                 {
                     DoHurt();
                 }
-                else if (!isJump) SetDead(DeadMode.Dishu);
+                else SetDead(DeadMode.Dishu);
             }
         }
         else if (hit.gameObject.CompareTag("HighJump"))
@@ -2862,13 +2862,13 @@ public void StartTigerDrive(bool isTiger)
                 Rigidbody body = other.transform.parent.gameObject.AddComponent<Rigidbody>();
                 body.AddForce(controller.velocity * 30);
             }
-            else
+            else if (!isSlide && !invincible)
             {
-                if (life > 1 && !isSlide && !invincible)
+                if (life > 1)
                 {
                     DoHurt();
                 }
-                else if (!isSlide && !invincible) SetDead(DeadMode.Normal);
+                else SetDead(DeadMode.Normal);
             }
         }
         else if (other.CompareTag("Obstacle") || other.CompareTag("Obstacle_Interective"))
