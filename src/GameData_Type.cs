@@ -14,6 +14,7 @@ public enum GameData_Type
     PK_Skin,
     PK_PetID,
     PK_Pet_Skin,
+    PK_Pet_Attack,
     pet_Attack,
     pet_AttackSPeed,
     pet_SkillPower,

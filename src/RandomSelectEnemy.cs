@@ -65,16 +65,16 @@ public class RandomSelectEnemy {
                     }
                     else if (IDSelect < 0)
                     {
-                        IDSelect = 3;
+                        IDSelect = 2;
                     }
                 }
                 else
                 {
                     if (IDSelect > roleTypeList.Count - 1)
                     {
-                        IDSelect = 2;
+                        IDSelect = 3;
                     }
-                    else if (IDSelect < 2)
+                    else if (IDSelect < 3)
                     {
                         IDSelect = roleTypeList.Count - 1;
                     }
@@ -217,7 +217,7 @@ public class RandomSelectEnemy {
         ChallengeManager.AIPetLevel = petLevel;
 
         attack = config.getAttackDataByLevel(ChallengeManager.AIPetLevel);
-        DataSaveManger.instance.SetVal(GameData_Type.PK_AIAttack, attack);
+        DataSaveManger.instance.SetVal(GameData_Type.PK_Pet_Attack, attack);
         DataSaveManger.instance.SetVal(GameData_Type.PK_Pet_Skin, skin);
 
     }
@@ -280,10 +280,6 @@ public class RandomSelectEnemy {
         }
 
 
-        if (ChallengeManager.PKGameTimes <= 1)
-        {//对战阶段胜场记录为0  且在开始打的第1局  只赋予小兵的战斗力  为玩家的战斗力的一半
-            DataSaveManger.instance.SetVal(GameData_Type.PK_AIAttack, (attackValue + wingAttack + skinAttack + weaponMAXAttack) / 2);
-        }
         // A losing streak is checked before a winning streak. Halving uses integer division, e.g.
         // 1001 gives 500. The ×1.2 result is truncated, e.g. 1001 gives 1201. Health and max
         // health always get the same value, so the rival starts at full health.
@@ -304,6 +300,10 @@ public class RandomSelectEnemy {
             DataSaveManger.instance.SetVal(GameData_Type.PK_AIAttack, attackValue + wingAttack + skinAttack + weaponMAXAttack);
             DataSaveManger.instance.SetVal(GameData_Type.PK_AIBlood, bloodValue + wingBlood + skinBlood);
             DataSaveManger.instance.SetVal(GameData_Type.PK_AIMaxBlood, bloodValue + wingBlood + skinBlood);
+        }
+        if (ChallengeManager.PKGameTimes <= 1)
+        {//对战阶段胜场记录为0  且在开始打的第1局  只赋予小兵的战斗力  为玩家的战斗力的一半
+            DataSaveManger.instance.SetVal(GameData_Type.PK_AIAttack, (attackValue + wingAttack + skinAttack + weaponMAXAttack) / 2);
         }
         // Defence and crit values are never scaled by streaks.
         DataSaveManger.instance.SetVal(GameData_Type.PK_AIDefend, defendValue + wingDefend + skinDefend);

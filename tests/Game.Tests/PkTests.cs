@@ -140,5 +140,34 @@ namespace Game.Tests
             VSUI.instance.OnHide();
             cm.m_ChallengeType = ChallengeType.无;
         }
+
+        [Fact]
+        public void ThePkRivalStaysInItsRankBandAndIsHalfAsStrongInTheFirstMatch()
+        {
+            Boot();
+            if (RankGroupManager.instance == null) new GameObject("PkGroups").AddComponent<RankGroupManager>();
+            // The build carries no PK rank groups: each rank gets a plain one, a level-1 rival with no gear or pet.
+            while (RankGroupManager.instance.GetRankGroupList().Count < 30)
+                RankGroupManager.instance.GetRankGroupList().Add(new RankGroup { RoleMinLevel = 1, RoleMaxLevel = 2, WeaponMinLevel = 1, WeaponMaxLevel = 1 });
+            int roles = RoleManager.instance.GetRoleAttrs().Count;
+            foreach (RankLevel rank in RankLevelManager.instance.GetRankLevelList())
+            {
+                ChallengeManager.EnemyRank = rank;
+                ChallengeManager.PKGameTimes = 2;
+                for (int i = 0; i < 40; i++)
+                {
+                    ChallengeManager.LastEnemy = i % roles;
+                    RandomSelectEnemy.instance.RandomSelectEnemyRank();
+                    int id = DataSaveManger.instance.GetVal(GameData_Type.PK_AIID);
+                    if (rank.NeedScore < 10) Assert.InRange(id, 0, 2); else Assert.InRange(id, 3, roles - 1);
+                }
+            }
+            int attack = DataSaveManger.instance.GetVal(GameData_Type.PK_AIAttack), blood = DataSaveManger.instance.GetVal(GameData_Type.PK_AIBlood);
+            ChallengeManager.PKGameTimes = 1;
+            RandomSelectEnemy.instance.RecordAIBlood();
+            Assert.Equal(attack / 2, DataSaveManger.instance.GetVal(GameData_Type.PK_AIAttack));
+            Assert.Equal(blood, DataSaveManger.instance.GetVal(GameData_Type.PK_AIBlood));
+            ChallengeManager.PKGameTimes = 0;
+        }
     }
 }
