@@ -25,8 +25,8 @@ public class UIRankItemUI : MonoBehaviour {
         else
         {
             labNickName.text = item.nickName;
-            // Shows the current player's fight value for every row, not the ranked user's.
-            labAttack.text = "" + RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue;
+            // The player's own row shows the current fight value; the others show the ranked user's.
+            labAttack.text = "" + (item.isMine ? RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue : item.attack);
             labScore.text = "" + item.score;
             // The rank value 99999999 marks an unranked entry.
             labRank.text = item.rank == 99999999 ? "暂无" : ("" + item.rank);

@@ -22,6 +22,8 @@ namespace Game.Tests
             UIManager.instance.ShowPanel("CompetitionPanel");
             for (int i = 0; i < 4; i++) UICompetitionPanel.instance.items.Add(new GameObject("RankItem" + i).AddComponent<UIRankItemUI>());
             UICompetitionPanel.Show(EnterActivityFrom.选人界面, 100, null, false);
+            // A rival's row shows the rival's own fight value.
+            Assert.Contains(UICompetitionPanel.instance.items, row => row.labNickName.text == "对手" && row.labAttack.text == "300");
 
             UICompetitionPanel.instance.OnChanllenge(UIActivityManager.Instance.GetRankData(8));
             var vs = Object.FindObjectOfType<UIActivityVSPanel>();
