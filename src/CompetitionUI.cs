@@ -496,8 +496,7 @@ public class CompetitionUI : IptvPanel
                 }
                 break;
             case "3":
-                // This reads item 2, the same item as the coin branch, and deducts from it.
-                Item diamonds = ItemManager.instance.GetItem(2);
+                Item diamonds = ItemManager.instance.GetItem(1);
                 int curDiamonds = int.Parse(conArr[1]);
                 if (diamonds.Count < curDiamonds)
                 {
