@@ -7,6 +7,7 @@ public class CreateCoins : MonoBehaviour {
 	public bool isFixed = false;
 	public bool isCoexist = true;
 	public bool isSplined = false;
+	public TurnMode turnMode = TurnMode.Straight;
 	private float[] offsetX = new float[3] { 2.6f, 0f, -2.6f };
 	public SplineController[] splineControllers;
 	private SplineController sc;
@@ -33,7 +34,7 @@ public class CreateCoins : MonoBehaviour {
 		coins = new GameObject[50];
 		coinIndex = 0;
 		if (!isSplined) {
-			switch(TurnMode.Straight)
+			switch(turnMode)
 			{
 			case TurnMode.Straight:
 			case TurnMode.Down:
