@@ -87,17 +87,17 @@ public class BrokenLineAttribute
         obs.anim.Stop();
 
         obs.anim.gameObject.SetActive(true);
-        ChangeAnimEvent();
-
-        // Needs brokenLinePos built by Deserialize with isRunning true. With fewer than two
-        // positions the move ends at once.
-        isMoveEnd = CheckDirection();
-
+        // The item is made before the first event, which may be the one that throws it.
         if (openType == BrokenLineOpenType.扔物品)
         {
             CreateItem();
             curStartSpeed = startSpeed;
         }
+        ChangeAnimEvent();
+
+        // Needs brokenLinePos built by Deserialize with isRunning true. With fewer than two
+        // positions the move ends at once.
+        isMoveEnd = CheckDirection();
     }
 
     //核心运行逻辑
