@@ -230,6 +230,7 @@ public class RoleUpgradeUI : IptvPanel
                 if (cur_RoleItem.Level == 3 || cur_RoleItem.Level == 4)
                 {
                     PayConfigItem payInfo_upgrade = PayConfigManager.getPayConfig(cur_RoleAttr.getPayConfigIDUpgradeByLevel(cur_RoleItem.Level));
+                    RoleAttr payRoleAttr = cur_RoleAttr;
                     // Item 1 is the diamond balance; it is compared against the diamond price of
                     // the next level's pay config.
                     if (ItemManager.instance.GetItem(1).Count < payInfo_upgrade.priceInDiamond)
@@ -240,14 +241,13 @@ public class RoleUpgradeUI : IptvPanel
                             {
                                 if (_result)
                                 {
-                                    // The captured level is read when payment succeeds, so the
-                                    // granted level is whatever the role holds at that moment plus
-                                    // one.
+                                    // The role and level paid for are granted, whatever the panel
+                                    // shows when payment succeeds.
                                     PaymentManager.instance.StartPayment(24, -1, (bool result, int param1, int prama2) =>
                                     {
                                         if (result)
                                         {
-                                            cur_RoleAttr.dealSuccess(DealReason.Upgrade, cur_RoleItem.Level + 1);
+                                            payRoleAttr.dealSuccess(DealReason.Upgrade, 4);
                                         }
                                     });
                                 }
@@ -263,7 +263,7 @@ public class RoleUpgradeUI : IptvPanel
                                     {
                                         if (result)
                                         {
-                                            cur_RoleAttr.dealSuccess(DealReason.Upgrade, cur_RoleItem.Level + 1);
+                                            payRoleAttr.dealSuccess(DealReason.Upgrade, 5);
                                         }
                                     });
                                 }
